@@ -1,0 +1,799 @@
+namespace Yandere
+{
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine.UI;
+
+public partial class Character : MonoBehaviour
+{
+    IEnumerator eventSystem()
+	{
+		for(;;) {
+			wait = false;
+
+			cafeOrder = string.Empty;
+			cafeState = 0;
+			cafeTargeted = -1;
+			for (int i = 0; i<main.CafeChair.Length; i++) {
+				chair s = main. CafeChair[i].GetComponent<chair>();
+				if (s.reserveNo != -1 && Main.Characters[s.reserveNo].cafeState==0) 
+					s.reserveNo = -1;
+			}
+			if (lastSittingChair != null && lastSittingChair.reserveNo == CharNo) lastSittingChair.reserveNo = -1;
+
+
+			if (type >= 50 && state != 22 && state != 36) yield break;  // ゾンビ素子以外のゾンビのメインスレッド終了
+			if (isDead|| isExit) yield break;
+
+			while(freeze)
+				yield return null;
+
+			if (SmileImage) SmileImage.enabled = false;
+			if (NamidaImage) NamidaImage.enabled = false;
+			if (WarnImage) WarnImage.enabled = false;
+
+			// state clear    routine can be null
+			if (routine != null)  StopCoroutine(routine);
+			routine = null;
+
+			// automatic initialize
+			transform.parent = null;   
+
+			if (isSki) {
+				transform.parent = null;
+				isSki = false;
+			}
+
+			if (isMobile) {
+				transform.parent = null;
+				isMobile = false;
+				if (lover >= 0) Main.CharacterObjects[lover].transform.parent = null;
+			}
+
+			if (Main.Characters[2].isStraddle == CharNo) {
+				transform.parent = null;
+				Main.Characters[2].isStraddle = -1;
+			}
+
+
+			goalBias = Vector3.zero;
+			if (state == 20 || state == 21)
+				goalBias = getEscapePos(1.5f) - transform.position; 
+			if (state == 4)
+				goalBias = getEscapePos(1.5f) - transform.position; 
+			if (state == 9 || state == 10 || state == 23 || state == 25 || state == 29)
+				goalBias = getEscapePos(1.5f) - transform.position; 
+			if (state == 18)
+				goalBias = getEscapePos(0.30f) - transform.position;
+			if (state == 31)
+				goalBias = getEscapePos(0.40f) - transform.position;
+			if (state == 0 && goalNo >= 0 && goal == null)
+				goalBias = getEscapePos(1.0f) - transform.position;
+
+			if (isCommunicate) stopTaklingEachOther();
+
+			// speed management
+			speed = 1;
+			if (state == 11 && type == 0)
+				speed = 4.0f;
+			if (state == 11 && type == 1)
+				speed = 4.2f;
+
+			if (state == 16)
+				speed = Random.Range(1.0f, 3.6f);
+			if (state == 26)
+				speed = Random.Range(0.7f, 1.4f);
+			if(state == 18)
+				speed = 2.0f;
+			if (state == 3)
+				speed = 4.0f;
+			if (state == 4 && type != 45)
+				speed = 4.0f;
+			if (state == 4 && type == 45)
+				speed = 1.5f;
+			if (state == 1)
+				speed = 3.5f;
+			if (state == 2)
+				speed = 3.5f;
+			if (state == 20)
+				speed = 2.5f;
+			if (state == 21)
+				speed = 2.5f;
+			if (state == 5)
+				speed = 3.5f;
+			if (state == 9)
+				speed = 2.5f;
+			if (state == 29)
+				speed = 3.0f;
+			if (state == 25)
+				speed = 1.5f;
+			if (state == 10)
+				speed = 2.0f;
+			if (state == 23)
+				speed = 1.5f;
+			if (state == 7)
+				speed = Random.Range(1.2f, 2.0f);
+			if (state == 8)
+				speed = Random.Range(1.2f, 2.0f);
+			if (state == 0)
+				speed = Random.Range(0.6f, 1.4f);
+			if (type >= 50)   // zombie
+				speed = 0.7f;
+			speed *= Random.Range(0.9f, 1.2f); 
+			if (sex == 1) speed *= 1.1f;
+			if (isCrouch) speed *=   0.5f;
+
+			// next state
+			if (state == 30)
+				routine = stateAllSchoolMeetings();
+			if (state == 31)
+				routine = statePhysicalMeasure();
+			if (state==12)
+				routine = stateGotoSchool();
+			if (state == 11) {
+				routine = stateGotoClassRoom();
+				calcPath();   // for performance
+			}
+			if (state==0)
+				routine = stateFreeTime();
+			if (state==7)
+				routine = stateGotoGate();
+			if (state==16) {
+				routine = stateGotoShop();
+				calcPath();   // for performance
+			}
+			if (state==13) {
+				routine = stateAfterSchool();
+				calcPath();   // for performance
+			}
+			if (state == 18) {
+				routine = stateGotoToilet();
+				calcPath();
+			}
+			if (state == 26) {
+				routine = stateGotoShop2();
+				calcPath();               // for optimize performance
+			}
+
+			if (state == 1)
+				routine = stateEscape();
+			if (state == 2)
+				routine = stateEscape2();
+			if (state == 3 && isTeacher(type)) {
+				routine = stateGotoAccident();
+				calcPath();   // for performance
+			}
+			if (state == 4 && isTeacher(type)) {
+				routine = stateGotoCapture();
+				calcPath();   // for performance
+			}
+			if (state == 5)
+				routine = stateLocker();
+			if (state == 6)
+				routine = stateLocker2();
+			if (state == 9)
+				routine = stateTennisClub();
+			if (state == 10)
+				routine = stateSwimmingClub();
+			if (state == 23)
+				routine = stateGameClub();
+			if (state == 25)
+				routine = statekarateClub();
+			if (state == 29)
+				routine = stateBaskeClub();
+			if (state == 21) {
+				routine = stateCall();
+				calcPath();   // for performance
+			}
+			if (state == 20) {
+				routine = stateFollowMe();
+				calcPath();   // for performance
+			}
+
+			if (state == 22)   // state == 22 zombie
+				routine = stateZombie();
+			if (state == 36)   // zombie in school
+				routine = stateZombie2();
+
+			if (state == 24)    // 帰宅部
+				routine = stateHome();
+			if (state == 32)
+				routine = stateHome2();
+			if (state == 28)	// 攻撃
+				routine = stateAttack();
+
+			if (state == 34)
+				routine = stateCafe();
+			if (state == 35) 
+				routine = stateCafeMaid();
+
+			if (Main.English) {
+				if (state == 14) {     // 研究室に戻  
+					if (type == 1)     // 教師
+						showTalkText("I'll finish\n my lecture.");
+					if (type == 0) {    // 生徒
+						if (Vector3.Distance (transform.position, getMyDesk (CharNo).transform.position) <= 2) {
+							showTalkText ("We've finished.");
+							pointText ("+5 inteligence", Color.white);
+							inteli += 5;
+						} 
+					}
+					state = 0;
+					routine = stateFreeTime ();
+				}
+				if (state == 15) {    // HRおわり  / 体育おわり
+					if (type == 1) {    // 教師
+						showTalkText ("That's enough for today.");
+					}
+					if (type == 0) {   // 生徒
+						if (Vector3.Distance (transform.position, getMyDesk (CharNo).transform.position) <= 2) {
+							showTalkText ("We've finished at last.");  
+							pointText ("+5 inteligence", Color.white);
+							inteli += 5;  
+							yield return new WaitForSeconds (Random.Range (2.0f, 5.0f) / Main.speed4);
+						}
+					}
+				}
+			} else {
+				if (state == 14) {     // 研究室に戻
+					if (type == 1)     // 教師
+						showTalkText ("今日はここまで");
+					if (type == 0) {    // 生徒
+						if (Vector3.Distance (transform.position, getMyDesk (CharNo).transform.position) <= 2) {
+							showTalkText ("終わったあ");
+							pointText ("+5 inteligence", Color.white);
+							inteli += 5;
+						} 
+					}
+					state = 0;
+					routine = stateFreeTime ();
+				}
+				if (state == 15) {    // HRおわり  / 体育おわり
+					if (type == 1) {    // 教師
+						showTalkText ("本日の授業はここまで");
+					}
+					if (type == 0) {   // 生徒
+						if (Vector3.Distance (transform.position, getMyDesk (CharNo).transform.position) <= 2) {
+							showTalkText ("全部終わったあ！");  
+							pointText ("+5 inteligence", Color.white);
+							inteli += 5;  
+							yield return new WaitForSeconds (Random.Range (2.0f, 5.0f) / Main.speed4);
+						}
+					}
+				}
+			}
+
+			if (state == 15) { // HR終わり / 体育終わり  のとき、部活は??
+				if (sex == 1) {
+
+					if (clubNo == 1 && cosNo == 2) {
+						state = 9;
+						routine = stateTennisClub();
+					} else if (clubNo == 5 && cosNo == 2) {
+						state = 29;
+						routine = stateBaskeClub();
+					} else if (clubNo == 2 && cosNo == 1) {
+						state = 10;
+						routine = stateSwimmingClub();
+					} else if (clubNo == 4 && cosNo == 0) {
+						state = 25;
+						routine = statekarateClub();
+					} else if (clubNo == 3) {
+						state = 23;
+						routine = stateGameClub();
+					} else if (clubNo == 1 && cosNo != 2) {
+						state = 5;
+						routine = stateLocker();
+					} else if (clubNo == 2 && cosNo != 1) {
+						state = 5;
+						routine = stateLocker();
+                    } else if (clubNo == 5 && cosNo != 2)
+                    {
+                        state = 5;
+                        routine = stateLocker();
+                    }
+                    else {
+						state = 0;
+						routine = stateFreeTime ();
+					}
+				} else {   // male
+					if (clubNo == 1 && cosNo != 5) {
+						state = 5;
+						routine = stateLocker();
+					} else if (clubNo == 1 && cosNo == 5) {
+						state = 9;
+						routine = stateTennisClub();
+					} else if (clubNo == 2 && cosNo != 3) {
+						state = 5;
+						routine = stateLocker();
+                    } else if (clubNo == 2 && cosNo == 3) {
+						state = 10;
+						routine = stateSwimmingClub();
+					} else 	if (clubNo == 3) {
+						state = 23;
+						routine = stateGameClub();
+                    } else 	if (clubNo == 4 && cosNo != 11) {
+						state = 5;
+						routine = stateLocker();
+                    }
+                    else if (clubNo == 4 && cosNo == 11) {
+						state = 25;
+						routine = statekarateClub();
+					} else if (clubNo == 5 && cosNo != 5) {
+						state = 5;
+						routine = stateLocker();
+                    }
+                    else if (clubNo == 5 && cosNo == 5) {
+						state = 29;
+						routine = stateBaskeClub();
+					} else {
+						state = 0;
+						routine = stateFreeTime ();
+					}
+				}
+			}
+
+			if (state == 5 && taikuNo != 0) {  // 授業中で体育なら
+				if (sex == 1) {
+					if (taikuNo == 1 && cosNo == 2) {
+						state = 9;
+						routine = stateTennisClub();
+					} else if (taikuNo == 2 && cosNo == 1) {
+						state = 10;
+						routine = stateSwimmingClub();
+                    } else if (taikuNo == 4 && cosNo == 0) {
+                        state = 25;
+                        routine = statekarateClub();
+                    }
+					else if (taikuNo == 5 && cosNo == 2) {
+						state = 29;
+						routine = stateBaskeClub();
+					}
+				} else {
+					if (taikuNo == 1 && cosNo == 5) {
+						state = 9;
+						routine = stateTennisClub();
+					} else if (taikuNo == 2 && cosNo == 3) {
+						state = 10;
+						routine = stateSwimmingClub();
+                    } else if (taikuNo == 4 && cosNo == 11) {
+                        state = 25;
+                        routine = statekarateClub();
+                    }
+                    else if (taikuNo == 5 && cosNo == 5) {
+						state = 29;
+						routine = stateBaskeClub();
+					}
+				}
+
+			}
+
+			if (state == 8)  {   // 体育終わり
+				if (sex == 1) {
+					if (cosNo==1) {
+						state=6;
+						routine=stateLocker2();
+					} else {
+						routine = stateGotoGate2();
+					}
+				} else {
+					if ((cosNo >= 3 && cosNo <= 6) || cosNo == 11) {
+						state=6;
+						routine=stateLocker2();
+					} else {
+						routine=stateGotoGate2();
+					}
+				}
+            }
+
+   			if (state == -1) {
+				state = 0;
+				routine = stateFreeTime();
+			}
+
+			newGoalTanomu = false;
+			if (routine == null)
+				Debug.Log("#" + CharNo + " state" + (CharacterState)state + " clubNo=" + clubNo + "type=" + type + " no=" + CharNo);
+			yield return StartCoroutine(routine);
+
+			if (!newGoalTanomu) break;
+		}
+	}
+
+	IEnumerator stateEat() {
+		if (holdItem == null || isItemHave < 0 || !isFoods (holdItem)) {    // ゴミは食べられない
+			itemWindow = false;
+			PanelImage.enabled = false;
+			yield break;
+		}
+		isStateEat = true;
+
+		int a = isItemHave;
+		isItemHave = -1;  // ダメージ受けないためのおまじない
+		anim.SetTrigger ("Eat");
+		yield return new WaitForSeconds (1.5f);
+		EatOrDrinkSound ();
+		yield return new WaitForSeconds (4.0f);
+
+		if (!isFoods (holdItem)) {   //  食事してる途中で死んだ場合などはここで終わり
+			itemWindow = false;
+			PanelImage.enabled = false;
+			isStateEat = false;
+			yield break;
+		}
+		hungry -= 50;
+		if (hungry < 0) hungry = 0;
+		pointText ("-50hungry", Color.white);
+		emotion += 10;
+		pointText ("+10emotion", Color.yellow);
+		power += 30;
+		if (power > 100) power = 100;
+		hp += 30;
+		if (hp > hpMax) hp = hpMax;
+		if (Main.English)
+			showTalkText ("delicious");
+		else
+			showTalkText ("うまい");
+
+		if (a == 12) {  // カレーうどん
+			isItemHave = a;
+			itemDelete ();
+			itemWindow = false;
+			PanelImage.enabled = false;
+
+			yield return new WaitForSeconds(4.0f);
+			if (Main.English)
+				showTalkText ("stomachache");
+			else
+				showTalkText ("お腹が痛い");
+			yield return new WaitForSeconds(2.5f);
+			kill(transform.forward, 10, 0);
+			if (CharNo == playerNo) {
+				Main.isGameOver = true;
+				main.playBGM (main.SoundEffect21);
+			}
+			isStateEat = false;
+			itemWindow = false;
+			PanelImage.enabled = false;
+			yield break;
+		}
+		isItemHave = a;
+		itemDelete();
+		isStateEat = false;
+		itemWindow = false;
+		PanelImage.enabled = false;
+	}
+	IEnumerator stateDrink() {
+		if (holdItem == null || isItemHave < 0 || !isFoods (holdItem)) {
+			itemWindow = false;
+			PanelImage.enabled = false;
+			yield break;
+		}
+		isStateEat = true;
+		int a = isItemHave;
+		isItemHave = -1;  // ダメージ受けないためのおまじない
+		anim.SetTrigger("Eat");
+		yield return new WaitForSeconds(2.0f);
+		playSound(main.SoundEffect24);
+		yield return new WaitForSeconds(3.5f);
+		if (!isDrink(holdItem)) {   //  飲んでる途中で死んだ場合などはここで終わり
+			itemWindow = false;
+			PanelImage.enabled = false;
+			isStateEat = false;
+			yield break;
+		}
+		hungry -= 30;
+		if (hungry < 0) hungry = 0;
+		pointText ("-30hungry", Color.white);
+		power += 20;
+		if (power > 100) power = 100;
+		hp += 20;
+		if (hp > hpMax) hp = hpMax;
+		if (Main.English)
+			showTalkText ("delicious");
+		else
+			showTalkText ("うまい");
+		isItemHave = a;
+		itemDelete();
+		isStateEat = false;
+		itemWindow = false;
+		PanelImage.enabled = false;
+	}
+	IEnumerator damageMotion(string parts) { 
+		freeze = true;
+		anim.SetTrigger("damage");
+		while(isAnime("damage"))
+			yield return null;
+		splash(parts);  
+		kill(transform.forward, 10, 0.5f);
+	}
+
+	public void getDamage2(int no2, string parts, Vector3 pos, Vector3 forward, float attackpower, float damage) {  // ダメージを受ける  Damage is taken.
+		if (isExit)  return;
+
+		// やられた側の処理
+		if (timer3 > 0) return;
+
+		timer3 = 0.5f;
+		damage = 1.3f * damage;
+
+		if (Main.BloodOk) {
+			playSound(main.SoundEffect7);
+			GameObject prefab2 = (GameObject)GameObject.Instantiate(BloodEffect, pos, Quaternion.identity);  //splash
+			Destroy(prefab2,3.0f);
+		}
+
+		// すでに死んでるか寝ているとき
+		if (isDead || isRagDoll) {
+			if (no2 == 2) Main.Characters[no2].emotion += 1;
+            if (playerHipmaster.GetComponent<Rigidbody>())
+                playerHipmaster.GetComponent<Rigidbody>().AddForce (forward * attackpower + Vector3.up * attackpower, ForceMode.Impulse);
+            if (playerTorso.GetComponent<Rigidbody>())
+                playerTorso.GetComponent<Rigidbody>().AddForce(forward * attackpower + Vector3.up * attackpower, ForceMode.Impulse);
+			if (no2 == 2) {
+				if (type >= 50) {
+					clearMurderNo (no2);
+					Main.Characters[no2].nowMurder = false;
+					Main.Characters[no2].nowSwing = false;
+				} else {
+					Main.Characters[no2].nowMurder = true;
+					if (main.isZombie) clearMurderNo (no2);
+				}
+			}
+			return;
+		}
+
+		if (parts.IndexOf("Head") >= 0 || parts.IndexOf("Neck") >= 0) {   // 首と頭なら致命傷
+			damage *= 2;
+		} else if (parts.IndexOf("Torso") >= 0 || parts.IndexOf("Hips") >= 0 || parts.IndexOf("Spine") >= 0 || parts.IndexOf("HipMaster") >= 0) {// 胴体なら少し致命傷
+			damage *= 1.5f;
+			attackpower *= 2;
+		}
+
+		if (type >= 50) {  // for zombie
+			playSound(main.SoundEffect6);
+			if (no2 == 2) {
+				clearMurderNo (no2);
+				if (Main.Characters[no2].freeze) {
+					Main.Characters[no2].freeze = false;
+				}
+				Main.Characters[no2].nowMurder = false;
+				Main.Characters[no2].nowSwing = false;
+				main.isZombie = true;
+			}
+			hp -= damage;
+			emotion -= 30;
+			if (Main.Characters[no2].type <= 4)
+				main.setAllReputation(no2, damage / 60);
+			if (hp <= 0) {
+				if (no2 == playerNo) {
+                    Main.Characters[no2].zombieKillCount++;
+                    main.Environment.zombieKillerCount++;
+					if (main.Environment.zombieKillerCount >= 10)
+						main.SetMissionComplete (7);
+					if (main.Environment.zombieKillerCount >= 100)
+						main.SetMissionComplete (8);
+					if (main.Environment.zombieKillerCount >= 200)
+						main.SetMissionComplete (9);
+					main.SetMissionComplete (6);
+				}
+				if (no2 != playerNo && type == 0)  // 生徒が殺した
+					main.SetMissionComplete (10);
+
+				Main.Characters[no2].money += (int)(money * 0.9f);
+				money = (int)(0.1f * money);
+				pointText ("Killed", Color.red);
+				kill(forward, attackpower, 0);
+				Main.Characters[no2].emotion += 10;
+				if (CharNo == playerNo) {
+					Main.isGameOver = true;
+					main.playBGM (main.SoundEffect21);
+				}
+				if (no2 == 2) {
+                    if (no2 != playerNo)
+						Main.Characters[no2].anim.SetTrigger("Joy");
+					main.webApiInc("AllZomKilled", 1);
+				}
+			} else {
+                pointText ("-" + damage + "hp", Color.red);
+                if (!isCrouch && anim)  {
+                    anim.SetTrigger("damage");
+                }
+                Main.Characters[no2].emotion += 3;
+                isCrouch = true;
+                if (anim) anim.SetBool("ZomCrawl", true);
+                if (anim) anim.SetBool("ZomWalk", false);
+			}
+		} else {
+			killedVoice(CharNo);
+			if (no2 == playerNo) {
+				Main.Characters[no2].nowMurder = true;   // for player
+				if (main.isZombie) clearMurderNo (no2);   // for player
+			}
+			hp -= damage;
+			emotion -= 30;
+			float point = damage / 4;
+			if (point < 2) point = 2;
+			if (Main.Characters[no2].type <=4)
+				setReputation(CharNo, no2, -point);
+			if (hp <= 0) {
+				pointText ("Killed", Color.red);
+				if (no2 <= 70)
+					Main.Characters[no2].money += (int)(money * 0.1f);
+				money = (int)(0.9f * money);
+				kill(forward, attackpower, 0);
+				Main.Characters[no2].emotion += 10;
+				if (CharNo == playerNo) {
+					Main.isGameOver = true;
+					main.playBGM (main.SoundEffect21);
+				}
+				if (type >= 1 && type <= 4)
+					Main.teacherKillCount++;
+				if (main.isZombie == false && no2 == playerNo)
+					Main.humanKillerCount++;
+			} else {
+				if (sleep) {
+					restoreRagDoll(CharNo, true, true);
+					sleep = false;
+				}
+                pointText ("-" + damage + "hp", Color.red);
+                if (anim)
+				    anim.SetTrigger("damage");
+                Main.Characters[no2].emotion += 3;
+				if (Main.English)
+					showTalkText ("Ouch!");
+				else
+					showTalkText ("痛い");
+				if (type >= 40 && type < 45 && state != 2) {    // 桜以外の警察官
+					state = 2;
+					newGoal();
+				}
+				else if (type == 47 && state != 2) {    // 防犯委員
+					state = 2;
+					newGoal();
+				} else if (type == 45) {    // 警察官（桜）
+					if (Main.English) {
+						showTalkText ("Send reinforcements");
+						Main.Characters[2].showMessage("Sakura(#" + CharNo + "):Send reinforcements");
+					} else {
+						showTalkText ("応援要請");
+						Main.Characters[2].showMessage("Sakura(#" + CharNo + ")より応援要請");
+					}
+					for (int i = 0; i < Main.CharacterObjects.Count; i++) {
+						if (i == CharNo) continue;
+						if (Main.Characters[i] == null) continue;
+						if (Main.Characters[i].isDead) continue;
+						if (Main.Characters[i].isExit) continue;
+						if (Main.Characters[i].type == 45 && Main.Characters[i].state != 4) {
+							Main.Characters[i].reportNo = CharNo;  // 応援を呼んだのが自分であり
+							Main.Characters[i].murderNo = no2;  // その原因は主人公
+							Main.Characters[i].state = 4;
+							Main.Characters[i].goal = null;
+							Main.Characters[i].goalNo = no2;  // 主人公（殺した相手）
+							Main.Characters[i].newGoal();
+							if (i != CharNo) {
+								if (Main.English)
+									Main.Characters[i].showTalkText ("roger");
+								else
+									Main.Characters[i].showTalkText ("了解");
+							}
+						}
+					}
+				} else if (state != 1) {
+					murderNo = no2;
+					state=1;
+					newGoal();
+				}
+			}
+		}
+	}
+
+    // クンランのゴーレム用
+	public void getDamage2b(int no2, string parts, Vector3 pos, Vector3 forward, float attackpower, float damage) {  // ダメージを受ける  Damage is taken.
+		if (isExit)  return;
+
+		// やられた側の処理
+		if (timer3 > 0) return;
+
+		timer3 = 0.5f;
+		damage = 1.3f * damage;
+
+		if (Main.BloodOk) {
+			playSound(main.SoundEffect7);
+			GameObject prefab2 = (GameObject)GameObject.Instantiate(BloodEffect, pos, Quaternion.identity);  //splash
+			Destroy(prefab2,3.0f);
+		}
+
+		// すでに死んでるか寝ているとき
+		if (isDead || isRagDoll) {
+			if (no2 == 2) Main.Characters[no2].emotion += 1;
+            if (playerHipmaster.GetComponent<Rigidbody>())
+                playerHipmaster.GetComponent<Rigidbody>().AddForce (forward * attackpower + Vector3.up * attackpower, ForceMode.Impulse);
+            if (playerTorso.GetComponent<Rigidbody>())
+                playerTorso.GetComponent<Rigidbody>().AddForce(forward * attackpower + Vector3.up * attackpower, ForceMode.Impulse);
+			return;
+		}
+
+		if (parts.IndexOf("Head") >= 0 || parts.IndexOf("Neck") >= 0) {   // 首と頭なら致命傷
+			damage *= 2;
+		} else if (parts.IndexOf("Torso") >= 0 || parts.IndexOf("Hips") >= 0 || parts.IndexOf("Spine") >= 0 || parts.IndexOf("HipMaster") >= 0) {// 胴体なら少し致命傷
+			damage *= 1.5f;
+			attackpower *= 2;
+		}
+
+		if (type >= 50) {  // for zombie live
+			playSound(main.SoundEffect6);
+			hp -= damage;
+			emotion -= 30;
+			if (hp <= 0) {
+				if (no2 == playerNo) {
+					Main.Characters[no2].zombieKillCount++;
+					main.Environment.zombieKillerCount++;
+					if (main.Environment.zombieKillerCount >= 10)
+						main.SetMissionComplete (7);
+					if (main.Environment.zombieKillerCount >= 100)
+						main.SetMissionComplete (8); 
+					if (main.Environment.zombieKillerCount >= 200)
+						main.SetMissionComplete (9);
+					main.SetMissionComplete (6);
+				}
+				if (no2 != playerNo && type == 0)  // 生徒が殺した
+					main.SetMissionComplete (10);
+				pointText ("Killed", Color.red);
+				kill(forward, attackpower, 0);
+				Main.Characters[no2].emotion += 10;
+				if (CharNo == playerNo) {
+					Main.isGameOver = true;
+					main.playBGM (main.SoundEffect21);
+				}
+			} else {
+                pointText ("-" + damage + "hp", Color.red);
+                if (!isCrouch)  {
+                    anim.SetTrigger("damage");
+                }
+                Main.Characters[no2].emotion += 3;
+                isCrouch = true;
+                anim.SetBool("ZomCrawl", true);
+                anim.SetBool("ZomWalk", false);
+			}
+		} else {
+			killedVoice(CharNo);
+			hp -= damage;
+			emotion -= 30;
+			if (hp <= 0) {
+				pointText ("Killed", Color.red);
+				kill(forward, attackpower, 0);
+				Main.Characters[no2].emotion += 10;
+				if (CharNo == playerNo) {
+					Main.isGameOver = true;
+					main.playBGM (main.SoundEffect21);
+				}
+				if (type >= 1 && type <= 4)
+					Main.teacherKillCount++;
+				if (main.isZombie == false && no2 == playerNo)
+					Main.humanKillerCount++;
+			} else {
+				if (sleep) {
+					restoreRagDoll(CharNo, true, true);
+					sleep = false;
+				}
+                pointText ("-" + damage + "hp", Color.red);
+                anim.SetTrigger("damage");
+                Main.Characters[no2].emotion += 3;
+				if (Main.English)
+					showTalkText ("Ouch!");
+				else
+					showTalkText ("痛い");
+				if (state != 2) {
+					state=2;
+					newGoal();
+				}
+			}
+		}
+	}
+
+    
+}//class
+
+}//namespace
