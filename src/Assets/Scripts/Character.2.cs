@@ -115,7 +115,7 @@ namespace Yandere
         }
         //-----------------------------------------------------
         // 新しい行動を目標を指定してセットする
-        public void newGoal0(int state0, GameObject goal0)
+        public void newGoal0(int state0, GameObject goal0 = null)
         {
             if (isDead || isExit ) { return; }                                  // ステータスが死んでいる場合は何もしない
             if (playerNo == CharNo && Main.Auto == false) { return; }           // プレイヤーがAI操作していない場合は

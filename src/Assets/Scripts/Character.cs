@@ -327,5 +327,15 @@ namespace Yandere {
 				}
 			}
 		}
+
+		// 胴体(2つ目の持ち物): カバン・スキー・盾は右手と同じ位置、他は胴体に付ける
+		public void itemEquipTorso(GameObject ob) {
+			if (ob.name == "bag" || ob.name == "Ski" || ob.name == "shield") { itemEquipRightHand(ob, playerRightHand); return; }
+			if (ob.GetComponent<Rigidbody>()) ob.GetComponent<Rigidbody>().isKinematic = true;
+			if (ob.name == "Anbumask") UpdateStatusName();
+			ob.transform.SetParent(playerTorso.transform);
+			ob.transform.localPosition = Vector3.zero;
+			ob.transform.localRotation = Quaternion.identity;
+		}
 	}
 }

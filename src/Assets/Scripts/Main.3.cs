@@ -298,7 +298,7 @@ namespace Yandere
                 GameObject.Find("/Canvas/Mission/Text").GetComponent<Text>().text = "達成報酬は職員室で校長より受け取れます";
             }
 
-            Main.SetActive(canvas, "Mission", true);
+            SetActive(canvas, "Mission", true);
             GameObject ins = GameObject.Find("/Canvas/Mission/ScrollView/Content");
             for (int a = 0; a < missionJ.Length; a += 3)
             {

@@ -299,6 +299,7 @@ namespace Yandere{
 		public chair lastSittingChair;
 		public GameObject myDesk;
 		public GameObject myChair;
+		public GameObject ob1;
 		public bool isArmBand;
 		public int HandShakeNo;
 		public Vector3 RightHandPos;
@@ -327,11 +328,6 @@ namespace Yandere{
 		GameObject way3;
 		GameObject principalDesk;
 		public int stackPoint;
-		public struct stateInfo{
-			public string stateName;
-			public Vector3 goalPos;
-			public Quaternion goalRot;
-		}
 		stateInfo[] stateStack;
 		GameObject drink, drink2, drink3;
 		GameObject shop;

@@ -972,11 +972,11 @@ namespace Yandere {
                         }
                         if (main.buttonA()) {
                             playSound(main.SoundEffect23);
-                            main.incinerator.sw = 1;
+                            main.incinerator.DoorCommand = 1;
                         }
                         if (main.buttonX()) {
                             playSound(main.SoundEffect34);
-                            main.incinerator.sw = 3;
+                            main.incinerator.DoorCommand = 3;
                         }
                         return;
                     } else if (main.incinerator.state == 0) {
@@ -987,11 +987,11 @@ namespace Yandere {
                         }
                         if (main.buttonA()) {
                             playSound(main.SoundEffect23);
-                            main.incinerator.sw = 2;
+                            main.incinerator.DoorCommand = 2;
                         }
                         if (main.buttonX()) {
                             playSound(main.SoundEffect34);
-                            main.incinerator.sw = 3;
+                            main.incinerator.DoorCommand = 3;
                         }
                         return;
                     }

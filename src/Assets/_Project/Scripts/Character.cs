@@ -42,6 +42,7 @@ namespace Yandere {
 			home2 = 32,
 			zombie2 = 36,
 			sakura = 33,
+			isDead = 100, isNoHumanoid = 101, ToiletEnd = 102,
 			idle = 99
 		}
 		struct stateInfo {

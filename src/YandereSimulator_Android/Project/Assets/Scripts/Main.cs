@@ -80,21 +80,21 @@ namespace Yandere
 							}
 							if (j != this.playerNo)
 							{
-								if (this.Characters[j].sex == 0)
+								if (Characters[j].sex == 0)
 								{
-									this.Characters[j].fname = this.nameNo[2 * j];
-									this.Characters[j].lname = this.nameNo[2 * j + 1];
-									this.Characters[j].hairColor = this.hairEyeColor[2 * j];
-									this.Characters[j].eyeColor = this.hairEyeColor[2 * j + 1];
+									Characters[j].fname = this.nameNo[2 * j];
+									Characters[j].lname = this.nameNo[2 * j + 1];
+									Characters[j].hairColor = this.hairEyeColor[2 * j];
+									Characters[j].eyeColor = this.hairEyeColor[2 * j + 1];
 								}
 								else
 								{
-									this.Characters[j].fname = this.nameNo[2 * j];
-									this.Characters[j].hairColor = this.hairEyeColor[2 * j];
-									this.Characters[j].eyeColor = this.hairEyeColor[2 * j + 1];
+									Characters[j].fname = this.nameNo[2 * j];
+									Characters[j].hairColor = this.hairEyeColor[2 * j];
+									Characters[j].eyeColor = this.hairEyeColor[2 * j + 1];
 								}
 							}
-							this.Characters[j].UpdateStatusName();
+							Characters[j].UpdateStatusName();
 
 
 							if (Characters[j].type == 50)
@@ -121,20 +121,20 @@ namespace Yandere
 								Characters[j].sex = 1;
 							}
 
-							setupHair(j, this.Characters[j].hairNo, this.Characters[j].rev, this.Characters[j].hairColor, this.Characters[j].eyeColor, this.Characters[j].megane, this.Characters[j].cosNo);
+							setupHair(j, Characters[j].hairNo, Characters[j].rev, Characters[j].hairColor, Characters[j].eyeColor, Characters[j].megane, Characters[j].cosNo);
 
 							if (Characters[j].type == 0 && j != playerNo && !Characters[j].isDead && !Characters[j].isExit)
 							{
 								GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load("bag"), Vector3.zero, Quaternion.identity) as GameObject;
 								gameObject.name = gameObject.name.Replace("(Clone)", string.Empty);
-								if (this.Characters[j].playerTorso == null)
+								if (Characters[j].playerTorso == null)
 								{
-									this.Characters[j].setupNPC(j, true);
+									Characters[j].setupNPC(j, true);
 								}
-								this.Characters[j].itemEquipTorso(gameObject);
-								this.Characters[j].isItemHave2 = 14;
-								this.Characters[j].holdItem2 = gameObject;
-								this.Characters[j].myBag = gameObject;
+								Characters[j].itemEquipTorso(gameObject);
+								Characters[j].isItemHave2 = 14;
+								Characters[j].holdItem2 = gameObject;
+								Characters[j].myBag = gameObject;
 							}
 						}
 					}
@@ -645,7 +645,7 @@ namespace Yandere
 		// Token: 0x060004C3 RID: 1219 RVA: 0x00010C94 File Offset: 0x0000EE94
 		public void setAllReputation(int no2, float v)
 		{
-			if (no2 >= this.Characters[0].reputation.Length)
+			if (no2 >= Characters[0].reputation.Length)
 			{
 				return;
 			}
@@ -905,12 +905,12 @@ namespace Yandere
 			{
 				return;
 			}
-			this.startStudy[0] = false;
-			this.startStudy[1] = false;
-			this.startStudy[2] = false;
-			this.startStudy[3] = false;
-			this.startStudy[4] = false;
-			this.startStudy[5] = false;
+			startStudy[0] = false;
+			startStudy[1] = false;
+			startStudy[2] = false;
+			startStudy[3] = false;
+			startStudy[4] = false;
+			startStudy[5] = false;
 			this.state = 14;
 			for (int i = 0; i < CharacterObjects.Count; i++)
 			{
@@ -974,12 +974,12 @@ namespace Yandere
 			{
 				return;
 			}
-			this.startStudy[0] = false;
-			this.startStudy[1] = false;
-			this.startStudy[2] = false;
-			this.startStudy[3] = false;
-			this.startStudy[4] = false;
-			this.startStudy[5] = false;
+			startStudy[0] = false;
+			startStudy[1] = false;
+			startStudy[2] = false;
+			startStudy[3] = false;
+			startStudy[4] = false;
+			startStudy[5] = false;
 			playSound(BellSound);
 			timeSchedule = 8;
 			datetime = 52200;
@@ -990,11 +990,11 @@ namespace Yandere
 				{
 					if (Characters[i].type < 40)
 					{
-						if (this.Characters[i].state != 4)
+						if (Characters[i].state != 4)
 						{
-							if (this.Characters[i].state != 3)
+							if (Characters[i].state != 3)
 							{
-								if (this.Characters[i].state != 1)
+								if (Characters[i].state != 1)
 								{
 									if (Auto == false && i == playerNo && Vector3.Distance(CharacterObjects[i].transform.position, getMyDesk(i).transform.position) <= 2f)
 									{
@@ -1112,12 +1112,12 @@ namespace Yandere
 			{
 				Characters[2].showMessage("これより身体測定が行われます");
 			}
-			this.startStudy[0] = false;
-			this.startStudy[1] = false;
-			this.startStudy[2] = false;
-			this.startStudy[3] = false;
-			this.startStudy[4] = false;
-			this.startStudy[5] = false;
+			startStudy[0] = false;
+			startStudy[1] = false;
+			startStudy[2] = false;
+			startStudy[3] = false;
+			startStudy[4] = false;
+			startStudy[5] = false;
 			playSound(BellSound);
 			state = 31;
 			for (int i = 0; i < CharacterObjects.Count; i++)
@@ -1134,7 +1134,7 @@ namespace Yandere
 								{
 									if (Characters[i].state != 1)
 									{
-										this.Characters[i].newGoal0(this.state);
+										Characters[i].newGoal0(this.state);
 									}
 								}
 							}
@@ -1171,17 +1171,17 @@ namespace Yandere
 			{
 				if (!(CharacterObjects[i] == null))
 				{
-					if (this.Characters[i].type < 40)
+					if (Characters[i].type < 40)
 					{
-						if (this.Characters[i].type != 2)
+						if (Characters[i].type != 2)
 						{
-							if (this.Characters[i].state != 4)
+							if (Characters[i].state != 4)
 							{
-								if (this.Characters[i].state != 3)
+								if (Characters[i].state != 3)
 								{
-									if (this.Characters[i].state != 1)
+									if (Characters[i].state != 1)
 									{
-										this.Characters[i].newGoal0(this.state);
+										Characters[i].newGoal0(this.state);
 									}
 								}
 							}
@@ -1216,12 +1216,12 @@ namespace Yandere
 				this.physicalMeasure();
 				return;
 			}
-			this.startStudy[0] = false;
-			this.startStudy[1] = false;
-			this.startStudy[2] = false;
-			this.startStudy[3] = false;
-			this.startStudy[4] = false;
-			this.startStudy[5] = false;
+			startStudy[0] = false;
+			startStudy[1] = false;
+			startStudy[2] = false;
+			startStudy[3] = false;
+			startStudy[4] = false;
+			startStudy[5] = false;
 			playSound(BellSound);
 			int num = UnityEngine.Random.Range(0, 6);
 			int num2 = UnityEngine.Random.Range(1, 6);
@@ -1243,24 +1243,24 @@ namespace Yandere
 			{
 				if (!(CharacterObjects[i] == null))
 				{
-					if (this.Characters[i].type < 40)
+					if (Characters[i].type < 40)
 					{
-						if (this.Characters[i].state != 3)
+						if (Characters[i].state != 3)
 						{
-							if (this.Characters[i].state != 4)
+							if (Characters[i].state != 4)
 							{
-								if (this.Characters[i].state != 1)
+								if (Characters[i].state != 1)
 								{
-									if (this.Characters[i].type == 0 && num + 1 == this.getMyClassNo(i))
+									if (Characters[i].type == 0 && num + 1 == this.getMyClassNo(i))
 									{
 										continue;
 									}
-									if (this.Characters[i].type == 1 && num + 1 == this.getMyClassNo(i))
+									if (Characters[i].type == 1 && num + 1 == this.getMyClassNo(i))
 									{
 										continue;
 									}
-									this.Characters[i].taikuNo = 0;
-										this.Characters[i].newGoal0(this.state, this.getMyDesk(i));
+									Characters[i].taikuNo = 0;
+										Characters[i].newGoal0(this.state, this.getMyDesk(i));
 								}
 							}
 						}

@@ -60,13 +60,13 @@ namespace Yandere {
 
 			if (isExit) {
 				if (holdItem != null) {
-					ItemDrop(holdItem);
+					ItemDrop();
 					isItemHave = -1;
 					holdItem = null;
 				}
 
 				if (holdItem2 != null) {
-					ItemDrop(holdItem2);
+					ItemDrop2();
 					isItemHave2 = -1;
 					holdItem2 = null;
 				}

@@ -1,0 +1,6 @@
+namespace Yandere {
+	// Main.state
+	public enum State {
+		NIGHT = -1
+	}
+}

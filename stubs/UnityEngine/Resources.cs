@@ -1,0 +1,75 @@
+// Stand-in for Unity's Resources folder and TextAsset. There is no Resources folder of the game's art, so
+// Resources.Load answers, for a path:
+//  - "<path>.txt" found in a Resources folder beside the program: a TextAsset with that text;
+//  - "<path>.prefab" found there: a blank placeholder prefab whose lines list its named parts, one a line,
+//    as "part/path: Component, Component" ("/" for the root), the components given by their class names;
+//  - else a blank placeholder GameObject named after the path.
+// The Resources folders are copied beside the program by the projects (stubs/Resources and src/Resources).
+// Assets are outside the scene: they get no messages until instantiated. It holds no game knowledge.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+
+namespace UnityEngine
+{
+	public class TextAsset : Object
+	{
+		public string text { get; internal set; }
+	}
+
+	public static class Resources
+	{
+		internal static Dictionary<string, Object> loaded = new Dictionary<string, Object>();
+
+		public static Object Load(string path)
+		{
+			Object o;
+			if (loaded.TryGetValue(path, out o)) return o;
+			string file = Path.Combine(AppContext.BaseDirectory, "Resources", path);
+			if (File.Exists(file + ".txt")) {
+				TextAsset t = new TextAsset();
+				t.text = File.ReadAllText(file + ".txt");
+				o = t;
+			} else if (File.Exists(file + ".prefab")) {
+				o = Prefab(Path.GetFileName(path), File.ReadAllLines(file + ".prefab"));
+			} else {
+				GameObject go = new GameObject(Path.GetFileName(path), false);
+				go.placeholder = true;
+				o = go;
+			}
+			o.name = Path.GetFileName(path);
+			loaded[path] = o;
+			return o;
+		}
+
+		public static void UnloadUnusedAssets() { }
+
+		static GameObject Prefab(string name, string[] lines)
+		{
+			GameObject root = new GameObject(name, false);
+			foreach (string line in lines) {
+				if (line.Trim().Length == 0 || line.StartsWith("#")) continue;
+				int colon = line.IndexOf(':');
+				string part = (colon < 0 ? line : line.Substring(0, colon)).Trim();
+				Transform t = part == "/" ? root.transform : root.transform.Find(part, true);
+				t.gameObject.placeholder = false;
+				if (colon < 0) continue;
+				foreach (string c in line.Substring(colon + 1).Split(',')) {
+					if (c.Trim().Length > 0) t.gameObject.AddComponent(ComponentType(c.Trim()));
+				}
+			}
+			return root;
+		}
+
+		static Type ComponentType(string name)
+		{
+			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies()) {
+				foreach (Type t in a.GetTypes()) {
+					if (t.Name == name && typeof(Component).IsAssignableFrom(t)) return t;
+				}
+			}
+			throw new ArgumentException("No component class " + name);
+		}
+	}
+}
