@@ -106,6 +106,7 @@ namespace UnityEngine
 		internal override void DestroyNow()
 		{
 			base.DestroyNow();
+			EngineLoop.Unregister(this);
 			if (_gameObject != null) _gameObject.components.Remove(this);
 		}
 	}
@@ -176,13 +177,14 @@ namespace UnityEngine
 			else EngineLoop.Deactivated(this);
 		}
 
-		// Unity's GetComponent: the first component of the type; a placeholder gets a blank one on first ask.
+		// Unity's GetComponent: the first component of the type. A placeholder gets a blank engine component
+		// (one of this stand-in's own classes) on first ask; the game's own components are never made up.
 		public Component GetComponent(Type type)
 		{
 			foreach (Component c in components) {
 				if (!c.destroyed && type.IsInstanceOfType(c)) return c;
 			}
-			if (placeholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract) return AddComponent(type);
+			if (placeholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && type.Assembly == typeof(GameObject).Assembly) return AddComponent(type);
 			return null;
 		}
 		public T GetComponent<T>()
@@ -225,6 +227,7 @@ namespace UnityEngine
 			Component c = (Component)Activator.CreateInstance(type);
 			c._gameObject = this;
 			components.Add(c);
+			if (inScene) EngineLoop.Register(c);
 			if (c is MonoBehaviour && activeInHierarchy) EngineLoop.AwakeOne((MonoBehaviour)c);
 			return c;
 		}
@@ -291,6 +294,7 @@ namespace UnityEngine
 				Component cc = (Component)c.CloneComponent();
 				cc._gameObject = copy;
 				copy.components.Add(cc);
+				EngineLoop.Register(cc);
 				map[c] = cc;
 			}
 			foreach (Transform child in transform.children.ToArray()) child.gameObject.CloneTree(copy.transform, map);
@@ -332,7 +336,7 @@ namespace UnityEngine
 		internal override void DestroyNow()
 		{
 			foreach (Transform child in transform.children.ToArray()) child.gameObject.DestroyNow();
-			foreach (Component c in components.ToArray()) c.destroyed = true;
+			foreach (Component c in components.ToArray()) { c.destroyed = true; EngineLoop.Unregister(c); }
 			destroyed = true;
 			if (transform.parent != null) transform.parent.children.Remove(transform);
 			EngineLoop.objects.Remove(this);

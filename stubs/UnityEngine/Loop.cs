@@ -49,6 +49,8 @@ namespace UnityEngine
 	public static class EngineLoop
 	{
 		internal static List<GameObject> objects = new List<GameObject>();
+		internal static List<Component> components = new List<Component>();
+		static List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		static List<Coroutine> coroutines = new List<Coroutine>();
 		static List<KeyValuePair<float, Object>> toDestroy = new List<KeyValuePair<float, Object>>();
 		static List<Invocation> invokes = new List<Invocation>();
@@ -67,7 +69,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach (GameObject go in objects.ToArray()) go.DestroyNow();
-			objects.Clear(); coroutines.Clear(); toDestroy.Clear(); invokes.Clear(); exceptions.Clear(); log.Clear();
+			objects.Clear(); components.Clear(); behaviours.Clear(); coroutines.Clear(); toDestroy.Clear(); invokes.Clear(); exceptions.Clear(); log.Clear();
 			Time.time = 0f; fixedTime = 0f; frameCount = 0; Time.inFixed = false;
 			Time.fixedDeltaTime = 0.02f; Time.frameDelta = 1f / 60f;
 			Random.InitState(0);
@@ -131,12 +133,8 @@ namespace UnityEngine
 		static List<MonoBehaviour> Behaviours()
 		{
 			List<MonoBehaviour> list = new List<MonoBehaviour>();
-			foreach (GameObject go in objects.ToArray()) {
-				if (!go.activeInHierarchy) continue;
-				foreach (Component c in go.components) {
-					MonoBehaviour b = c as MonoBehaviour;
-					if (b != null && b.enabled && !b.destroyed && b.awoken) list.Add(b);
-				}
+			foreach (MonoBehaviour b in behaviours) {
+				if (b.enabled && !b.destroyed && b.awoken && b.gameObject.activeInHierarchy) list.Add(b);
 			}
 			return list;
 		}
@@ -149,6 +147,17 @@ namespace UnityEngine
 				object r = Call(b, "Start");
 				if (r is IEnumerator) Start(b, (IEnumerator)r);
 			}
+		}
+
+		internal static void Register(Component c)
+		{
+			components.Add(c);
+			if (c is MonoBehaviour) behaviours.Add((MonoBehaviour)c);
+		}
+		internal static void Unregister(Component c)
+		{
+			components.Remove(c);
+			if (c is MonoBehaviour) behaviours.Remove((MonoBehaviour)c);
 		}
 
 		internal static void AwakeOne(MonoBehaviour b)
@@ -175,18 +184,20 @@ namespace UnityEngine
 			}
 		}
 
-		static Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+		static Dictionary<Type, Dictionary<string, MethodInfo>> methods = new Dictionary<Type, Dictionary<string, MethodInfo>>();
 		static MethodInfo Method(Type type, string name, int args)
 		{
-			string key = type.FullName + ":" + name + ":" + args;
+			Dictionary<string, MethodInfo> known;
+			if (!methods.TryGetValue(type, out known)) methods[type] = known = new Dictionary<string, MethodInfo>();
+			string key = args == 0 ? name : name + args;
 			MethodInfo m;
-			if (methods.TryGetValue(key, out m)) return m;
+			if (known.TryGetValue(key, out m)) return m;
 			for (Type t = type; t != null && m == null; t = t.BaseType) {
 				foreach (MethodInfo mi in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
 					if (mi.Name == name && mi.GetParameters().Length == args) { m = mi; break; }
 				}
 			}
-			methods[key] = m;
+			known[key] = m;
 			return m;
 		}
 

@@ -25,14 +25,11 @@ namespace UnityEngine
 		// One fixed step of the bodies: velocity (slowed by drag, as Unity does) moves each free body.
 		internal static void Step(float dt)
 		{
-			foreach (GameObject go in EngineLoop.objects.ToArray()) {
-				if (!go.activeInHierarchy) continue;
-				foreach (Component c in go.components.ToArray()) {
-					Rigidbody rb = c as Rigidbody;
-					if (rb == null || rb.destroyed || rb.isKinematic) continue;
-					rb.velocity = rb.velocity * Math.Max(0f, 1f - rb.drag * dt);
-					rb.transform.position = rb.transform.position + rb.velocity * dt;
-				}
+			foreach (Component c in EngineLoop.components.ToArray()) {
+				Rigidbody rb = c as Rigidbody;
+				if (rb == null || rb.destroyed || rb.isKinematic || rb.velocity == Vector3.zero || !rb.gameObject.activeInHierarchy) continue;
+				rb.velocity = rb.velocity * Math.Max(0f, 1f - rb.drag * dt);
+				rb.transform.position = rb.transform.position + rb.velocity * dt;
 			}
 		}
 	}

@@ -146,10 +146,9 @@ namespace UnityEngine
 		// The first enabled camera on an active object tagged "MainCamera", as Unity answers; null if none.
 		public static Camera main {
 			get {
-				foreach (GameObject go in EngineLoop.objects.ToArray()) {
-					if (go.tag != "MainCamera" || !go.activeInHierarchy) continue;
-					Camera c = go.GetComponent<Camera>();
-					if (c != null && c.enabled) return c;
+				foreach (Component o in EngineLoop.components) {
+					Camera c = o as Camera;
+					if (c != null && c.enabled && c.tag == "MainCamera" && c.gameObject.activeInHierarchy) return c;
 				}
 				return null;
 			}

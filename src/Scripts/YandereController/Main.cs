@@ -84,7 +84,7 @@ namespace Yandere
             }
 
             // 初期化後、閉じる ***********************
-            SetActive(canvas,"Setupmenu",false);
+            SetActive(canvas,"SetupMenu",false);
             SetActive(canvas,"Move",false);
 
         }

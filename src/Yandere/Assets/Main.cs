@@ -117,11 +117,11 @@ namespace Yandere
                 }
                 if (Characters[i].type <= 4)
                 {
-                    state = 7;
+                    Characters[i].state = 7;
                 }
                 else
                 {
-                    state = 0;
+                    Characters[i].state = 0;
                 }
                 Characters[i].newGoal();
             }
