@@ -6,15 +6,6 @@ using Yandere;
 
 public class ChatAdsTests
 {
-	static Main Play()
-	{
-		Main main = Game.Start();
-		while (!main.loadComplete) EngineLoop.Frame();
-		Click("TopMenu/Button1");
-		EngineLoop.Frames(2);
-		return main;
-	}
-
 	// An NPC tick that a plain day already throws (setReputation on a character without reputation) is not this job's.
 	static void NoOtherExceptions() { Assert.All(EngineLoop.exceptions, e => Assert.Contains("setReputation", e.StackTrace)); }
 
@@ -26,7 +17,10 @@ public class ChatAdsTests
 	{
 		using (ChatServer server = new ChatServer()) {
 			System.Environment.SetEnvironmentVariable("WWW_HOST_MAP", "game-share.example=127.0.0.1:" + server.Port);
-			Main main = Play();
+			Main main = Game.Start();
+			while (!main.loadComplete) EngineLoop.Frame();
+			Click("TopMenu/Button1");
+			EngineLoop.Frames(2);
 			string me = "Me:" + main.Environment.uniqueStr;
 			Text chat = Ui("Chat/Text").GetComponent<Text>();
 
