@@ -471,7 +471,7 @@ namespace Yandere
                 Fukidasi.SetActive(false);
                 Baloon.SetActive(true);
                 Baloon.transform.position = playerHead.transform.position + Vector3.up * 0.25f + transform.forward * 0.25f;
-                mirrorCamera = GameObject.Find("School/Toilet/MirrorCamera");
+                mirrorCamera = GameObject.Find("School/Toilet").transform.Find("MirrorCamera").gameObject;
                 mirrorCamera.SetActive(false);
                 controller.enabled = true;
 

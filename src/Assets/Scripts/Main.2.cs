@@ -973,7 +973,7 @@ namespace Yandere
                     else
                     {
                         Environment.chatOnOff = true;
-                        GameObject.Find("/Canvas/Game/Button8").SetActive(true);
+                        GameObject.Find("/Canvas/Game").transform.Find("Button8").gameObject.SetActive(true);
                     }
                     envSave();
                 }

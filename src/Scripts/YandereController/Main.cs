@@ -97,9 +97,9 @@ namespace Yandere
             
             if(GameObject.Find("/Canvas/Game")) {                                      
                 if(Environment.chatOnOff == true){ 
-                    GameObject.Find("/Canvas/Game/Button8").SetActive(true);
+                    GameObject.Find("/Canvas/Game").transform.Find("Button8").gameObject.SetActive(true);
                 } else {
-                    GameObject.Find("/Canvas/Game/Button8").SetActive(false);
+                    GameObject.Find("/Canvas/Game").transform.Find("Button8").gameObject.SetActive(false);
                 }       
             }
 
