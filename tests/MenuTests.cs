@@ -28,13 +28,13 @@ public class MenuTests
 
 	static bool Shown(string panel) { return Ui(panel).gameObject.activeSelf; }
 
-	// Clicks the setup button round its whole cycle: each click shows the next label of the cycle.
+	// Clicks the setup button once round its cycle (back to the setting it had): each click shows the next label.
 	static void Cycle(int b, params string[] labels)
 	{
 		Click("SetupMenu/Button" + b);
 		int i = Array.IndexOf(labels, Label("SetupMenu/Button" + b + "/Text"));
 		Assert.True(i >= 0, Label("SetupMenu/Button" + b + "/Text"));
-		for (int k = 1; k <= labels.Length; k++) {
+		for (int k = 1; k < labels.Length; k++) {
 			Click("SetupMenu/Button" + b);
 			Assert.Equal(labels[(i + k) % labels.Length], Label("SetupMenu/Button" + b + "/Text"));
 		}
@@ -200,5 +200,205 @@ public class MenuTests
 		Click("SetupMenu/Button40");
 		Assert.NotNull(SaveData.GetClass<PlayerData>("p2", null));
 		Assert.Empty(EngineLoop.exceptions);
+	}
+
+	[Fact]
+	public void M8_GameHud_SetupDialogMissionsAndWindows()
+	{
+		System.Environment.SetEnvironmentVariable("WWW_HOST_MAP", "game-share.example=127.0.0.1:9");
+		Main main = Started();
+		Click("TopMenu/Button1");
+		foreach (var w in new[] { (1, "SetupMenu"), (4, "Mission"), (7, "SmartPhone"), (10, "Move") }) {
+			Click("Game/Button" + w.Item1);
+			Assert.True(Shown(w.Item2) && Main.pause, w.Item2);
+			Click("Game/Button" + w.Item1);
+			Assert.False(Shown(w.Item2) || Main.pause, w.Item2);
+		}
+		Click("Game/Button4");
+		Click("Mission/Button1");
+		Assert.False(Shown("Mission") || Main.pause);
+
+		// back to the top menu through the dialog: no, then yes (the scene is loaded again)
+		Click("Game/Button2");
+		Assert.True(Shown("Kakunin") && Main.pause);
+		Assert.Equal("Are you sure?\ngo back to TopMenu?", Label("Kakunin/Text"));
+		Click("Kakunin/Button2");
+		Assert.False(Shown("Kakunin") || Main.pause);
+		int loads = UnityEngine.SceneManagement.SceneManager.loads;
+		Click("Game/Button2");
+		Click("Kakunin/Button1");
+		Assert.Equal(loads + 1, UnityEngine.SceneManagement.SceneManager.loads);
+
+		// wash clothes, help hint
+		GameObject player = Main.CharacterObjects[2];
+		iRobi.UVPaint.Create(player, Vector3.zero, Quaternion.identity, null, null);
+		Click("Game/Button5");
+		Assert.Equal(0, iRobi.UVPaint.Count(player));
+		Ui("Game/Message").GetComponent<Text>().text = "";
+		Click("Game/Button6");
+		Assert.NotEqual("", Label("Game/Message"));
+
+		// chat and ghosts
+		main.Environment.chatUserName = "Ayano";
+		Click("Game/Button8");
+		Assert.True(Shown("Chat"));
+		Assert.Equal("Ayano", main.ChatNameField.text);
+		Click("Chat/Button (1)");
+		Assert.False(Shown("Chat"));
+		Click("Game/Button9");
+		Assert.True(Shown("Ghost"));
+		Assert.All(main.netGhost.Take(main.Environment.ghostMax), g => Assert.True(g != null));
+		Click("Ghost/Button (2)");
+		Assert.False(Shown("Ghost"));
+		System.Environment.SetEnvironmentVariable("WWW_HOST_MAP", null);
+		Assert.Empty(EngineLoop.exceptions);
+	}
+
+	[Fact]
+	public void M9_MoveMenu_WarpsTimeAndWeather()
+	{
+		Main main = Started();
+		Click("TopMenu/Button1");
+		Transform player = Main.CharacterObjects[2].transform;
+		var warps = new[] { (2, Main.studentChair[2]), (3, GameObject.Find("/WayPoint/way")), (4, GameObject.Find("/WayPoint/way2")),
+			(5, GameObject.Find("/WayPoint/pool")), (22, GameObject.Find("/School/shop2")), (24, GameObject.Find("/WayPoint/SpawnP")),
+			(27, GameObject.Find("/WayPoint/home")), (32, GameObject.Find("/WayPoint/game")), (33, GameObject.Find("/WayPoint/karate")),
+			(34, GameObject.Find("/WayPoint/dress")), (35, GameObject.Find("/WayPoint/teachers")), (41, GameObject.Find("/WayPoint/Gym1")),
+			(47, GameObject.Find("/WayPoint/Cafe")), (48, GameObject.Find("/WayPoint/nurse4")), (50, GameObject.Find("WayPoint/Sea")),
+			(51, GameObject.Find("liftStart")), (56, GameObject.Find("WayPoint/Fire")) };
+		foreach (var w in warps) {
+			w.Item2.transform.position = new Vector3(w.Item1 * 3f, 0f, 100f);
+			Click("Game/Button10");
+			Click("Move/Button" + w.Item1);
+			Assert.True(Vector3.Distance(w.Item2.transform.position, player.position) < 0.5f, "warp " + w.Item1);
+			Assert.False(Shown("Move") || Main.pause);
+		}
+
+		float t = main.datetime;
+		Click("Move/Button16");
+		Assert.InRange(main.datetime - t, 3600f, 3700f);
+		Click("Move/Button49");
+		Assert.InRange(main.datetime - t, 0f, 100f);
+		Click("Move/Button28");
+		Assert.Equal(16, main.state);
+		Click("Move/Button29");
+		Assert.Equal(15, main.state);
+		Click("Move/Button30");
+		Assert.Equal(13, main.state);
+		int day = main.day;
+		Click("Move/Button19");
+		Assert.Equal(day + 1, main.day);
+		Assert.InRange(main.datetime, 25200f, 25300f);
+
+		// weather: thunderstorm, rain, sun shower, sunny
+		Click("Move/Button53");
+		Assert.True(main.whether == 1 && main.whether1 != null && main.whether2 != null);
+		Click("Move/Button54");
+		Assert.True(main.whether == 1 && main.whether1 != null && main.whether2 == null);
+		Click("Move/Button55");
+		Assert.True(main.whether == 0 && main.whether1 != null);
+		Click("Move/Button52");
+		Assert.True(main.whether == 0 && main.whether1 == null && main.whether2 == null);
+		Assert.Empty(EngineLoop.exceptions);
+	}
+
+	[Fact]
+	public void M10_SmartPhone_ContactsCallTimelineDelete()
+	{
+		Main main = Started();
+		Click("TopMenu/Button1");
+		main.Environment.email[5] = 1;
+		main.Environment.email[9] = 1;
+		Transform view = Ui("SmartPhone/ScrollView/Content");
+		Click("Game/Button7");
+		Click("SmartPhone/Button2");
+		Assert.Equal(2, view.childCount);
+		Assert.Contains(" Class1 #6 ", view.GetChild(0).GetComponentInChildren<Text>().text);
+
+		// calling a free contact: she comes (state 21); a busy one says sorry
+		Character c5 = Main.Characters[5];
+		c5.state = 0;
+		view.GetChild(0).GetComponentsInChildren<Button>()[0].onClick.Invoke();
+		EngineLoop.Frames(2);
+		Assert.Equal(21, c5.state);
+		Assert.Equal(2, c5.reportNo);
+		Assert.EndsWith("\"I'm comming\"", Label("Game/Message"));
+		Assert.False(Shown("SmartPhone") || Main.pause);
+		Main.Characters[9].state = 12;
+		Click("Game/Button7");
+		Click("SmartPhone/Button2");
+		view.GetChild(1).GetComponentsInChildren<Button>()[0].onClick.Invoke();
+		EngineLoop.Frames(2);
+		Assert.EndsWith("\"I'm sorry,I'm busy\"", Label("Game/Message"));
+
+		// timelines: the contact's and the player's own
+		Click("Game/Button7");
+		Click("SmartPhone/Button2");
+		view.GetChild(0).GetComponentsInChildren<Button>()[1].onClick.Invoke();
+		EngineLoop.Frames(2);
+		Assert.EndsWith(" timeline", view.GetChild(0).GetComponentInChildren<Text>().text);
+		Assert.StartsWith("I'm comming to:", view.GetChild(1).GetComponentInChildren<Text>().text);
+		Click("SmartPhone/Button3");
+		Assert.Equal(3, view.childCount);
+		Assert.StartsWith("Come here to:", view.GetChild(1).GetComponentInChildren<Text>().text);
+
+		// deleting a contact: gone from the list and the saved settings
+		Click("SmartPhone/Button2");
+		view.GetChild(0).GetComponentsInChildren<Button>()[2].onClick.Invoke();
+		EngineLoop.Frames(2);
+		Assert.Equal(1, view.childCount);
+		Assert.Equal(0, SaveData.GetClass<envData>("env1", null).email[5]);
+		Click("SmartPhone/Button1");
+		Assert.False(Shown("SmartPhone"));
+		Assert.Empty(EngineLoop.exceptions);
+	}
+
+	[Fact]
+	public void M11_LockItems_UnlockedPutOnLockedAsksForAd()
+	{
+		Main main = Started();
+		Character p = Main.Characters[2];
+		Assert.Equal(0, main.Environment.lockItem[0]);
+		Click("TopMenu/ScrollView/Content/NekoMimi01/Button");
+		Assert.True(Shown("Kakunin"));
+		Assert.Equal("You can get the item\nif you watch a ad video", Label("Kakunin/Text"));
+		Assert.Equal(0, p.nekoMimi);
+		Click("Kakunin/Button1");
+		Assert.False(Shown("Kakunin"));
+		Assert.Equal(0, main.Environment.lockItem[0]);
+
+		main.Environment.lockItem[0] = 1;
+		Click("TopMenu/ScrollView/Content/NekoMimi01/Button");
+		Assert.Equal(1, p.nekoMimi);
+		Assert.NotNull(Deep(p.transform, "Neko01"));
+		Click("TopMenu/ScrollView/Content/NekoMimi01/Button");
+		Assert.Equal(0, p.nekoMimi);
+		Assert.Null(Deep(p.transform, "Neko01"));
+		Assert.Empty(EngineLoop.exceptions);
+	}
+
+	[Fact]
+	public void M14_Languages_LabelsAndNames()
+	{
+		var langs = new[] {
+			(SystemLanguage.English, "<< Costume", "Lunch Time", "Return to Game"),
+			(SystemLanguage.Japanese, "<< 服装", "昼休み", "ゲームに戻る"),
+			(SystemLanguage.Spanish, "<< Ropa", "Hora del almuerzo", "Volver al juego") };
+		string[] names = new string[3];
+		try {
+			for (int i = 0; i < langs.Length; i++) {
+				Application.systemLanguage = langs[i].Item1;
+				Started();
+				Assert.Equal(langs[i].Item2, Label("TopMenu/Button4/Text"));
+				Assert.Equal(langs[i].Item3, Label("Move/Button28/Text"));
+				Assert.Equal(langs[i].Item4, Label("SetupMenu/Button18/Text"));
+				names[i] = Main.Characters[5].StatusText.text;
+				Assert.Empty(EngineLoop.exceptions);
+			}
+		} finally { Application.systemLanguage = SystemLanguage.English; }
+		Assert.EndsWith("\n(Class1 #6)", names[0]);
+		Assert.EndsWith("(1組#6)", names[1]);
+		Assert.Equal(names[0], names[2]);
+		Assert.NotEqual(names[0].Split('\n')[0], names[1].Split('(')[0]);
 	}
 }
