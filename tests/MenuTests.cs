@@ -159,6 +159,13 @@ public class MenuTests
 		Assert.True(Main.English && !Main.Spanish);
 		Click("Game/Button1");
 		Click("Game/Button1");
+		Click("SetupMenu/Button26");
+		Assert.Equal("VR On", Label("SetupMenu/Button26/Text"));
+		Assert.False(Shown("Game/Joypad"));
+		Assert.Equal(0.5f, Camera.main.rect.width);
+		Click("SetupMenu/Button26");
+		Assert.Equal("VR Off", Label("SetupMenu/Button26/Text"));
+		Assert.True(Shown("Game/Joypad"));
 		bool chat = env.chatOnOff;
 		Click("SetupMenu/Button51");
 		Assert.Equal(!chat, env.chatOnOff);
