@@ -28,6 +28,11 @@ public class SaveTests
 		GameObject.Find("/Canvas").transform.Find(path).GetComponent<Button>().onClick.Invoke();
 	}
 
+	static string MissionRow(int no)
+	{
+		return GameObject.Find("/Canvas").transform.Find("Mission/ScrollView/Content").GetChild(no).Find("Text").GetComponent<Text>().text;
+	}
+
 	static string Message() { return GameObject.Find("/Canvas/Game/Message").GetComponent<Text>().text; }
 
 	[Fact]
@@ -65,6 +70,53 @@ public class SaveTests
 		Click("TopMenu/Button16");
 		Assert.Equal(5, main.day);
 		Assert.Equal(7000, Main.Characters[2].money);
+		Assert.Empty(EngineLoop.exceptions);
+	}
+
+	[Fact]
+	public void M13_MissionDoneByThePlayerIsListedPaidAtThePrincipalAndReadBack()
+	{
+		Main main = Play(true);
+		Click("TopMenu/Button1");
+		EngineLoop.Frames(2);
+		Character player = Main.Characters[2];
+		GameObject seat = player.myChair;
+		seat.AddComponent<chair>();
+		GameObject getter = new GameObject("itemGetter");
+		getter.transform.SetParent(player.transform, false);
+		getter.AddComponent<itemGetter>();
+		BoxCollider seatCollider = seat.AddComponent<BoxCollider>();
+		seat.transform.position = new Vector3(-40f, 0f, 40f);
+		player.transform.position = seat.transform.position;
+		for (int i = 0; i < 15 && player.pickupItemObj != seat; i++) {
+			EngineLoop.Send(getter, "OnTriggerStay", seatCollider);
+			EngineLoop.Frame();
+		}
+		main._joypadA.onClicked = true;
+		EngineLoop.Frame();
+		Assert.Equal(1, main.Missions.locked[0]);
+		Assert.Same(main.MissionSound, Camera.main.GetComponents<AudioSource>()[0].lastPlayed);
+		Assert.StartsWith("You achieved #1 mission", Message());
+		Assert.Equal("#1. Sitdown my seat [Get Reward Possible] Reward:$5 5GP", MissionRow(0));
+		Assert.Equal(1, SaveData.GetClass("mis1", new missionData()).locked[0]);
+
+		int money = player.money;
+		Vector3 desk = new Vector3(40f, 0f, 40f);
+		GameObject.Find("/School/TeacherRoom/Chair (6)").transform.position = desk;
+		Character principal = Main.Characters[Main.TeacherStartNo + Main.classMax + 1];
+		for (int i = 0; i < 2; i++) { // the second press finds nothing more to pay
+			player.transform.position = desk;
+			principal.transform.position = desk;
+			main._joypadA.onClicked = true;
+			EngineLoop.Frame();
+		}
+		Assert.Equal(money + 500, player.money);
+		Assert.Equal(5, main.Missions.GP);
+		Assert.Equal(2, main.Missions.locked[0]);
+
+		main = Play(false);
+		Assert.Equal(5, main.Missions.GP);
+		Assert.Equal("#1. Sitdown my seat [Complete] Reward:$5 5GP", MissionRow(0));
 		Assert.Empty(EngineLoop.exceptions);
 	}
 }
