@@ -119,4 +119,20 @@ public class SaveTests
 		Assert.Equal("#1. Sitdown my seat [Complete] Reward:$5 5GP", MissionRow(0));
 		Assert.Empty(EngineLoop.exceptions);
 	}
+
+	[Fact]
+	public void LoadingAnEmptySlotGivesTheDefaults()
+	{
+		Main main = Play(true);
+		main.day = 4;
+		Main.Characters[5].money = 3000;
+		Main.Characters[5].reputation[2] = 80f;
+		Main.Characters[6].lover = 7;
+		Click("TopMenu/Button16");
+		Assert.Equal(0, main.day);
+		Assert.Equal(1000, Main.Characters[5].money);
+		Assert.Equal(0f, Main.Characters[5].reputation[2]);
+		Assert.All(Main.Characters, c => Assert.Equal(-1, c.lover));
+		Assert.Empty(EngineLoop.exceptions);
+	}
 }
