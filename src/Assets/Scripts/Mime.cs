@@ -22,7 +22,7 @@ namespace Yandere {
 		public void Explore () {
 			if (safetyTimer > 0 || exploded) return;
 			exploded = true;
-			TimeBomb.Blast(transform.position, name.StartsWith("Big") ? 6f : 3f, 2);	// 置いたのはプレイヤー
+			TimeBomb.Blast(transform.position);
 			Destroy(gameObject);
 		}
 	}

@@ -6,13 +6,8 @@ namespace Yandere {
 		public Vector3 fw;
 		public int owner;
 		float timer = 16;
-		float damage = 20f;
+		float damage = 20f;		// ピストル
 		bool firstFlag = true;
-
-		void Start () {
-			Character c = Main.Characters[owner];
-			if (c != null && c.holdItem && c.holdItem.name == "M4_Rifle") damage = 40f;	// fire()と同じ
-		}
 
 		void Update () {
 			transform.position += fw * Time.deltaTime * 18;

@@ -17,7 +17,7 @@ namespace Yandere {
 			if (!firstFlag || passThrough(other, owner)) return;
 			firstFlag = false;
 			hitBomb(other);
-			TimeBomb.Blast(transform.position - fw * 0.2f, 3f, owner);
+			TimeBomb.Blast(transform.position - fw * 0.2f);
 			Destroy(gameObject);
 		}
 

@@ -15,23 +15,14 @@ namespace Yandere {
 		public void Explore () {
 			if (exploded) return;
 			exploded = true;
-			Blast(transform.position, name.StartsWith("Big") ? 6f : 3f, 2);	// 置いたのはプレイヤー
+			Blast(transform.position);
 			Destroy(gameObject);
 		}
 
-		// 爆発: 爆風の中のキャラにダメージ (近いほど大きい)
-		public static void Blast (Vector3 pos, float range, int owner) {
+		// 爆発 (bullet.csと同じ)
+		public static void Blast (Vector3 pos) {
 			GameObject clone = (GameObject)Instantiate(Resources.Load("Explosion"), pos, Quaternion.identity);
 			Destroy(clone, 2f);
-			if (Main.Characters == null) return;
-			for (int i = 0; i < Main.Characters.Count; i++) {
-				Character c = Main.Characters[i];
-				if (c == null || c.isExit || c.isMobile) continue;
-				float dist = Vector3.Distance(pos, c.transform.position);
-				if (dist >= range) continue;
-				c.timer3 = 0;
-				c.getDamage2(owner, "Explosion", c.transform.position, (c.transform.position - pos).normalized, 30f, 100f * (1f - dist / range));
-			}
 		}
 	}
 }
