@@ -224,4 +224,183 @@ public class ComponentTests
 		Assert.True(b.transform.position.x > 1f);
 		Assert.Empty(EngineLoop.exceptions);
 	}
+
+	[Fact]
+	public void K8_StrayCatHidesWhenOffAndFollowsThePlayer()
+	{
+		Play();
+		GameObject cat = new GameObject("cat");
+		cat.AddComponent<Animator>(); cat.AddComponent<NavMeshAgent>(); cat.AddComponent<AudioSource>();
+		SkinnedMeshRenderer mesh = Part("cu_cat_mesh", Vector3.zero, cat.transform).gameObject.AddComponent<SkinnedMeshRenderer>();
+		Transform player = Main.CharacterObjects[2].transform;
+		cat.transform.position = player.position + new Vector3(10f, 0f, 0f);
+		StrayCat sc = cat.AddComponent<StrayCat>();
+		EngineLoop.Frames(2);
+		Assert.False(mesh.enabled);	// the cat setting is off at first
+		GameObject.Find("/Canvas").transform.Find("SetupMenu/Button31").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+		EngineLoop.Seconds(3f);
+		Assert.True(mesh.enabled);
+		Assert.Same(player.gameObject, sc.goal);
+		Assert.True(Vector3.Distance(cat.transform.position, player.position) < 9f);
+		NoFault("StrayCat");
+	}
+
+	[Fact]
+	public void K9_ScheduledDeskShowsItsThingsInLessons()
+	{
+		Main main = Play();
+		Transform player = Main.CharacterObjects[2].transform;
+		Vector3 seat = new Vector3(30f, 0f, 30f);
+		player.position = seat;
+		Main.studentChair[2].transform.position = seat;
+		GameObject book = new GameObject("book");
+		ScheduledDesk desk = Place<ScheduledDesk>("desk", seat);
+		desk.linkedPropPrimary = book;
+		EngineLoop.Frame();
+		Assert.False(book.activeSelf);
+		main.datetime = 28800f;	// 8:00, the first lesson
+		for (int i = 0; i < 150; i++) { player.position = seat; EngineLoop.Frame(); }	// seated (no floor to stand on)
+		Assert.True(book.activeSelf);
+		player.position = seat + new Vector3(3f, 0f, 0f);
+		EngineLoop.Seconds(2.5f);
+		Assert.False(book.activeSelf);
+		NoFault("ScheduledDesk");
+	}
+
+	[Fact]
+	public void K10_IncineratorBurnsWhatIsInside()
+	{
+		Main main = Play();
+		incinerator inc = main.incinerator;
+		Vector3 at = inc.central.transform.position;
+		Character alive = Main.Characters[5], dead = Main.Characters[6];
+		GameObject bag = alive.myBag;
+		bag.transform.position = at;
+		dead.noBloodkill(Vector3.forward, 1f, 0f);
+		inc.DoorCommand = 3;
+		EngineLoop.Seconds(0.9f);
+		alive.transform.position = at;
+		EngineLoop.Seconds(0.3f);
+		Assert.True(bag == null && alive.myBag == null);
+		Assert.True(alive.isDead);
+		Assert.False(dead.isExit);
+		EngineLoop.Seconds(28f);
+		dead.transform.position = at;
+		EngineLoop.Seconds(2f);
+		Assert.Equal(0, inc.state);
+		Assert.True(dead.isExit);
+		NoFault("incinerator");
+	}
+
+	[Fact]
+	public void K11_FishSwimUnderWater()
+	{
+		Play();
+		Rigidbody fish = Place<Rigidbody>("fish", new Vector3(0f, -1f, 0f)), dry = Place<Rigidbody>("fish", Vector3.zero);
+		FishWander f = fish.gameObject.AddComponent<FishWander>();
+		dry.gameObject.AddComponent<FishWander>();
+		EngineLoop.Seconds(2f);
+		Assert.True(fish.isKinematic);
+		Assert.True(Vector3.Distance(fish.transform.position, new Vector3(0f, -1f, 0f)) > 1f);
+		Assert.Equal(Vector3.zero, dry.transform.position);
+		NoFault("FishWander");
+	}
+
+	[Fact]
+	public void K12_GetAttackedKnockedBackByVespaAndJeep()
+	{
+		Game.Start();
+		Rigidbody rb = Place<Rigidbody>("npc", Vector3.zero);
+		rb.gameObject.AddComponent<getAttacked>();
+		EngineLoop.Frame();
+		EngineLoop.Send(rb.gameObject, "OnTriggerEnter", Part("Vespa", new Vector3(-1f, 0f, 0f)));
+		Assert.Equal(150f, rb.velocity.x, 3);
+		EngineLoop.Send(rb.gameObject, "OnTriggerEnter", Part("Jeep", new Vector3(0f, 0f, 1f)));
+		Assert.Equal(-200f, rb.velocity.z, 3);
+		EngineLoop.Send(rb.gameObject, "OnTriggerEnter", Part("Bicycle", new Vector3(0f, 0f, 1f)));
+		Assert.Equal(-200f, rb.velocity.z, 3);
+		Assert.Empty(EngineLoop.exceptions);
+	}
+
+	[Fact]
+	public void K13_PointTextRisesAndGoes()
+	{
+		Game.Start();
+		TextMesh tm = new GameObject("point").AddComponent<TextMesh>();
+		point pt = tm.gameObject.AddComponent<point>();
+		pt.text = "Killed"; pt.col = Color.red;
+		EngineLoop.Frame();
+		Assert.Equal("Killed", tm.text);
+		Assert.Equal(Color.red, tm.color);
+		float y = tm.transform.position.y;
+		EngineLoop.Seconds(2f);
+		Assert.Equal(y + 0.3f, tm.transform.position.y, 1);
+		EngineLoop.Seconds(1.5f);
+		Assert.True(pt == null);
+		Assert.Empty(EngineLoop.exceptions);
+	}
+
+	[Fact]
+	public void K14_NavtestShowsThePathOnButton0()
+	{
+		Game.Start();
+		GameObject.Find("/GOAL").transform.position = new Vector3(10f, 0f, 0f);
+		GameObject nav = new GameObject("nav");
+		nav.AddComponent<LineRenderer>(); nav.AddComponent<NavMeshAgent>();
+		navtest t = nav.AddComponent<navtest>();
+		EngineLoop.Frame();
+		Assert.Equal(0, t.length);
+		Input.down.Add("joystick button 0");
+		EngineLoop.Frame();
+		Input.down.Clear();
+		Assert.Equal(2, t.length);
+		Assert.Equal(Vector3.zero, GameObject.Find("/NAV1").transform.position);
+		Assert.Equal(new Vector3(10f, 0f, 0f), GameObject.Find("/NAV2").transform.position);
+		Assert.Empty(EngineLoop.exceptions);
+	}
+
+	[Fact]
+	public void K15_AtlasPacksTexturesAndRemapsUVs()
+	{
+		Game.Start();
+		atlas a = new GameObject("atlas").AddComponent<atlas>();
+		a.FaceTex = new Texture2D(1, 1); a.HairTex = new Texture2D(1, 1); a.SkinTex = new Texture2D(1, 1); a.ClothTex = new Texture2D(1, 1);
+		a.AtlasMaterial = new Material();
+		SkinnedMeshRenderer[] m = new SkinnedMeshRenderer[4];
+		for (int i = 0; i < 4; i++) {
+			m[i] = new GameObject("mesh" + i).AddComponent<SkinnedMeshRenderer>();
+			m[i].sharedMesh = new Mesh();
+			m[i].sharedMesh.SetUVs(0, new List<Vector2> { new Vector2(0f, 0f), new Vector2(1f, 1f) });
+		}
+		a.FaceMeshs = new[] { m[0] }; a.HairMeshs = new[] { m[1] }; a.SkinMeshs = new[] { m[2] }; a.ClothMeshs = new[] { m[3] };
+		EngineLoop.Seconds(2f);
+		Assert.Null(a.AtlasMaterial.mainTexture);
+		EngineLoop.Seconds(1.5f);
+		Assert.Same(a.AtlasTex, a.AtlasMaterial.mainTexture);
+		int[] rect = { 0, 1, 2, 2 };	// the cloth takes the skin's rect
+		for (int i = 0; i < 4; i++) {
+			List<Vector2> uv = new List<Vector2>();
+			m[i].sharedMesh.GetUVs(0, uv);
+			Rect r = a.Rects[rect[i]];
+			Assert.Equal(new Vector2(r.x, r.y), uv[0]);
+			Assert.Equal(new Vector2(r.x + r.width, r.y + r.height), uv[1]);
+		}
+		Assert.Empty(EngineLoop.exceptions);
+	}
+
+	[Fact]
+	public void K16_BikeTearSpinsWheelAndPedals()
+	{
+		Game.Start();
+		GameObject bike = new GameObject("bicycle");
+		Transform wheel = Part("Cylinder098", Vector3.zero, bike.transform).transform;
+		Transform pedal = Part("PedalPivot", Vector3.zero, bike.transform).transform;
+		Transform handle = Part("HandleSet", Vector3.zero, bike.transform).transform;
+		bike.AddComponent<bikeTear>();
+		EngineLoop.Seconds(1f);
+		Assert.True(wheel.localEulerAngles.z > 0f);
+		Assert.Equal(wheel.localEulerAngles.z, pedal.localEulerAngles.z, 3);
+		Assert.Equal(0f, handle.localEulerAngles.z);
+		Assert.Empty(EngineLoop.exceptions);
+	}
 }
