@@ -259,7 +259,12 @@ public class ComponentTests
 		EngineLoop.Frame();
 		Assert.False(book.activeSelf);
 		main.datetime = 28800f;	// 8:00, the first lesson
-		for (int i = 0; i < 150; i++) { player.position = seat; EngineLoop.Frame(); }	// seated (no floor to stand on)
+		Character c = Main.Characters[2];
+		for (int i = 0; i < 150; i++) { player.position = seat; c.taikuNo = 0; EngineLoop.Frame(); }	// seated (no floor), lesson in class
+		Assert.True(book.activeSelf);
+		for (int i = 0; i < 150; i++) { player.position = seat; c.taikuNo = 2; EngineLoop.Frame(); }	// the class is out for PE
+		Assert.False(book.activeSelf);
+		for (int i = 0; i < 150; i++) { player.position = seat; c.taikuNo = 0; EngineLoop.Frame(); }
 		Assert.True(book.activeSelf);
 		player.position = seat + new Vector3(3f, 0f, 0f);
 		EngineLoop.Seconds(2.5f);
