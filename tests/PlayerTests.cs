@@ -103,4 +103,69 @@ public class PlayerTests
 		Assert.True(Vector3.Distance(p.transform.position, new Vector3(300f, 30f, 340f)) < 0.5f);
 		Clean();
 	}
+
+	[Fact]
+	public void C6_Items()
+	{
+		Main main = NewGame(out Character p);
+		// shop food: with the clerk at the shop, A buys food for 120 and it goes into the right hand
+		GameObject shop = Beside(p, "/School/shop2");
+		Character clerk = Main.Characters[Main.shopperNo];
+		clerk.transform.position = shop.transform.position;
+		p.money = 1000;
+		int clerkMoney = clerk.money;
+		EngineLoop.Frames(1);
+		Assert.Equal("(A)Buy food($1.2)", Action());
+		Click(main._joypadA);
+		Assert.Equal(880, p.money);
+		Assert.Equal(clerkMoney + 120, clerk.money);
+		Assert.InRange(p.isItemHave, 0, 10);
+		Assert.Same(p.playerRightHand.transform, p.holdItem.transform.parent);
+		shop.transform.position = new Vector3(-300f, 0f, 0f);
+		// eating or drinking it: A opens the item menu, R eats (or drinks) it up
+		p.hungry = 80f;
+		Click(main._joypadA);
+		Assert.StartsWith("Item " + p.holdItem.name + "\n(B)Cancel (A)Drop (L)Throw (R)", Action());
+		Click(main._joypadR);
+		EngineLoop.Seconds(8f);
+		Assert.True(p.hungry <= 50f);
+		Assert.Null(p.holdItem);
+		Assert.Equal(-1, p.isItemHave);
+		// picking up: the player's pickup trigger (itemGetter) sets what is near, A picks it up into the hand
+		GameObject getter = new GameObject("itemGetter");
+		getter.transform.SetParent(p.transform, false);
+		getter.AddComponent<itemGetter>();
+		GameObject knife = new GameObject("Knife");
+		knife.transform.position = p.transform.position;
+		Collider col = knife.AddComponent<BoxCollider>();
+		knife.AddComponent<Rigidbody>();
+		for (int i = 0; i < 20; i++) { EngineLoop.Send(getter, "OnTriggerStay", col); EngineLoop.Frame(); }
+		Assert.Equal("(A)Pickup Knife", Action());
+		Click(main._joypadA);
+		EngineLoop.Seconds(1f);
+		Assert.Same(knife, p.holdItem);
+		Assert.Equal(102, p.isItemHave);
+		Assert.Same(p.playerRightHand.transform, knife.transform.parent);
+		EngineLoop.Send(getter, "OnTriggerExit", col);
+		Assert.Equal(-1, p.pickupItem);
+		// the torso slot: item menu, R stores it on the torso; A equips it again
+		Click(main._joypadA);
+		Click(main._joypadR);
+		Assert.Null(p.holdItem);
+		Assert.Same(knife, p.holdItem2);
+		Assert.Same(p.playerTorso.transform, knife.transform.parent);
+		Click(main._joypadA);
+		Assert.Same(knife, p.holdItem);
+		Assert.Null(p.holdItem2);
+		Assert.Same(p.playerRightHand.transform, knife.transform.parent);
+		// throwing: item menu, L lets it fly off
+		Vector3 at = knife.transform.position;
+		Click(main._joypadA);
+		Click(main._joypadL);
+		EngineLoop.Seconds(1f);
+		Assert.Null(p.holdItem);
+		Assert.Null(knife.transform.parent);
+		Assert.True(Vector3.Distance(at, knife.transform.position) > 2f);
+		Clean();
+	}
 }
