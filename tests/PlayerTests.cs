@@ -24,6 +24,16 @@ public class PlayerTests
 		return main;
 	}
 
+	// Frames for a while with the player kept on the floor that the missing scene would give (nothing stops a fall).
+	static void Stand(Character p, float seconds)
+	{
+		float y = p.transform.position.y, end = Time.time + seconds;
+		while (Time.time < end) {
+			EngineLoop.Frame();
+			p.transform.position = new Vector3(p.transform.position.x, y, p.transform.position.z);
+		}
+	}
+
 	static void Click(Joypad pad) { pad.onClicked = true; EngineLoop.Frames(1); EngineLoop.Frames(2); }
 
 	// Puts a scene object (with the named parts its code looks up) where the player stands.
@@ -166,6 +176,67 @@ public class PlayerTests
 		Assert.Null(p.holdItem);
 		Assert.Null(knife.transform.parent);
 		Assert.True(Vector3.Distance(at, knife.transform.position) > 2f);
+		Clean();
+	}
+
+	[Fact]
+	public void C11_SchoolPlaces()
+	{
+		Main main = NewGame(out Character p);
+		// the incinerator panel: A opens, A closes, X burns, through DoorCommand
+		GameObject panel = Beside(p, "/points22");
+		EngineLoop.Frames(1);
+		Assert.Equal("(A)Open Incinerator\n(X)Burn", Action());
+		Click(main._joypadA);
+		Stand(p, 10f);
+		Assert.Equal(1, main.incinerator.state);
+		Assert.Equal("(A)Close Incinerator\n(X)Burn", Action());
+		Click(main._joypadA);
+		Stand(p, 10f);
+		Assert.Equal(0, main.incinerator.state);
+		Click(main._joypadX);
+		Assert.Equal(2, main.incinerator.state);
+		Stand(p, 31f);
+		Assert.Equal(0, main.incinerator.state);
+		panel.transform.position = new Vector3(-300f, 0f, 0f);
+		// home and school: A at home warps to school, A there warps home
+		GameObject home = Beside(p, "/WayPoint/home");
+		GameObject school = GameObject.Find("/WayPoint/SpawnP");
+		school.transform.position = new Vector3(-200f, 0f, -200f);
+		EngineLoop.Frames(1);
+		Assert.Equal("(A)Go to school", Action());
+		Click(main._joypadA);
+		Assert.True(Vector3.Distance(p.transform.position, school.transform.position) < 0.5f);
+		Assert.Equal("(A)Goto my home", Action());
+		Click(main._joypadA);
+		Assert.True(Vector3.Distance(p.transform.position, home.transform.position) < 0.5f);
+		home.transform.position = new Vector3(-300f, 0f, 50f);
+		// sleeping at the bed point: A sleeps, the stick wakes
+		p.transform.position = new Vector3(300f, 0f, 300f);
+		Beside(p, "/points3");
+		EngineLoop.Frames(1);
+		Assert.Equal("(A)Sleep", Action());
+		Click(main._joypadA);
+		Assert.True(p.isSleep && p.anim.GetBool("Sleep"));
+		main._joystickL.Position = new Vector2(0f, 1f);
+		EngineLoop.Frames(3);
+		main._joystickL.Position = new Vector2(0f, 0f);
+		Assert.False(p.isSleep || p.anim.GetBool("Sleep"));
+		main.points[3].transform.position = new Vector3(-300f, 0f, 80f);
+		// the locker window: A opens, B costume, X hair colour, Y eyes, L glasses, R hair style, A closes
+		p.transform.position = new Vector3(300f, 0f, 300f);
+		Beside(p, "/SCHOOL_ALL/lockers/locker3");
+		EngineLoop.Frames(1);
+		Assert.Equal("(A)Open MyLocker", Action());
+		Click(main._joypadA);
+		Assert.StartsWith("(A)Cancel (B)Costume (X)HairColor", Action());
+		int cos = p.cosNo, hair = p.hairColor, eyes = p.eyeColor, glasses = p.megane, style = p.hairNo;
+		Click(main._joypadB);
+		Stand(p, 2f);
+		Click(main._joypadX); Click(main._joypadY); Click(main._joypadL); Click(main._joypadR);
+		Assert.Equal(new[] { cos + 1, hair + 1, eyes + 1, glasses + 1, style + 1 }, new[] { p.cosNo, p.hairColor, p.eyeColor, p.megane, p.hairNo });
+		Click(main._joypadA);
+		Assert.Equal("(A)Open MyLocker", Action());
 		Clean();
 	}
 }
