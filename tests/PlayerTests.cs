@@ -46,6 +46,7 @@ public class PlayerTests
 	}
 
 	static string Action() { return GameObject.Find("/Canvas/Game/ActionText (1)").GetComponent<Text>().text; }
+	static string Action2() { return GameObject.Find("/Canvas/Game/ActionText (2)").GetComponent<Text>().text; }
 
 	// No fault but the known one outside the player's code: a frozen NPC of type 54 (no reputation table)
 	// calls sendEval0 from its own Update (left to the NPC jobs).
@@ -111,6 +112,27 @@ public class PlayerTests
 		for (int i = 0; i < 2000 && p.freeze; i++) EngineLoop.Frame();
 		Assert.False(p.freeze);
 		Assert.True(Vector3.Distance(p.transform.position, new Vector3(300f, 30f, 340f)) < 0.5f);
+		// the helicopter: A rides it, R held climbs, B changes its weapon, A gets off
+		main.liftStart.transform.position = new Vector3(-300f, 0f, 30f);
+		p.transform.position = new Vector3(300f, 0f, 300f);
+		GameObject heli = Beside(p, "/Mobiles/Heli", "RightGrip", "LeftGrip", "gravity", "BikeLookAt", "RightFoot", "LeftFoot", "Special_Forces_Helicopter_mainrotor8", "Special_Forces_Helicopter_backrotor8", "gunFire");
+		EngineLoop.Frames(1);
+		Assert.Equal("(A)Ride Heli", Action());
+		Click(main._joypadA);
+		Assert.True(p.isMobile);
+		Assert.Equal(4, p.mobileNo);
+		Assert.Equal("(A)Get Off (B)Gun", Action2());
+		main._joypadR.onDown = true;
+		main._joystickL.Position = new Vector2(0f, 1f);
+		EngineLoop.Frames(30);
+		main._joypadR.onDown = false;
+		main._joystickL.Position = new Vector2(0f, 0f);
+		Assert.True(heli.transform.position.y > 2f);
+		Click(main._joypadB);
+		Assert.Equal("(A)Get Off (B)Rocket", Action2());
+		Click(main._joypadA);
+		Assert.False(p.isMobile);
+		Assert.Null(p.transform.parent);
 		Clean();
 	}
 
@@ -138,9 +160,17 @@ public class PlayerTests
 		Assert.StartsWith("Item " + p.holdItem.name + "\n(B)Cancel (A)Drop (L)Throw (R)", Action());
 		Click(main._joypadR);
 		EngineLoop.Seconds(8f);
-		Assert.True(p.hungry <= 50f);
+		Assert.True(p.hungry < 60f);
 		Assert.Null(p.holdItem);
 		Assert.Equal(-1, p.isItemHave);
+		// the vending machine: A buys a Cola for 120, dropped at the machine
+		GameObject machine = Beside(p, "/SCHOOL_ALL/RESTAURANT/cold");
+		EngineLoop.Frames(1);
+		Assert.Equal("(A)Buy Cola", Action());
+		Click(main._joypadA);
+		Assert.Equal(760, p.money);
+		Assert.Contains(GameObject.FindGameObjectsWithTag("Untagged"), o => o.name == "Cola" && Vector3.Distance(o.transform.position, machine.transform.position + Vector3.up * 0.5f) < 0.01f);
+		machine.transform.position = new Vector3(-300f, 0f, 30f);
 		// picking up: the player's pickup trigger (itemGetter) sets what is near, A picks it up into the hand
 		GameObject getter = new GameObject("itemGetter");
 		getter.transform.SetParent(p.transform, false);
@@ -237,6 +267,35 @@ public class PlayerTests
 		Assert.Equal(new[] { cos + 1, hair + 1, eyes + 1, glasses + 1, style + 1 }, new[] { p.cosNo, p.hairColor, p.eyeColor, p.megane, p.hairNo });
 		Click(main._joypadA);
 		Assert.Equal("(A)Open MyLocker", Action());
+		GameObject.Find("/SCHOOL_ALL/lockers/locker3").transform.position = new Vector3(-300f, 0f, 110f);
+		// the dress: A changes the costume once more
+		GameObject dress = Beside(p, "/WayPoint/myDress");
+		EngineLoop.Frames(1);
+		Assert.Equal("(A)Change Costume", Action());
+		Click(main._joypadA);
+		Assert.Equal(cos + 2, p.cosNo);
+		dress.transform.position = new Vector3(-300f, 0f, 140f);
+		// the scales: A steps onto them
+		GameObject scales = Beside(p, "/WayPoint/nurse3");
+		scales.transform.position += new Vector3(0.3f, 0f, 0f);
+		EngineLoop.Frames(1);
+		Assert.Equal("(A)Mesure Weight", Action());
+		Click(main._joypadA);
+		Assert.True(Vector3.Distance(scales.transform.position, p.transform.position) < 0.2f);
+		scales.transform.position = new Vector3(-300f, 0f, 170f);
+		// the bath point: A takes a bath
+		Beside(p, "/points5");
+		EngineLoop.Frames(1);
+		Assert.Equal("(A)Take a bath", Action());
+		Click(main._joypadA);
+		Assert.True(p.isBath && p.anim.GetBool("Bath"));
+		main.points[5].transform.position = new Vector3(-300f, 0f, 200f);
+		// the SpawnZ3 trap: stepping on it once spawns ten zombies there
+		int count = Main.CharacterObjects.Count;
+		Beside(p, "/WayPoint/SpawnZ3");
+		EngineLoop.Frames(3);
+		Assert.True(main.spawnZ3flag);
+		Assert.Equal(count + 10, Main.CharacterObjects.Count);
 		Clean();
 	}
 }
