@@ -34,6 +34,20 @@ public class PlayerTests
 		}
 	}
 
+	// An item of that name lying at the pickup trigger, and the trigger touching it for a while.
+	static Collider Near(GameObject getter, string name)
+	{
+		GameObject item = new GameObject(name);
+		item.transform.position = getter.transform.position;
+		item.AddComponent<Rigidbody>();
+		return item.AddComponent<BoxCollider>();
+	}
+
+	static void Touch(GameObject getter, Collider item)
+	{
+		for (int i = 0; i < 20; i++) { EngineLoop.Send(getter, "OnTriggerStay", item); EngineLoop.Frame(); }
+	}
+
 	static void Click(Joypad pad) { pad.onClicked = true; EngineLoop.Frames(1); EngineLoop.Frames(2); }
 
 	// Puts a scene object (with the named parts its code looks up) where the player stands.
@@ -175,11 +189,9 @@ public class PlayerTests
 		GameObject getter = new GameObject("itemGetter");
 		getter.transform.SetParent(p.transform, false);
 		getter.AddComponent<itemGetter>();
-		GameObject knife = new GameObject("Knife");
-		knife.transform.position = p.transform.position;
-		Collider col = knife.AddComponent<BoxCollider>();
-		knife.AddComponent<Rigidbody>();
-		for (int i = 0; i < 20; i++) { EngineLoop.Send(getter, "OnTriggerStay", col); EngineLoop.Frame(); }
+		Collider col = Near(getter, "Knife");
+		GameObject knife = col.gameObject;
+		Touch(getter, col);
 		Assert.Equal("(A)Pickup Knife", Action());
 		Click(main._joypadA);
 		EngineLoop.Seconds(1f);
@@ -206,6 +218,41 @@ public class PlayerTests
 		Assert.Null(p.holdItem);
 		Assert.Null(knife.transform.parent);
 		Assert.True(Vector3.Distance(at, knife.transform.position) > 2f);
+		// an "item" for sale: A buys the medicine it sells into the hand; the item menu's A drops it
+		Collider sale = Near(getter, "item");
+		buy offer = sale.gameObject.AddComponent<buy>();
+		offer.itemName = "medicine"; offer.price = 500; offer.no = 2;
+		Touch(getter, sale);
+		Assert.Equal("(A)Buy Sleeping liquid($5)", Action());
+		Click(main._joypadA);
+		EngineLoop.Seconds(1f);
+		Assert.Equal(260, p.money);
+		Assert.Equal(2, p.holdItem.GetComponent<Medicine>().no);
+		Assert.Same(p.playerRightHand.transform, p.holdItem.transform.parent);
+		EngineLoop.Send(getter, "OnTriggerExit", sale);
+		GameObject bottle = p.holdItem;
+		Click(main._joypadA);
+		Click(main._joypadA);
+		Assert.Null(p.holdItem);
+		Assert.Null(bottle.transform.parent);
+		// the syringe draws a medicine lying near: A picks the syringe up, A sucks the medicine
+		Collider syringe = Near(getter, "syringe");
+		syringe.gameObject.AddComponent<Syringe>();
+		syringe.gameObject.AddComponent<MeshRenderer>();
+		Touch(getter, syringe);
+		Click(main._joypadA);
+		EngineLoop.Seconds(1f);
+		Assert.Same(syringe.gameObject, p.holdItem);
+		EngineLoop.Send(getter, "OnTriggerExit", syringe);
+		Collider poison = Near(getter, "medicine");
+		poison.gameObject.AddComponent<Medicine>().no = 0;
+		Touch(getter, poison);
+		Assert.Equal("(A)Suck medicine", Action());
+		Click(main._joypadA);
+		Syringe drawn = syringe.GetComponent<Syringe>();
+		Assert.False(drawn.empty);
+		Assert.Equal(0, drawn.no);
+		Assert.True(poison.gameObject == null);
 		Clean();
 	}
 
