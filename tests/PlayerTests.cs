@@ -147,6 +147,41 @@ public class PlayerTests
 		Click(main._joypadA);
 		Assert.False(p.isMobile);
 		Assert.Null(p.transform.parent);
+		heli.transform.position = new Vector3(-300f, 0f, 60f);
+		// the bus: A at the stop boards it, A gets off beside it
+		p.transform.position = new Vector3(300f, 0f, 300f);
+		GameObject stop = Beside(p, "/WayPoint/busStop");
+		GameObject bus = GameObject.Find("/bus");
+		bus.transform.position = new Vector3(250f, 0f, 250f);
+		EngineLoop.Frames(1);
+		Assert.Equal("(A)Take the Bus", Action());
+		Click(main._joypadA);
+		Assert.Same(GameObject.Find("/bus/seat").transform, p.transform.parent);
+		Assert.Equal("(A)Get off bus", Action2());
+		stop.transform.position = new Vector3(-300f, 0f, 90f);
+		Click(main._joypadA);
+		Assert.Null(p.transform.parent);
+		Assert.True(Vector3.Distance(bus.transform.position + bus.transform.right * 2f, p.transform.position) < 0.5f);
+		// the ski board: A rides it, the stick pushes it along, A gets off
+		GameObject getter = new GameObject("itemGetter");
+		getter.transform.SetParent(p.transform, false);
+		getter.AddComponent<itemGetter>();
+		Collider ski = Near(getter, "Ski");
+		GameObject.Find("/bus").transform.position = new Vector3(-300f, 0f, 120f);
+		new GameObject("SkiTrail").AddComponent<TrailRenderer>().transform.SetParent(ski.transform, false);
+		Touch(getter, ski);
+		Assert.Equal("Board\n(A)Ride (B)Pickup", Action());
+		Click(main._joypadA);
+		Assert.True(p.isSki);
+		Assert.Same(ski.transform, p.transform.parent);
+		Vector3 from = ski.transform.position;
+		main._joystickL.Position = new Vector2(0f, 1f);
+		EngineLoop.Frames(30);
+		main._joystickL.Position = new Vector2(0f, 0f);
+		Assert.True(Vector3.Distance(from, ski.transform.position) > 0.5f);
+		Click(main._joypadA);
+		Assert.False(p.isSki);
+		Assert.Null(p.transform.parent);
 		Clean();
 	}
 
