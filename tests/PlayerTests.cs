@@ -378,6 +378,46 @@ public class PlayerTests
 		EngineLoop.Frames(3);
 		Assert.True(main.spawnZ3flag);
 		Assert.Equal(count + 10, Main.CharacterObjects.Count);
+		main.SpawnZ3.transform.position = new Vector3(-300f, 0f, 230f);
+		// the toilet: A sits down and empties the bladder
+		p.transform.position = new Vector3(300f, 0f, 300f);
+		Beside(p, "/points19");
+		p.urine = 50f;
+		EngineLoop.Frames(1);
+		Assert.Equal("(A)Sitdown", Action());
+		Click(main._joypadA);
+		Assert.True(p.urine < 1f && p.anim.GetBool("SitDown"));
+		main.points[19].transform.position = new Vector3(-300f, 0f, 260f);
+		// a free seat: A sits on it and takes it
+		p.transform.position = new Vector3(300f, 0f, 300f);
+		GameObject seat = Beside(p, "/School/FreeSeat/Chair (7)");
+		seat.transform.position += new Vector3(0.3f, 0f, 0f);
+		EngineLoop.Frames(1);
+		Assert.Equal("(A)Sitdown", Action());
+		Click(main._joypadA);
+		Assert.Equal(2, Main.FreeSeats[7]);
+		Assert.True(Vector3.Distance(seat.transform.position, p.transform.position) < 0.2f);
+		seat.transform.position = new Vector3(-300f, 0f, 290f);
+		// the ball: A kicks it away
+		p.transform.position = new Vector3(300f, 0f, 300f);
+		GameObject ball = Beside(p, "/ball");
+		EngineLoop.Frames(1);
+		Assert.Equal("(A)Kick ball", Action());
+		Click(main._joypadA);
+		Stand(p, 1f);
+		Assert.True(Vector3.Distance(ball.transform.position, p.transform.position) > 1f);
+		// the vaulting horse (tobibako): A vaults over it
+		GameObject getter = new GameObject("itemGetter");
+		getter.transform.SetParent(p.transform, false);
+		getter.AddComponent<itemGetter>();
+		Collider horse = Near(getter, "vaulting horse");
+		Touch(getter, horse);
+		Assert.Equal("(A)Tobibako ", Action());
+		Click(main._joypadA);
+		Assert.True(p.freeze);
+		for (int i = 0; i < 300 && p.freeze; i++) EngineLoop.Frame();
+		Assert.False(p.freeze);
+		Assert.True(Vector3.Dot(p.transform.position - horse.transform.position, horse.transform.forward) > 0f);
 		Clean();
 	}
 }
