@@ -288,6 +288,42 @@ public class PlayerTests
 		Assert.False(drawn.empty);
 		Assert.Equal(0, drawn.no);
 		Assert.True(poison.gameObject == null);
+		Click(main._joypadA);
+		Click(main._joypadA);
+		// bullets: with a pistol in the hand, A at the shop buys a magazine for 500
+		Collider pistol = Near(getter, "Pistol");
+		pistol.gameObject.AddComponent<weapon>().maxBullets = 12;
+		Touch(getter, pistol);
+		Click(main._joypadA);
+		EngineLoop.Seconds(1f);
+		Assert.Same(pistol.gameObject, p.holdItem);
+		EngineLoop.Send(getter, "OnTriggerExit", pistol);
+		shop.transform.position = p.transform.position;
+		clerk.transform.position = shop.transform.position;
+		p.money = 1000;
+		EngineLoop.Frames(1);
+		Assert.Equal("(A)Buy bullets($5)", Action());
+		Click(main._joypadA);
+		Assert.Equal(500, p.money);
+		Assert.Equal(1, pistol.GetComponent<weapon>().magazine);
+		shop.transform.position = new Vector3(-300f, 0f, 0f);
+		EngineLoop.Frames(1);
+		Assert.Equal("(A)Reload", Action2());
+		Click(main._joypadA);
+		Assert.Equal(new[] { 12, 0 }, new[] { pistol.GetComponent<weapon>().bullets, pistol.GetComponent<weapon>().magazine });
+		Click(main._joypadA);
+		Click(main._joypadA);
+		Assert.Null(p.holdItem);
+		// the cafe: A orders a cafe food for 120
+		Collider cake = Near(getter, "Cake");
+		cake.tag = "CafeFood";
+		Touch(getter, cake);
+		Assert.Equal("(A)Select Cake(cafe)", Action());
+		Click(main._joypadA);
+		EngineLoop.Seconds(1f);
+		Assert.Equal(380, p.money);
+		Assert.Equal("Cake", p.holdItem.name);
+		EngineLoop.Send(getter, "OnTriggerExit", cake);
 		Clean();
 	}
 
