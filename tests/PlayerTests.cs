@@ -324,6 +324,22 @@ public class PlayerTests
 		Assert.Equal(380, p.money);
 		Assert.Equal("Cake", p.holdItem.name);
 		EngineLoop.Send(getter, "OnTriggerExit", cake);
+		Click(main._joypadA);
+		Click(main._joypadA);
+		Assert.Null(p.holdItem);
+		// rolling: L in the item menu rolls a held bowling ball along the floor
+		Collider ball = Near(getter, "lowball");
+		Touch(getter, ball);
+		Click(main._joypadA);
+		EngineLoop.Seconds(1f);
+		EngineLoop.Send(getter, "OnTriggerExit", ball);
+		Assert.Same(ball.gameObject, p.holdItem);
+		at = ball.transform.position;
+		Click(main._joypadA);
+		Click(main._joypadL);
+		EngineLoop.Seconds(1.5f);
+		Assert.Null(p.holdItem);
+		Assert.True(Vector3.Dot(ball.transform.position - at, p.transform.forward) > 5f);
 		Clean();
 	}
 
