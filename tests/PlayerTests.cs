@@ -324,9 +324,19 @@ public class PlayerTests
 		Assert.Equal(380, p.money);
 		Assert.Equal("Cake", p.holdItem.name);
 		EngineLoop.Send(getter, "OnTriggerExit", cake);
+		// serving: a cafe guest (state 34) who ordered a Cake takes it from the player's hand and pays 150
+		Character guest = Main.Characters[10];
+		guest.transform.position = p.transform.position + p.transform.forward * 0.5f;
+		guest.state = 34;
+		guest.cafeOrder = "Cake";
+		for (int i = 0; i < 60 && !Action().StartsWith("(A)Give"); i++) EngineLoop.Frame();
+		Assert.StartsWith("(A)Give (B)Recheck order\n#11 ", Action());
+		GameObject served = p.holdItem;
 		Click(main._joypadA);
-		Click(main._joypadA);
+		Assert.Equal(530, p.money);
 		Assert.Null(p.holdItem);
+		Assert.Same(served, guest.holdItem);
+		guest.transform.position = new Vector3(-300f, 0f, 0f);
 		// rolling: L in the item menu rolls a held bowling ball along the floor
 		Collider ball = Near(getter, "lowball");
 		Touch(getter, ball);
