@@ -336,6 +336,15 @@ public class PlayerTests
 		Assert.Equal(530, p.money);
 		Assert.Null(p.holdItem);
 		Assert.Same(served, guest.holdItem);
+		// stealing: B takes the guest's food back, which she doesn't like
+		float liking = guest.reputation[2];
+		Touch(getter, served.GetComponent<BoxCollider>());
+		Assert.Equal("(B)Steal Cake", Action());
+		Click(main._joypadB);
+		Assert.Same(served, p.holdItem);
+		Assert.Null(guest.holdItem);
+		Assert.True(guest.reputation[2] < liking);
+		EngineLoop.Send(getter, "OnTriggerExit", served.GetComponent<BoxCollider>());
 		guest.transform.position = new Vector3(-300f, 0f, 0f);
 		// rolling: L in the item menu rolls a held bowling ball along the floor
 		Collider ball = Near(getter, "lowball");
