@@ -182,6 +182,32 @@ public class PlayerTests
 		Click(main._joypadA);
 		Assert.False(p.isSki);
 		Assert.Null(p.transform.parent);
+		// straddling: A on a crouching NPC in front: refused by one who dislikes the player; else the player sits
+		// on her, the stick rides her along, A gets off
+		ski.transform.position = new Vector3(-300f, 0f, 150f);
+		EngineLoop.Send(getter, "OnTriggerExit", ski);
+		Character mount = Main.Characters[10];
+		mount.transform.position = p.transform.position + p.transform.forward * 0.5f;
+		mount.anim.CrossFade("CrouchIdle", 0f);
+		mount.reputation[2] = -10f;
+		for (int i = 0; i < 60 && !Action().StartsWith("(A)Straddle"); i++) EngineLoop.Frame();
+		Assert.StartsWith("(A)Straddle\n#11 ", Action());
+		Click(main._joypadA);
+		Assert.Equal(-1, p.isStraddle);
+		mount.reputation[2] = 10f;
+		Click(main._joypadA);
+		Assert.Equal(10, p.isStraddle);
+		Assert.Same(p.playerHipmaster.transform, mount.transform.parent);
+		Assert.Equal("(A)Get off", Action2());
+		start = p.transform.position;
+		main._joystickL.Position = new Vector2(0f, 1f);
+		EngineLoop.Frames(30);
+		main._joystickL.Position = new Vector2(0f, 0f);
+		Assert.True(Vector3.Distance(start, p.transform.position) > 1f);
+		Click(main._joypadA);
+		Assert.Equal(-1, p.isStraddle);
+		Assert.Null(mount.transform.parent);
+		Assert.False(mount.wait);
 		Clean();
 	}
 
