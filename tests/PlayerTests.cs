@@ -148,6 +148,21 @@ public class PlayerTests
 		Assert.False(p.isMobile);
 		Assert.Null(p.transform.parent);
 		heli.transform.position = new Vector3(-300f, 0f, 60f);
+		// the yacht: it keeps to the sea (z below -210, at water height), and A gets off above its deck
+		GameObject yacht = Beside(p, "/Mobiles/yacht", "RightGrip", "LeftGrip", "gravity", "BikeLookAt", "RightFoot", "LeftFoot");
+		EngineLoop.Frames(1);
+		Assert.Equal("(A)Ride yacht", Action());
+		Click(main._joypadA);
+		Assert.Equal(2, p.mobileNo);
+		main._joystickL.Position = new Vector2(0f, 1f);
+		EngineLoop.Frames(30);
+		main._joystickL.Position = new Vector2(0f, 0f);
+		Assert.True(yacht.transform.position.z < -210f);
+		Assert.Equal(-0.514f, yacht.transform.position.y, 3);
+		Click(main._joypadA);
+		Assert.False(p.isMobile);
+		Assert.True(Vector3.Distance(yacht.transform.position + Vector3.up * 1.5f, p.transform.position) < 0.2f);
+		yacht.transform.position = new Vector3(-300f, 0f, 75f);
 		// the bus: A at the stop boards it, A gets off beside it
 		p.transform.position = new Vector3(300f, 0f, 300f);
 		GameObject stop = Beside(p, "/WayPoint/busStop");
