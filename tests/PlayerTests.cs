@@ -60,6 +60,7 @@ public class PlayerTests
 	}
 
 	static string Action() { return GameObject.Find("/Canvas/Game/ActionText (1)").GetComponent<Text>().text; }
+	static string Talk(Character c) { return c.transform.Find("characterUI/FukidasiText").GetComponent<TextMesh>().text; }
 	static string Action2() { return GameObject.Find("/Canvas/Game/ActionText (2)").GetComponent<Text>().text; }
 
 	// No fault but the known one outside the player's code: a frozen NPC of type 54 (no reputation table)
@@ -476,7 +477,15 @@ public class PlayerTests
 		Assert.Equal("(A)Mesure Weight", Action());
 		Click(main._joypadA);
 		Assert.True(Vector3.Distance(scales.transform.position, p.transform.position) < 0.2f);
+		Assert.Matches("^My weight is\n[0-9]+\\.[0-9]kg$", Talk(p));
 		scales.transform.position = new Vector3(-300f, 0f, 170f);
+		// the height meter: A measures the player
+		GameObject meter = Beside(p, "/WayPoint/nurse2");
+		EngineLoop.Frames(1);
+		Assert.Equal("(A)Mesure Height", Action());
+		Click(main._joypadA);
+		Assert.Matches("^My height is\n[0-9]+\\.[0-9]cm$", Talk(p));
+		meter.transform.position = new Vector3(-300f, 0f, 185f);
 		// the bath point: A takes a bath
 		Beside(p, "/points5");
 		EngineLoop.Frames(1);
