@@ -1,0 +1,142 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using Yandere;
+
+public class NpcTests
+{
+	static readonly string[] foods = { "Cola", "water_bottle", "Cake", "Donuts", "Hambuger", "HamEgg", "IceCream", "Milk", "Waffle", "conserv", "fish" };
+
+	// The started, loaded game, new game without zombies (top menu button 12); the cafe's food counter is
+	// placed (tagged CafeFood, found by Main.Start) as the scene would hold it.
+	static Main Started()
+	{
+		Main main = Game.Start();
+		foreach (string f in foods) GameObject.Find("/Cafe/Food/" + f).tag = "CafeFood";
+		while (!main.loadComplete) EngineLoop.Frame();
+		GameObject.Find("/Canvas/TopMenu/Button12").GetComponent<Button>().onClick.Invoke();
+		// the blank scene has no ground: the player and the crowd, who fall, are put out of the students' sight
+		foreach (Character c in Main.Characters.Where(c => c.CharNo == 2 || c.type == 40 || c.type == 41))
+			c.transform.position = new Vector3(0, 0, 500);
+		EngineLoop.Frame();
+		return main;
+	}
+
+	// sex 0: girls (f02 model), 1: boys (m01 model).
+	static Character Student(int sex, int skip = 0) => Main.Characters.Where(c => c.CharNo != 2 && c.type == 0 && c.sex == sex).Skip(skip).First();
+
+	static string Said(Character c) => c.GetComponentsInChildren<TextMesh>(true).First(t => t.name == "FukidasiText").text;
+
+	static void Until(Func<bool> done, float seconds)
+	{
+		for (float t = 0; t < seconds && !done(); t += Time.deltaTime) EngineLoop.Frame();
+	}
+
+	static void Goal(Character c, int state)
+	{
+		c.state = state;
+		c.newGoal();
+		EngineLoop.Frames(2);
+	}
+
+	[Fact]
+	public void C1_CharacterSetUp()
+	{
+		Main main = Started();
+		Assert.Equal(62, Main.Characters.Count);
+		Assert.All(Main.Characters, c => Assert.NotNull(c.anim));
+		Assert.All(Main.Characters.Where(c => c.type == 0 && c.CharNo != 2), c => {
+			Assert.Equal(7, c.state);
+			Assert.Equal(c.sex == 0 ? "f02_h_noRag" : "m01_h_noRag", c.mecanim.name);
+		});
+
+		// the rag-doll swap: the model with the rag doll in, and back to the animated one
+		Character boy = Student(1);
+		boy.restoreRagDoll(boy.CharNo, false, false);
+		EngineLoop.Frame();
+		Assert.Equal("m01_h_rag", boy.mecanim.name);
+		Assert.False(boy.PhysicsBody.isKinematic);
+		boy.restoreRagDoll(boy.CharNo, true, true);
+		EngineLoop.Frame();
+		Assert.Equal("m01_h_noRag", boy.mecanim.name);
+		Assert.True(boy.PhysicsBody.isKinematic);
+		Assert.Same(boy.mecanim.GetComponent<Animator>(), boy.anim);
+		Assert.Empty(EngineLoop.exceptions);
+	}
+
+	[Fact]
+	public void C2_NpcTickNeeds()
+	{
+		Main main = Started();
+		Character girl = Student(0), hungry = Student(0, 1);
+		float urine = girl.urine;
+		EngineLoop.Seconds(5);
+		Assert.InRange(girl.urine - urine, 0.09f, 0.11f);   // 0.02 a second
+
+		girl.urine = 85;
+		Until(() => girl.state == 18, 5);
+		Assert.Equal(18, girl.state);
+		Assert.Equal("I have to pee\nreally bad!", Said(girl));
+
+		hungry.money = 1000;
+		hungry.hungry = 85;
+		Goal(hungry, 0);
+		Until(() => hungry.state != 0, 5);
+		Assert.Contains(hungry.state, new[] { 16, 34 });
+
+		Assert.Empty(EngineLoop.exceptions);
+	}
+
+	[Fact]
+	public void C3_SchoolDayStates()
+	{
+		Main main = Started();
+		Character girl = Student(0), gamer = Student(0, 1), boy = Student(1);
+		int inteli = (int)girl.inteli;
+		Goal(girl, 14);   // end of lesson at the desk: free time
+		Assert.Equal(0, girl.state);
+		Assert.Equal("We've finished.", Said(girl));
+		Assert.Equal(inteli + 5, (int)girl.inteli);
+
+		gamer.clubNo = 3;
+		Goal(gamer, 15);   // end of the day: the club
+		Until(() => gamer.state != 15, 6);
+		Assert.Equal(23, gamer.state);
+
+		girl.clubNo = 1;
+		girl.cosNo = 0;
+		Goal(girl, 15);   // tennis club, not in tennis wear: the locker first
+		Until(() => girl.state != 15, 6);
+		Assert.Equal(5, girl.state);
+		Assert.Equal("Tennis club\nI'll goto my locker", Said(girl));
+		Until(() => girl.state != 5, 120);
+		Assert.Equal(9, girl.state);
+
+		boy.cosNo = 1;
+		Goal(boy, 8);   // after school in sports wear: the locker to change back
+		Assert.Equal(6, boy.state);
+		Assert.Empty(EngineLoop.exceptions);
+	}
+
+	[Fact]
+	public void C4_FoodAndErrands()
+	{
+		Main main = Started();
+		Character girl = Student(0), broke = Student(0, 1);
+		girl.urine = 85;
+		Until(() => girl.state == 18, 5);
+		Until(() => girl.state != 18, 120);
+		Assert.Equal(0, girl.state);
+		Assert.Equal("I feel so much better", Said(girl));
+		Assert.True(girl.urine < 1);
+
+		broke.money = 0;
+		Goal(broke, 16);
+		Assert.Equal(0, broke.state);
+		Assert.Equal("no enough money.", Said(broke));
+
+		Assert.Empty(EngineLoop.exceptions);
+	}
+}
