@@ -34,6 +34,14 @@ public class NpcTests
 		for (float t = 0; t < seconds && !done(); t += Time.deltaTime) EngineLoop.Frame();
 	}
 
+	// Only these stay at the blank scene's origin, by the camera; everyone else is put far off, out of their sight.
+	static void Alone(params Character[] keep)
+	{
+		foreach (Character c in Main.Characters.Where(c => !keep.Contains(c) && c.CharNo != 2))
+			c.transform.position = new Vector3(300, 0, 0);
+		EngineLoop.Frame();
+	}
+
 	static void Goal(Character c, int state)
 	{
 		c.state = state;
@@ -86,6 +94,15 @@ public class NpcTests
 		Until(() => hungry.state != 0, 5);
 		Assert.Contains(hungry.state, new[] { 16, 34 });
 
+		Alone(girl);   // on the way to the toilet, urine at the limit: the accident (statePee)
+		girl.urine = 100;
+		Until(() => Said(girl) == "I had an accident.", 5);
+		EngineLoop.Seconds(3);
+		Assert.True(girl.urine < 1);
+		float emotion = 0;
+		Until(() => { if (Said(girl) == "It's awful") return true; emotion = girl.emotion; return false; }, 40);
+		Assert.Equal("It's awful", Said(girl));
+		Assert.InRange(girl.emotion - emotion, -50.5f, -49.5f);
 		Assert.Empty(EngineLoop.exceptions);
 	}
 
@@ -124,7 +141,7 @@ public class NpcTests
 	public void C4_FoodAndErrands()
 	{
 		Main main = Started();
-		Character girl = Student(0), broke = Student(0, 1);
+		Character girl = Student(0), broke = Student(0, 1), guest = Student(0, 2);
 		girl.urine = 85;
 		Until(() => girl.state == 18, 5);
 		Until(() => girl.state != 18, 120);
@@ -137,6 +154,22 @@ public class NpcTests
 		Assert.Equal(0, broke.state);
 		Assert.Equal("no enough money.", Said(broke));
 
+		// the cafe: the guest takes a chair, a maid (35) takes the order; without the money it is free time
+		Character[] maids = Main.Characters.Where(c => c.state == 35).ToArray();
+		Alone(maids.Append(guest).ToArray());
+		guest.money = 1000;
+		guest.hungry = 60;
+		Goal(guest, 34);
+		bool asked = false;
+		Until(() => (asked |= maids.Any(m => Said(m) == "Are you ready\n to order?")) && guest.cafeState == 2, 30);
+		Assert.True(asked);
+		Assert.Equal(2, guest.cafeState);
+		Assert.Contains(guest.cafeOrder, foods);
+		Assert.Equal("I'd like\n the " + guest.cafeOrder, Said(guest));
+		broke.money = 100;
+		Goal(broke, 34);
+		Assert.Equal(0, broke.state);
+		Assert.Equal("Not enough money", Said(broke));
 		Assert.Empty(EngineLoop.exceptions);
 	}
 }
