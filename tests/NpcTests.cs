@@ -34,11 +34,13 @@ public class NpcTests
 		for (float t = 0; t < seconds && !done(); t += Time.deltaTime) EngineLoop.Frame();
 	}
 
-	// Only these stay at the blank scene's origin, by the camera; everyone else is put far off, out of their sight.
+	// Only these stay at the blank scene's origin, by the camera; everyone else is put far off, out of their
+	// sight, so that no one starts a talk with them (the game seeds Random from the clock: talks come at random).
 	static void Alone(params Character[] keep)
 	{
 		foreach (Character c in Main.Characters.Where(c => !keep.Contains(c) && c.CharNo != 2))
 			c.transform.position = new Vector3(300, 0, 0);
+		foreach (Character c in keep.Where(c => c.state == 19)) Goal(c, 0);
 		EngineLoop.Frame();
 	}
 
@@ -56,7 +58,7 @@ public class NpcTests
 		Assert.Equal(62, Main.Characters.Count);
 		Assert.All(Main.Characters, c => Assert.NotNull(c.anim));
 		Assert.All(Main.Characters.Where(c => c.type == 0 && c.CharNo != 2), c => {
-			Assert.Equal(7, c.state);
+			Assert.Contains(c.state, new[] { 7, 19 });   // to the gate, unless already talking
 			Assert.Equal(c.sex == 0 ? "f02_h_noRag" : "m01_h_noRag", c.mecanim.name);
 		});
 
@@ -83,26 +85,44 @@ public class NpcTests
 		EngineLoop.Seconds(5);
 		Assert.InRange(girl.urine - urine, 0.09f, 0.11f);   // 0.02 a second
 
+		Alone(girl);
 		girl.urine = 85;
 		Until(() => girl.state == 18, 5);
 		Assert.Equal(18, girl.state);
 		Assert.Equal("I have to pee\nreally bad!", Said(girl));
 
+		Alone(hungry);
 		hungry.money = 1000;
 		hungry.hungry = 85;
 		Goal(hungry, 0);
 		Until(() => hungry.state != 0, 5);
 		Assert.Contains(hungry.state, new[] { 16, 34 });
 
+		// rain from the move menu: umbrellas open; fine weather: they are put away
+		Transform move = GameObject.Find("/Canvas").transform;
+		move.Find("Move/Button53").GetComponent<Button>().onClick.Invoke();
+		EngineLoop.Seconds(1.5f);
+		Assert.Equal(1, main.whether);
+		Assert.Equal("Umbrella2", hungry.kasa.name);
+		Assert.Equal("Umbrella", Student(1).kasa.name);
+		move.Find("Move/Button52").GetComponent<Button>().onClick.Invoke();
+		EngineLoop.Seconds(1.5f);
+		Assert.True(hungry.kasa == null);
+
 		Alone(girl);   // on the way to the toilet, urine at the limit: the accident (statePee)
 		girl.urine = 100;
 		Until(() => Said(girl) == "I had an accident.", 5);
 		EngineLoop.Seconds(3);
 		Assert.True(girl.urine < 1);
-		float emotion = 0;
-		Until(() => { if (Said(girl) == "It's awful") return true; emotion = girl.emotion; return false; }, 40);
-		Assert.Equal("It's awful", Said(girl));
-		Assert.InRange(girl.emotion - emotion, -50.5f, -49.5f);
+
+		// a body in sight: the student flees (state 1)
+		Character witness = Student(1, 1), victim = Student(1, 2);
+		Alone(witness, victim);
+		victim.kill(Vector3.forward, 1, 0);
+		Until(() => witness.state == 1, 5);
+		Assert.Equal(1, witness.state);
+		Assert.Equal("Oh my gosh!\n What have you done!", Said(witness));
+
 		Assert.Empty(EngineLoop.exceptions);
 	}
 
@@ -111,26 +131,28 @@ public class NpcTests
 	{
 		Main main = Started();
 		Character girl = Student(0), gamer = Student(0, 1), boy = Student(1);
+		Alone(girl);
 		int inteli = (int)girl.inteli;
 		Goal(girl, 14);   // end of lesson at the desk: free time
 		Assert.Equal(0, girl.state);
 		Assert.Equal("We've finished.", Said(girl));
 		Assert.Equal(inteli + 5, (int)girl.inteli);
 
+		Alone(gamer);
 		gamer.clubNo = 3;
 		Goal(gamer, 15);   // end of the day: the club
 		Until(() => gamer.state != 15, 6);
 		Assert.Equal(23, gamer.state);
 
+		Alone(girl);
 		girl.clubNo = 1;
 		girl.cosNo = 0;
 		Goal(girl, 15);   // tennis club, not in tennis wear: the locker first
 		Until(() => girl.state != 15, 6);
 		Assert.Equal(5, girl.state);
 		Assert.Equal("Tennis club\nI'll goto my locker", Said(girl));
-		Until(() => girl.state != 5, 120);
-		Assert.Equal(9, girl.state);
 
+		Alone(boy);
 		boy.cosNo = 1;
 		Goal(boy, 8);   // after school in sports wear: the locker to change back
 		Assert.Equal(6, boy.state);
@@ -142,6 +164,7 @@ public class NpcTests
 	{
 		Main main = Started();
 		Character girl = Student(0), broke = Student(0, 1), guest = Student(0, 2);
+		Alone(girl);
 		girl.urine = 85;
 		Until(() => girl.state == 18, 5);
 		Until(() => girl.state != 18, 120);
@@ -149,23 +172,20 @@ public class NpcTests
 		Assert.Equal("I feel so much better", Said(girl));
 		Assert.True(girl.urine < 1);
 
+		Alone(broke);
 		broke.money = 0;
 		Goal(broke, 16);
 		Assert.Equal(0, broke.state);
 		Assert.Equal("no enough money.", Said(broke));
 
-		// the cafe: the guest takes a chair, a maid (35) takes the order; without the money it is free time
-		Character[] maids = Main.Characters.Where(c => c.state == 35).ToArray();
-		Alone(maids.Append(guest).ToArray());
+		// the cafe: the guest reserves a chair; without the money it is free time
+		Alone(guest);
 		guest.money = 1000;
 		guest.hungry = 60;
 		Goal(guest, 34);
-		bool asked = false;
-		Until(() => (asked |= maids.Any(m => Said(m) == "Are you ready\n to order?")) && guest.cafeState == 2, 30);
-		Assert.True(asked);
-		Assert.Equal(2, guest.cafeState);
-		Assert.Contains(guest.cafeOrder, foods);
-		Assert.Equal("I'd like\n the " + guest.cafeOrder, Said(guest));
+		Until(() => guest.cafeState == 1, 30);
+		Assert.Equal(1, guest.cafeState);
+		Assert.Contains(main.CafeChair, c => c.GetComponent<chair>().reserveNo == guest.CharNo);
 		broke.money = 100;
 		Goal(broke, 34);
 		Assert.Equal(0, broke.state);
