@@ -34,12 +34,12 @@ public class NpcTests
 		for (float t = 0; t < seconds && !done(); t += Time.deltaTime) EngineLoop.Frame();
 	}
 
-	// Only these stay at the blank scene's origin, by the camera; everyone else is put far off, out of their
-	// sight, so that no one starts a talk with them (the game seeds Random from the clock: talks come at random).
+	// Only these are at the blank scene's origin (where every waypoint is), by the camera; everyone else is put
+	// far off, out of their sight, so that no one starts a talk with them (the game seeds Random from the clock: talks come at random).
 	static void Alone(params Character[] keep)
 	{
-		foreach (Character c in Main.Characters.Where(c => !keep.Contains(c) && c.CharNo != 2))
-			c.transform.position = new Vector3(300, 0, 0);
+		foreach (Character c in Main.Characters.Where(c => c.CharNo != 2))
+			c.transform.position = keep.Contains(c) ? Vector3.zero : new Vector3(300, 0, 0);
 		foreach (Character c in keep.Where(c => c.state == 19)) Goal(c, 0);
 		EngineLoop.Frame();
 	}
@@ -130,7 +130,14 @@ public class NpcTests
 	public void C3_SchoolDayStates()
 	{
 		Main main = Started();
-		Character girl = Student(0), gamer = Student(0, 1), boy = Student(1);
+		Character girl = Student(0), gamer = Student(0, 1), boy = Student(1), pupil = Student(1, 1);
+		Alone(pupil);
+		Goal(pupil, 7);   // the gate: shoes changed at the shoe locker, then into school
+		Until(() => pupil.state != 7, 30);
+		Assert.Equal(12, pupil.state);
+		Assert.Equal(1, pupil.shoes);
+		Assert.Equal("I changed \nmy shoes", Said(pupil));
+
 		Alone(girl);
 		int inteli = (int)girl.inteli;
 		Goal(girl, 14);   // end of lesson at the desk: free time
