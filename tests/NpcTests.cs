@@ -193,6 +193,7 @@ public class NpcTests
 		Until(() => guest.cafeState == 1, 30);
 		Assert.Equal(1, guest.cafeState);
 		Assert.Contains(main.CafeChair, c => c.GetComponent<chair>().reserveNo == guest.CharNo);
+		Alone(broke);
 		broke.money = 100;
 		Goal(broke, 34);
 		Assert.Equal(0, broke.state);
