@@ -1,0 +1,203 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using Yandere;
+
+public class NpcTests
+{
+	static readonly string[] foods = { "Cola", "water_bottle", "Cake", "Donuts", "Hambuger", "HamEgg", "IceCream", "Milk", "Waffle", "conserv", "fish" };
+
+	// The started, loaded game, new game without zombies (top menu button 12); the cafe's food counter is
+	// placed (tagged CafeFood, found by Main.Start) as the scene would hold it.
+	static Main Started()
+	{
+		Main main = Game.Start();
+		foreach (string f in foods) GameObject.Find("/Cafe/Food/" + f).tag = "CafeFood";
+		while (!main.loadComplete) EngineLoop.Frame();
+		GameObject.Find("/Canvas/TopMenu/Button12").GetComponent<Button>().onClick.Invoke();
+		// the blank scene has no ground: the player and the crowd, who fall, are put out of the students' sight
+		foreach (Character c in Main.Characters.Where(c => c.CharNo == 2 || c.type == 40 || c.type == 41))
+			c.transform.position = new Vector3(0, 0, 500);
+		EngineLoop.Frame();
+		return main;
+	}
+
+	// sex 0: girls (f02 model), 1: boys (m01 model).
+	static Character Student(int sex, int skip = 0) => Main.Characters.Where(c => c.CharNo != 2 && c.type == 0 && c.sex == sex).Skip(skip).First();
+
+	static string Said(Character c) => c.GetComponentsInChildren<TextMesh>(true).First(t => t.name == "FukidasiText").text;
+
+	static void Until(Func<bool> done, float seconds)
+	{
+		for (float t = 0; t < seconds && !done(); t += Time.deltaTime) EngineLoop.Frame();
+	}
+
+	// Only these are at the blank scene's origin (where every waypoint is), by the camera; everyone else is put
+	// far off, out of their sight, so that no one starts a talk with them (the game seeds Random from the clock: talks come at random).
+	static void Alone(params Character[] keep)
+	{
+		foreach (Character c in Main.Characters.Where(c => c.CharNo != 2))
+			c.transform.position = keep.Contains(c) ? Vector3.zero : new Vector3(300, 0, 0);
+		foreach (Character c in keep.Where(c => c.state == 19)) Goal(c, 0);
+		EngineLoop.Frame();
+	}
+
+	static void Goal(Character c, int state)
+	{
+		c.state = state;
+		c.newGoal();
+		EngineLoop.Frames(2);
+	}
+
+	[Fact]
+	public void C1_CharacterSetUp()
+	{
+		Main main = Started();
+		Assert.Equal(62, Main.Characters.Count);
+		Assert.All(Main.Characters, c => Assert.NotNull(c.anim));
+		Assert.All(Main.Characters.Where(c => c.type == 0 && c.CharNo != 2), c => {
+			Assert.Contains(c.state, new[] { 7, 19 });   // to the gate, unless already talking
+			Assert.Equal(c.sex == 0 ? "f02_h_noRag" : "m01_h_noRag", c.mecanim.name);
+		});
+
+		// the rag-doll swap: the model with the rag doll in, and back to the animated one
+		Character boy = Student(1);
+		boy.restoreRagDoll(boy.CharNo, false, false);
+		EngineLoop.Frame();
+		Assert.Equal("m01_h_rag", boy.mecanim.name);
+		Assert.False(boy.PhysicsBody.isKinematic);
+		boy.restoreRagDoll(boy.CharNo, true, true);
+		EngineLoop.Frame();
+		Assert.Equal("m01_h_noRag", boy.mecanim.name);
+		Assert.True(boy.PhysicsBody.isKinematic);
+		Assert.Same(boy.mecanim.GetComponent<Animator>(), boy.anim);
+		Assert.Empty(EngineLoop.exceptions);
+	}
+
+	[Fact]
+	public void C2_NpcTickNeeds()
+	{
+		Main main = Started();
+		Character girl = Student(0), hungry = Student(0, 1);
+		float urine = girl.urine;
+		EngineLoop.Seconds(5);
+		Assert.InRange(girl.urine - urine, 0.09f, 0.11f);   // 0.02 a second
+
+		Alone(girl);
+		girl.urine = 85;
+		Until(() => girl.state == 18, 5);
+		Assert.Equal(18, girl.state);
+		Assert.Equal("I have to pee\nreally bad!", Said(girl));
+
+		Alone(hungry);
+		hungry.money = 1000;
+		hungry.hungry = 85;
+		Goal(hungry, 0);
+		Until(() => hungry.state != 0, 5);
+		Assert.Contains(hungry.state, new[] { 16, 34 });
+
+		// rain from the move menu: umbrellas open; fine weather: they are put away
+		Transform move = GameObject.Find("/Canvas").transform;
+		move.Find("Move/Button53").GetComponent<Button>().onClick.Invoke();
+		EngineLoop.Seconds(1.5f);
+		Assert.Equal(1, main.whether);
+		Assert.Equal("Umbrella2", hungry.kasa.name);
+		Assert.Equal("Umbrella", Student(1).kasa.name);
+		move.Find("Move/Button52").GetComponent<Button>().onClick.Invoke();
+		EngineLoop.Seconds(1.5f);
+		Assert.True(hungry.kasa == null);
+
+		Alone(girl);   // on the way to the toilet, urine at the limit: the accident (statePee)
+		girl.urine = 100;
+		Until(() => Said(girl) == "I had an accident.", 5);
+		EngineLoop.Seconds(3);
+		Assert.True(girl.urine < 1);
+
+		// a body in sight: the student flees (state 1)
+		Character witness = Student(1, 1), victim = Student(1, 2);
+		Alone(witness, victim);
+		victim.kill(Vector3.forward, 1, 0);
+		Until(() => witness.state == 1, 5);
+		Assert.Equal(1, witness.state);
+		Assert.Equal("Oh my gosh!\n What have you done!", Said(witness));
+
+		Assert.Empty(EngineLoop.exceptions);
+	}
+
+	[Fact]
+	public void C3_SchoolDayStates()
+	{
+		Main main = Started();
+		Character girl = Student(0), gamer = Student(0, 1), boy = Student(1), pupil = Student(1, 1);
+		Alone(pupil);
+		Goal(pupil, 7);   // the gate: shoes changed at the shoe locker, then into school
+		Until(() => pupil.state != 7, 30);
+		Assert.Equal(12, pupil.state);
+		Assert.Equal(1, pupil.shoes);
+		Assert.Equal("I changed \nmy shoes", Said(pupil));
+
+		Alone(girl);
+		int inteli = (int)girl.inteli;
+		Goal(girl, 14);   // end of lesson at the desk: free time
+		Assert.Equal(0, girl.state);
+		Assert.Equal("We've finished.", Said(girl));
+		Assert.Equal(inteli + 5, (int)girl.inteli);
+
+		Alone(gamer);
+		gamer.clubNo = 3;
+		Goal(gamer, 15);   // end of the day: the club
+		Until(() => gamer.state != 15, 6);
+		Assert.Equal(23, gamer.state);
+
+		Alone(girl);
+		girl.clubNo = 1;
+		girl.cosNo = 0;
+		Goal(girl, 15);   // tennis club, not in tennis wear: the locker first
+		Until(() => girl.state != 15, 6);
+		Assert.Equal(5, girl.state);
+		Assert.Equal("Tennis club\nI'll goto my locker", Said(girl));
+
+		Alone(boy);
+		boy.cosNo = 1;
+		Goal(boy, 8);   // after school in sports wear: the locker to change back
+		Assert.Equal(6, boy.state);
+		Assert.Empty(EngineLoop.exceptions);
+	}
+
+	[Fact]
+	public void C4_FoodAndErrands()
+	{
+		Main main = Started();
+		Character girl = Student(0), broke = Student(0, 1), guest = Student(0, 2);
+		Alone(girl);
+		girl.urine = 85;
+		Until(() => girl.state == 18, 5);
+		Until(() => girl.state != 18, 120);
+		Assert.Equal(0, girl.state);
+		Assert.Equal("I feel so much better", Said(girl));
+		Assert.True(girl.urine < 1);
+
+		Alone(broke);
+		broke.money = 0;
+		Goal(broke, 16);
+		Assert.Equal(0, broke.state);
+		Assert.Equal("no enough money.", Said(broke));
+
+		// the cafe: the guest reserves a chair; without the money it is free time
+		Alone(guest);
+		guest.money = 1000;
+		guest.hungry = 60;
+		Goal(guest, 34);
+		Until(() => guest.cafeState == 1, 30);
+		Assert.Equal(1, guest.cafeState);
+		Assert.Contains(main.CafeChair, c => c.GetComponent<chair>().reserveNo == guest.CharNo);
+		Alone(broke);
+		broke.money = 100;
+		Goal(broke, 34);
+		Assert.Equal(0, broke.state);
+		Assert.Equal("Not enough money", Said(broke));
+		Assert.Empty(EngineLoop.exceptions);
+	}
+}
