@@ -1,0 +1,60 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using Xunit.Abstractions;
+using Yandere;
+
+public class ConflictTests
+{
+	readonly ITestOutputHelper o;
+	public ConflictTests(ITestOutputHelper o) { this.o = o; }
+
+	// The started game without zombies, left from the top menu as a player would.
+	static Main Started()
+	{
+		Main main = Game.Start();
+		while (!main.loadComplete) EngineLoop.Frame();
+		GameObject.Find("/Canvas/TopMenu/Button12").GetComponent<Button>().onClick.Invoke();
+		EngineLoop.Seconds(5f);   // the characters' first 5 s are unhurtable (timer3)
+		return main;
+	}
+
+	// A named part inside a character (the prefab's bones), with a collider as the art would give it.
+	static Collider Part(Character c, string name)
+	{
+		foreach (Transform t in c.GetComponentsInChildren<Transform>())
+			if (t.name == name) return t.GetComponent<Collider>() ?? t.gameObject.AddComponent<BoxCollider>();
+		throw new Exception(name + " not in " + c.name);
+	}
+
+	void Dump()
+	{
+		foreach (var e in EngineLoop.exceptions) o.WriteLine(e.ToString());
+	}
+
+	[Fact]
+	public void Rules_DamageByBodyPart_MurderFlag_Blame()
+	{
+		Main main = Started();
+		Character p = Main.Characters[2];
+		Character a = Main.Characters[10], b = Main.Characters[11], c = Main.Characters[12], police = Main.Characters[57];
+		a.hp = b.hp = c.hp = police.hp = 1000;
+		a.getDamage2(2, "Head", Vector3.zero, Vector3.forward, 10, 10);
+		b.getDamage2(2, "Spine", Vector3.zero, Vector3.forward, 10, 10);
+		c.getDamage2(2, "LeftFoot", Vector3.zero, Vector3.forward, 10, 10);
+		Assert.Equal(1000 - 26f, a.hp, 3);      // 1.3 x 2 on the head
+		Assert.Equal(1000 - 19.5f, b.hp, 3);    // 1.3 x 1.5 on the body
+		Assert.Equal(1000 - 13f, c.hp, 3);      // 1.3 elsewhere
+		Assert.True(p.nowMurder);
+		Assert.Equal(1, a.state);               // the victim flees from the one who hit
+		Assert.Equal(2, a.murderNo);
+		police.getDamage2(2, "Head", Vector3.zero, Vector3.forward, 10, 10);
+		Assert.Equal(2, police.state);          // police chase instead
+		EngineLoop.Seconds(1f);
+		a.getDamage2(2, "Head", Vector3.zero, Vector3.forward, 10, 1000);
+		Assert.True(a.isDead);
+		Assert.Equal(1, Main.humanKillerCount);
+		Dump();
+	}
+}
