@@ -57,4 +57,36 @@ public class ConflictTests
 		Assert.Equal(1, Main.humanKillerCount);
 		Dump();
 	}
+
+	[Fact]
+	public void C8_KickKillsAndWitnessesReact()
+	{
+		Main main = Started();
+		Character p = Main.Characters[2], a = Main.Characters[10];
+		Collider foot = Part(p, "RightFoot");
+		foot.gameObject.AddComponent<attack>();        // the kicking foot's hit trigger (art)
+		a.transform.position = p.transform.position + p.transform.forward * 0.5f;
+		a.freeze = true;
+		for (int k = 0; k < 3; k++) {                  // the third kick of the combo is Kick2
+			if (k > 0) EngineLoop.Seconds(1.6f);
+			main._joypadX.onClicked = true;
+			EngineLoop.Frames(1);
+		}
+		Assert.True(p.anim.GetBool("Kick2"));
+		Assert.True(main.inAttack);
+		p.anim.CrossFade("Kick2", 0);                  // the controller plays the triggered kick
+		EngineLoop.Send(foot.gameObject, "OnTriggerEnter", Part(a, "Head"));
+		Assert.True(a.isDead);
+		Assert.True(p.nowMurder);
+		Assert.Equal(1, Main.humanKillerCount);
+		EngineLoop.Seconds(5f);
+		Assert.Contains(Main.Characters, c => c.type == 0 && c.state == 1 && c.murderNo == 2);   // a witness flees
+		Assert.All(Main.Characters.FindAll(c => c.type >= 1 && c.type <= 4), c => Assert.Equal(4, c.state));   // teachers go for the culprit
+		Assert.All(Main.Characters.FindAll(c => c.type >= 1 && c.type <= 4), c => Assert.Equal(2, c.murderNo));
+		for (int t = 0; t < 60 && !Main.isGameOver; t++) EngineLoop.Seconds(1f);
+		Assert.True(Main.isGameOver);                  // caught by the teachers
+		Assert.Contains("You were Arrested", GameObject.Find("/Canvas/Game/ActionText (1)").GetComponent<Text>().text);
+		Dump();
+		Assert.Empty(EngineLoop.exceptions);
+	}
 }
