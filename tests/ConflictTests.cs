@@ -16,6 +16,7 @@ public class ConflictTests
 		Main main = Game.Start();
 		while (!main.loadComplete) EngineLoop.Frame();
 		GameObject.Find("/Canvas/TopMenu/Button12").GetComponent<Button>().onClick.Invoke();
+		UnityEngine.Random.InitState(1);   // the game seeds by the clock at load
 		EngineLoop.Seconds(5f);   // the characters' first 5 s are unhurtable (timer3)
 		return main;
 	}
@@ -56,6 +57,7 @@ public class ConflictTests
 		Assert.True(a.isDead);
 		Assert.Equal(1, Main.humanKillerCount);
 		Dump();
+		Assert.Empty(EngineLoop.exceptions);
 	}
 
 	[Fact]
