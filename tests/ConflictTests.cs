@@ -91,4 +91,36 @@ public class ConflictTests
 		Dump();
 		Assert.Empty(EngineLoop.exceptions);
 	}
+	[Fact]
+	public void C7_TalkPraiseAndFollowMe()
+	{
+		Main main = Started();
+		Character p = Main.Characters[2], v = Main.Characters[10];
+		Text action = GameObject.Find("/Canvas/Game/ActionText (1)").GetComponent<Text>();
+		p.transform.position = new Vector3(60, 0, 0);        // away from the crowd at the origin
+		v.timer2 = 0;                                         // a student free to talk (no talk cooldown)
+		for (int f = 0; f < 90 && !p.isCommunicate; f++) {   // step up to the student and press (A)Talk
+			v.transform.position = p.transform.position + p.transform.forward * 0.5f;
+			main._joypadA.onClicked = true;
+			EngineLoop.Frames(1);
+		}
+		Assert.True(p.isCommunicate);
+		Assert.Equal(10, p.talkingNo);
+		EngineLoop.Frames(2);
+		Assert.StartsWith("TALKING (X)Skip\n (Y)Praise (B)Degrade", action.text);
+		Assert.Contains("Eval for you:0.0", action.text);
+		main._joypadY.onClicked = true;                        // (Y)Praise
+		EngineLoop.Frames(2);
+		Assert.InRange(v.reputation[2], 5f, 15f);
+		Assert.False(p.isCommunicate);
+		for (int f = 0; f < 90 && v.state != 20; f++) {      // (B)Follow me
+			v.transform.position = p.transform.position + p.transform.forward * 0.5f;
+			main._joypadB.onClicked = true;
+			EngineLoop.Frames(1);
+		}
+		Assert.Equal(20, v.state);
+		Assert.Equal(2, v.goalNo);
+		Dump();
+		Assert.Empty(EngineLoop.exceptions);
+	}
 }
