@@ -123,4 +123,39 @@ public class ConflictTests
 		Dump();
 		Assert.Empty(EngineLoop.exceptions);
 	}
+
+	[Fact]
+	public void C9_ZombiePlayerBitesStudentIntoZombie_CureRestores()
+	{
+		Main main = Started();
+		Character p = Main.Characters[2], v = Main.Characters[10];
+		p.transform.position = new Vector3(60, 0, 0);        // away from the crowd at the origin
+		p.type = 51;                                          // the player is a zombie
+		v.freeze = true;
+		for (int f = 0; f < 90 && !p.freeze; f++) {          // step up to the student and press (X)Attack
+			v.transform.position = p.transform.position + p.transform.forward * 0.5f;
+			main._joypadX.onClicked = true;
+			EngineLoop.Frames(1);
+		}
+		Assert.Equal("(X)Attack", GameObject.Find("/Canvas/Game/ActionText").GetComponent<Text>().text);
+		for (int t = 0; t < 20 && v.type != 51; t++) EngineLoop.Seconds(1f);
+		Assert.Equal(51, v.type);                             // eaten and risen (ZombieAttack, makeZombie)
+		Assert.False(v.isDead);
+		Assert.Equal(22, v.state);                            // and walks as a zombie
+		p.type = 0;                                           // the player human again, the cure (item 11) in hand
+		p.holdItem = new GameObject("cure");
+		p.isItemHave = 11;
+		for (int f = 0; f < 60; f++) {                       // step up to the zombie student
+			v.transform.position = p.transform.position + p.transform.forward * 0.5f;
+			EngineLoop.Frames(1);
+		}
+		Assert.Equal("(A)Restore for human from zombie", GameObject.Find("/Canvas/Game/ActionText (1)").GetComponent<Text>().text);
+		main._joypadA.onClicked = true;                       // (A)Restore for human from zombie
+		EngineLoop.Frames(1);
+		Assert.Equal(0, v.type);                              // RestoreZombie
+		Assert.Equal(0, v.state);
+		Assert.Equal(-1, p.isItemHave);
+		Dump();
+		Assert.Empty(EngineLoop.exceptions);
+	}
 }
