@@ -158,4 +158,39 @@ public class ConflictTests
 		Dump();
 		Assert.Empty(EngineLoop.exceptions);
 	}
+
+	[Fact]
+	public void C10_DragDropAndThrowABody()
+	{
+		Main main = Started();
+		Character p = Main.Characters[2], a = Main.Characters[10];
+		p.transform.position = new Vector3(60, 0, 0);        // away from the crowd at the origin
+		a.transform.position = p.transform.position + p.transform.forward * 0.5f;
+		a.getDamage2(2, "Head", Vector3.zero, Vector3.forward, 10, 1000);
+		Assert.True(a.isDead);
+		for (int f = 0; f < 60; f++) {                       // step up to the body
+			a.transform.position = p.transform.position + p.transform.forward * 0.5f;
+			EngineLoop.Frames(1);
+		}
+		Assert.Equal("(A)Drag Yumie Koizumi(Dead)", GameObject.Find("/Canvas/Game/ActionText (1)").GetComponent<Text>().text);
+		main._joypadA.onClicked = true;                       // (A)Drag
+		EngineLoop.Frames(2);
+		Assert.Equal(10, p.isDrag);
+		Assert.Equal("deadbody (A)Drop (L)Throw", GameObject.Find("/Canvas/Game/ActionText (2)").GetComponent<Text>().text);
+		main._joypadA.onClicked = true;                       // (A)Drop
+		EngineLoop.Frames(2);
+		Assert.Equal(-1, p.isDrag);
+		for (int f = 0; f < 60; f++) {
+			a.transform.position = p.transform.position + p.transform.forward * 0.5f;
+			EngineLoop.Frames(1);
+		}
+		main._joypadA.onClicked = true;                       // drag again, then (L)Throw
+		EngineLoop.Frames(2);
+		Assert.Equal(10, p.isDrag);
+		main._joypadL.onClicked = true;
+		EngineLoop.Seconds(3f);
+		Assert.Equal(-1, p.isDrag);
+		Dump();
+		Assert.Empty(EngineLoop.exceptions);
+	}
 }
