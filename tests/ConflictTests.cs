@@ -41,6 +41,7 @@ public class ConflictTests
 		Character p = Main.Characters[2];
 		Character a = Main.Characters[10], b = Main.Characters[11], c = Main.Characters[12], police = Main.Characters[57];
 		a.hp = b.hp = c.hp = police.hp = 1000;
+		float eval = a.reputation[2];
 		a.getDamage2(2, "Head", Vector3.zero, Vector3.forward, 10, 10);
 		b.getDamage2(2, "Spine", Vector3.zero, Vector3.forward, 10, 10);
 		c.getDamage2(2, "LeftFoot", Vector3.zero, Vector3.forward, 10, 10);
@@ -50,6 +51,7 @@ public class ConflictTests
 		Assert.True(p.nowMurder);
 		Assert.Equal(1, a.state);               // the victim flees from the one who hit
 		Assert.Equal(2, a.murderNo);
+		Assert.Equal(eval - 26f / 4, a.reputation[2], 3);   // her eval of the player drops by a quarter of the damage
 		police.getDamage2(2, "Head", Vector3.zero, Vector3.forward, 10, 10);
 		Assert.Equal(2, police.state);          // police chase instead
 		EngineLoop.Seconds(1f);
