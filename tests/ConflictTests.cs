@@ -1,0 +1,198 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using Xunit.Abstractions;
+using Yandere;
+
+public class ConflictTests
+{
+	readonly ITestOutputHelper o;
+	public ConflictTests(ITestOutputHelper o) { this.o = o; }
+
+	// The started game without zombies, left from the top menu as a player would.
+	static Main Started()
+	{
+		Main main = Game.Start();
+		while (!main.loadComplete) EngineLoop.Frame();
+		GameObject.Find("/Canvas/TopMenu/Button12").GetComponent<Button>().onClick.Invoke();
+		UnityEngine.Random.InitState(1);   // the game seeds by the clock at load
+		EngineLoop.Seconds(5f);   // the characters' first 5 s are unhurtable (timer3)
+		return main;
+	}
+
+	// A named part inside a character (the prefab's bones), with a collider as the art would give it.
+	static Collider Part(Character c, string name)
+	{
+		foreach (Transform t in c.GetComponentsInChildren<Transform>())
+			if (t.name == name) return t.GetComponent<Collider>() ?? t.gameObject.AddComponent<BoxCollider>();
+		throw new Exception(name + " not in " + c.name);
+	}
+
+	void Dump()
+	{
+		foreach (var e in EngineLoop.exceptions) o.WriteLine(e.ToString());
+	}
+
+	[Fact]
+	public void Rules_DamageByBodyPart_MurderFlag_Blame()
+	{
+		Main main = Started();
+		Character p = Main.Characters[2];
+		Character a = Main.Characters[10], b = Main.Characters[11], c = Main.Characters[12], police = Main.Characters[57];
+		a.hp = b.hp = c.hp = police.hp = 1000;
+		float eval = a.reputation[2];
+		a.getDamage2(2, "Head", Vector3.zero, Vector3.forward, 10, 10);
+		b.getDamage2(2, "Spine", Vector3.zero, Vector3.forward, 10, 10);
+		c.getDamage2(2, "LeftFoot", Vector3.zero, Vector3.forward, 10, 10);
+		Assert.Equal(1000 - 26f, a.hp, 3);      // 1.3 x 2 on the head
+		Assert.Equal(1000 - 19.5f, b.hp, 3);    // 1.3 x 1.5 on the body
+		Assert.Equal(1000 - 13f, c.hp, 3);      // 1.3 elsewhere
+		Assert.True(p.nowMurder);
+		Assert.Equal(1, a.state);               // the victim flees from the one who hit
+		Assert.Equal(2, a.murderNo);
+		Assert.Equal(eval - 26f / 4, a.reputation[2], 3);   // her eval of the player drops by a quarter of the damage
+		police.getDamage2(2, "Head", Vector3.zero, Vector3.forward, 10, 10);
+		Assert.Equal(2, police.state);          // police chase instead
+		EngineLoop.Seconds(1f);
+		a.getDamage2(2, "Head", Vector3.zero, Vector3.forward, 10, 1000);
+		Assert.True(a.isDead);
+		Assert.Equal(1, Main.humanKillerCount);
+		Dump();
+		Assert.Empty(EngineLoop.exceptions);
+	}
+
+	[Fact]
+	public void C8_KickKillsAndWitnessesReact()
+	{
+		Main main = Started();
+		Character p = Main.Characters[2], a = Main.Characters[10];
+		Collider foot = Part(p, "RightFoot");
+		foot.gameObject.AddComponent<attack>();        // the kicking foot's hit trigger (art)
+		a.transform.position = p.transform.position + p.transform.forward * 0.5f;
+		a.freeze = true;
+		for (int k = 0; k < 3; k++) {                  // the third kick of the combo is Kick2
+			if (k > 0) EngineLoop.Seconds(1.6f);
+			main._joypadX.onClicked = true;
+			EngineLoop.Frames(1);
+		}
+		Assert.True(p.anim.GetBool("Kick2"));
+		Assert.True(main.inAttack);
+		p.anim.CrossFade("Kick2", 0);                  // the controller plays the triggered kick
+		EngineLoop.Send(foot.gameObject, "OnTriggerEnter", Part(a, "Head"));
+		Assert.True(a.isDead);
+		Assert.True(p.nowMurder);
+		Assert.Equal(1, Main.humanKillerCount);
+		EngineLoop.Seconds(5f);
+		Assert.Contains(Main.Characters, c => c.type == 0 && c.state == 1 && c.murderNo == 2);   // a witness flees
+		Assert.All(Main.Characters.FindAll(c => c.type >= 1 && c.type <= 4), c => Assert.Equal(4, c.state));   // teachers go for the culprit
+		Assert.All(Main.Characters.FindAll(c => c.type >= 1 && c.type <= 4), c => Assert.Equal(2, c.murderNo));
+		for (int t = 0; t < 60 && !Main.isGameOver; t++) EngineLoop.Seconds(1f);
+		Assert.True(Main.isGameOver);                  // caught by the teachers
+		Assert.Contains("You were Arrested", GameObject.Find("/Canvas/Game/ActionText (1)").GetComponent<Text>().text);
+		Dump();
+		Assert.Empty(EngineLoop.exceptions);
+	}
+	[Fact]
+	public void C7_TalkPraiseAndFollowMe()
+	{
+		Main main = Started();
+		Character p = Main.Characters[2], v = Main.Characters[10];
+		Text action = GameObject.Find("/Canvas/Game/ActionText (1)").GetComponent<Text>();
+		p.transform.position = new Vector3(60, 0, 0);        // away from the crowd at the origin
+		v.timer2 = 0;                                         // a student free to talk (no talk cooldown)
+		for (int f = 0; f < 90 && !p.isCommunicate; f++) {   // step up to the student and press (A)Talk
+			v.transform.position = p.transform.position + p.transform.forward * 0.5f;
+			main._joypadA.onClicked = true;
+			EngineLoop.Frames(1);
+		}
+		Assert.True(p.isCommunicate);
+		Assert.Equal(10, p.talkingNo);
+		EngineLoop.Frames(2);
+		Assert.StartsWith("TALKING (X)Skip\n (Y)Praise (B)Degrade", action.text);
+		Assert.Contains("Eval for you:0.0", action.text);
+		main._joypadY.onClicked = true;                        // (Y)Praise
+		EngineLoop.Frames(2);
+		Assert.InRange(v.reputation[2], 5f, 15f);
+		Assert.False(p.isCommunicate);
+		for (int f = 0; f < 90 && v.state != 20; f++) {      // (B)Follow me
+			v.transform.position = p.transform.position + p.transform.forward * 0.5f;
+			main._joypadB.onClicked = true;
+			EngineLoop.Frames(1);
+		}
+		Assert.Equal(20, v.state);
+		Assert.Equal(2, v.goalNo);
+		Dump();
+		Assert.Empty(EngineLoop.exceptions);
+	}
+
+	[Fact]
+	public void C9_ZombiePlayerBitesStudentIntoZombie_CureRestores()
+	{
+		Main main = Started();
+		Character p = Main.Characters[2], v = Main.Characters[10];
+		p.transform.position = new Vector3(60, 0, 0);        // away from the crowd at the origin
+		p.type = 51;                                          // the player is a zombie
+		v.freeze = true;
+		for (int f = 0; f < 90 && !p.freeze; f++) {          // step up to the student and press (X)Attack
+			v.transform.position = p.transform.position + p.transform.forward * 0.5f;
+			main._joypadX.onClicked = true;
+			EngineLoop.Frames(1);
+		}
+		Assert.Equal("(X)Attack", GameObject.Find("/Canvas/Game/ActionText").GetComponent<Text>().text);
+		for (int t = 0; t < 20 && v.type != 51; t++) EngineLoop.Seconds(1f);
+		Assert.Equal(51, v.type);                             // eaten and risen (ZombieAttack, makeZombie)
+		Assert.False(v.isDead);
+		Assert.Equal(22, v.state);                            // and walks as a zombie
+		p.type = 0;                                           // the player human again, the cure (item 11) in hand
+		p.holdItem = new GameObject("cure");
+		p.isItemHave = 11;
+		for (int f = 0; f < 60; f++) {                       // step up to the zombie student
+			v.transform.position = p.transform.position + p.transform.forward * 0.5f;
+			EngineLoop.Frames(1);
+		}
+		Assert.Equal("(A)Restore for human from zombie", GameObject.Find("/Canvas/Game/ActionText (1)").GetComponent<Text>().text);
+		main._joypadA.onClicked = true;                       // (A)Restore for human from zombie
+		EngineLoop.Frames(1);
+		Assert.Equal(0, v.type);                              // RestoreZombie
+		Assert.Equal(0, v.state);
+		Assert.Equal(-1, p.isItemHave);
+		Dump();
+		Assert.Empty(EngineLoop.exceptions);
+	}
+
+	[Fact]
+	public void C10_DragDropAndThrowABody()
+	{
+		Main main = Started();
+		Character p = Main.Characters[2], a = Main.Characters[10];
+		p.transform.position = new Vector3(60, 0, 0);        // away from the crowd at the origin
+		a.transform.position = p.transform.position + p.transform.forward * 0.5f;
+		a.getDamage2(2, "Head", Vector3.zero, Vector3.forward, 10, 1000);
+		Assert.True(a.isDead);
+		for (int f = 0; f < 60; f++) {                       // step up to the body
+			a.transform.position = p.transform.position + p.transform.forward * 0.5f;
+			EngineLoop.Frames(1);
+		}
+		Assert.Equal("(A)Drag Yumie Koizumi(Dead)", GameObject.Find("/Canvas/Game/ActionText (1)").GetComponent<Text>().text);
+		main._joypadA.onClicked = true;                       // (A)Drag
+		EngineLoop.Frames(2);
+		Assert.Equal(10, p.isDrag);
+		Assert.Equal("deadbody (A)Drop (L)Throw", GameObject.Find("/Canvas/Game/ActionText (2)").GetComponent<Text>().text);
+		main._joypadA.onClicked = true;                       // (A)Drop
+		EngineLoop.Frames(2);
+		Assert.Equal(-1, p.isDrag);
+		for (int f = 0; f < 60; f++) {
+			a.transform.position = p.transform.position + p.transform.forward * 0.5f;
+			EngineLoop.Frames(1);
+		}
+		main._joypadA.onClicked = true;                       // drag again, then (L)Throw
+		EngineLoop.Frames(2);
+		Assert.Equal(10, p.isDrag);
+		main._joypadL.onClicked = true;
+		EngineLoop.Seconds(3f);
+		Assert.Equal(-1, p.isDrag);
+		Dump();
+		Assert.Empty(EngineLoop.exceptions);
+	}
+}
