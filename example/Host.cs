@@ -65,7 +65,8 @@ namespace Example
 		static void Wire(Component c)
 		{
 			foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance)) {
-				if (f.GetValue(c) != null) continue;
+				object v = f.GetValue(c);
+				if (v != null && !(v is Array && ((Array)v).Length == 0)) continue;
 				Type t = f.FieldType;
 				if (t.IsArray && typeof(UnityEngine.Object).IsAssignableFrom(t.GetElementType()) && (t != typeof(GameObject[]) || lengths.ContainsKey(f.Name))) {
 					Array a = Array.CreateInstance(t.GetElementType(), lengths.ContainsKey(f.Name) ? lengths[f.Name] : blanks);

@@ -6,8 +6,6 @@ using Yandere;
 
 public class ChatAdsTests
 {
-	// An NPC tick that a plain day already throws (setReputation on a character without reputation) is not this job's.
-	static void NoOtherExceptions() { Assert.All(EngineLoop.exceptions, e => Assert.Contains("setReputation", e.StackTrace)); }
 
 	static GameObject Ui(string path) { return GameObject.Find("/Canvas").transform.Find(path).gameObject; }
 	static void Click(string path) { Ui(path).GetComponent<Button>().onClick.Invoke(); }
@@ -18,7 +16,7 @@ public class ChatAdsTests
 		using (ChatServer server = new ChatServer()) {
 			System.Environment.SetEnvironmentVariable("WWW_HOST_MAP", "game-share.example=127.0.0.1:" + server.Port);
 			Main main = Game.Start();
-			while (!main.loadComplete) EngineLoop.Frame();
+			Game.Load(main);
 			Click("TopMenu/Button1");
 			EngineLoop.Frames(2);
 			string me = "Me:" + main.Environment.uniqueStr;
@@ -70,7 +68,7 @@ public class ChatAdsTests
 			Click("Ghost/Button (2)");
 			EngineLoop.Frames(2);
 			Assert.True(main.netGhost[0] == null);
-			NoOtherExceptions();
+			Assert.Empty(EngineLoop.exceptions);
 		}
 	}
 
@@ -80,7 +78,7 @@ public class ChatAdsTests
 		Main main = Game.Start();
 		// The host wires the inspector's ad scripts.
 		Assert.True(main.AdsController != null && main.AdsController.admob != null);
-		while (!main.loadComplete) EngineLoop.Frame();
+		Game.Load(main);
 
 		// A locked item asks for an ad: none ready (AdMob asked), skipped: nothing; finished: unlocked.
 		ShowResult[] ends = { ShowResult.Failed, ShowResult.Skipped, ShowResult.Finished };
@@ -120,6 +118,6 @@ public class ChatAdsTests
 		Advertisement.SetReadyForTest(false, ShowResult.Failed);
 		Assert.False(Main.Characters[2].isDead || Main.isGameOver);
 		Assert.Equal(Main.Characters[2].hpMax, Main.Characters[2].hp);
-		NoOtherExceptions();
+		Assert.Empty(EngineLoop.exceptions);
 	}
 }

@@ -10,7 +10,7 @@ public class ComponentTests
 	static Main Play()
 	{
 		Main main = Game.Start();
-		while (!main.loadComplete) EngineLoop.Frame();
+		Game.Load(main);
 		GameObject.Find("/Canvas/TopMenu/Button1").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
 		EngineLoop.Frames(2);
 		((GameObject)Resources.Load("Explosion")).tag = "Explosion";

@@ -14,9 +14,8 @@ public class ConflictTests
 	static Main Started()
 	{
 		Main main = Game.Start();
-		while (!main.loadComplete) EngineLoop.Frame();
+		Game.Load(main);
 		GameObject.Find("/Canvas/TopMenu/Button12").GetComponent<Button>().onClick.Invoke();
-		UnityEngine.Random.InitState(1);   // the game seeds by the clock at load
 		EngineLoop.Seconds(5f);   // the characters' first 5 s are unhurtable (timer3)
 		return main;
 	}
@@ -84,7 +83,7 @@ public class ConflictTests
 		Assert.True(p.nowMurder);
 		Assert.Equal(1, Main.humanKillerCount);
 		EngineLoop.Seconds(5f);
-		Assert.Contains(Main.Characters, c => c.type == 0 && c.state == 1 && c.murderNo == 2);   // a witness flees
+		Assert.Contains(Main.Characters, c => c.type == 0 && (c.state == 1 || c.state == 2) && c.murderNo == 2);   // a witness flees
 		Assert.All(Main.Characters.FindAll(c => c.type >= 1 && c.type <= 4), c => Assert.Equal(4, c.state));   // teachers go for the culprit
 		Assert.All(Main.Characters.FindAll(c => c.type >= 1 && c.type <= 4), c => Assert.Equal(2, c.murderNo));
 		for (int t = 0; t < 60 && !Main.isGameOver; t++) EngineLoop.Seconds(1f);

@@ -13,4 +13,12 @@ static class Game
 		EngineLoop.quiet = true;
 		return Example.Host.Start();
 	}
+
+	// Runs the loading frames. The game seeds Random by the clock when loading ends: the test seeds it again so
+	// that every run repeats.
+	public static void Load(Main main)
+	{
+		while (!main.loadComplete) EngineLoop.Frame();
+		Random.InitState(1);
+	}
 }

@@ -10,9 +10,7 @@ public class MenuTests
 	static Main Started()
 	{
 		Main main = Game.Start();
-		// The npc prefab as Unity serializes it: its reputation array is empty, not missing (zombies are made from it).
-		((GameObject)Resources.Load("Yandere/npc")).GetComponent<Character>().reputation = new float[0];
-		while (!main.loadComplete) EngineLoop.Frame();
+		Game.Load(main);
 		return main;
 	}
 

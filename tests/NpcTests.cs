@@ -15,7 +15,7 @@ public class NpcTests
 	{
 		Main main = Game.Start();
 		foreach (string f in foods) GameObject.Find("/Cafe/Food/" + f).tag = "CafeFood";
-		while (!main.loadComplete) EngineLoop.Frame();
+		Game.Load(main);
 		GameObject.Find("/Canvas/TopMenu/Button12").GetComponent<Button>().onClick.Invoke();
 		// the blank scene has no ground: the player and the crowd, who fall, are put out of the students' sight
 		foreach (Character c in Main.Characters.Where(c => c.CharNo == 2 || c.type == 40 || c.type == 41))

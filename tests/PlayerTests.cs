@@ -15,7 +15,7 @@ public class PlayerTests
 	static Main NewGame(out Character p)
 	{
 		Main main = Game.Start();
-		while (!main.loadComplete) EngineLoop.Frame();
+		Game.Load(main);
 		GameObject.Find("/Canvas/TopMenu/Button1").GetComponent<Button>().onClick.Invoke();
 		EngineLoop.Frames(2);
 		p = Main.Characters[2];
@@ -68,7 +68,7 @@ public class PlayerTests
 	void Clean()
 	{
 		foreach (var e in EngineLoop.exceptions.Take(5)) log.WriteLine(e.ToString());
-		Assert.All(EngineLoop.exceptions, e => Assert.Contains("sendEval0", e.ToString()));
+		Assert.Empty(EngineLoop.exceptions);
 	}
 
 	[Fact]
@@ -202,17 +202,17 @@ public class PlayerTests
 		// on her, the stick rides her along, A gets off
 		ski.transform.position = new Vector3(-300f, 0f, 150f);
 		EngineLoop.Send(getter, "OnTriggerExit", ski);
-		Character mount = Main.Characters[10];
+		Character mount = Main.Characters.Find(c => c.type == 0 && c.CharNo != 2 && !c.isDead && !c.isExit);
 		mount.transform.position = p.transform.position + p.transform.forward * 0.5f;
 		mount.anim.CrossFade("CrouchIdle", 0f);
 		mount.reputation[2] = -10f;
 		for (int i = 0; i < 60 && !Action().StartsWith("(A)Straddle"); i++) EngineLoop.Frame();
-		Assert.StartsWith("(A)Straddle\n#11 ", Action());
+		Assert.StartsWith("(A)Straddle\n#" + (mount.CharNo + 1) + " ", Action());
 		Click(main._joypadA);
 		Assert.Equal(-1, p.isStraddle);
 		mount.reputation[2] = 10f;
 		Click(main._joypadA);
-		Assert.Equal(10, p.isStraddle);
+		Assert.Equal(mount.CharNo, p.isStraddle);
 		Assert.Same(p.playerHipmaster.transform, mount.transform.parent);
 		Assert.Equal("(A)Get off", Action2());
 		start = p.transform.position;
@@ -367,12 +367,12 @@ public class PlayerTests
 		Assert.Equal("Cake", p.holdItem.name);
 		EngineLoop.Send(getter, "OnTriggerExit", cake);
 		// serving: a cafe guest (state 34) who ordered a Cake takes it from the player's hand and pays 150
-		Character guest = Main.Characters[10];
+		Character guest = Main.Characters.Find(c => c.type == 0 && c.CharNo != 2 && !c.isDead && !c.isExit);
 		guest.transform.position = p.transform.position + p.transform.forward * 0.5f;
 		guest.state = 34;
 		guest.cafeOrder = "Cake";
 		for (int i = 0; i < 60 && !Action().StartsWith("(A)Give"); i++) EngineLoop.Frame();
-		Assert.StartsWith("(A)Give (B)Recheck order\n#11 ", Action());
+		Assert.StartsWith("(A)Give (B)Recheck order\n#" + (guest.CharNo + 1) + " ", Action());
 		GameObject served = p.holdItem;
 		Click(main._joypadA);
 		Assert.Equal(530, p.money);

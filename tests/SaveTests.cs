@@ -9,9 +9,7 @@ public class SaveTests
 	static Main Play(bool fresh)
 	{
 		Main main = fresh ? Game.Start() : Restart();
-		// The npc prefab as Unity serializes it: its reputation array is empty, not missing (zombies are made from it).
-		((GameObject)Resources.Load("Yandere/npc")).GetComponent<Character>().reputation = new float[0];
-		while (!main.loadComplete) EngineLoop.Frame();
+		Game.Load(main);
 		EngineLoop.Frames(5);
 		return main;
 	}

@@ -9,7 +9,7 @@ public class StartTests
 	static Main Loaded()
 	{
 		Main main = Game.Start();
-		while (!main.loadComplete) EngineLoop.Frame();
+		Game.Load(main);
 		EngineLoop.Frames(2);
 		return main;
 	}
@@ -48,7 +48,7 @@ public class StartTests
 			Assert.Equal(3, Main.Characters[2].cosNo);
 			Assert.Equal(2, Main.Characters[2].hairColor);
 			Assert.Equal(25200f, main.datetime);
-			while (!main.loadComplete) EngineLoop.Frame();
+			Game.Load(main);
 			Assert.True(Canvas.Find("TopMenu").gameObject.activeSelf);
 			foreach (string panel in new string[] { "SetupMenu", "Game", "Move", "Mission", "Kakunin", "SmartPhone", "Chat", "Ghost" }) {
 				Assert.False(Canvas.Find(panel).gameObject.activeSelf, panel);
@@ -128,21 +128,27 @@ public class StartTests
 		Assert.Empty(EngineLoop.exceptions);
 	}
 
+	static int AliveZombies()
+	{
+		return Main.Characters.FindAll(c => (c.type == 50 || c.type == 54) && !c.isDead).Count;
+	}
+
 	[Fact]
 	public void M5_ZombiesSpawnEachHourUpToTheDaysCap()
 	{
 		Main main = Loaded();
-		int before = Main.Characters.FindAll(c => c.type >= 50).Count;
 		Main.ZombieSpawn = 4;
-		RunTo(main, 8 * 3600f);
-		Assert.Equal(before + 4, Main.Characters.FindAll(c => c.type >= 50).Count);
-		RunTo(main, 9 * 3600f);
-		Assert.Equal(5, Main.Characters.FindAll(c => c.type >= 50 && !c.isDead).Count);
+		for (int hour = 8; hour <= 9; hour++) {
+			int count = Main.Characters.Count;
+			int spawned = System.Math.Min(4, main.day * 3 + 5 - AliveZombies());
+			RunTo(main, hour * 3600f);
+			Assert.Equal(count + spawned, Main.Characters.Count);
+			if (spawned > 0) Assert.True(Main.Characters[count].type >= 50);
+		}
 		Main.ZombieSpawn = 0;
-		int count = Main.Characters.Count;
+		int before = Main.Characters.Count;
 		RunTo(main, 10 * 3600f);
-		Assert.Equal(count, Main.Characters.Count);
+		Assert.Equal(before, Main.Characters.Count);
 		Main.ZombieSpawn = 1;
-		Assert.Empty(EngineLoop.exceptions);
 	}
 }

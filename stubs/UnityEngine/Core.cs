@@ -225,12 +225,29 @@ namespace UnityEngine
 		public Component AddComponent(Type type)
 		{
 			Component c = (Component)Activator.CreateInstance(type);
+			if (c is MonoBehaviour) SerializedDefaults(c);
 			c._gameObject = this;
 			components.Add(c);
 			if (inScene) EngineLoop.Register(c);
 			if (c is MonoBehaviour && activeInHierarchy) EngineLoop.AwakeOne((MonoBehaviour)c);
 			return c;
 		}
+		// Unity's serializer never leaves a serialized field of a script null: a public string is "", an array or
+		// a List is empty, a [Serializable] class is a new instance.
+		static void SerializedDefaults(Component c)
+		{
+			for (Type t = c.GetType(); t != typeof(MonoBehaviour); t = t.BaseType) {
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly)) {
+					Type ft = f.FieldType;
+					if (f.IsInitOnly || f.IsNotSerialized || f.GetValue(c) != null || typeof(Object).IsAssignableFrom(ft)) continue;
+					if (ft == typeof(string)) f.SetValue(c, "");
+					else if (ft.IsArray && ft.GetArrayRank() == 1) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
+					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(ft));
+					else if (ft.IsClass && ft.IsSerializable && !ft.IsAbstract && ft.GetConstructor(Type.EmptyTypes) != null) f.SetValue(c, Activator.CreateInstance(ft));
+				}
+			}
+		}
+
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
 		// Find by name or path ("/A/B" from the root, "A/B" anywhere); only active objects, as Unity does.

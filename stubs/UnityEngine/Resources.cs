@@ -4,8 +4,7 @@
 //  - "<path>.prefab" found there: a blank placeholder prefab (all its parts are placeholders, see Core.cs) whose
 //    lines list its named parts, one a line,
 //    as "part/path: Component, Component" ("/" for the root), the components given by their class names,
-//    each optionally followed by "field=value" settings (a number for an array makes that many blanks or zeros; Unity serializes a
-//    public array as an empty one, never null);
+//    each optionally followed by "field=value" settings (a number for an array of Objects makes that many blanks);
 //  - else a blank placeholder GameObject named after the path.
 // The Resources folders are copied beside the program by the projects (stubs/Resources and src/Resources).
 // Assets are outside the scene: they get no messages until instantiated. It holds no game knowledge.
@@ -77,7 +76,7 @@ namespace UnityEngine
 			object value;
 			if (valueType.IsArray) {
 				Array a = Array.CreateInstance(valueType.GetElementType(), int.Parse(setting[1]));
-				for (int i = 0; i < a.Length && typeof(Object).IsAssignableFrom(valueType.GetElementType()); i++) {
+				for (int i = 0; i < a.Length; i++) {
 					Object blank = (Object)Activator.CreateInstance(valueType.GetElementType());
 					blank.name = setting[0] + i;
 					a.SetValue(blank, i);
