@@ -163,6 +163,23 @@ public class NpcTests
 		boy.cosNo = 1;
 		Goal(boy, 8);   // after school in sports wear: the locker to change back
 		Assert.Equal(6, boy.state);
+
+		// the lesson bell at 8:00: a teacher and a pupil of his class to their places, he starts the lesson
+		main.timeSchedule = 1;
+		main.datetime = 28800 - 0.05f;
+		Until(() => main.state == 11, 3);
+		Assert.Equal(11, main.state);
+		Character teacher = Main.Characters.First(c => c.type == 1 && c.state == 11);
+		int cls = teacher.CharNo - Main.TeacherStartNo;
+		Character sitter = Main.Characters.First(c => c.type == 0 && c.CharNo != 2 && c.state == 11 && c.CharNo / Main.classStudentMax == cls);
+		Main.studentChair[sitter.CharNo].transform.root.gameObject.AddComponent<chair>();   // the scene's desk chair
+		Alone(teacher, sitter);
+		Until(() => Said(sitter) == "Yes,please.", 30);
+		Assert.True(Main.startStudy[cls]);
+		Assert.Equal("Let's start\n the class", Said(teacher));
+		Assert.Equal("Yes,please.", Said(sitter));
+		Until(() => sitter.anim.GetBool("SitDown") || sitter.anim.GetBool("SitDown2"), 10);
+		Assert.True(sitter.anim.GetBool("SitDown") || sitter.anim.GetBool("SitDown2"));
 		Assert.Empty(EngineLoop.exceptions);
 	}
 
