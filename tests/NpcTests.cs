@@ -51,6 +51,18 @@ public class NpcTests
 		EngineLoop.Frames(2);
 	}
 
+	// the school bell at the schedule's time (GotoClassRoom), rung again until its draw brings the wanted day state
+	static void Bell(Main main, int schedule, float at, int want)
+	{
+		for (int i = 0; i < 100 && main.state != want; i++) {
+			main.state = 0;
+			main.timeSchedule = schedule;
+			main.datetime = at - 0.05f;
+			Until(() => main.timeSchedule != schedule, 1);
+		}
+		Assert.Equal(want, main.state);
+	}
+
 	[Fact]
 	public void C1_CharacterSetUp()
 	{
@@ -180,6 +192,22 @@ public class NpcTests
 		Assert.Equal("Yes,please.", Said(sitter));
 		Until(() => sitter.anim.GetBool("SitDown") || sitter.anim.GetBool("SitDown2"), 10);
 		Assert.True(sitter.anim.GetBool("SitDown") || sitter.anim.GetBool("SitDown2"));
+
+		// the second lesson's bell may call the all school meeting: the vice principal runs it, then all are dismissed
+		Bell(main, 2, 32400, 30);
+		Character vice = Main.Characters.First(c => c.type == 3);
+		Alone(vice, boy);
+		Assert.Equal(30, boy.state);
+		Until(() => boy.state != 30, 120);
+		Assert.Equal(0, boy.state);
+		Assert.Equal("dissolve", Said(Main.Characters[vice.CharNo - 2]));
+
+		// the third's may call the physical measurement: the girls change at the locker
+		Bell(main, 3, 36000, 31);
+		Alone(girl);
+		Assert.Equal(31, girl.state);
+		Until(() => girl.cosNo == 5, 30);
+		Assert.Equal("I changed to the gym suit", Said(girl));
 		Assert.Empty(EngineLoop.exceptions);
 	}
 
