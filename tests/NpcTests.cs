@@ -208,6 +208,16 @@ public class NpcTests
 		Assert.Equal(31, girl.state);
 		Until(() => girl.cosNo == 5, 30);
 		Assert.Equal("I changed to the gym suit", Said(girl));
+
+		// after school, a student with a one-room flat: good bye, home, the pajamas, then life at home (32)
+		Character lodger = Main.Characters.First(c => c.CharNo >= 4 && c.CharNo < 8 && c.type == 0 && c.sex == 0);
+		Alone(lodger);
+		Goal(lodger, 13);
+		Until(() => Said(lodger) == "I change to the pajamas", 60);
+		Assert.Equal("I change to the pajamas", Said(lodger));
+		Until(() => lodger.state != 13, 15);
+		Assert.Equal(32, lodger.state);
+		EngineLoop.Seconds(5);   // stateHome2 in the flat
 		Assert.Empty(EngineLoop.exceptions);
 	}
 
