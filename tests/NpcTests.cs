@@ -117,6 +117,7 @@ public class NpcTests
 		Assert.Equal(1, main.whether);
 		Assert.Equal("Umbrella2", hungry.kasa.name);
 		Assert.Equal("Umbrella", Student(1).kasa.name);
+		Assert.Equal("Umbrella2", Main.Characters.First(c => c.type == 40).kasa.name);   // the crowd too (Mob)
 		move.Find("Move/Button52").GetComponent<Button>().onClick.Invoke();
 		EngineLoop.Seconds(1.5f);
 		Assert.True(hungry.kasa == null);
@@ -134,6 +135,19 @@ public class NpcTests
 		Until(() => witness.state == 1, 5);
 		Assert.Equal(1, witness.state);
 		Assert.Equal("Oh my gosh!\n What have you done!", Said(witness));
+
+		// two students in free time a step apart: one asks the other for a talk (talkNearest, startTalk)
+		Character a = Student(0, 3), b = Student(0, 4);
+		Alone(a, b);
+		Goal(a, 0);
+		Goal(b, 0);
+		Until(() => a.isGoal && b.isGoal, 10);   // both at the free-time spot, then a step apart, neither waiting
+		b.transform.position = new Vector3(0, 0, 0.5f);
+		a.timer2 = b.timer2 = 0;
+		Until(() => a.isCommunicate && b.isCommunicate, 20);
+		Assert.Equal(19, a.state);
+		Assert.Equal(b.CharNo, a.talkingNo);
+		Assert.Contains("Can we talk?", new[] { Said(a), Said(b) });
 
 		Assert.Empty(EngineLoop.exceptions);
 	}
