@@ -267,6 +267,18 @@ public class NpcTests
 		Goal(broke, 34);
 		Assert.Equal(0, broke.state);
 		Assert.Equal("Not enough money", Said(broke));
+
+		// the evening shop (26): buys a food for 120, then home (24)
+		Character shopper = Student(1, 3);
+		Alone(shopper);
+		shopper.money = 1000;
+		shopper.hungry = 60;
+		shopper.goal = GameObject.Find("/WayPoint/shop2");   // as the hungry evening student is sent
+		Goal(shopper, 26);
+		Until(() => shopper.state != 26, 30);
+		Assert.Equal(24, shopper.state);
+		Assert.Equal(880, shopper.money);
+		Assert.Contains(shopper.holdItem.name, foods);
 		Assert.Empty(EngineLoop.exceptions);
 	}
 }
