@@ -232,6 +232,12 @@ public class NpcTests
 		Until(() => lodger.state != 13, 15);
 		Assert.Equal(32, lodger.state);
 		EngineLoop.Seconds(5);   // stateHome2 in the flat
+		Character family = Main.Characters[3];   // character 3 lives at the family home: state 24 (stateHome)
+		Alone(family);
+		Goal(family, 13);
+		Until(() => family.state != 13, 60);
+		Assert.Equal(24, family.state);
+		EngineLoop.Seconds(5);
 		Assert.Empty(EngineLoop.exceptions);
 	}
 
