@@ -57,6 +57,15 @@ public class ConflictTests
 		a.getDamage2(2, "Head", Vector3.zero, Vector3.forward, 10, 1000);
 		Assert.True(a.isDead);
 		Assert.Equal(1, Main.humanKillerCount);
+		p.getDamage2(11, "Head", Vector3.zero, Vector3.forward, 10, 1000);   // the player killed: game over by death
+		Assert.True(p.isDead);
+		Assert.True(Main.isGameOver);
+		EngineLoop.Frames(2);
+		Assert.StartsWith("Game over\nYou died\n(A)Try Again", GameObject.Find("/Canvas/Game/ActionText (1)").GetComponent<Text>().text);
+		int loads = UnityEngine.SceneManagement.SceneManager.loads;
+		main._joypadA.onClicked = true;                // (A)Try Again reloads the scene
+		EngineLoop.Frames(1);
+		Assert.Equal(loads + 1, UnityEngine.SceneManagement.SceneManager.loads);
 		Dump();
 		Assert.Empty(EngineLoop.exceptions);
 	}
