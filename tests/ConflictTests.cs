@@ -200,6 +200,19 @@ public class ConflictTests
 		main._joypadL.onClicked = true;
 		EngineLoop.Seconds(3f);
 		Assert.Equal(-1, p.isDrag);
+		Character b = Main.Characters[11], t = Main.Characters.Find(c => c.type == 1);
+		b.transform.position = new Vector3(-60, 0, 0);
+		b.kill(Vector3.forward, 10, 0);                       // a body nobody saw die
+		for (int f = 0; f < 300 && t.state != 3; f++) {      // a teacher comes by and sees it
+			t.transform.position = b.transform.position + Vector3.forward * 3;
+			t.transform.forward = -Vector3.forward;
+			EngineLoop.Frames(1);
+		}
+		Assert.Equal(3, t.state);                             // goes to the body
+		Assert.Equal(11, t.deadNo);
+		for (int s = 0; s < 60 && !b.isExit; s++) EngineLoop.Seconds(1f);
+		Assert.True(b.isExit);                                // and buries it
+		Assert.False(b.skinRender.enabled);
 		Dump();
 		Assert.Empty(EngineLoop.exceptions);
 	}
