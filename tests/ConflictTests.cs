@@ -57,6 +57,22 @@ public class ConflictTests
 		a.getDamage2(2, "Head", Vector3.zero, Vector3.forward, 10, 1000);
 		Assert.True(a.isDead);
 		Assert.Equal(1, Main.humanKillerCount);
+		GameObject getter = new GameObject("itemGetter");   // the player's pickup trigger picks up a pistol
+		getter.transform.SetParent(p.transform, false);
+		getter.AddComponent<itemGetter>();
+		GameObject gun = new GameObject("Pistol");
+		new GameObject("gunFire").transform.SetParent(gun.transform, false);
+		gun.AddComponent<weapon>().bullets = 2;
+		gun.AddComponent<Rigidbody>();
+		Collider gc = gun.AddComponent<BoxCollider>();
+		for (int i = 0; i < 20; i++) { EngineLoop.Send(getter, "OnTriggerStay", gc); EngineLoop.Frame(); }
+		main._joypadA.onClicked = true;
+		EngineLoop.Seconds(1f);
+		Assert.Same(gun, p.holdItem);
+		main._joypadX.onClicked = true;                // (X) fires
+		EngineLoop.Frames(1);
+		Assert.Equal(1, gun.GetComponent<weapon>().bullets);
+		Assert.NotNull(GameObject.Find("Bullet"));
 		p.getDamage2(11, "Head", Vector3.zero, Vector3.forward, 10, 1000);   // the player killed: game over by death
 		Assert.True(p.isDead);
 		Assert.True(Main.isGameOver);
