@@ -28,6 +28,26 @@ public class ConflictTests
 		throw new Exception(name + " not in " + c.name);
 	}
 
+	// Steps up to v and presses (A)Talk until the talk menu is up.
+	static void Talk(Main main, Character p, Character v)
+	{
+		v.timer2 = 0;                                          // no talk cooldown with this student
+		main.Environment.greenTimer = 60f;                    // the boost: talk again at once
+		Vector3 at = p.transform.position;
+		for (int s = 0; s < 120 && v.isCommunicate; s++) {   // once v's last talk is over
+			EngineLoop.Seconds(0.5f);
+			p.transform.position = at;                         // standing on the floor the stand-in lacks
+		}
+		for (int f = 0; f < 90 && !p.isCommunicate; f++) {
+			v.transform.position = p.transform.position + p.transform.forward * 0.5f;
+			main._joypadA.onClicked = true;
+			EngineLoop.Frames(1);
+		}
+		Assert.True(p.isCommunicate);
+		Assert.Equal(v.CharNo, p.talkingNo);
+		EngineLoop.Frames(2);
+	}
+
 	void Dump()
 	{
 		foreach (var e in EngineLoop.exceptions) o.WriteLine(e.ToString());
@@ -139,6 +159,35 @@ public class ConflictTests
 		EngineLoop.Frames(2);
 		Assert.InRange(v.reputation[2], 5f, 15f);
 		Assert.False(p.isCommunicate);
+		Talk(main, p, v);
+		GameObject cake = new GameObject("Cake");
+		cake.AddComponent<Rigidbody>();
+		p.holdItem = cake;                                     // a cake in hand: (A)Give
+		p.isItemHave = 2;
+		EngineLoop.Frames(1);
+		Assert.Contains("(A)Give Cake", action.text);
+		float eval = v.reputation[2];
+		main._joypadA.onClicked = true;
+		EngineLoop.Frames(2);
+		Assert.Same(cake, v.holdItem);
+		Assert.Null(p.holdItem);
+		Assert.InRange(v.reputation[2], eval + 15f, eval + 35f);
+		Talk(main, p, v);
+		eval = v.reputation[2];
+		main._joypadB.onClicked = true;                        // (B)Degrade
+		EngineLoop.Frames(2);
+		Assert.InRange(v.reputation[2], eval - 15f, eval - 5f);
+		Character leader = Main.Characters[main.leaders[1]];
+		Talk(main, p, leader);
+		Assert.Contains("(R)Join tennis", action.text);
+		main._joypadR.onClicked = true;                        // (R)Join the leader's club
+		EngineLoop.Frames(2);
+		Assert.Equal(1, p.clubNo);
+		Talk(main, p, leader);
+		Assert.Contains("(R)Quit tennis", action.text);
+		main._joypadR.onClicked = true;                        // (R)Quit it
+		EngineLoop.Frames(2);
+		Assert.Equal(0, p.clubNo);
 		for (int f = 0; f < 90 && v.state != 20; f++) {      // (B)Follow me
 			v.transform.position = p.transform.position + p.transform.forward * 0.5f;
 			main._joypadB.onClicked = true;
