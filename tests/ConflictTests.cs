@@ -275,9 +275,32 @@ public class ConflictTests
 		}
 		Assert.Equal(3, t.state);                             // goes to the body
 		Assert.Equal(11, t.deadNo);
-		for (int s = 0; s < 60 && !b.isExit; s++) EngineLoop.Seconds(1f);
+		for (int s = 0; s < 60 && !b.isExit; s++) {
+			EngineLoop.Seconds(1f);
+			p.transform.position = new Vector3(60, 0, 0);     // standing on the floor the stand-in lacks
+		}
 		Assert.True(b.isExit);                                // and buries it
 		Assert.False(b.skinRender.enabled);
+		Character z = Main.Characters[12];
+		z.type = 51;                                          // a zombie student's body
+		z.kill(Vector3.forward, 10, 0);
+		for (int f = 0; f < 60; f++) {
+			z.transform.position = p.transform.position + p.transform.forward * 0.5f;
+			EngineLoop.Frames(1);
+		}
+		main._joypadA.onClicked = true;                       // (A)Drag it to the shop, where the clerk is
+		EngineLoop.Frames(2);
+		Assert.Equal(12, p.isDrag);
+		GameObject.Find("/School/shop2").transform.position = p.transform.position;
+		Main.CharacterObjects[Main.shopperNo].transform.position = p.transform.position;
+		EngineLoop.Frames(1);
+		Assert.Equal("(A)sell zombie(+$1)", GameObject.Find("/Canvas/Game/ActionText (1)").GetComponent<Text>().text);
+		int money = p.money;
+		main._joypadA.onClicked = true;
+		EngineLoop.Frames(2);
+		Assert.Equal(money + 100, p.money);
+		Assert.True(z.isExit);                                // makeDeadbodyToExit
+		Assert.Equal(-1, p.isDrag);
 		Dump();
 		Assert.Empty(EngineLoop.exceptions);
 	}
