@@ -230,6 +230,16 @@ public class ConflictTests
 		Assert.Equal(0, v.type);                              // RestoreZombie
 		Assert.Equal(0, v.state);
 		Assert.Equal(-1, p.isItemHave);
+		Character police = Main.Characters.Find(c => c.type == 45);
+		p.type = 51;                                          // the zombie player again, in a policeman's sight
+		for (int f = 0; f < 120 && police.state != 28; f++) {
+			police.transform.position = p.transform.position + Vector3.forward * 3;
+			police.transform.forward = -Vector3.forward;
+			EngineLoop.Frames(1);
+		}
+		Assert.Equal(28, police.state);                       // police against zombies
+		Assert.Equal(2, police.targetNo);
+		EngineLoop.Seconds(3f);                               // and the chase runs clean
 		Dump();
 		Assert.Empty(EngineLoop.exceptions);
 	}
@@ -263,7 +273,7 @@ public class ConflictTests
 		EngineLoop.Frames(2);
 		Assert.Equal(10, p.isDrag);
 		main._joypadL.onClicked = true;
-		EngineLoop.Seconds(3f);
+		EngineLoop.Seconds(3f);                               // and the chase runs clean
 		Assert.Equal(-1, p.isDrag);
 		Character b = Main.Characters[11], t = Main.Characters.Find(c => c.type == 1);
 		b.transform.position = new Vector3(-60, 0, 0);
