@@ -134,6 +134,10 @@ public class ConflictTests
 		for (int t = 0; t < 60 && !Main.isGameOver; t++) EngineLoop.Seconds(1f);
 		Assert.True(Main.isGameOver);                  // caught by the teachers
 		Assert.Contains("You were Arrested", GameObject.Find("/Canvas/Game/ActionText (1)").GetComponent<Text>().text);
+		int loads = UnityEngine.SceneManagement.SceneManager.loads;
+		main._joypadA.onClicked = true;                // (A)Try Again
+		EngineLoop.Frames(1);
+		Assert.Equal(loads + 1, UnityEngine.SceneManagement.SceneManager.loads);
 		Dump();
 		Assert.Empty(EngineLoop.exceptions);
 	}
