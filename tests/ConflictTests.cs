@@ -28,6 +28,26 @@ public class ConflictTests
 		throw new Exception(name + " not in " + c.name);
 	}
 
+	// Steps up to v and presses (A)Talk until the talk menu is up.
+	static void Talk(Main main, Character p, Character v)
+	{
+		v.timer2 = 0;                                          // no talk cooldown with this student
+		main.Environment.greenTimer = 60f;                    // the boost: talk again at once
+		Vector3 at = p.transform.position;
+		for (int s = 0; s < 120 && v.isCommunicate; s++) {   // once v's last talk is over
+			EngineLoop.Seconds(0.5f);
+			p.transform.position = at;                         // standing on the floor the stand-in lacks
+		}
+		for (int f = 0; f < 90 && !p.isCommunicate; f++) {
+			v.transform.position = p.transform.position + p.transform.forward * 0.5f;
+			main._joypadA.onClicked = true;
+			EngineLoop.Frames(1);
+		}
+		Assert.True(p.isCommunicate);
+		Assert.Equal(v.CharNo, p.talkingNo);
+		EngineLoop.Frames(2);
+	}
+
 	void Dump()
 	{
 		foreach (var e in EngineLoop.exceptions) o.WriteLine(e.ToString());
@@ -57,6 +77,31 @@ public class ConflictTests
 		a.getDamage2(2, "Head", Vector3.zero, Vector3.forward, 10, 1000);
 		Assert.True(a.isDead);
 		Assert.Equal(1, Main.humanKillerCount);
+		GameObject getter = new GameObject("itemGetter");   // the player's pickup trigger picks up a pistol
+		getter.transform.SetParent(p.transform, false);
+		getter.AddComponent<itemGetter>();
+		GameObject gun = new GameObject("Pistol");
+		new GameObject("gunFire").transform.SetParent(gun.transform, false);
+		gun.AddComponent<weapon>().bullets = 2;
+		gun.AddComponent<Rigidbody>();
+		Collider gc = gun.AddComponent<BoxCollider>();
+		for (int i = 0; i < 20; i++) { EngineLoop.Send(getter, "OnTriggerStay", gc); EngineLoop.Frame(); }
+		main._joypadA.onClicked = true;
+		EngineLoop.Seconds(1f);
+		Assert.Same(gun, p.holdItem);
+		main._joypadX.onClicked = true;                // (X) fires
+		EngineLoop.Frames(1);
+		Assert.Equal(1, gun.GetComponent<weapon>().bullets);
+		Assert.NotNull(GameObject.Find("Bullet"));
+		p.getDamage2(11, "Head", Vector3.zero, Vector3.forward, 10, 1000);   // the player killed: game over by death
+		Assert.True(p.isDead);
+		Assert.True(Main.isGameOver);
+		EngineLoop.Frames(2);
+		Assert.StartsWith("Game over\nYou died\n(A)Try Again", GameObject.Find("/Canvas/Game/ActionText (1)").GetComponent<Text>().text);
+		int loads = UnityEngine.SceneManagement.SceneManager.loads;
+		main._joypadA.onClicked = true;                // (A)Try Again reloads the scene
+		EngineLoop.Frames(1);
+		Assert.Equal(loads + 1, UnityEngine.SceneManagement.SceneManager.loads);
 		Dump();
 		Assert.Empty(EngineLoop.exceptions);
 	}
@@ -89,6 +134,10 @@ public class ConflictTests
 		for (int t = 0; t < 60 && !Main.isGameOver; t++) EngineLoop.Seconds(1f);
 		Assert.True(Main.isGameOver);                  // caught by the teachers
 		Assert.Contains("You were Arrested", GameObject.Find("/Canvas/Game/ActionText (1)").GetComponent<Text>().text);
+		int loads = UnityEngine.SceneManagement.SceneManager.loads;
+		main._joypadA.onClicked = true;                // (A)Try Again
+		EngineLoop.Frames(1);
+		Assert.Equal(loads + 1, UnityEngine.SceneManagement.SceneManager.loads);
 		Dump();
 		Assert.Empty(EngineLoop.exceptions);
 	}
@@ -114,6 +163,35 @@ public class ConflictTests
 		EngineLoop.Frames(2);
 		Assert.InRange(v.reputation[2], 5f, 15f);
 		Assert.False(p.isCommunicate);
+		Talk(main, p, v);
+		GameObject cake = new GameObject("Cake");
+		cake.AddComponent<Rigidbody>();
+		p.holdItem = cake;                                     // a cake in hand: (A)Give
+		p.isItemHave = 2;
+		EngineLoop.Frames(1);
+		Assert.Contains("(A)Give Cake", action.text);
+		float eval = v.reputation[2];
+		main._joypadA.onClicked = true;
+		EngineLoop.Frames(2);
+		Assert.Same(cake, v.holdItem);
+		Assert.Null(p.holdItem);
+		Assert.InRange(v.reputation[2], eval + 15f, eval + 35f);
+		Talk(main, p, v);
+		eval = v.reputation[2];
+		main._joypadB.onClicked = true;                        // (B)Degrade
+		EngineLoop.Frames(2);
+		Assert.InRange(v.reputation[2], eval - 15f, eval - 5f);
+		Character leader = Main.Characters[main.leaders[1]];
+		Talk(main, p, leader);
+		Assert.Contains("(R)Join tennis", action.text);
+		main._joypadR.onClicked = true;                        // (R)Join the leader's club
+		EngineLoop.Frames(2);
+		Assert.Equal(1, p.clubNo);
+		Talk(main, p, leader);
+		Assert.Contains("(R)Quit tennis", action.text);
+		main._joypadR.onClicked = true;                        // (R)Quit it
+		EngineLoop.Frames(2);
+		Assert.Equal(0, p.clubNo);
 		for (int f = 0; f < 90 && v.state != 20; f++) {      // (B)Follow me
 			v.transform.position = p.transform.position + p.transform.forward * 0.5f;
 			main._joypadB.onClicked = true;
@@ -156,6 +234,16 @@ public class ConflictTests
 		Assert.Equal(0, v.type);                              // RestoreZombie
 		Assert.Equal(0, v.state);
 		Assert.Equal(-1, p.isItemHave);
+		Character police = Main.Characters.Find(c => c.type == 45);
+		p.type = 51;                                          // the zombie player again, in a policeman's sight
+		for (int f = 0; f < 120 && police.state != 28; f++) {
+			police.transform.position = p.transform.position + Vector3.forward * 3;
+			police.transform.forward = -Vector3.forward;
+			EngineLoop.Frames(1);
+		}
+		Assert.Equal(28, police.state);                       // police against zombies
+		Assert.Equal(2, police.targetNo);
+		EngineLoop.Seconds(3f);                               // and the chase runs clean
 		Dump();
 		Assert.Empty(EngineLoop.exceptions);
 	}
@@ -189,7 +277,43 @@ public class ConflictTests
 		EngineLoop.Frames(2);
 		Assert.Equal(10, p.isDrag);
 		main._joypadL.onClicked = true;
-		EngineLoop.Seconds(3f);
+		EngineLoop.Seconds(3f);                               // and the chase runs clean
+		Assert.Equal(-1, p.isDrag);
+		Character b = Main.Characters[11], t = Main.Characters.Find(c => c.type == 1);
+		b.transform.position = new Vector3(-60, 0, 0);
+		b.kill(Vector3.forward, 10, 0);                       // a body nobody saw die
+		for (int f = 0; f < 300 && t.state != 3; f++) {      // a teacher comes by and sees it
+			t.transform.position = b.transform.position + Vector3.forward * 3;
+			t.transform.forward = -Vector3.forward;
+			EngineLoop.Frames(1);
+		}
+		Assert.Equal(3, t.state);                             // goes to the body
+		Assert.Equal(11, t.deadNo);
+		for (int s = 0; s < 60 && !b.isExit; s++) {
+			EngineLoop.Seconds(1f);
+			p.transform.position = new Vector3(60, 0, 0);     // standing on the floor the stand-in lacks
+		}
+		Assert.True(b.isExit);                                // and buries it
+		Assert.False(b.skinRender.enabled);
+		Character z = Main.Characters[12];
+		z.type = 51;                                          // a zombie student's body
+		z.kill(Vector3.forward, 10, 0);
+		for (int f = 0; f < 60; f++) {
+			z.transform.position = p.transform.position + p.transform.forward * 0.5f;
+			EngineLoop.Frames(1);
+		}
+		main._joypadA.onClicked = true;                       // (A)Drag it to the shop, where the clerk is
+		EngineLoop.Frames(2);
+		Assert.Equal(12, p.isDrag);
+		GameObject.Find("/School/shop2").transform.position = p.transform.position;
+		Main.CharacterObjects[Main.shopperNo].transform.position = p.transform.position;
+		EngineLoop.Frames(1);
+		Assert.Equal("(A)sell zombie(+$1)", GameObject.Find("/Canvas/Game/ActionText (1)").GetComponent<Text>().text);
+		int money = p.money;
+		main._joypadA.onClicked = true;
+		EngineLoop.Frames(2);
+		Assert.Equal(money + 100, p.money);
+		Assert.True(z.isExit);                                // makeDeadbodyToExit
 		Assert.Equal(-1, p.isDrag);
 		Dump();
 		Assert.Empty(EngineLoop.exceptions);
