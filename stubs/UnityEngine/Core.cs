@@ -360,7 +360,7 @@ namespace UnityEngine
 		}
 	}
 
-	public static class ObjectCloneExtensions
+	internal static class ObjectCloneExtensions
 	{
 		internal static object CloneComponent(this Component c)
 		{

@@ -65,7 +65,7 @@ namespace UnityEngine
 		// The frame step in seconds (Time.deltaTime outside FixedUpdate); the default is 1/60.
 		public static float step { get { return Time.frameDelta; } set { Time.frameDelta = value; } }
 
-		// An empty scene at time 0 with a fresh Random seed, as a new start of the player.
+		// An empty scene at time 0 with a fresh Random seed and nothing pressed, as a new start of the player.
 		public static void Reset()
 		{
 			foreach (GameObject go in objects.ToArray()) go.DestroyNow();
@@ -73,6 +73,7 @@ namespace UnityEngine
 			Time.time = 0f; fixedTime = 0f; frameCount = 0; Time.inFixed = false;
 			Time.fixedDeltaTime = 0.02f; Time.frameDelta = 1f / 60f;
 			Random.InitState(0);
+			Input.ResetInputAxes();
 			Resources.loaded.Clear();
 		}
 
