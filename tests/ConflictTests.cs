@@ -5,7 +5,7 @@ using Xunit;
 using Xunit.Abstractions;
 using Yandere;
 
-public class ConflictTests
+public partial class ConflictTests
 {
 	readonly ITestOutputHelper o;
 	public ConflictTests(ITestOutputHelper o) { this.o = o; }

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 using Yandere;
 
-public class NpcTests
+public partial class NpcTests
 {
 	static readonly string[] foods = { "Cola", "water_bottle", "Cake", "Donuts", "Hambuger", "HamEgg", "IceCream", "Milk", "Waffle", "conserv", "fish" };
 
