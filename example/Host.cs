@@ -18,6 +18,8 @@ namespace Example
 		// the points up to 23.
 		static Dictionary<string, int> lengths = new Dictionary<string, int> { { "LockItems", 29 }, { "points", 24 } };
 		const int blanks = 32;
+		// The cafe's food counter, tagged as the scene holds it (Main.Awake finds it by the tag).
+		public static readonly string[] cafeFoods = { "Cola", "water_bottle", "Cake", "Donuts", "Hambuger", "HamEgg", "IceCream", "Milk", "Waffle", "conserv", "fish" };
 
 		public static Yandere.Main Start()
 		{
@@ -29,6 +31,7 @@ namespace Example
 			camera.AddComponent<AudioSource>();
 			for (int i = 4; i <= 7; i++) Place<Yandere.OneRoom>("/OneRooms/OneRoomM" + i);
 			for (int i = 0; i < 4; i++) Place<Yandere.chair>("/Cafe/Chair (" + i + ")").tag = "CafeChair";
+			foreach (string f in cafeFoods) GameObject.Find("/Cafe/Food/" + f).tag = "CafeFood";
 			Transform rooms = GameObject.Find("/CLASSROOMS").transform;
 			for (int i = 0; i < 6; i++) {
 				Transform clock = Part(Part(rooms, "CLASSROOM"), "clock01");

@@ -108,8 +108,6 @@ public partial class NpcTests
 	public void C4_MaidServesTheCafe()
 	{
 		Main main = Started();
-		// the cafe's food counter as Main.Awake finds it by its tag (Started tags it only after Awake)
-		main.CafeFood = GameObject.FindGameObjectsWithTag("CafeFood");
 		Character maid = Main.Characters.First(c => c.type == 47), other = Main.Characters.Last(c => c.type == 47), guest = Student(0, 2);
 		Alone(maid, guest);
 		Goal(maid, 35);    // the maid to her place in the cafe

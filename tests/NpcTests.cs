@@ -7,14 +7,12 @@ using Yandere;
 
 public partial class NpcTests
 {
-	static readonly string[] foods = { "Cola", "water_bottle", "Cake", "Donuts", "Hambuger", "HamEgg", "IceCream", "Milk", "Waffle", "conserv", "fish" };
+	static readonly string[] foods = Example.Host.cafeFoods;
 
-	// The started, loaded game, new game without zombies (top menu button 12); the cafe's food counter is
-	// placed (tagged CafeFood, found by Main.Start) as the scene would hold it.
+	// The started, loaded game, new game without zombies (top menu button 12).
 	static Main Started()
 	{
 		Main main = Game.Start();
-		foreach (string f in foods) GameObject.Find("/Cafe/Food/" + f).tag = "CafeFood";
 		Game.Load(main);
 		GameObject.Find("/Canvas/TopMenu/Button12").GetComponent<Button>().onClick.Invoke();
 		// the blank scene has no ground: the player and the crowd, who fall, are put out of the students' sight

@@ -59,6 +59,7 @@ public partial class ConflictTests
 		EngineLoop.Frames(15);                                 // the old bullet gone (0.2 s)
 		EngineLoop.Send(GameObject.Find("NPCBullet"), "OnTriggerEnter", Part(z, "Head"));
 		Assert.True(z.isDead);                                 // killed by the student
+		Assert.Equal(1, main.Missions.locked[10]);             // mission: a classmate killed a zombie
 		for (int t = 0; t < 10 && v.state == 28; t++) EngineLoop.Seconds(1f);
 		Assert.NotEqual(28, v.state);                          // no zombie left: back to her day
 		Character u = Main.Characters[14], q = Main.Characters[15];

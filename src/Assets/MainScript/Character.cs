@@ -578,7 +578,7 @@ public partial class Character : MonoBehaviour
 						main.SetMissionComplete (9);
 					main.SetMissionComplete (6);
 				}
-				if (no2 != playerNo && type == 0)  // 生徒が殺した
+				if (no2 != playerNo && Main.Characters[no2].type == 0)  // 生徒が殺した
 					main.SetMissionComplete (10);
 
 				Main.Characters[no2].money += (int)(money * 0.9f);
@@ -738,7 +738,7 @@ public partial class Character : MonoBehaviour
 						main.SetMissionComplete (9);
 					main.SetMissionComplete (6);
 				}
-				if (no2 != playerNo && type == 0)  // 生徒が殺した
+				if (no2 != playerNo && Main.Characters[no2].type == 0)  // 生徒が殺した
 					main.SetMissionComplete (10);
 				pointText ("Killed", Color.red);
 				kill(forward, attackpower, 0);
