@@ -76,10 +76,10 @@ public partial class ConflictTests
 		TimeBomb bomb = GameObject.Find("TimeBomb").GetComponent<TimeBomb>();
 		Assert.True(bomb.trigger);                             // dropped armed
 		Assert.Equal(8, p.magazine);
-		Assert.Equal(0, GameObject.FindGameObjectsWithTag("Explosion").Length);
+		Assert.Empty(GameObject.FindGameObjectsWithTag("Explosion"));
 		EngineLoop.Seconds(5.2f);
 		Assert.True(bomb == null);                             // and it goes off 5 s later
-		Assert.Equal(1, GameObject.FindGameObjectsWithTag("Explosion").Length);
+		Assert.Single(GameObject.FindGameObjectsWithTag("Explosion"));
 		main._joypadA.onClicked = true;                        // (A)Get Off
 		EngineLoop.Frames(2);
 		Assert.False(p.isMobile);
