@@ -260,11 +260,11 @@ public class ComponentTests
 		Assert.False(book.activeSelf);
 		main.datetime = 28800f;	// 8:00, the first lesson
 		Character c = Main.Characters[2];
-		for (int i = 0; i < 150; i++) { player.position = seat; c.taikuNo = 0; EngineLoop.Frame(); }	// seated (no floor), lesson in class
+		for (int i = 0; i < 150; i++) { c.taikuNo = 0; EngineLoop.Frame(); }	// seated, lesson in class
 		Assert.True(book.activeSelf);
-		for (int i = 0; i < 150; i++) { player.position = seat; c.taikuNo = 2; EngineLoop.Frame(); }	// the class is out for PE
+		for (int i = 0; i < 150; i++) { c.taikuNo = 2; EngineLoop.Frame(); }	// the class is out for PE
 		Assert.False(book.activeSelf);
-		for (int i = 0; i < 150; i++) { player.position = seat; c.taikuNo = 0; EngineLoop.Frame(); }
+		for (int i = 0; i < 150; i++) { c.taikuNo = 0; EngineLoop.Frame(); }
 		Assert.True(book.activeSelf);
 		player.position = seat + new Vector3(3f, 0f, 0f);
 		EngineLoop.Seconds(2.5f);

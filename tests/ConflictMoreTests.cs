@@ -97,9 +97,8 @@ public partial class ConflictTests
 		Text action = GameObject.Find("/Canvas/Game/ActionText (1)").GetComponent<Text>();
 		Text action2 = GameObject.Find("/Canvas/Game/ActionText (2)").GetComponent<Text>();
 		Vector3 at = new Vector3(60, 0, 0);                  // away from the crowd at the origin
-		void Stay(int frames) {                               // the player and the student in front of her, on the floor the stand-in lacks
+		void Stay(int frames) {                               // the student kept in front of the player
 			for (int f = 0; f < frames; f++) {
-				p.transform.position = at;
 				if (p.isDrag2 != a.CharNo) a.transform.position = at + p.transform.forward * 0.5f;
 				EngineLoop.Frame();
 			}

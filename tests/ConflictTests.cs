@@ -33,11 +33,7 @@ public partial class ConflictTests
 	{
 		v.timer2 = 0;                                          // no talk cooldown with this student
 		main.Environment.greenTimer = 60f;                    // the boost: talk again at once
-		Vector3 at = p.transform.position;
-		for (int s = 0; s < 120 && v.isCommunicate; s++) {   // once v's last talk is over
-			EngineLoop.Seconds(0.5f);
-			p.transform.position = at;                         // standing on the floor the stand-in lacks
-		}
+		for (int s = 0; s < 120 && v.isCommunicate; s++) EngineLoop.Seconds(0.5f);   // once v's last talk is over
 		for (int f = 0; f < 90 && !p.isCommunicate; f++) {
 			v.transform.position = p.transform.position + p.transform.forward * 0.5f;
 			main._joypadA.onClicked = true;
@@ -59,6 +55,7 @@ public partial class ConflictTests
 		Main main = Started();
 		Character p = Main.Characters[2];
 		Character a = Main.Characters[10], b = Main.Characters[11], c = Main.Characters[12], police = Main.Characters[57];
+		p.transform.position = new Vector3(60, 0, 0);        // away from the crowd at the origin
 		a.hp = b.hp = c.hp = police.hp = 1000;
 		float eval = a.reputation[2];
 		a.getDamage2(2, "Head", Vector3.zero, Vector3.forward, 10, 10);
@@ -111,6 +108,7 @@ public partial class ConflictTests
 	{
 		Main main = Started();
 		Character p = Main.Characters[2], a = Main.Characters[10];
+		main.points[22].transform.position = new Vector3(60, 0, 0);   // the incinerator's place, away from the crowd at the origin
 		Collider foot = Part(p, "RightFoot");
 		foot.gameObject.AddComponent<attack>();        // the kicking foot's hit trigger (art)
 		a.transform.position = p.transform.position + p.transform.forward * 0.5f;
@@ -289,10 +287,7 @@ public partial class ConflictTests
 		}
 		Assert.Equal(3, t.state);                             // goes to the body
 		Assert.Equal(11, t.deadNo);
-		for (int s = 0; s < 60 && !b.isExit; s++) {
-			EngineLoop.Seconds(1f);
-			p.transform.position = new Vector3(60, 0, 0);     // standing on the floor the stand-in lacks
-		}
+		for (int s = 0; s < 60 && !b.isExit; s++) EngineLoop.Seconds(1f);
 		Assert.True(b.isExit);                                // and buries it
 		Assert.False(b.skinRender.enabled);
 		Character z = Main.Characters[12];

@@ -49,12 +49,14 @@ public partial class NpcTests
 		Character pupil = Main.Characters.First(c => c.type == 0 && c.CharNo != 2 && c.taikuNo != 0);
 		var sports = new Dictionary<int, (int state, string name)> { { 1, (9, "tennis") }, { 2, (10, "swimming") }, { 4, (25, "karate") }, { 5, (29, "basketball") } };
 		(int pe, string sport) = sports[pupil.taikuNo];
+		string go = "I'll goto\n the " + sport + " class";
+		bool said = Said(pupil) == go;                       // a boy goes to karate in his uniform at once
 		Alone(pupil);
 		Balls();
 		int cos = pupil.cosNo;
-		Until(() => Said(pupil) == "I'll goto\n the " + sport + " class", 30);
+		Until(() => said |= Said(pupil) == go, 30);
 		Assert.Equal(pe, pupil.state);
-		Assert.Equal("I'll goto\n the " + sport + " class", Said(pupil));
+		Assert.True(said);
 		Assert.True(pupil.cosNo != cos || (pupil.sex == 1 && pupil.taikuNo == 4));   // changed, but boys do karate in uniform
 		EngineLoop.Seconds(3);
 		Assert.Equal(pe, pupil.state);

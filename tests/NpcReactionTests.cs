@@ -6,16 +6,6 @@ using Yandere;
 
 public partial class NpcTests
 {
-	// Frames with the player kept where it stands (the blank scene has no floor).
-	static void Hold(Character p, int frames)
-	{
-		Vector3 at = p.transform.position;
-		for (int f = 0; f < frames; f++) {
-			EngineLoop.Frame();
-			if (!p.isMobile) p.transform.position = at;
-		}
-	}
-
 	[Fact]
 	public void C2_NpcReactions()
 	{
@@ -52,7 +42,7 @@ public partial class NpcTests
 		jeep.transform.position = p.transform.position;
 		EngineLoop.Frame();
 		main._joypadA.onClicked = true;
-		Hold(p, 2);
+		EngineLoop.Frames(2);
 		Assert.True(p.isMobile);
 		main._joystickL.Position = new Vector2(0f, 1f);
 		Until(() => p.speed > 1.6f, 5);
@@ -84,7 +74,7 @@ public partial class NpcTests
 		Assert.Equal(1000 - 78, mob.hp, 1);   // 40 x 1.3 x 1.5 on the body
 		main._joystickL.Position = new Vector2(0f, 0f);
 		main._joypadA.onClicked = true;   // A: off the Jeep, which is parked far off
-		Hold(p, 2);
+		EngineLoop.Frames(2);
 		Assert.False(p.isMobile);
 		jeep.transform.position = new Vector3(-300, 0, 0);
 
@@ -123,7 +113,7 @@ public partial class NpcTests
 		watcher.transform.forward = teacher.transform.forward = Vector3.forward;
 		Assert.False(p.nowMurder);
 		main._joypadX.onClicked = true;
-		Hold(p, 2);
+		EngineLoop.Frames(2);
 		Assert.True(p.nowMurder);
 		Assert.Equal(1, watcher.state);
 		Assert.Equal(2, watcher.murderNo);

@@ -15,7 +15,7 @@ public partial class NpcTests
 		Main main = Game.Start();
 		Game.Load(main);
 		GameObject.Find("/Canvas/TopMenu/Button12").GetComponent<Button>().onClick.Invoke();
-		// the blank scene has no ground: the player and the crowd, who fall, are put out of the students' sight
+		// the player and the crowd are put out of the students' sight
 		foreach (Character c in Main.Characters.Where(c => c.CharNo == 2 || c.type == 40 || c.type == 41))
 			c.transform.position = new Vector3(0, 0, 500);
 		EngineLoop.Frame();
@@ -196,7 +196,6 @@ public partial class NpcTests
 		Character teacher = Main.Characters.First(c => c.type == 1 && c.state == 11);
 		int cls = teacher.CharNo - Main.TeacherStartNo;
 		Character sitter = Main.Characters.First(c => c.type == 0 && c.CharNo != 2 && c.state == 11 && c.CharNo / Main.classStudentMax == cls);
-		Main.studentChair[sitter.CharNo].transform.root.gameObject.AddComponent<chair>();   // the scene's desk chair
 		Alone(teacher, sitter);
 		Until(() => Said(sitter) == "Yes,please.", 30);
 		Assert.True(Main.startStudy[cls]);

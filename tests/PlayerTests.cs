@@ -10,28 +10,18 @@ public class PlayerTests
 	readonly ITestOutputHelper log;
 	public PlayerTests(ITestOutputHelper log) { this.log = log; }
 
-	// The started game after the top menu's new-game button, the player moved away from the placeholders
-	// that all stand at the origin.
-	static Main NewGame(out Character p)
+	// The started game after the top menu's new-game button (Button12: without zombies), the player moved away
+	// from the placeholders that all stand at the origin.
+	static Main NewGame(out Character p, string button = "Button1")
 	{
 		Main main = Game.Start();
 		Game.Load(main);
-		GameObject.Find("/Canvas/TopMenu/Button1").GetComponent<Button>().onClick.Invoke();
+		GameObject.Find("/Canvas/TopMenu/" + button).GetComponent<Button>().onClick.Invoke();
 		EngineLoop.Frames(2);
 		p = Main.Characters[2];
 		p.transform.position = new Vector3(300f, 0f, 300f);
 		EngineLoop.Frames(1);
 		return main;
-	}
-
-	// Frames for a while with the player kept on the floor that the missing scene would give (nothing stops a fall).
-	static void Stand(Character p, float seconds)
-	{
-		float y = p.transform.position.y, end = Time.time + seconds;
-		while (Time.time < end) {
-			EngineLoop.Frame();
-			p.transform.position = new Vector3(p.transform.position.x, y, p.transform.position.z);
-		}
 	}
 
 	// An item of that name lying at the pickup trigger, and the trigger touching it for a while.
@@ -407,21 +397,21 @@ public class PlayerTests
 	[Fact]
 	public void C11_SchoolPlaces()
 	{
-		Main main = NewGame(out Character p);
+		Main main = NewGame(out Character p, "Button12");   // no zombies at the school, which the police and the maid fight
 		// the incinerator panel: A opens, A closes, X burns, through DoorCommand
 		GameObject panel = Beside(p, "/points22");
 		EngineLoop.Frames(1);
 		Assert.Equal("(A)Open Incinerator\n(X)Burn", Action());
 		Click(main._joypadA);
-		Stand(p, 10f);
+		EngineLoop.Seconds(10f);
 		Assert.Equal(1, main.incinerator.state);
 		Assert.Equal("(A)Close Incinerator\n(X)Burn", Action());
 		Click(main._joypadA);
-		Stand(p, 10f);
+		EngineLoop.Seconds(10f);
 		Assert.Equal(0, main.incinerator.state);
 		Click(main._joypadX);
 		Assert.Equal(2, main.incinerator.state);
-		Stand(p, 31f);
+		EngineLoop.Seconds(31f);
 		Assert.Equal(0, main.incinerator.state);
 		panel.transform.position = new Vector3(-300f, 0f, 0f);
 		// home and school: A at home warps to school, A there warps home
@@ -457,7 +447,7 @@ public class PlayerTests
 		Assert.StartsWith("(A)Cancel (B)Costume (X)HairColor", Action());
 		int cos = p.cosNo, hair = p.hairColor, eyes = p.eyeColor, glasses = p.megane, style = p.hairNo;
 		Click(main._joypadB);
-		Stand(p, 2f);
+		EngineLoop.Seconds(2f);
 		Click(main._joypadX); Click(main._joypadY); Click(main._joypadL); Click(main._joypadR);
 		Assert.Equal(new[] { cos + 1, hair + 1, eyes + 1, glasses + 1, style + 1 }, new[] { p.cosNo, p.hairColor, p.eyeColor, p.megane, p.hairNo });
 		Click(main._joypadA);
@@ -494,6 +484,7 @@ public class PlayerTests
 		Assert.True(p.isBath && p.anim.GetBool("Bath"));
 		main.points[5].transform.position = new Vector3(-300f, 0f, 200f);
 		// the SpawnZ3 trap: stepping on it once spawns ten zombies there
+		main.noZombie = false;
 		int count = Main.CharacterObjects.Count;
 		Beside(p, "/WayPoint/SpawnZ3");
 		EngineLoop.Frames(3);
@@ -525,7 +516,7 @@ public class PlayerTests
 		EngineLoop.Frames(1);
 		Assert.Equal("(A)Kick ball", Action());
 		Click(main._joypadA);
-		Stand(p, 1f);
+		EngineLoop.Seconds(1f);
 		Assert.True(Vector3.Distance(ball.transform.position, p.transform.position) > 1f);
 		// the vaulting horse (tobibako): A vaults over it
 		GameObject getter = new GameObject("itemGetter");

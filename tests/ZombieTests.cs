@@ -107,7 +107,7 @@ public partial class ConflictTests
 		main._joypadA.onClicked = true;                        // (A)Restore
 		EngineLoop.Frames(1);
 		Assert.Equal(0, y.type);                               // RestoreZombie: a student again
-		Assert.Equal(0, y.state);
+		Assert.Equal(2, y.talkingNo);                          // and the same (A) talks to her
 		Assert.Equal(-1, p.isItemHave);                        // the cauldron used up
 		Assert.True(cauldron == null);
 		Assert.Equal(1, main.Missions.locked[11]);             // mission: a zombie classmate made human
@@ -137,6 +137,7 @@ public partial class ConflictTests
 		Main.ZombieSpawn = 8;
 		int count = Main.Characters.Count;
 		Transform canvas = GameObject.Find("/Canvas").transform;
+		UnityEngine.Random.InitState(1);                       // the spawn's draws repeat: one of them a zombie girl
 		foreach (string b in new[] { "Game/Button10", "Move/Button49", "Game/Button10" }) {   // move menu: (-1 hour)
 			canvas.Find(b).GetComponent<Button>().onClick.Invoke();
 			EngineLoop.Frames(2);
@@ -146,7 +147,6 @@ public partial class ConflictTests
 		Assert.Equal(count + 5, Main.Characters.Count);       // capped at day x 3 + 5 = 5 on day 0
 		Character g = Main.Characters.Find(c => c.type == 54);   // a zombie girl (spawn(54), 3 in 10)
 		Assert.Equal(36, g.state);                             // she walks the school as state 36 (stateZombie2)
-		g.PhysicsBody.isKinematic = true;                      // her body animated, not a ragdoll, as the prefab holds it
 		Character h = Main.Characters[10];
 		Vector3 at = new Vector3(-60, 0, 0);                  // a student alone with her, 6 m ahead of her
 		g.transform.position = at + Vector3.forward * 6;

@@ -1,5 +1,6 @@
-// Stand-in for Unity's navigation (UnityEngine.AI: NavMeshAgent, NavMesh, NavMeshHit, NavMeshPath). There is no
-// navigation mesh: SamplePosition answers the point itself, CalculatePath the straight path [from, to]; the
+// Stand-in for Unity's navigation (UnityEngine.AI: NavMeshAgent, NavMesh, NavMeshHit, NavMeshPath). The only
+// navigation mesh is the blank scene's ground, the plane y = 0: SamplePosition answers the point on it below or
+// above the sample, where that is within maxDistance, CalculatePath the straight path [from, to]; the
 // characters walk the path corners themselves. The agent keeps its flags and Warp moves its transform; it does
 // not steer. It holds no game knowledge.
 namespace UnityEngine.AI
@@ -21,7 +22,9 @@ namespace UnityEngine.AI
 
 		public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask)
 		{
-			hit = new NavMeshHit { position = sourcePosition };
+			hit = new NavMeshHit();
+			if (Mathf.Abs(sourcePosition.y) > maxDistance) return false;
+			hit.position = new Vector3(sourcePosition.x, 0f, sourcePosition.z);
 			return true;
 		}
 

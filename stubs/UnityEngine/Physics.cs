@@ -1,7 +1,8 @@
 // Stand-in for Unity's physics API (Physics, RaycastHit, LayerMask, colliders, CharacterController, Collision,
 // Rigidbody, joints). There is no physics engine: there is nothing to hit, so casts hit nothing and return
 // false; each fixed step (Physics.Step, called by the frame loop) moves every non-kinematic Rigidbody of an
-// active object by its velocity, slowed by its drag; CharacterController.Move moves its transform. Colliders
+// active object by its velocity, slowed by its drag; CharacterController.Move moves its transform and stops on
+// the blank scene's ground, the plane y = 0, when it comes to it from above. Colliders
 // and joints keep the values set on them. Trigger and collision messages are delivered by EngineLoop.Send,
 // as the physics engine would. It holds no game knowledge.
 using System;
@@ -88,13 +89,16 @@ namespace UnityEngine
 	{
 		public Vector3 center;
 		public float height = 2f;
-		// Grounded when the last move touched the ground; with no colliders in the scene nothing is touched.
-		public bool isGrounded { get { return false; } }
+		// Grounded when the last move touched the ground; the only ground is the plane y = 0.
+		public bool isGrounded { get; private set; }
 
 		public void Move(Vector3 motion)
 		{
 			if (!enabled || !gameObject.activeInHierarchy) return;
-			transform.position = transform.position + motion;
+			Vector3 to = transform.position + motion;
+			isGrounded = transform.position.y >= 0f && to.y <= 0f;
+			if (isGrounded) to.y = 0f;
+			transform.position = to;
 		}
 	}
 

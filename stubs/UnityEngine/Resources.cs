@@ -1,5 +1,5 @@
 // Stand-in for Unity's Resources folder and TextAsset. There is no Resources folder of the game's art, so
-// Resources.Load answers, for a path:
+// Resources.Load answers, for a path (matched ignoring case, as Unity does; a file's asset is named after it):
 //  - "<path>.txt" found in a Resources folder beside the program: a TextAsset with that text;
 //  - "<path>.prefab" found there: a blank placeholder prefab (all its parts are placeholders, see Core.cs) whose
 //    lines list its named parts, one a line,
@@ -22,27 +22,43 @@ namespace UnityEngine
 
 	public static class Resources
 	{
-		internal static Dictionary<string, Object> loaded = new Dictionary<string, Object>();
+		internal static Dictionary<string, Object> loaded = new Dictionary<string, Object>(StringComparer.OrdinalIgnoreCase);
 
 		public static Object Load(string path)
 		{
 			Object o;
 			if (loaded.TryGetValue(path, out o)) return o;
-			string file = Path.Combine(AppContext.BaseDirectory, "Resources", path);
-			if (File.Exists(file + ".txt")) {
+			string file;
+			if ((file = Find(path + ".txt")) != null) {
 				TextAsset t = new TextAsset();
-				t.text = File.ReadAllText(file + ".txt");
+				t.text = File.ReadAllText(file);
+				t.name = Path.GetFileNameWithoutExtension(file);
 				o = t;
-			} else if (File.Exists(file + ".prefab")) {
-				o = Prefab(Path.GetFileName(path), File.ReadAllLines(file + ".prefab"));
+			} else if ((file = Find(path + ".prefab")) != null) {
+				o = Prefab(Path.GetFileNameWithoutExtension(file), File.ReadAllLines(file));
 			} else {
 				GameObject go = new GameObject(Path.GetFileName(path), false);
 				go.placeholder = true;
 				o = go;
 			}
-			o.name = Path.GetFileName(path);
 			loaded[path] = o;
 			return o;
+		}
+
+		// The file in the Resources folder beside the program whose path matches ignoring case, or null.
+		static string Find(string path)
+		{
+			string found = Path.Combine(AppContext.BaseDirectory, "Resources");
+			foreach (string part in path.Split('/')) {
+				if (!Directory.Exists(found)) return null;
+				string match = null;
+				foreach (string entry in Directory.GetFileSystemEntries(found)) {
+					if (string.Equals(Path.GetFileName(entry), part, StringComparison.OrdinalIgnoreCase)) match = entry;
+				}
+				if (match == null) return null;
+				found = match;
+			}
+			return File.Exists(found) ? found : null;
 		}
 
 		public static void UnloadUnusedAssets() { }
