@@ -63,15 +63,15 @@ public class ComponentTests
 	public void K2_AttackHitsFromThrownThingsAndTheCart()
 	{
 		Play();
-		Character naoko = Main.Characters[59];
-		// a thrown rock fast enough hurts
-		Rigidbody rock = Place<Rigidbody>("Rock", naoko.transform.position);
+		Character student = Main.Characters[10];
+		// a thrown rock fast enough hurts a student
+		Rigidbody rock = Place<Rigidbody>("Rock", student.transform.position);
 		rock.gameObject.AddComponent<attack>();
 		EngineLoop.Frame();
 		rock.velocity = new Vector3(0, 0, 6);
-		naoko.timer3 = 0f;
-		EngineLoop.Send(rock.gameObject, "OnTriggerEnter", Part("Spine", naoko.transform.position, naoko.transform));
-		Assert.Equal(0f, naoko.hp);
+		student.timer3 = 0f;
+		EngineLoop.Send(rock.gameObject, "OnTriggerEnter", Part("Spine", student.transform.position, student.transform));
+		Assert.Equal(0f, student.hp);
 		// a thrown thing sticks in the cart
 		Rigidbody bat = Place<Rigidbody>("Bat", Vector3.zero);
 		bat.gameObject.AddComponent<attack>();
@@ -94,14 +94,16 @@ public class ComponentTests
 	public void K3_BulletsFlyAndHitCharactersBombsAndWalls()
 	{
 		Play();
-		Character npc = Main.Characters[5], p = Main.Characters[2];
+		Character npc = Main.Characters.Find(c => c.type == 45), p = Main.Characters[2];
 		Collider spine = Part("Spine", npc.transform.position, npc.transform);
-		// the player's bullet hurts an NPC and is gone
+		// the player's bullet hurts an NPC, Sakura the police, and is gone
 		bullet b = Shot<bullet>("Bullet", npc.transform.position, 2);
 		b.damage = 20f;
 		npc.timer3 = 1f;
+		float hp = npc.hp;
 		EngineLoop.Send(b.gameObject, "OnTriggerEnter", spine);
 		Assert.Equal(0.5f, npc.timer3);
+		Assert.True(npc.hp < hp);
 		EngineLoop.Seconds(0.3f);
 		Assert.True(b == null);
 		// a bullet sets off a time bomb

@@ -101,6 +101,9 @@ public class MenuTests
 		Assert.False(Shown("TopMenu"));
 		Assert.True(Shown("Game"));
 		Assert.False(Main.isTopMenu);
+		EngineLoop.Seconds(60f);                       // left alone for a minute: no one turns on her, no arrest
+		Assert.False(Main.isGameOver);
+		Assert.DoesNotContain(Main.Characters, c => c != null && c.type >= 1 && c.type <= 4 && c.state == 4);
 		Assert.Empty(EngineLoop.exceptions);
 
 		// new game with zombies, load slot 1 and 2 (time goes back to the morning)
@@ -263,7 +266,7 @@ public class MenuTests
 	public void M9_MoveMenu_WarpsTimeAndWeather()
 	{
 		Main main = Started();
-		Click("TopMenu/Button1");
+		Click("TopMenu/Button12");
 		Transform player = Main.CharacterObjects[2].transform;
 		var warps = new[] { (2, Main.studentChair[2]), (3, GameObject.Find("/WayPoint/way")), (4, GameObject.Find("/WayPoint/way2")),
 			(5, GameObject.Find("/WayPoint/pool")), (22, GameObject.Find("/School/shop2")), (24, GameObject.Find("/WayPoint/SpawnP")),
@@ -282,6 +285,11 @@ public class MenuTests
 		float t = main.datetime;
 		Click("Move/Button16");
 		Assert.InRange(main.datetime - t, 3600f, 3700f);
+		EngineLoop.Seconds(3f);                        // 08:00, the first lesson: every pupil in class sits at the desk
+		var pupils = Main.Characters.FindAll(c => c.type == 0 && c.CharNo != 2 && c.state == 11);
+		Assert.True(pupils.Count > Main.classStudentMax);
+		Assert.All(pupils, c => Assert.True(c.anim.GetBool("SitDown") || c.anim.GetBool("SitDown2")));
+		Assert.Empty(EngineLoop.exceptions);
 		Click("Move/Button49");
 		Assert.InRange(main.datetime - t, 0f, 100f);
 		Click("Move/Button28");

@@ -65,12 +65,14 @@ public class PlayerTests
 	public void C5_MovementAndVehicles()
 	{
 		Main main = NewGame(out Character p);
-		// walking: the stick forward moves the player forward
+		// walking: the stick forward moves the player forward, on the ground
 		Vector3 start = p.transform.position;
 		main._joystickL.Position = new Vector2(0f, 1f);
-		EngineLoop.Frames(30);
+		EngineLoop.Seconds(3f);
 		main._joystickL.Position = new Vector2(0f, 0f);
 		Assert.True(p.transform.position.z - start.z > 2f);
+		Assert.Equal(0f, p.transform.position.y);
+		Assert.False(Main.isGameOver);
 		// crouching (B), then B three times more stands up again
 		Click(main._joypadB);
 		Assert.True(p.isCrouch && p.anim.GetBool("Crouch"));
