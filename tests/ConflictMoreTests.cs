@@ -120,11 +120,12 @@ public partial class ConflictTests
 		Assert.True(syr.empty);
 		EngineLoop.Send(getter, "OnTriggerExit", sc);         // in the hand, it has left the pickup trigger
 		GameObject med = new GameObject("medicine");         // a sleeping liquid (medicine no 2) lying there
-		med.AddComponent<Medicine>().no = 2;
+		Medicine sleeping = med.AddComponent<Medicine>();
+		sleeping.no = 2; sleeping.name = "Sleeping liquid";
 		med.AddComponent<Rigidbody>();
 		Collider mc = med.AddComponent<BoxCollider>();
 		for (int i = 0; i < 20; i++) { EngineLoop.Send(getter, "OnTriggerStay", mc); EngineLoop.Frame(); }
-		Assert.Equal("(A)Suck medicine", action.text);
+		Assert.Equal("(A)Suck Sleeping liquid", action.text);
 		main._joypadA.onClicked = true;                       // (A)Suck it into the syringe
 		EngineLoop.Frames(2);
 		Assert.False(syr.empty);

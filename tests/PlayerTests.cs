@@ -290,13 +290,13 @@ public class PlayerTests
 		// an "item" for sale: A buys the medicine it sells into the hand; the item menu's A drops it
 		Collider sale = Near(getter, "item");
 		buy offer = sale.gameObject.AddComponent<buy>();
-		offer.itemName = "medicine"; offer.price = 500; offer.no = 2;
+		offer.itemName = "medicine"; offer.price = 500; offer.no = 0;
 		Touch(getter, sale);
-		Assert.Equal("(A)Buy Sleeping liquid($5)", Action());
+		Assert.Equal("(A)Buy Poison($5)", Action());
 		Click(main._joypadA);
 		EngineLoop.Seconds(1f);
 		Assert.Equal(260, p.money);
-		Assert.Equal(2, p.holdItem.GetComponent<Medicine>().no);
+		Assert.Equal(0, p.holdItem.GetComponent<Medicine>().no);
 		Assert.Same(p.playerRightHand.transform, p.holdItem.transform.parent);
 		EngineLoop.Send(getter, "OnTriggerExit", sale);
 		GameObject bottle = p.holdItem;
@@ -304,7 +304,7 @@ public class PlayerTests
 		Click(main._joypadA);
 		Assert.Null(p.holdItem);
 		Assert.Null(bottle.transform.parent);
-		// the syringe draws a medicine lying near: A picks the syringe up, A sucks the medicine
+		// the syringe draws the bottle lying near: A picks the syringe up, A sucks the medicine
 		Collider syringe = Near(getter, "syringe");
 		syringe.gameObject.AddComponent<Syringe>();
 		syringe.gameObject.AddComponent<MeshRenderer>();
@@ -313,10 +313,9 @@ public class PlayerTests
 		EngineLoop.Seconds(1f);
 		Assert.Same(syringe.gameObject, p.holdItem);
 		EngineLoop.Send(getter, "OnTriggerExit", syringe);
-		Collider poison = Near(getter, "medicine");
-		poison.gameObject.AddComponent<Medicine>().no = 0;
+		Collider poison = bottle.AddComponent<BoxCollider>();   // the collider the art would give it
 		Touch(getter, poison);
-		Assert.Equal("(A)Suck medicine", Action());
+		Assert.Equal("(A)Suck Poison", Action());
 		Click(main._joypadA);
 		Syringe drawn = syringe.GetComponent<Syringe>();
 		Assert.False(drawn.empty);
