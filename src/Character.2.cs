@@ -383,7 +383,7 @@ namespace Yandere {
             yield return null;
         }
         main.getBloodFlush(Main.Characters[no2].playerTorso.transform.position, Main.CharacterObjects[no2]);
-        Main.Characters[no2].getDamage2(no2,"Spine", Main.Characters[no2].playerTorso.transform.position, transform.forward, 10f, 60f);
+        Main.Characters[no2].getDamage2(CharNo,"Spine", Main.Characters[no2].playerTorso.transform.position, transform.forward, 10f, 60f);
         Main.Characters[no2].freeze = false;
         freeze = false;
     }
@@ -391,7 +391,7 @@ namespace Yandere {
         Syringe syr = holdItem.GetComponent<Syringe>();
         if(!syr.empty){
             syr.empty = true;
-            Main.Characters[no2].getDamage2(no2, "Spine", Main.Characters[no2].playerTorso.transform.position, transform.forward,5f,5f);
+            Main.Characters[no2].getDamage2(CharNo, "Spine", Main.Characters[no2].playerTorso.transform.position, transform.forward,5f,5f);
             yield return new WaitForSeconds(1.6f);
             if (holdItem == null) yield break;
             MeshRenderer smesh = holdItem.GetComponent<MeshRenderer>();
@@ -411,7 +411,7 @@ namespace Yandere {
                     Main.Characters[no2].wait = true;
                     Main.Characters[no2].anim.SetBool("APPREHENDED",true);
                     yield return new WaitForSeconds(5f);
-                    Main.Characters[no2].getDamage2(no2, "Spine", Main.Characters[no2].playerTorso.transform.position, transform.forward, 0f, 200f);
+                    Main.Characters[no2].getDamage2(CharNo, "Spine", Main.Characters[no2].playerTorso.transform.position, transform.forward, 0f, 200f);
                     Main.Characters[no2].wait = false;
                 }
                 yield break;

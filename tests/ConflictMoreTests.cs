@@ -83,6 +83,20 @@ public partial class ConflictTests
 		main._joypadA.onClicked = true;                        // (A)Get Off
 		EngineLoop.Frames(2);
 		Assert.False(p.isMobile);
+		Character c = Main.Characters[11];                     // a knife in the hand, a student held before her
+		p.holdItem = new GameObject("Knife");
+		p.holdItem.AddComponent<Rigidbody>();
+		p.isItemHave = 102;
+		c.freeze = true;
+		for (int f = 0; f < 60; f++) {                         // a second for the player to look at her
+			p.transform.position = new Vector3(300, 0, 300);   // on the floor the stand-in lacks
+			c.transform.position = p.transform.position + p.transform.forward * 0.5f;
+			EngineLoop.Frame();
+		}
+		main._joypadX.onClicked = true;                        // (X)Attack: the stab
+		EngineLoop.Seconds(4f);
+		Assert.True(c.isDead);
+		Assert.Equal(2, Main.humanKillerCount);                // hers, as the gun's was
 		Dump();
 		Assert.Empty(EngineLoop.exceptions);
 	}
