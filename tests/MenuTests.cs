@@ -158,8 +158,7 @@ public class MenuTests
 			Assert.Equal(lang, Label("SetupMenu/Button23/Text"));
 		}
 		Assert.True(Main.English && !Main.Spanish);
-		Click("Game/Button1");
-		Click("Game/Button1");
+		Assert.True(Shown("SetupMenu") && Main.pause);        // still open, the game paused under it
 		Click("SetupMenu/Button26");
 		Assert.Equal("VR On", Label("SetupMenu/Button26/Text"));
 		Assert.False(Shown("Game/Joypad"));

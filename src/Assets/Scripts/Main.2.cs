@@ -932,6 +932,7 @@ namespace Yandere
                         Spanish = false;
                         GameObject.Find("/Canvas/SetupMenu/Button23/Text").GetComponent<UnityEngine.UI.Text>().text = "English";
                         setupEnglish();
+                        SetActive(canvas, "SetupMenu", true);
                     }
                     else if (English)
                     {
