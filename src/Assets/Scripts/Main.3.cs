@@ -508,6 +508,23 @@ namespace Yandere
                         yield return null;
                         if (Time.time > requestTime + 5.0f) break;
                     }
+                    if (www.isDone && www.error == null)
+                    {
+                        string[] users = www.text.Split('\n');
+                        int g = 0;
+                        for (int a = 0; a < users.Length && g < Environment.ghostMax && netGhost[g] != null; a++)
+                        {
+                            string[] user = users[a].Split(new string[] { "<>" }, StringSplitOptions.None);
+                            if (user.Length < 2 || user[0].IndexOf(':') < 0 || user[0].EndsWith(":" + Environment.uniqueStr)) continue;
+                            string[] pos = user[1].Split(',');
+                            netGhost[g].transform.position = new Vector3(float.Parse(pos[0]), float.Parse(pos[1]), float.Parse(pos[2]));
+                            netGhost[g].transform.rotation = Quaternion.Euler(0, float.Parse(pos[3]), 0);
+                            netGhostName[g].text = user[0].Substring(0, user[0].LastIndexOf(':'));
+                            netGhostName2[g].text = netGhostName[g].text;
+                            netGhostIsItemHave[g] = int.Parse(pos[8]);
+                            g++;
+                        }
+                    }
                 }
             }
         }
