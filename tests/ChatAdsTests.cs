@@ -17,7 +17,7 @@ public class ChatAdsTests
 			System.Environment.SetEnvironmentVariable("WWW_HOST_MAP", "game-share.example=127.0.0.1:" + server.Port);
 			Main main = Game.Start();
 			Game.Load(main);
-			Click("TopMenu/Button1");
+			Click("TopMenu/Button12");   // new game without zombies: the player waits minutes for the ghosts
 			EngineLoop.Frames(2);
 			string me = "Me:" + main.Environment.uniqueStr;
 			Text chat = Ui("Chat/Text").GetComponent<Text>();
@@ -54,10 +54,17 @@ public class ChatAdsTests
 			Click("Ghost/Button");
 			EngineLoop.Frames(2);
 			Assert.True(server.Positions["1"].ContainsKey(me));
-			// What the users reply would set for a ghost beside the player (the code reads no reply).
-			main.netGhost[0].transform.position = Main.CharacterObjects[2].transform.position;
-			main.netGhostName[0].text = "Ann";
-			main.netGhostIsItemHave[0] = -1;
+			// Two other players send their positions: Ann beside the player, empty-handed; Bob away, holding item 3.
+			Vector3 p = Main.CharacterObjects[2].transform.position;
+			string[] others = { "Ann:a<>" + p.x.ToString("N1") + "," + p.y.ToString("N1") + "," + p.z.ToString("N1") + ",0.0,1,0,0,0,-1,0.0", "Bob:b<>5.0,0.0,7.0,90.0,0,1,1,0,3,0.0" };
+			foreach (string val in others)
+				new WWW("http://game-share.example/share.cgi?act=pos&no=1&val=" + WWW.EscapeURL(val));
+			// UserUpdate asks for the room's users after 119 waits of 3 s and one of 2 s: the two ghosts, not the player.
+			EngineLoop.Seconds(360f);
+			Assert.Equal(new[] { "Ann", "Bob", "" }, new[] { main.netGhostName[0].text, main.netGhostName[1].text, main.netGhostName[2].text });
+			Assert.Equal(new Vector3(5f, 0f, 7f), main.netGhost[1].transform.position);
+			Assert.Equal(90f, main.netGhost[1].transform.eulerAngles.y, 3);
+			Assert.Equal(new[] { -1, 3 }, new[] { main.netGhostIsItemHave[0], main.netGhostIsItemHave[1] });
 			Main.Characters[2].holdItem = new GameObject("Cake");
 			main._joypadA.onClicked = true;
 			EngineLoop.Frame();
