@@ -88,8 +88,8 @@ public partial class ConflictTests
 		p.holdItem.AddComponent<Rigidbody>();
 		p.isItemHave = 102;
 		c.freeze = true;
+		p.transform.position = new Vector3(300, 0, 300);
 		for (int f = 0; f < 60; f++) {                         // a second for the player to look at her
-			p.transform.position = new Vector3(300, 0, 300);   // on the floor the stand-in lacks
 			c.transform.position = p.transform.position + p.transform.forward * 0.5f;
 			EngineLoop.Frame();
 		}

@@ -313,7 +313,7 @@ public class PlayerTests
 		EngineLoop.Seconds(1f);
 		Assert.Same(syringe.gameObject, p.holdItem);
 		EngineLoop.Send(getter, "OnTriggerExit", syringe);
-		Collider poison = bottle.AddComponent<BoxCollider>();   // the collider the art would give it
+		Collider poison = bottle.GetComponent<Collider>();
 		Touch(getter, poison);
 		Assert.Equal("(A)Suck Poison", Action());
 		Click(main._joypadA);
