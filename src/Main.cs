@@ -243,15 +243,15 @@ namespace Yandere {
 								Main.Characters[i].showTalkText ("");
 							}
 						}
-						Main.Characters [Main.nurseNo].showTalkText ("");
+						if (Main.nurseNo >= 0) Main.Characters [Main.nurseNo].showTalkText ("");
 						transform.rotation = nurse2.transform.rotation;
 						transform.position = nurse2.transform.position;//身長計の有る場所に移動
 						yield return new WaitForSeconds (5f/Main.speed4+1f);//身長
 						float sincho = 158 + (height - 1) * 158;//158cmから
 						if (Main.English) {
-							Main.Characters [Main.nurseNo].showTalkText ("your height is\n" + sincho.ToString ("0.0") + "cm");
+							if (Main.nurseNo >= 0) Main.Characters [Main.nurseNo].showTalkText ("your height is\n" + sincho.ToString ("0.0") + "cm");
 						} else {
-							Main.Characters [Main.nurseNo].showTalkText ("身長" + sincho.ToString ("0.0") + "cm");
+							if (Main.nurseNo >= 0) Main.Characters [Main.nurseNo].showTalkText ("身長" + sincho.ToString ("0.0") + "cm");
 						}
 						yield return new WaitForSeconds (2f/Main.speed4+1f);//身長
 						//体重
@@ -272,9 +272,9 @@ namespace Yandere {
 								yield return new WaitForSeconds (5f/Main.speed4+1f);//体重
 								float taiju = 53f + (height - 1f) * 53f;//53キロから始まる
 								if (Main.English) {
-									Main.Characters [Main.nurseNo].showTalkText ("Your weight is\n" + taiju.ToString ("0.0") + "kg");
+									if (Main.nurseNo >= 0) Main.Characters [Main.nurseNo].showTalkText ("Your weight is\n" + taiju.ToString ("0.0") + "kg");
 								} else {
-									Main.Characters [Main.nurseNo].showTalkText ("体重" + taiju.ToString ("0.0") + "kg");
+									if (Main.nurseNo >= 0) Main.Characters [Main.nurseNo].showTalkText ("体重" + taiju.ToString ("0.0") + "kg");
 								}
 								if (taiju >= 54f) {
 									if (Main.English) {
@@ -295,9 +295,9 @@ namespace Yandere {
 								}
 								yield return new WaitForSeconds (2f/Main.speed4+1f);
 								if (Main.English) {
-									Main.Characters [Main.nurseNo].showTalkText ("Next!");
+									if (Main.nurseNo >= 0) Main.Characters [Main.nurseNo].showTalkText ("Next!");
 								} else {
-									Main.Characters [Main.nurseNo].showTalkText ("次");
+									if (Main.nurseNo >= 0) Main.Characters [Main.nurseNo].showTalkText ("次");
 								}
 								Main.mesure1 = -1;
 								Main.mesure2 = -1;

@@ -19,6 +19,7 @@ public class ChatAdsTests
 			Game.Load(main);
 			Click("TopMenu/Button12");   // new game without zombies: the player waits minutes for the ghosts
 			EngineLoop.Frames(2);
+			Main.CharacterObjects[2].transform.position = new Vector3(1500f, 0f, 0f);   // numbers of four digits
 			string me = "Me:" + main.Environment.uniqueStr;
 			Text chat = Ui("Chat/Text").GetComponent<Text>();
 
@@ -31,7 +32,7 @@ public class ChatAdsTests
 			Click("Chat/Button");
 			EngineLoop.Frames(3);
 			Assert.Equal("Ann<>a:hi\nMe<>" + main.Environment.uniqueStr + ":hello", chat.text);
-			Assert.StartsWith(Main.CharacterObjects[2].transform.position.x.ToString("N1") + ",", server.Positions["0"][me]);
+			Assert.StartsWith("1500.0,0.0,0.0,", server.Positions["0"][me]);
 			// ChatUpdate polls every 3 seconds.
 			server.Lines["0"].Add("Bob<>b:yo");
 			EngineLoop.Seconds(4f);
@@ -54,9 +55,9 @@ public class ChatAdsTests
 			Click("Ghost/Button");
 			EngineLoop.Frames(2);
 			Assert.True(server.Positions["1"].ContainsKey(me));
-			// Two other players send their positions: Ann beside the player, empty-handed; Bob away, holding item 3.
-			Vector3 p = Main.CharacterObjects[2].transform.position;
-			string[] others = { "Ann:a<>" + p.x.ToString("N1") + "," + p.y.ToString("N1") + "," + p.z.ToString("N1") + ",0.0,1,0,0,0,-1,0.0", "Bob:b<>5.0,0.0,7.0,90.0,0,1,1,0,3,0.0" };
+			// Other players send their positions: one a short record (skipped); Ann beside the player, empty-handed; Bob
+			// away, holding item 3.
+			string[] others = { "Cid:c<>1.0,2.0", "Ann:a<>1500.5,0.0,0.0,0.0,1,0,0,0,-1,0.0", "Bob:b<>5.0,0.0,7.0,90.0,0,1,1,0,3,0.0" };
 			foreach (string val in others)
 				new WWW("http://game-share.example/share.cgi?act=pos&no=1&val=" + WWW.EscapeURL(val));
 			// UserUpdate asks for the room's users after 119 waits of 3 s and one of 2 s: the two ghosts, not the player.

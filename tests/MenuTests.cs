@@ -134,6 +134,7 @@ public class MenuTests
 		Cycle(50, "Ghost 3", "Ghost 4", "Ghost 5", "Ghost 6", "Ghost 7", "Ghost 8", "Ghost 9", "Ghost 10");
 		Cycle(42, "AutoTalk On", "AutoTalk Off");
 		Cycle(43, "Low\nQuality", "Middle\nQuality", "High\nQuality");
+		Assert.Equal(new[] { 1280, 720 }, new[] { Screen.width, Screen.height });   // high quality: the full screen again
 		Cycle(45, "AutoCam On", "AutoCam Off");
 		Cycle(46, "Shadow On", "Shadow Off");
 		Cycle(37, "Blood Cloths\nOK", "Blood Cloths\nNG");

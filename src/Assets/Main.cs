@@ -93,7 +93,7 @@ namespace Yandere
 					}
 				}
 				
-				var mat=Characters[no].skinRender.materials;
+				var mat=Characters[no].skinRender.sharedMaterials;
 				if(cosNo==0||cosNo==5){
 			mat[0]=maleHairFace[hairColor];
 				mat[1]=maleCos[cosNo];
@@ -233,7 +233,7 @@ namespace Yandere
 				
 				//色
 				var render_h=Characters[no].myHair2;
-				var materials_h=render_h.materials;
+				var materials_h=render_h.sharedMaterials;
 				materials_h[0]=hairMaterials[hairColor];
 				render_h.sharedMaterials=materials_h;
 			}else if(hairNo==19||(hairNo>=21)){
@@ -248,7 +248,7 @@ namespace Yandere
 				Characters[no].myHair2=ob.GetComponent<SkinnedMeshRenderer>();
 				//色
 				var render_h=Characters[no].myHair2;
-				var materials_h=render_h.materials;
+				var materials_h=render_h.sharedMaterials;
 				materials_h[0]=hair02[hairColor];
 				render_h.sharedMaterials=materials_h;
 				
@@ -260,14 +260,14 @@ namespace Yandere
 			
 			if(hairNo==15){
 				var render_h=ob.GetComponent<MeshRenderer>();
-				var materials_h=render_h.materials;
+				var materials_h=render_h.sharedMaterials;
 				materials_h[0]=hair02[hairColor];
 				render_h.sharedMaterials=materials_h;
 			}
 			
 			if(hairNo==16){
 				var render_h=ob.GetComponent<MeshRenderer>();
-				var materials_h=render_h.materials;
+				var materials_h=render_h.sharedMaterials;
 				
 				materials_h[0]=hair01[hairColor];
 				render_h.sharedMaterials=materials_h;
@@ -276,7 +276,7 @@ namespace Yandere
 			//色
 			if(hairNo>=1&&hairNo<=14){
 				var render_h=ob.GetComponent<MeshRenderer>();
-				var materials_h=render_h.materials;
+				var materials_h=render_h.sharedMaterials;
 				if(no==playerNo){
 			if(hairNo<=6||hairNo==14){
 				materials_h[0]=hairMaterials[hairColor];
@@ -341,7 +341,7 @@ namespace Yandere
 		}
 		
 	if(Characters[no].sex==1&&no<60){
-	var mat=Characters[no].skinRender.materials;
+	var mat=Characters[no].skinRender.sharedMaterials;
 				if(cosNo==0||cosNo==5){
 			mat[0]=maleHairFace[hairColor];
 				mat[1]=maleCos[cosNo];
@@ -407,7 +407,7 @@ namespace Yandere
 		}
 			//カラーチェンジ
 			if(Characters[no].model==1){
-			var materials=Characters[no].skinRender.materials;
+			var materials=Characters[no].skinRender.sharedMaterials;
 			if(cosNo==11){
 				
 				materials[0]=faceMaterials[eyeColor];
@@ -432,7 +432,7 @@ namespace Yandere
 
 				}else{
 				
-				var materials=Characters[no].skinRender.materials;
+				var materials=Characters[no].skinRender.sharedMaterials;
 				if(cosNo==7||cosNo==12){
 				materials[0]=faceMaterials[eyeColor];
 				materials[1]=costuneMaterials[cosNo];
@@ -476,6 +476,7 @@ namespace Yandere
 		if(Characters[no]==null){return;}
 		if(Characters[no].skinRender==null){return;}
 		if(Characters[no].model==1){if(cosNo==8){return;}}
+		if(cosNo==25){cosNo=10;}else if(cosNo==12){cosNo=7;}else if((cosNo>=8&&cosNo<=10)||(cosNo>=13)){cosNo=1;}
 			if(Characters[no].model==1){
 		   						if(cosNo==11){
 				Characters[no].skinRender.sharedMesh=humanoidMeshes2[8];
@@ -540,7 +541,7 @@ namespace Yandere
 		}
 
 		if(ob.sex==1&&ob.CharNo<60){
-	var mat=ob.skinRender.materials;
+	var mat=ob.skinRender.sharedMaterials;
 				if(cosNo==0||cosNo==5){
 			mat[0]=maleHairFace[hairColor];
 				mat[1]=maleCos[cosNo];
@@ -608,7 +609,7 @@ namespace Yandere
 
 			//カラーチェンジ
 			if(ob.model==1){
-			var materials=ob.skinRender.materials;
+			var materials=ob.skinRender.sharedMaterials;
 			if(cosNo==11){
 			
 				materials[0]=faceMaterials[eyeColor];
@@ -636,7 +637,7 @@ namespace Yandere
 				
 				}else{
 				
-				var materials=ob.skinRender.materials;
+				var materials=ob.skinRender.sharedMaterials;
 				if((cosNo==7||cosNo==12)){
 				materials[0]=faceMaterials[eyeColor];
 				materials[1]=costuneMaterials[cosNo];
@@ -682,6 +683,7 @@ namespace Yandere
 		if(ob==null){return;}
 		if(ob.skinRender==null){return;}
 		
+		if(cosNo==25){cosNo=10;}else if(cosNo==12){cosNo=7;}else if((cosNo>=8&&cosNo<=10)||(cosNo>=13)){cosNo=1;}
 			if(ob.model==1){
 		   						if(cosNo==11){
 				ob.skinRender.sharedMesh=humanoidMeshes2[8];

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net.Sockets;
 using System;
+using System.Globalization;
 
 using UnityEngine.UI;
 using UnityEngine.Advertisements;
@@ -364,16 +365,16 @@ namespace Yandere
         public void webPosSendNow(string name)
         {
             string pos;
-            pos = CharacterObjects[2].transform.position.x.ToString("N1");
-            pos += "," + CharacterObjects[2].transform.position.y.ToString("N1");
-            pos += "," + CharacterObjects[2].transform.position.z.ToString("N1");
-            pos += "," + CharacterObjects[2].transform.eulerAngles.y.ToString("N1");
+            pos = CharacterObjects[2].transform.position.x.ToString("F1", CultureInfo.InvariantCulture);
+            pos += "," + CharacterObjects[2].transform.position.y.ToString("F1", CultureInfo.InvariantCulture);
+            pos += "," + CharacterObjects[2].transform.position.z.ToString("F1", CultureInfo.InvariantCulture);
+            pos += "," + CharacterObjects[2].transform.eulerAngles.y.ToString("F1", CultureInfo.InvariantCulture);
             pos += "," + Characters[2].sex;
             pos += "," + Characters[2].hairNo;
             pos += "," + Characters[2].cosNo;
             pos += "," + Characters[2].megane;
             pos += "," + Characters[2].isItemHave;
-            pos += "," + Characters[2].speed.ToString("N1");
+            pos += "," + Characters[2].speed.ToString("F1", CultureInfo.InvariantCulture);
             webPosSend(name,pos);
         }
         public void webChat(string name, string text)
@@ -406,7 +407,7 @@ namespace Yandere
             Debug.Log(url);
             WWW www = new WWW(url);
             yield return StartCoroutine(CheckTimeOut(www, 5.0f));
-            if (www.error == null) Debug.Log("webApi success:" + www.text);
+            if (www.isDone && www.error == null) Debug.Log("webApi success:" + www.text);
             else Debug.Log("webApi error:" + www.error);
         }
         IEnumerator HttpGet2(string url)
@@ -414,7 +415,7 @@ namespace Yandere
             Debug.Log(url);
             WWW www = new WWW(url);
             yield return StartCoroutine(CheckTimeOut(www, 5.0f));
-            if (www.error == null)
+            if (www.isDone && www.error == null)
             {
                 Debug.Log("webApi success:" + www.text);
                 StartCoroutine(ChatUpdateNow());
@@ -517,8 +518,9 @@ namespace Yandere
                             string[] user = users[a].Split(new string[] { "<>" }, StringSplitOptions.None);
                             if (user.Length < 2 || user[0].IndexOf(':') < 0 || user[0].EndsWith(":" + Environment.uniqueStr)) continue;
                             string[] pos = user[1].Split(',');
-                            netGhost[g].transform.position = new Vector3(float.Parse(pos[0]), float.Parse(pos[1]), float.Parse(pos[2]));
-                            netGhost[g].transform.rotation = Quaternion.Euler(0, float.Parse(pos[3]), 0);
+                            if (pos.Length < 9) continue;
+                            netGhost[g].transform.position = new Vector3(float.Parse(pos[0], CultureInfo.InvariantCulture), float.Parse(pos[1], CultureInfo.InvariantCulture), float.Parse(pos[2], CultureInfo.InvariantCulture));
+                            netGhost[g].transform.rotation = Quaternion.Euler(0, float.Parse(pos[3], CultureInfo.InvariantCulture), 0);
                             netGhostName[g].text = user[0].Substring(0, user[0].LastIndexOf(':'));
                             netGhostName2[g].text = netGhostName[g].text;
                             netGhostIsItemHave[g] = int.Parse(pos[8]);

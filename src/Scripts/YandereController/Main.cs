@@ -90,6 +90,8 @@ namespace Yandere
         }
 
 
+        static int nativeWidth, nativeHeight;          // 画質を下げる前の解像度
+
         // ButtonのOn/Offなどのステスイタス確認
         void setButton() { 
             
@@ -261,10 +263,11 @@ namespace Yandere
                     }
                 }
 
+                if(nativeWidth == 0) { nativeWidth = Screen.width; nativeHeight = Screen.height; }
                 if(Environment.quality == 2){
                     Debug.Log("high");
                     Time.fixedDeltaTime = 0.03f;
-                    Screen.SetResolution(Screen.width,Screen.height,true);                        
+                    Screen.SetResolution(nativeWidth,nativeHeight,true);                        
                 } else if(Environment.quality == 0){
                     Debug.Log("low");
                     Time.fixedDeltaTime = 0.04f;

@@ -281,7 +281,10 @@ namespace Yandere
 				character.fname = firstName;
 				character.character = (firstName + lastName * 3) % 100;
 			}
-			character.sex = 0;
+			if (this.chIndex != this.playerNo)
+			{
+				character.sex = 0;
+			}
 			if (Main.isMaleIndex(this.chIndex))
 			{
 				character.sex = 1;

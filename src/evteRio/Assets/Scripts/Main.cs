@@ -563,6 +563,10 @@ namespace Yandere
 				{
 					break;
 				}
+				if (Main.CharacterObjects[i] == null || Main.Characters[i] == null)
+				{
+					continue;
+				}
 				if (Main.Characters[i].type == 2)
 				{
 					Main.shopperNo = i;

@@ -689,7 +689,7 @@ namespace Yandere
 			{
 				gameObject = home[no];
 			}
-			else if (state == 16)
+			else if (state == 16 && Characters[no].type != 2)
 			{
 				gameObject = GameObject.Find("/School/shop2");
 			}
