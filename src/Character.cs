@@ -553,7 +553,7 @@ namespace Yandere
                                 calcPath();
                                 isGoal = isGoal2 = false;
 
-                                while (!isGoal && !isDead)
+                                while (!isGoal && !isGoal2 && !isDead)
                                 {
                                     if (Main.Characters[no2] == null) break;
 

@@ -179,6 +179,14 @@ public partial class ConflictTests
 		main._joypadB.onClicked = true;                        // (B)Degrade
 		EngineLoop.Frames(2);
 		Assert.InRange(v.reputation[2], eval - 15f, eval - 5f);
+		// (L)Info on the player: the one who likes her most, with how that one rates her
+		Main.Characters[5].reputation[2] = 60f;
+		EngineLoop.Seconds(0.5f);
+		main._joypadL.onClicked = true;
+		EngineLoop.Frames(2);
+		Assert.Contains("(#6)Eval:60.0", GameObject.Find("/Canvas/Game/Text").GetComponent<Text>().text);
+		main._joypadL.onClicked = true;
+		EngineLoop.Frames(2);
 		Character leader = Main.Characters[main.leaders[1]];
 		Talk(main, p, leader);
 		Assert.Contains("(R)Join tennis", action.text);
@@ -197,6 +205,12 @@ public partial class ConflictTests
 		}
 		Assert.Equal(20, v.state);
 		Assert.Equal(2, v.goalNo);
+		// she follows for 30 to 60 s while the player stays out of her reach
+		for (int s = 0; s < 65 && v.state == 20; s++) {
+			p.transform.position = v.transform.position + Vector3.right * 20f;
+			EngineLoop.Seconds(1f);
+		}
+		Assert.NotEqual(20, v.state);
 		Dump();
 		Assert.Empty(EngineLoop.exceptions);
 	}

@@ -146,6 +146,8 @@ public partial class NpcTests
 		Assert.Equal(19, a.state);
 		Assert.Equal(b.CharNo, a.talkingNo);
 		Assert.Contains("Can we talk?", new[] { Said(a), Said(b) });
+		a.newGoal();   // one is sent on: the talk ends for both
+		Assert.False(a.isCommunicate || b.isCommunicate);
 
 		Assert.Empty(EngineLoop.exceptions);
 	}

@@ -216,6 +216,18 @@ public class PlayerTests
 		Assert.Equal(-1, p.isStraddle);
 		Assert.Null(mount.transform.parent);
 		Assert.False(mount.wait);
+		// straddling her in deep water, the player drowns: she is let go
+		mount.transform.position = p.transform.position + p.transform.forward * 0.5f;
+		mount.anim.CrossFade("CrouchIdle", 0f);
+		for (int i = 0; i < 60 && !Action().StartsWith("(A)Straddle"); i++) EngineLoop.Frame();
+		Click(main._joypadA);
+		Assert.Equal(mount.CharNo, p.isStraddle);
+		p.transform.position += Vector3.down * 2f;
+		for (int i = 0; i < 40 && !p.isDead; i++) EngineLoop.Seconds(1f);
+		Assert.True(p.isDead && Main.isGameOver);
+		Assert.Equal(-1, p.isStraddle);
+		Assert.Null(mount.transform.parent);
+		Assert.False(mount.wait);
 		Clean();
 	}
 

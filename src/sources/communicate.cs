@@ -326,6 +326,11 @@ namespace Yandere
                         no2 = -1;
                     }
 
+                    //追っていた人が死んだかゾンビになった
+                    if (no != -1 && (Main.Characters[no].isDead || Main.Characters[no].type >= 50))
+                    {
+                        no = -1;
+                    }
 
                     if (no2 != -1 && no != no2)
                     {

@@ -238,6 +238,19 @@ namespace Yandere
 
             if (CharNo == playerNo)
             {
+                if (isSki)
+                {
+                    transform.parent = null;
+                    isSki = false;
+                    skiRb = null;
+                }
+                if (isStraddle != -1)
+                {
+                    Main.Characters[isStraddle].transform.parent = null;
+                    Main.Characters[isStraddle].wait = false;
+                    if (Main.Characters[isStraddle].anim) Main.Characters[isStraddle].anim.SetBool("SitDown", false);
+                    isStraddle = -1;
+                }
                 if (isMobile)
                 {
                     gameObject.transform.parent = null;
@@ -372,13 +385,13 @@ namespace Yandere
                 LoveMax2 = Main.Characters[no2].reputation[LoveMaxNo2];
             float LovedMax2 = 0;
             if (LovedMaxNo2 >= 0)
-                LovedMax2 = Main.Characters[no2].reputation[LovedMaxNo2];
+                LovedMax2 = Main.Characters[LovedMaxNo2].reputation[no2];
             float HateMax2 = 0;
             if (HateMaxNo2 >= 0)
                 HateMax2 = Main.Characters[no2].reputation[HateMaxNo2];
             float HatedMax2 = 0;
             if (HatedMaxNo2 >= 0)
-                HatedMax2 = Main.Characters[no2].reputation[HatedMaxNo2];
+                HatedMax2 = Main.Characters[HatedMaxNo2].reputation[no2];
 
             int lover2 = Main.Characters[no2].lover;
             string str = string.Empty;

@@ -149,9 +149,9 @@ namespace Yandere
         public void pushTalk()
         {
             if (CharNo == playerNo && Main.Auto == false) { return; }   // プレイヤーがAI操作していない場合は
+            if (stackPoint >= stateStack.Length) { stackPoint = stateStack.Length - 1; }
             stateStack[stackPoint].state = state;
             stackPoint++;
-            if (stackPoint >= stateStack.Length) { stackPoint = stateStack.Length - 1; }
         }
         //-----------------------------------------------------
         // playerの行動を変更する時に行動をpopする

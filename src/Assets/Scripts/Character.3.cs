@@ -621,6 +621,7 @@ namespace Yandere {
             if (text == string.Empty)
             {
                 fukidasi.text = text;
+                preTalkText = text;
                 FukidasiImage.enabled = false;
                 Fukidasi.SetActive(false);
                 return;
@@ -997,6 +998,10 @@ namespace Yandere {
                         anim.SetLookAtPosition(gunTarget.position);
                     }
                 }
+            }
+            if (lookTarget != -1 && (Main.CharacterObjects[lookTarget] == null || Main.Characters[lookTarget].playerHead == null))
+            {
+                lookTarget = -1;
             }
             if (lookTarget != -1)
             {

@@ -799,7 +799,7 @@ public partial class Character : UnityEngine.MonoBehaviour {
 				} else {
 					this.isCrouch = false;
 				}
-				timer -= UnityEngine.Time.deltaTime;
+				timer -= 0.2f;
 				if (timer <= 0.0f) {
 					break;
 				}
@@ -824,7 +824,7 @@ public partial class Character : UnityEngine.MonoBehaviour {
 				} else {
 					this.isCrouch = false;
 				}
-				timer -= UnityEngine.Time.deltaTime;
+				timer -= 0.3f;
 				if (timer <= 0.0f) {
 					break;
 				}

@@ -654,8 +654,8 @@ namespace Yandere
                     if (isTeacher(Main.Characters[i].type))
                     {
                         Main.Characters[i].state = 4;
-                        if (Main.English) showTalkText("What are you up to?");
-                        else showTalkText("なにやってるの！？");
+                        if (Main.English) Main.Characters[i].showTalkText("What are you up to?");
+                        else Main.Characters[i].showTalkText("なにやってるの！？");
                         Main.Characters[i].murderNo = CharNo;
                         Main.Characters[i].goal = Main.CharacterObjects[CharNo];
                         Main.Characters[i].goalNo = CharNo;

@@ -273,11 +273,12 @@ namespace Yandere
 
 		public void stopTaklingEachOther()
 		{ 
+			int no2 = talkingNo;
 			if (isCommunicate) {
 				stopTalking ();
 			}
-			if (talkingNo >= 0 && Main.Characters [talkingNo].isCommunicate) {
-				Main.Characters [talkingNo].stopTalking ();
+			if (no2 >= 0 && Main.Characters [no2].isCommunicate) {
+				Main.Characters [no2].stopTalking ();
 			}
 		}
 		public void stopTalking()

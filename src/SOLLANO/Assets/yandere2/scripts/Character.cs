@@ -995,7 +995,10 @@ namespace Yandere
 									}
 									base.transform.rotation = this.goal.transform.root.transform.rotation;
 									base.transform.position = this.goal.transform.root.transform.position;
-									this.lastSittingChair.reserveNo = this.CharNo;
+									if (this.lastSittingChair != null)
+									{
+										this.lastSittingChair.reserveNo = this.CharNo;
+									}
 								}
 							}
 						}

@@ -406,7 +406,7 @@ namespace Yandere
 						if ((cosNo >= 8 && cosNo <= 10) || cosNo >= 13 || cosNo == 1) {
 							if (useLOD != 2) {
 								skinRender.sharedMesh = main.LODMESH_L;
-								Material[] materialData = skinRender.materials;
+								Material[] materialData = skinRender.sharedMaterials;
 								materialData [0] = main.LODFaceMat;
 
 								if (main.Environment.quality == QualityLevel.Low) {
@@ -424,7 +424,7 @@ namespace Yandere
 							if (useLOD != 1) {
 								if (!inPool) {
 									skinRender.sharedMesh = main.humanoidMeshes [1];
-									Material[] materialData = skinRender.materials;
+									Material[] materialData = skinRender.sharedMaterials;
 									materialData [0] = main.costuneMaterials [cosNo];
 									materialData [1] = main.faceMaterials [eyeColor];
 									skinRender.quality = SkinQuality.Bone2;
@@ -522,7 +522,7 @@ namespace Yandere
 						if ((cosNo >= 8 && cosNo <= 10) || cosNo >= 13 || cosNo == 1) {
 							if (useLOD != 2) {
 								skinRender.sharedMesh = main.LODMESH_L;
-								Material[] materialData = skinRender.materials;
+								Material[] materialData = skinRender.sharedMaterials;
 								materialData [0] = main.LODFaceMat;
 								if (main.Environment.quality == QualityLevel.Low) {
 									materialData [1] = main.costuneMaterials [13];
@@ -540,7 +540,7 @@ namespace Yandere
 							if (useLOD != 1) {
 								if (!inPool) {
 									skinRender.sharedMesh = main.humanoidMeshes [1];
-									Material[] materialData = skinRender.materials;
+									Material[] materialData = skinRender.sharedMaterials;
 									materialData [0] = main.costuneMaterials [cosNo];
 									materialData [1] = main.faceMaterials [eyeColor];
 									skinRender.quality = SkinQuality.Bone2;

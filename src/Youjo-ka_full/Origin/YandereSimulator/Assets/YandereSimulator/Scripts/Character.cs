@@ -349,7 +349,7 @@ namespace Yandere {
 							}
 						}
 
-						if (type <= 4 && main.datetime >= 64800f || main.datetime < 21600f) {
+						if (type <= 4 && (main.datetime >= 64800f || main.datetime < 21600f)) {
 							if (state == 0) {
 								if (shoes == 1) {
 									state = 8;
@@ -674,7 +674,9 @@ namespace Yandere {
 					Main.humanKillerCount = 0;
 					if (Main.English) {
 						showTalkText("Oh god!\nI'm gonna go\ntell the teachers");
-						Main.Characters[2].showMessage("It was seen by " + getName(CharNo) + "(#" + (CharNo + 1) + ")");
+						if (sawMurder) {
+							Main.Characters[2].showMessage("It was seen by " + getName(CharNo) + "(#" + (CharNo + 1) + ")");
+						}
 					} else {
 						if (sex == 0) {
 							showTalkText("きゃー\n先生に伝えないと");
@@ -704,7 +706,9 @@ namespace Yandere {
 					Main.humanKillerCount = 0;
 					if (Main.English) {
 						showTalkText("What are you up to?");
-						Main.Characters[2].showMessage("It was seen by " + getName(CharNo) + "(#" + (CharNo + 1) + ")");
+						if (sawMurder) {
+							Main.Characters[2].showMessage("It was seen by " + getName(CharNo) + "(#" + (CharNo + 1) + ")");
+						}
 					} else {
 						showTalkText("なにやってるの！？");
 						if (sawMurder) {
