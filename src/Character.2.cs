@@ -33,7 +33,7 @@ namespace Yandere {
             BikeLeftFoot = FindDeep(mobiles[2], "LeftFoot");
             BikeLeftFoot.transform.localPosition = new Vector3(0.282f, 0.294f, -0.546f);
 
-            if (lover>=0&&isDrag2!=lover)
+            if (lover>=0&&isDrag2!=lover && !Main.Characters[lover].isDead && Main.Characters[lover].type < 50)
             {
                 float dist = Vector3.Distance(transform.position, Main.Characters[lover].transform.position);
                 if (dist <= 4f)

@@ -529,7 +529,7 @@ namespace Yandere {
                             if (Main.Characters[talkingNo].money >= buy) {
                                 money += buy;
                                 if (Main.English) {
-                                    pointText("+$" + (buy / 100), Color.yellow);
+                                    pointText("+$" + (buy / 100f), Color.yellow);
                                 } else {
                                     pointText("+" + buy + "円", Color.yellow);
                                 }
@@ -1422,13 +1422,22 @@ namespace Yandere {
                         if (taisyoPlace > 2) {
                             showActionText1("You can't buy\nbecause no clerk");
                         } else {
-                            showActionText1("(A)sell zombie(+$1)");
+                            if (Main.Characters[isDrag].type == 54) {
+                                showActionText1("(A)sell zombie(+$2)");
+                            } else {
+                                showActionText1("(A)sell zombie(+$1)");
+                            }
                             if (main.buttonA()) {
                                 playSound(main.SoundEffect12);
                                 Main.Characters[Main.shopperNo].showTalkText("Thank you");
                                 Main.Characters[Main.shopperNo].anim.SetTrigger("Greet");
-                                money += 100;
-                                pointText("+$1", Color.yellow);
+                                if (Main.Characters[isDrag].type == 54) {
+                                    money += 200;
+                                    pointText("+$2", Color.yellow);
+                                } else {
+                                    money += 100;
+                                    pointText("+$1", Color.yellow);
+                                }
                                 makeDeadbodyToExit(isDrag);
                                 isDrag = -1;
                             }
@@ -2120,7 +2129,7 @@ namespace Yandere {
                                 Main.Characters[n].pointText("Reload", Color.white);
                                 Main.Characters[n].playSound(main.SoundEffect10);
                                 Main.Characters[n].reload = wp.maxBullets;
-                                wp.bullets = reload;
+                                wp.bullets = Main.Characters[n].reload;
                                 Main.Characters[n].magazine--;
                                 wp.magazine--;
                                 Main.Characters[n].showTalkText(string.Empty);
@@ -2651,7 +2660,7 @@ namespace Yandere {
                     float dist3 = 999f;
                     for (int i = 2; i < main.points.Length; i++) {
                         dist = Vector3.Distance(transform.position, main.points[i].transform.position);
-                        if (dist < 1.7f) {
+                        if (dist < 1.7f && dist < dist3) {
                             dist3 = dist;
                             placeNo = i;
                         }

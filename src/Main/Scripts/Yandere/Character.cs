@@ -147,8 +147,8 @@ namespace Yandere
                             shotgun.GetComponent<bullet>().MoveDirection = gunfire.forward;
                             shotgun.GetComponent<bullet>().owner = CharNo;
                             shotgun.GetComponent<bullet>().damage = 20f;
-                            cartridge(gunfire);
                         }
+                        cartridge(gunfire);
                     }
                     else if (holdItem.name == "UZI")
                     {
@@ -216,8 +216,8 @@ namespace Yandere
                             shotgun.GetComponent<bullet>().MoveDirection = (gunTarget.position - gunfire.position).normalized;
                             shotgun.GetComponent<bullet>().owner = CharNo;
                             shotgun.GetComponent<bullet>().damage = 20f;
-                            cartridge(gunfire);
                         }
+                        cartridge(gunfire);
                     }
                     else if (holdItem.name == "UZI")
                     {

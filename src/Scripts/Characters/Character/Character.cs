@@ -207,12 +207,12 @@ namespace Yandere
                     }
                 }
 
-                if (mobileNo <= 1 || transform.position.z < -210f)
+                if (mobileNo <= 1 || mobileNo == 2 && transform.position.z < -210f)
                 {
                     MobileCC.Move(transform.forward * 2f * speed * Time.deltaTime);
                 }
 
-                if (mobileNo == 3 || transform.position.z < -210f)
+                if (mobileNo == 3)
                 {
                     MobileCC.Move(transform.forward * 2f * speed * Time.deltaTime);
                 }

@@ -243,6 +243,7 @@ public class StrayCat : MonoBehaviour {
 				}
 
 				if(path.corners.Length>0){
+					timer = 10f;
 					while(isGoal==false){
 						timer -= Time.deltaTime;
 						if(timer <= 0f ){
@@ -286,6 +287,7 @@ public class StrayCat : MonoBehaviour {
 				continue;
 			}
 
+			timer = 10f;
 			while(isGoal==false){
 				timer -= Time.deltaTime;
 				if(timer <= 0f ){
