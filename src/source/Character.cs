@@ -168,6 +168,7 @@ namespace Yandere{
 				if(Main.CharacterObjects[i]==null)continue;
 				if(Main.Characters[i].isDead)continue;
 				if(Main.Characters[i].isExit)continue;
+				if(Main.Characters[i].murderNo!=no2&&Main.Characters[i].murderNo!=-1)continue;
 				if(Main.Characters[i].murderNo==no2){
 					Main.Characters[i].murderNo=-1;
 				}
