@@ -179,11 +179,11 @@ namespace Yandere
 			body = null;
 			if (type == 45)
 			{
-				obj = Instantiate<GameObject>(this.Prefab6, this.points[23].transform.position, this.points[23].transform.rotation);
+				obj = Instantiate<GameObject>(this.SakuraPrefab, this.points[23].transform.position, this.points[23].transform.rotation);
 			}
 			else if (type == 47)
 			{
-				obj = Instantiate<GameObject>(this.Prefab7, this.points[23].transform.position, this.points[23].transform.rotation);
+				obj = Instantiate<GameObject>(this.NaokoPrefab, this.points[23].transform.position, this.points[23].transform.rotation);
 			}
 			else if (type == 50 || type == 54)
 			{
@@ -250,9 +250,9 @@ namespace Yandere
 			for (int n = 0; n < 10000; n++)
 			{
 				index = Random.Range(0, names.Length);
-				if (!this.hensu.ContainsKey(names[index]))
+				if (!this.usedNames.ContainsKey(names[index]))
 				{
-					this.hensu[names[index]] = 1;
+					this.usedNames[names[index]] = 1;
 					break;
 				}
 			}

@@ -73,11 +73,11 @@ namespace Yandere
 			PlayerPrefab= (GameObject)Resources.Load ("Yandere/f02_h_tomoka");
 			MalePlayerPrefab=(GameObject)Resources.Load ("Yandere/m01_h_satosi");
 			AltPlayerPrefab=(GameObject)Resources.Load ("Yandere/f05_h_satomi");
-			Prefab3= (GameObject)Resources.Load ("Yandere/ZomOyaji");
-			Prefab4=(GameObject)Resources.Load ("Yandere/m01_h");
-			Prefab5=(GameObject)Resources.Load ("Yandere/f02_h");
-			Prefab6=(GameObject)Resources.Load ("Yandere/sakura");
-			Prefab7=(GameObject)Resources.Load ("Yandere/naoko");
+			ZomOyajiPrefab= (GameObject)Resources.Load ("Yandere/ZomOyaji");
+			MalePrefab=(GameObject)Resources.Load ("Yandere/m01_h");
+			FemalePrefab=(GameObject)Resources.Load ("Yandere/f02_h");
+			SakuraPrefab=(GameObject)Resources.Load ("Yandere/sakura");
+			NaokoPrefab=(GameObject)Resources.Load ("Yandere/naoko");
 			Spawn = GameObject.Find ("/WayPoint/Spawn");
 			Spawn2 = GameObject.Find ("/WayPoint/Spawn2");
 			SpawnZ = GameObject.Find ("/WayPoint/SpawnZ");
@@ -194,7 +194,7 @@ namespace Yandere
 			audioSource = Camera.main.GetComponents<AudioSource>()[0];
 			audioSource2 = Camera.main.GetComponents<AudioSource>()[1];
 			
-			hensu = new Hashtable ();
+			usedNames = new Hashtable ();
 			CharacterObjects = new List<GameObject> ();
 			Characters = new List<Character> ();
 			home = new List<GameObject> ();

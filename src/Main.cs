@@ -80,7 +80,7 @@ public UnityAdsScript AdsController;
 
 
 
-public AdMob admob;public bool unknown;private Hashtable hensu;private int frameCount;private float nextTime;
+public AdMob admob;public bool unknown;private Hashtable usedNames;private int frameCount;private float nextTime;
 // FPSカウンター用
 private Text fpsText;
 
@@ -98,7 +98,7 @@ public envData Environment2;
 /// <summary>ミッション１</summary>
 public missionData Missions;
 /// <summary>各プレイヤー</summary>
-private PlayerData Player;private PlayerData Player2;private GameObject Prefab;private GameObject PlayerPrefab;private GameObject MalePlayerPrefab;private GameObject AltPlayerPrefab;private GameObject Prefab3;private GameObject Prefab4;private GameObject Prefab5;private GameObject Prefab6;private GameObject Prefab7;private GameObject Spawn;private GameObject Spawn2;private GameObject SpawnZ;private GameObject SpawnZ2;
+private PlayerData Player;private PlayerData Player2;private GameObject Prefab;private GameObject PlayerPrefab;private GameObject MalePlayerPrefab;private GameObject AltPlayerPrefab;private GameObject ZomOyajiPrefab;private GameObject MalePrefab;private GameObject FemalePrefab;private GameObject SakuraPrefab;private GameObject NaokoPrefab;private GameObject Spawn;private GameObject Spawn2;private GameObject SpawnZ;private GameObject SpawnZ2;
 /// <summary>ゾンビバス降車場所</summary>
 public GameObject SpawnZ3;
 /// <summary>降車完了フラグ</summary>
