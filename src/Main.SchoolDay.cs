@@ -773,7 +773,7 @@ namespace Yandere
 						if (Characters[i].isExit) //退出中はリスポーンさせる
 						{
 							Characters[i].isExit = false;
-							if ((bool)Characters[i].PhysicsBody && !Characters[i].PhysicsBody.isKinematic)
+							if (Characters[i].PhysicsBody && !Characters[i].PhysicsBody.isKinematic)
 							{
 								Characters[i].restoreRagDoll(i, true, true);
 							}
@@ -797,11 +797,11 @@ namespace Yandere
 							{
 								Characters[i].myMegane.enabled = true;
 							}
-							if ((bool)Characters[i].Baloon && !Characters[i].Baloon.active)
+							if (Characters[i].Baloon && !Characters[i].Baloon.active)
 							{
 								Characters[i].Baloon.SetActive(true);
 							}
-							if (Characters[i].isArmBand && (bool)Characters[i].armBand && !Characters[i].armBand.enabled)
+							if (Characters[i].isArmBand && Characters[i].armBand && !Characters[i].armBand.enabled)
 							{
 								Characters[i].armBand.enabled = true;
 							}
@@ -880,7 +880,7 @@ namespace Yandere
 							component.anim.SetBool("APPREHENDED", false);
 						}
 						component.power = 100;
-						component.hp = (float)component.hpMax;
+						component.hp = component.hpMax;
 
 						if (component.money < 1000)
 						{

@@ -127,11 +127,11 @@ namespace Yandere
 				GameObject.Find ("/Canvas/SetupMenu/Button50").SetActive (false); //debug
 			}
 			else{
-				ChatNameField = (InputField)GameObject.Find("/Canvas/Chat/NameField").GetComponent<InputField>();
-				ChatTextField = (InputField)GameObject.Find("/Canvas/Chat/TextField").GetComponent<InputField>();
-				ChatText= (Text)GameObject.Find("/Canvas/Chat/Text").GetComponent<Text>();
+				ChatNameField = GameObject.Find("/Canvas/Chat/NameField").GetComponent<InputField>();
+				ChatTextField = GameObject.Find("/Canvas/Chat/TextField").GetComponent<InputField>();
+				ChatText= GameObject.Find("/Canvas/Chat/Text").GetComponent<Text>();
 				preChatText = string.Empty;
-				GhostNameField = (InputField)GameObject.Find("/Canvas/Ghost/NameField").GetComponent<InputField>();
+				GhostNameField = GameObject.Find("/Canvas/Ghost/NameField").GetComponent<InputField>();
 				chatRoutine= ChatUpdate ();
 				ghostRoutine = UserUpdate ();
 				cmdRoutine = CmdUpdate ();
@@ -266,8 +266,8 @@ namespace Yandere
 			KakuninMode = 0;
 			RenderSettings.skybox = skyboxMorning;
 			GameObject.Find("/SCHOOL_ALL/pool/poolNavMesh").GetComponent<MeshRenderer> ().enabled = false;
-			StatusText = (Text)GameObject.Find("/Canvas/Game/StatusText").GetComponent<Text>();
-			text= (Text)GameObject.Find("/Canvas/Game/Text").GetComponent<Text>();
+			StatusText = GameObject.Find("/Canvas/Game/StatusText").GetComponent<Text>();
+			text= GameObject.Find("/Canvas/Game/Text").GetComponent<Text>();
 			busStop = GameObject.Find("/WayPoint/busStop");
 
 			ClockLong2= new GameObject[6];
