@@ -268,7 +268,7 @@ namespace Yandere
                     Debug.Log("high");
                     Time.fixedDeltaTime = 0.03f;
                     Screen.SetResolution(nativeWidth,nativeHeight,true);                        
-                } else if(Environment.quality == 0){
+                } else if(Environment.quality == QualityLevel.Low){
                     Debug.Log("low");
                     Time.fixedDeltaTime = 0.04f;
     	            float scale = 960.0f / Screen.width;

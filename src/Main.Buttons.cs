@@ -196,11 +196,11 @@ namespace Yandere
                             if (i < 48)
                             {
                                 text.text += " Class" + (i / 8 + 1) + " #" + (i + 1) + " ";
-                                if (Characters[i].clubNo == 1) text.text += "Tennis Club";
-                                if (Characters[i].clubNo == 2) text.text += "Swimming Club";
-                                if (Characters[i].clubNo == 3) text.text += "Game Club";
-                                if (Characters[i].clubNo == 4) text.text += "Karate Club";
-                                if (Characters[i].clubNo == 5) text.text += "BasketBall Club";
+                                if (Characters[i].clubNo == (int)Club.tennis) text.text += "Tennis Club";
+                                if (Characters[i].clubNo == (int)Club.swimming) text.text += "Swimming Club";
+                                if (Characters[i].clubNo == (int)Club.game) text.text += "Game Club";
+                                if (Characters[i].clubNo == (int)Club.karate) text.text += "Karate Club";
+                                if (Characters[i].clubNo == (int)Club.basket) text.text += "BasketBall Club";
                             }
                             if (Characters[i].lover == playerNo) text.text += " [Lover]";
                         }
@@ -470,7 +470,7 @@ namespace Yandere
 
                     for (int i = 0; i < CharacterObjects.Count; i++)
                     {
-                        if (CharacterObjects[i] && Characters[i].type == 50 || CharacterObjects[i] && Characters[i].type == 54)
+                        if (CharacterObjects[i] && Characters[i].type == (int)CType.isGirl3 || CharacterObjects[i] && Characters[i].type == (int)CType.isGirl3B)
                         {
                             Characters[i].StopAllCoroutines();
                             Destroy(CharacterObjects[i]);
@@ -494,7 +494,7 @@ namespace Yandere
                     {
                         for (int i = 0; i < CharacterObjects.Count; i++)
                         {
-                            if (CharacterObjects[i] && Characters[i].type == 50)
+                            if (CharacterObjects[i] && Characters[i].type == (int)CType.isGirl3)
                             {
                                 Characters[i].StopAllCoroutines();
                                 Destroy(CharacterObjects[i]);
@@ -518,7 +518,7 @@ namespace Yandere
                     {
                         for (int i = 0; i < CharacterObjects.Count; i++)
                         {
-                            if (CharacterObjects[i] && Characters[i].type == 50)
+                            if (CharacterObjects[i] && Characters[i].type == (int)CType.isGirl3)
                             {
                                 Characters[i].StopAllCoroutines();
                                 Destroy(CharacterObjects[i]);

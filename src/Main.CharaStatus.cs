@@ -28,7 +28,7 @@ namespace Yandere
 					{
 						Main.Characters[i].sex = 1;
 					}
-					if (Main.Characters[i].type == 50)
+					if (Main.Characters[i].type == (int)CType.isGirl3)
 					{
 						Main.Characters[i].skinRender = this.FindDeep(Main.CharacterObjects[i].gameObject, "U_Char").GetComponent<SkinnedMeshRenderer>();
 					}
@@ -371,7 +371,7 @@ namespace Yandere
 						Main.Characters[i].hpMax = Main.Characters[i].hp;
 						Main.Characters[i].money = 2000;
 					}
-					else if (character.type == 50)
+					else if (character.type == (int)CType.isGirl3)
 					{
 						Main.Characters[i].sex = 1;
 						Main.Characters[i].hungry = UnityEngine.Random.Range(0f, 30f);
@@ -475,7 +475,7 @@ namespace Yandere
 			this.Player.model = Main.Characters[this.playerNo].model;
 			for (int i = 0; i < Main.CharacterObjects.Count; i++)
 			{
-				if (i >= 70)
+				if (i >= maxPlayer)
 				{
 					break;
 				}
@@ -489,9 +489,9 @@ namespace Yandere
 					this.Player.isExit[i] = Main.Characters[i].isExit;
 					this.Player.money[i] = Main.Characters[i].money;
 					this.Player.inteli[i] = Main.Characters[i].inteli;
-					for (int j = 0; j < 70; j++)
+					for (int j = 0; j < maxPlayer; j++)
 					{
-						this.Player.reputation[i * 70 + j] = Main.Characters[i].reputation[j];
+						this.Player.reputation[i * maxPlayer + j] = Main.Characters[i].reputation[j];
 					}
 					this.Player.lover[i] = Main.Characters[i].lover;
 				}
@@ -559,7 +559,7 @@ namespace Yandere
 			this.setupHair(2, Main.Characters[2].hairNo, Main.Characters[2].rev, Main.Characters[2].hairColor, Main.Characters[2].eyeColor, Main.Characters[2].megane, Main.Characters[2].cosNo);
 			for (int i = 0; i < Main.CharacterObjects.Count; i++)
 			{
-				if (i >= 70)
+				if (i >= maxPlayer)
 				{
 					break;
 				}
@@ -593,11 +593,11 @@ namespace Yandere
 				{
 					Main.Characters[i].isDead = false;
 				}
-				for (int j = 0; j < 70; j++)
+				for (int j = 0; j < maxPlayer; j++)
 				{
 					if (j < Main.Characters[i].reputation.Length)
 					{
-						Main.Characters[i].reputation[j] = this.Player.reputation[i * 70 + j];
+						Main.Characters[i].reputation[j] = this.Player.reputation[i * maxPlayer + j];
 					}
 				}
 				Main.Characters[i].UpdateStatusName();

@@ -134,7 +134,7 @@ namespace Yandere
             }
             for (int i = 0; i < num; i++)
             {
-                spawn(50);
+                spawn((int)CType.isGirl3);
                 CharacterObjects[chIndex - 1].transform.position = pos;
                 Characters[chIndex - 1].hungry = UnityEngine.Random.Range(0f, 30f);
                 Characters[chIndex - 1].urine = 0;
@@ -168,7 +168,7 @@ namespace Yandere
                         }
                         if (Characters[i].isDead == false)
                         {
-                            if (Characters[i].type == 50 || Characters[i].type == 54)
+                            if (Characters[i].type == (int)CType.isGirl3 || Characters[i].type == (int)CType.isGirl3B)
                             {
                                 zombieCount += 1;
                             }
@@ -188,17 +188,17 @@ namespace Yandere
                     {
                         if (iOS && Environment.playCount < 10)
                         {
-                            spawn(50);
+                            spawn((int)CType.isGirl3);
                         }
                         else
                         {
                             if (UnityEngine.Random.Range(0, 10000) > 3000)
                             {
-                                spawn(50);
+                                spawn((int)CType.isGirl3);
                             }
                             else
                             {
-                                spawn(54);
+                                spawn((int)CType.isGirl3B);
                             }
                         }
                         if (UnityEngine.Random.Range(0, 10000) > 7000)
@@ -347,7 +347,7 @@ namespace Yandere
         private void updateStatusText()
         {
             string event2 = string.Empty;
-            if (state == -1)
+            if (state == (int)State.NIGHT)
             {
                 event2 = string.Empty;
             }

@@ -13,7 +13,7 @@ namespace Yandere
 		public void setupHair( int no,int hairNo,bool reverse,int hairColor,int eyeColor,int megane,int cosNo)
         {
 		
-		if(Characters[no].type==45||Characters[no].type==47||Characters[no].type==50){return;}
+		if(Characters[no].type==45||Characters[no].type==47||Characters[no].type==(int)CType.isGirl3){return;}
 		if(Characters[no].type>=52&&Characters[no].type<=54){return;}
 		if(no==2&&Characters[no].sex==0){if(Characters[no].model>=2){return;}}
 			
@@ -320,7 +320,7 @@ namespace Yandere
 		}
 		
 		public void costumeEyeChange(int no,int cosNo,int eyeColor,int LOD){
-		if(Characters[no].type==45||Characters[no].type==47||Characters[no].type==50){return;}
+		if(Characters[no].type==45||Characters[no].type==47||Characters[no].type==(int)CType.isGirl3){return;}
 		if(Characters[no].type>=52&&Characters[no].type<=54){return;}
 		if(no==2&&Characters[no].model>=2){return;}
 		
@@ -450,7 +450,7 @@ namespace Yandere
 		}
 		public void setLODmesh(int no,int cosNo,int LOD){
 		
-		if(Characters[no].type==45||Characters[no].type==47||Characters[no].type==50){return;}
+		if(Characters[no].type==45||Characters[no].type==47||Characters[no].type==(int)CType.isGirl3){return;}
 		if(Characters[no].type>=52&&Characters[no].type<=54){return;}
 		if(no==2&&Characters[no].model>=2){return;}
 		
@@ -516,7 +516,7 @@ namespace Yandere
 		
 
 		public void costumeEyeChange2(Character ob,int cosNo,int eyeColor,int LOD){
-		if(ob.type==45||ob.type==47||ob.type==50){return;}
+		if(ob.type==45||ob.type==47||ob.type==(int)CType.isGirl3){return;}
 		if(ob.type>=52&&ob.type<=54){return;}
 		if(ob.CharNo==2&&ob.sex==0){if(ob.model>=2){return;}}
 		
@@ -657,7 +657,7 @@ namespace Yandere
 		}
 		public void setLODmesh2(Character ob,int cosNo,int LOD){
 		
-		if(ob.type==45||ob.type==47||ob.type==50){return;}
+		if(ob.type==45||ob.type==47||ob.type==(int)CType.isGirl3){return;}
 		if(ob.type>=52&&ob.type<=54){return;}
 		if(ob.CharNo==2&&ob.sex==0){if(ob.model>=2){return;}}
 		

@@ -185,9 +185,9 @@ namespace Yandere
 			{
 				obj = Instantiate<GameObject>(this.NaokoPrefab, this.points[23].transform.position, this.points[23].transform.rotation);
 			}
-			else if (type == 50 || type == 54)
+			else if (type == (int)CType.isGirl3 || type == (int)CType.isGirl3B)
 			{
-				string bodyPath = (type == 50) ? "Yandere/ZomOyaji_noRag" : "Yandere/zgirl_noRag";
+				string bodyPath = (type == (int)CType.isGirl3) ? "Yandere/ZomOyaji_noRag" : "Yandere/zgirl_noRag";
 				obj = Instantiate<GameObject>((GameObject)Resources.Load("Yandere/npc"), this.SpawnZ.transform.position, this.SpawnZ.transform.rotation);
 				body = Instantiate<GameObject>((GameObject)Resources.Load(bodyPath), Vector3.zero, Quaternion.identity, obj.transform);
 				obj.transform.position = this.SpawnZ.transform.position;

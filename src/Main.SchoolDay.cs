@@ -97,7 +97,7 @@ namespace Yandere
 							Characters[j].UpdateStatusName();
 
 
-							if (Characters[j].type == 50)
+							if (Characters[j].type == (int)CType.isGirl3)
 							{
 								continue;
 							}
@@ -155,45 +155,45 @@ namespace Yandere
 					}
 					for (int l = 10; l < CharacterObjects.Count; l++)
 					{
-						if (Characters[l].clubNo == 1)
+						if (Characters[l].clubNo == (int)Club.tennis)
 						{
-							leaders[1] = l;
+							leaders[(int)Club.tennis] = l;
 							Characters[l].isArmBand = true;
 							break;
 						}
 					}
 					for (int m = 3; m < CharacterObjects.Count; m++)
 					{
-						if (Characters[m].clubNo == 2)
+						if (Characters[m].clubNo == (int)Club.swimming)
 						{
-							leaders[2] = m;
+							leaders[(int)Club.swimming] = m;
 							Characters[m].isArmBand = true;
 							break;
 						}
 					}
 					for (int n = 20; n < CharacterObjects.Count; n++)
 					{
-						if (Characters[n].clubNo == 3)
+						if (Characters[n].clubNo == (int)Club.game)
 						{
-							leaders[3] = n;
+							leaders[(int)Club.game] = n;
 							Characters[n].isArmBand = true;
 							break;
 						}
 					}
 					for (int num2 = 20; num2 < CharacterObjects.Count; num2++)
 					{
-						if (Characters[num2].clubNo == 4)
+						if (Characters[num2].clubNo == (int)Club.karate)
 						{
-							leaders[4] = num2;
+							leaders[(int)Club.karate] = num2;
 							Characters[num2].isArmBand = true;
 							break;
 						}
 					}
 					for (int num3 = 10; num3 < CharacterObjects.Count; num3++)
 					{
-						if (Characters[num3].clubNo == 5)
+						if (Characters[num3].clubNo == (int)Club.basket)
 						{
-							leaders[5] = num3;
+							leaders[(int)Club.basket] = num3;
 							Characters[num3].isArmBand = true;
 							break;
 						}
@@ -450,7 +450,7 @@ namespace Yandere
 				int num = 0;
 				for (int q = 0; q < CharacterObjects.Count; q++)
 				{
-					if (CharacterObjects[q] && Characters[q].clubNo == 1)
+					if (CharacterObjects[q] && Characters[q].clubNo == (int)Club.tennis)
 					{
 						num++;
 					}
@@ -465,7 +465,7 @@ namespace Yandere
 				num = 0;
 				for (int r = 0; r < CharacterObjects.Count; r++)
 				{
-					if (CharacterObjects[r] && Characters[r].clubNo == 2)
+					if (CharacterObjects[r] && Characters[r].clubNo == (int)Club.swimming)
 					{
 						num++;
 					}
@@ -480,7 +480,7 @@ namespace Yandere
 				num = 0;
 				for (int s = 0; s < CharacterObjects.Count; s++)
 				{
-					if (CharacterObjects[s] && Characters[s].clubNo == 3)
+					if (CharacterObjects[s] && Characters[s].clubNo == (int)Club.game)
 					{
 						num++;
 					}
@@ -495,7 +495,7 @@ namespace Yandere
 				num = 0;
 				for (int t = 0; t < CharacterObjects.Count; t++)
 				{
-					if (CharacterObjects[t] && Characters[t].clubNo == 4)
+					if (CharacterObjects[t] && Characters[t].clubNo == (int)Club.karate)
 					{
 						num++;
 					}
@@ -510,7 +510,7 @@ namespace Yandere
 				num = 0;
 				for (int u = 0; u < CharacterObjects.Count; u++)
 				{
-					if (CharacterObjects[u] && Characters[u].clubNo == 5)
+					if (CharacterObjects[u] && Characters[u].clubNo == (int)Club.basket)
 					{
 						num++;
 					}
@@ -525,7 +525,7 @@ namespace Yandere
 				num = 0;
 				for (int v = 0; v < CharacterObjects.Count; v++)
 				{
-					if (CharacterObjects[v] && Characters[v].clubNo == 0)
+					if (CharacterObjects[v] && Characters[v].clubNo == (int)Club.none)
 					{
 						num++;
 					}

@@ -240,7 +240,7 @@ namespace Yandere
 			fpsText = GameObject.Find ("/Canvas/FPS").GetComponent<Text>();
 			frameCount = 0;
 			nextTime=  Time.realtimeSinceStartup+0.5f;
-			state = -1;
+			state = (int)State.NIGHT;
 			day = 0;
 			datetime=25200f;
 			timeSchedule=0f;
