@@ -29,23 +29,23 @@ namespace Yandere
             // タイムライン作成
             if (no==playerNo)
             {
-                GameObject gameObject0 = Instantiate((GameObject)Resources.Load(@"Node"), MobileView.transform);
-                var text0 = gameObject0.GetComponentInChildren<Text>();
-                text0.text = getName(no) + " timeline";
+                GameObject node = Instantiate((GameObject)Resources.Load(@"Node"), MobileView.transform);
+                var label = node.GetComponentInChildren<Text>();
+                label.text = getName(no) + " timeline";
             } else
             {
-                GameObject gameObject0 = Instantiate((GameObject)Resources.Load(@"Node2"), MobileView.transform);
-                var text0 = gameObject0.GetComponentInChildren<Text>();
-                text0.text = getName(no) + " timeline";
-                var button0 = gameObject0.GetComponentsInChildren<Button>();
+                GameObject node = Instantiate((GameObject)Resources.Load(@"Node2"), MobileView.transform);
+                var label = node.GetComponentInChildren<Text>();
+                label.text = getName(no) + " timeline";
+                var buttons = node.GetComponentsInChildren<Button>();
                 int a = no;
-                button0[0].onClick.AddListener(() => {
+                buttons[0].onClick.AddListener(() => {
                     onButtonClick(6, a);
                 });
-                button0[1].onClick.AddListener(() => {
+                buttons[1].onClick.AddListener(() => {
                     onButtonClick(7, a);
                 });
-                button0[2].onClick.AddListener(() => {
+                buttons[2].onClick.AddListener(() => {
                     onButtonClick(9, a);
                 });
             }
@@ -55,9 +55,9 @@ namespace Yandere
                 if (n>timeLineIndex[no])continue;
                 if (timeLine[no, n] == string.Empty) continue;
                 if (timeLine[no, n] == null) continue;
-                GameObject gameObject = Instantiate((GameObject)Resources.Load(@"Node"), MobileView.transform);
-                var text = gameObject.GetComponentInChildren<Text>();
-                text.text = timeLine[no, n];
+                GameObject node = Instantiate((GameObject)Resources.Load(@"Node"), MobileView.transform);
+                var label = node.GetComponentInChildren<Text>();
+                label.text = timeLine[no, n];
             }
         }
         public void addTimeline(int no2, int no3, string text)
