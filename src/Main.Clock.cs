@@ -87,17 +87,17 @@ namespace Yandere
                 }
                 else if (i >= 4 && i <= 7)
                 {
-                    GameObject obj = GameObject.Find("/OneRooms/OneRoomM" + i);
-                    if (obj == null)
+                    GameObject oneRoomObject = GameObject.Find("/OneRooms/OneRoomM" + i);
+                    if (oneRoomObject == null)
                     {
-                        obj = GameObject.Find("/OneRooms/OneRoomL" + i);
+                        oneRoomObject = GameObject.Find("/OneRooms/OneRoomL" + i);
                     }
-                    if (obj == null)
+                    if (oneRoomObject == null)
                     {
-                        obj = GameObject.Find("/OneRooms/OneRoomR" + i);
+                        oneRoomObject = GameObject.Find("/OneRooms/OneRoomR" + i);
                     }
-                    OneRoom chObj2 = obj.GetComponent<OneRoom>();
-                    CharacterObjects[i].transform.position = chObj2.home.transform.position;
+                    OneRoom room = oneRoomObject.GetComponent<OneRoom>();
+                    CharacterObjects[i].transform.position = room.home.transform.position;
                 }
                 else
                 {
@@ -126,13 +126,13 @@ namespace Yandere
                 Characters[i].newGoal();
             }
         }
-        public void spawnZombies(int num, Vector3 pos)
+        public void spawnZombies(int count, Vector3 pos)
         {
             if (noZombie == true)
             {
                 return;
             }
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < count; i++)
             {
                 spawn((int)CType.isGirl3);
                 CharacterObjects[chIndex - 1].transform.position = pos;
@@ -346,153 +346,153 @@ namespace Yandere
         }
         private void updateStatusText()
         {
-            string event2 = string.Empty;
+            string eventName = string.Empty;
             if (state == (int)State.NIGHT)
             {
-                event2 = string.Empty;
+                eventName = string.Empty;
             }
             if (Spanish)
             {
                 if (state == 12)
                 {
-                    event2 = "mañana";
+                    eventName = "mañana";
                 }
                 if (state == 7)
                 {
-                    event2 = "mañana";
+                    eventName = "mañana";
                 }
                 if (state == 11)
                 {
-                    event2 = "Study #" + (timeSchedule - 1);
+                    eventName = "Study #" + (timeSchedule - 1);
                 }
                 if (state == 14)
                 {
-                    event2 = "tiempo libre";
+                    eventName = "tiempo libre";
                 }
                 if (state == 0)
                 {
-                    event2 = "tiempo libre";
+                    eventName = "tiempo libre";
                 }
                 if (state == 15)
                 {
-                    event2 = "hora de ir al club";
+                    eventName = "hora de ir al club";
                 }
                 if (datetime >= 41400f && timeSchedule == 5)
                 {
-                    event2 = "hora del almuerzo";
+                    eventName = "hora del almuerzo";
                 }
-                if (datetime < 25200f && event2 == string.Empty)
+                if (datetime < 25200f && eventName == string.Empty)
                 {
-                    event2 = "mañana";
+                    eventName = "mañana";
                 }
                 if (state == 13)
                 {
-                    event2 = "despues de clases";
+                    eventName = "despues de clases";
                 }
-                StatusText.text = numberName(day + 1) + " day(" + weeklyE[day % 5] + ") " + event2 + " " + getDatetime();
+                StatusText.text = numberName(day + 1) + " day(" + weeklyE[day % 5] + ") " + eventName + " " + getDatetime();
             }
             else if (English)
             {
                 if (state == 12)
                 {
-                    event2 = "Morning";
+                    eventName = "Morning";
                 }
                 if (state == 7)
                 {
-                    event2 = "Morning";
+                    eventName = "Morning";
                 }
                 if (state == 11)
                 {
-                    event2 = "Study #" + (timeSchedule - 1);
+                    eventName = "Study #" + (timeSchedule - 1);
                 }
                 if (state == 14)
                 {
-                    event2 = "FreeTime";
+                    eventName = "FreeTime";
                 }
                 if (state == 0)
                 {
-                    event2 = "FreeTime";
+                    eventName = "FreeTime";
                 }
                 if (state == 31)
                 {
-                    event2 = "PhysicalMeasure";
+                    eventName = "PhysicalMeasure";
                 }
                 if (state == 30)
                 {
-                    event2 = "AllMeetings";
+                    eventName = "AllMeetings";
                 }
                 if (state == 15)
                 {
-                    event2 = "ClubTime";
+                    eventName = "ClubTime";
                 }
                 if (datetime >= 41400f && timeSchedule == 5)
                 {
-                    event2 = "LunchTime";
+                    eventName = "LunchTime";
                 }
-                if (datetime < 25200f && event2 == string.Empty)
+                if (datetime < 25200f && eventName == string.Empty)
                 {
-                    event2 = "Morning";
+                    eventName = "Morning";
                 }
                 if (state == 13)
                 {
-                    event2 = "AfterSchool";
+                    eventName = "AfterSchool";
                 }
-                StatusText.text = numberName(day + 1) + " day(" + weeklyE[day % 5] + ") " + event2 + " " + getDatetime();
+                StatusText.text = numberName(day + 1) + " day(" + weeklyE[day % 5] + ") " + eventName + " " + getDatetime();
             }
             else
             {
                 if (state == 12)
                 {
-                    event2 = "朝";
+                    eventName = "朝";
                 }
                 if (state == 7)
                 {
-                    event2 = "朝";
+                    eventName = "朝";
                 }
                 if (state == 11)
                 {
-                    event2 = "授業中 #" + (timeSchedule - 1);
+                    eventName = "授業中 #" + (timeSchedule - 1);
                 }
                 if (state == 14)
                 {
-                    event2 = "自由時間";
+                    eventName = "自由時間";
                 }
                 if (state == 0)
                 {
-                    event2 = "自由時間";
+                    eventName = "自由時間";
                 }
                 if (state == 31)
                 {
-                    event2 = "身体測定";
+                    eventName = "身体測定";
                 }
                 if (state == 30)
                 {
-                    event2 = "全校集会";
+                    eventName = "全校集会";
                 }
                 if (state == 15)
                 {
-                    event2 = "部活時間";
+                    eventName = "部活時間";
                 }
                 if (datetime >= 41400f && timeSchedule == 5)
                 {
-                    event2 = "昼休み";
+                    eventName = "昼休み";
                 }
-                if (datetime < 25200f && event2 == string.Empty)
+                if (datetime < 25200f && eventName == string.Empty)
                 {
-                    event2 = "朝";
+                    eventName = "朝";
                 }
                 if (state == 13)
                 {
-                    event2 = "放課後";
+                    eventName = "放課後";
                 }
-                StatusText.text = (day + 1) + "day(" + weekly[day % 5] + ") " + event2 + " " + getDatetime();
+                StatusText.text = (day + 1) + "day(" + weekly[day % 5] + ") " + eventName + " " + getDatetime();
             }
             if (VrMode == 1)
             {
                 StatusText.text = string.Empty;
             }
 
-            int iPhone = 0;
+            int newBGMmode = 0;
             teaCount = stuCount = zomCount = polCount = 0;
             visibleCount = renderCount = meshAnimatorCount = 0;
             for (int i = 0; i < CharacterObjects.Count; i++)
@@ -511,7 +511,7 @@ namespace Yandere
                 }
                 if (Characters[i].state == 4)
                 {
-                    iPhone = 1;
+                    newBGMmode = 1;
                 }
                 if (Characters[i].type == 0)
                 {
@@ -552,15 +552,15 @@ namespace Yandere
             }
             if (isZombie == true)
             {
-                iPhone = 2;
+                newBGMmode = 2;
             }
             if (CharacterObjects[2].transform.root.position.y <= -0.4f || (Characters[2].isMobile == true && Characters[2].mobileNo == 2))
             {
-                iPhone = 3;
+                newBGMmode = 3;
             }
-            if (BGMmode != iPhone)
+            if (BGMmode != newBGMmode)
             {
-                BGMmode = iPhone;
+                BGMmode = newBGMmode;
                 if (BGMmode == 0)
                 {
                     playBGM(BgmClip);
