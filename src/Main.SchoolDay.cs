@@ -54,22 +54,22 @@ namespace Yandere
 
 
 
-					int num = 9;
-					Characters[num].hairNo = 15;
-					num = 32;
-					Characters[num].hairNo = 15;
-					num = 43;
-					Characters[num].hairNo = 15;
-					num = 11;
-					Characters[num].hairNo = 16;
-					num = 16;
-					Characters[num].hairNo = 16;
-					num = 25;
-					Characters[num].hairColor = 9;
-					num = 27;
-					Characters[num].hairColor = 9;
-					num = 40;
-					Characters[num].hairColor = 9;
+					int no2 = 9;
+					Characters[no2].hairNo = 15;
+					no2 = 32;
+					Characters[no2].hairNo = 15;
+					no2 = 43;
+					Characters[no2].hairNo = 15;
+					no2 = 11;
+					Characters[no2].hairNo = 16;
+					no2 = 16;
+					Characters[no2].hairNo = 16;
+					no2 = 25;
+					Characters[no2].hairColor = 9;
+					no2 = 27;
+					Characters[no2].hairColor = 9;
+					no2 = 40;
+					Characters[no2].hairColor = 9;
 					for (int j = 0; j < this.nameNo.Length / 2; j++)
 					{
 						if (!(CharacterObjects[j] == null))
@@ -125,16 +125,16 @@ namespace Yandere
 
 							if (Characters[j].type == 0 && j != playerNo && !Characters[j].isDead && !Characters[j].isExit)
 							{
-								GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load("bag"), Vector3.zero, Quaternion.identity) as GameObject;
-								gameObject.name = gameObject.name.Replace("(Clone)", string.Empty);
+								GameObject bag = UnityEngine.Object.Instantiate(Resources.Load("bag"), Vector3.zero, Quaternion.identity) as GameObject;
+								bag.name = bag.name.Replace("(Clone)", string.Empty);
 								if (Characters[j].playerTorso == null)
 								{
 									Characters[j].setupNPC(j, true);
 								}
-								Characters[j].itemEquipTorso(gameObject);
+								Characters[j].itemEquipTorso(bag);
 								Characters[j].isItemHave2 = 14;
-								Characters[j].holdItem2 = gameObject;
-								Characters[j].myBag = gameObject;
+								Characters[j].holdItem2 = bag;
+								Characters[j].myBag = bag;
 							}
 						}
 					}
@@ -223,21 +223,21 @@ namespace Yandere
 
 					for (int i = 0; i <= 5; i++)
 					{
-						GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load("foods/Tuna"), Vector3.zero, Quaternion.identity) as GameObject;
-						gameObject.name = gameObject.name.Replace("(Clone)", string.Empty);
-						gameObject.transform.position = new Vector3(UnityEngine.Random.Range(-200f, 50f), UnityEngine.Random.Range(-2.5f, -1.2f), UnityEngine.Random.Range(-267f, -478f));
+						GameObject fish = UnityEngine.Object.Instantiate(Resources.Load("foods/Tuna"), Vector3.zero, Quaternion.identity) as GameObject;
+						fish.name = fish.name.Replace("(Clone)", string.Empty);
+						fish.transform.position = new Vector3(UnityEngine.Random.Range(-200f, 50f), UnityEngine.Random.Range(-2.5f, -1.2f), UnityEngine.Random.Range(-267f, -478f));
 					}
 					for (int i = 0; i <= 2; i++)
 					{
-						GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load("foods/Shark"), Vector3.zero, Quaternion.identity) as GameObject;
-						gameObject.name = gameObject.name.Replace("(Clone)", string.Empty);
-						gameObject.transform.position = new Vector3(UnityEngine.Random.Range(-200f, 50f), UnityEngine.Random.Range(-1.3f, -0.9f), UnityEngine.Random.Range(-267f, -478f));
+						GameObject fish = UnityEngine.Object.Instantiate(Resources.Load("foods/Shark"), Vector3.zero, Quaternion.identity) as GameObject;
+						fish.name = fish.name.Replace("(Clone)", string.Empty);
+						fish.transform.position = new Vector3(UnityEngine.Random.Range(-200f, 50f), UnityEngine.Random.Range(-1.3f, -0.9f), UnityEngine.Random.Range(-267f, -478f));
 					}
 
-					string tmpS = "abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ0123456789";
+					string letters = "abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ0123456789";
 					if (Environment.uniqueStr.Length <=2)
 					{
-						Environment.uniqueStr = tmpS.Substring(UnityEngine.Random.Range(0, tmpS.Length), 1) + tmpS.Substring(UnityEngine.Random.Range(0, tmpS.Length), 1) + tmpS.Substring(UnityEngine.Random.Range(0, tmpS.Length), 1);
+						Environment.uniqueStr = letters.Substring(UnityEngine.Random.Range(0, letters.Length), 1) + letters.Substring(UnityEngine.Random.Range(0, letters.Length), 1) + letters.Substring(UnityEngine.Random.Range(0, letters.Length), 1);
 						envSave();
 					}
 
@@ -447,106 +447,98 @@ namespace Yandere
 			if (isDebug)
 			{
 				string text = string.Empty;
-				int num = 0;
+				int members = 0;
 				for (int q = 0; q < CharacterObjects.Count; q++)
 				{
 					if (CharacterObjects[q] && Characters[q].clubNo == (int)Club.tennis)
 					{
-						num++;
+						members++;
 					}
 				}
-				string text2 = text;
 				text = string.Concat(new string[]
 				{
-					text2,
+					text,
 					"tennis=",
-					num.ToString()
+					members.ToString()
 				});
-				num = 0;
+				members = 0;
 				for (int r = 0; r < CharacterObjects.Count; r++)
 				{
 					if (CharacterObjects[r] && Characters[r].clubNo == (int)Club.swimming)
 					{
-						num++;
+						members++;
 					}
 				}
-				text2 = text;
 				text = string.Concat(new string[]
 				{
-					text2,
+					text,
 					"swim=",
-					num.ToString()
+					members.ToString()
 				});
-				num = 0;
+				members = 0;
 				for (int s = 0; s < CharacterObjects.Count; s++)
 				{
 					if (CharacterObjects[s] && Characters[s].clubNo == (int)Club.game)
 					{
-						num++;
+						members++;
 					}
 				}
-				text2 = text;
 				text = string.Concat(new string[]
 				{
-					text2,
+					text,
 					"game=",
-					num.ToString()
+					members.ToString()
 				});
-				num = 0;
+				members = 0;
 				for (int t = 0; t < CharacterObjects.Count; t++)
 				{
 					if (CharacterObjects[t] && Characters[t].clubNo == (int)Club.karate)
 					{
-						num++;
+						members++;
 					}
 				}
-				text2 = text;
 				text = string.Concat(new string[]
 				{
-					text2,
+					text,
 					"karate=",
-					num.ToString()
+					members.ToString()
 				});
-				num = 0;
+				members = 0;
 				for (int u = 0; u < CharacterObjects.Count; u++)
 				{
 					if (CharacterObjects[u] && Characters[u].clubNo == (int)Club.basket)
 					{
-						num++;
+						members++;
 					}
 				}
-				text2 = text;
 				text = string.Concat(new string[]
 				{
-					text2,
+					text,
 					"baske=",
-					num.ToString()
+					members.ToString()
 				});
-				num = 0;
+				members = 0;
 				for (int v = 0; v < CharacterObjects.Count; v++)
 				{
 					if (CharacterObjects[v] && Characters[v].clubNo == (int)Club.none)
 					{
-						num++;
+						members++;
 					}
 				}
-				text2 = text;
 				text = string.Concat(new string[]
 				{
-					text2,
+					text,
 					"noclub=",
-					num.ToString()
+					members.ToString()
 				});
 				text += "\n";
 				for (int w = 0; w < CharacterObjects.Count; w++)
 				{
 					if (!(CharacterObjects[w] == null))
 					{
-						float num2 = Vector3.Distance(CharacterObjects[w].transform.position, Characters[w].goalPos);
-						string text3 = text;
 						text = string.Concat(new object[]
 						{
-							text3,
+							text,
 							" #",
 							w,
 							":cosNo=",
@@ -649,7 +641,7 @@ namespace Yandere
 			{
 				return;
 			}
-			float num = 0f;
+			float total = 0f;
 			for (int i = 0; i < CharacterObjects.Count; i++)
 			{
 				if (!(CharacterObjects[i] == null))
@@ -661,89 +653,89 @@ namespace Yandere
 							if (!Characters[i].isDead)
 							{
 								Characters[i].reputation[no2] += v;
-								num += v;
+								total += v;
 							}
 						}
 					}
 				}
 			}
-			if (num > 0f)
+			if (total > 0f)
 			{
-				Characters[no2].pointText("+" + string.Format("{0:f0}", num) + "eval", Color.white);
+				Characters[no2].pointText("+" + string.Format("{0:f0}", total) + "eval", Color.white);
 			}
-			if (num < 0f)
+			if (total < 0f)
 			{
-				Characters[no2].pointText(string.Format("{0:f0}", num) + "eval", Color.red);
+				Characters[no2].pointText(string.Format("{0:f0}", total) + "eval", Color.red);
 			}
 		}
 
 		// Token: 0x060004C4 RID: 1220 RVA: 0x00010D90 File Offset: 0x0000EF90
 		public void setMyState(int no)
 		{
-			GameObject gameObject = null;
+			GameObject goal = null;
 			if (state == 12)
 			{
-				gameObject = getMyDesk(no);
+				goal = getMyDesk(no);
 			}
 			else if (state == 13)
 			{
-				gameObject = home[no];
+				goal = home[no];
 			}
 			else if (state == 16 && Characters[no].type != 2)
 			{
-				gameObject = GameObject.Find("/School/shop2");
+				goal = GameObject.Find("/School/shop2");
 			}
 			else if (state == 16 && Characters[no].type == 2)
 			{
-				gameObject = GameObject.Find("/School/shopChair");
+				goal = GameObject.Find("/School/shopChair");
 			}
 			else if (state == 11)
 			{
 				if (Characters[no].type == 2)
 				{
-					gameObject = GameObject.Find("/School/shopChair");
+					goal = GameObject.Find("/School/shopChair");
 				}
 				else if (no < TeacherStartNo)
 				{
-					gameObject = getMyDesk(no);
+					goal = getMyDesk(no);
 				}
 				else
 				{
 					if (no == TeacherStartNo)
 					{
-						gameObject = GameObject.Find("/School/TeacherRoom/Chair");
+						goal = GameObject.Find("/School/TeacherRoom/Chair");
 					}
 					if (no == TeacherStartNo + 1)
 					{
-						gameObject = GameObject.Find("/School/TeacherRoom/Chair (1)");
+						goal = GameObject.Find("/School/TeacherRoom/Chair (1)");
 					}
 					if (no == TeacherStartNo + 2)
 					{
-						gameObject = GameObject.Find("/School/TeacherRoom/Chair (2)");
+						goal = GameObject.Find("/School/TeacherRoom/Chair (2)");
 					}
 					if (no == TeacherStartNo + 3)
 					{
-						gameObject = GameObject.Find("/School/TeacherRoom/Chair (3)");
+						goal = GameObject.Find("/School/TeacherRoom/Chair (3)");
 					}
 					if (no == TeacherStartNo + 4)
 					{
-						gameObject = GameObject.Find("/School/TeacherRoom/Chair (4)");
+						goal = GameObject.Find("/School/TeacherRoom/Chair (4)");
 					}
 					if (no == TeacherStartNo + 5)
 					{
-						gameObject = GameObject.Find("/School/TeacherRoom/Chair (5)");
+						goal = GameObject.Find("/School/TeacherRoom/Chair (5)");
 					}
 					if (no == TeacherStartNo + 7)
 					{
-						gameObject = GameObject.Find("/School/TeacherRoom/Chair (6)");
+						goal = GameObject.Find("/School/TeacherRoom/Chair (6)");
 					}
 					if (no == TeacherStartNo + 8)
 					{
-						gameObject = GameObject.Find("/WayPoint/nurse");
+						goal = GameObject.Find("/WayPoint/nurse");
 					}
 				}
 			}
-			CharacterObjects[no].GetComponent<Character>().newGoal0(this.state, gameObject);
+			CharacterObjects[no].GetComponent<Character>().newGoal0(this.state, goal);
 		}
 
 		// Token: 0x060004C5 RID: 1221 RVA: 0x00010F7C File Offset: 0x0000F17C
@@ -1223,21 +1215,21 @@ namespace Yandere
 			startStudy[4] = false;
 			startStudy[5] = false;
 			playSound(BellSound);
-			int num = UnityEngine.Random.Range(0, 6);
-			int num2 = UnityEngine.Random.Range(1, 6);
-			if (num2 == 3)
+			int classNo = UnityEngine.Random.Range(0, 6);
+			int taikuNo = UnityEngine.Random.Range(1, 6);
+			if (taikuNo == 3)
 			{
-				num2 = 2;
+				taikuNo = 2;
 			}
-			if (num2 >= 6)
+			if (taikuNo >= 6)
 			{
-				num2 = 5;
+				taikuNo = 5;
 			}
-			if (num >= 6)
+			if (classNo >= 6)
 			{
-				num = 5;
+				classNo = 5;
 			}
-			this.TaikuClass(num, num2);
+			this.TaikuClass(classNo, taikuNo);
 			this.state = 11;
 			for (int i = 0; i < CharacterObjects.Count; i++)
 			{
@@ -1251,11 +1243,11 @@ namespace Yandere
 							{
 								if (Characters[i].state != 1)
 								{
-									if (Characters[i].type == 0 && num + 1 == this.getMyClassNo(i))
+									if (Characters[i].type == 0 && classNo + 1 == this.getMyClassNo(i))
 									{
 										continue;
 									}
-									if (Characters[i].type == 1 && num + 1 == this.getMyClassNo(i))
+									if (Characters[i].type == 1 && classNo + 1 == this.getMyClassNo(i))
 									{
 										continue;
 									}
