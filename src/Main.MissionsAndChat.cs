@@ -191,34 +191,34 @@ namespace Yandere
                 }
             }
         }
-        public void SetMissionComplete(int no2)
+        public void SetMissionComplete(int missionNo)
         {
             if (Auto) return;
-            if (no2 >= missionMax) return;
-            if (Missions.locked[no2] == 0)
+            if (missionNo >= missionMax) return;
+            if (Missions.locked[missionNo] == 0)
             {
                 playSound(MissionSound);
-                Missions.locked[no2] = 1;
-                string text = "#" + (no2 + 1) + ". ";
-                int money = int.Parse(missionJ[no2 * 3 + 1]);
-                int GP = int.Parse(missionJ[no2 * 3 + 2]);
+                Missions.locked[missionNo] = 1;
+                string text = "#" + (missionNo + 1) + ". ";
+                int money = int.Parse(missionJ[missionNo * 3 + 1]);
+                int GP = int.Parse(missionJ[missionNo * 3 + 2]);
                 if (English)
                 {
-                    text += missionE[no2 * 3];
+                    text += missionE[missionNo * 3];
                     text += " [Get Reward Possible]";
                     text += " Reward:$" + (money / 100) + " " + GP + "GP";
-                    mission[no2].transform.Find("Text").GetComponent<Text>().text = text;
-                    Characters[2].showMessage("You achieved #" + (no2 + 1) + " mission\"" + missionE[no2 * 3] + "\"\nYou can get rewards from Principal");
-                    Characters[2].pointText("#" + (no2 + 1) + " Mission Complete", Color.yellow);
+                    mission[missionNo].transform.Find("Text").GetComponent<Text>().text = text;
+                    Characters[2].showMessage("You achieved #" + (missionNo + 1) + " mission\"" + missionE[missionNo * 3] + "\"\nYou can get rewards from Principal");
+                    Characters[2].pointText("#" + (missionNo + 1) + " Mission Complete", Color.yellow);
                 }
                 else
                 {
-                    text += missionJ[no2 * 3];
+                    text += missionJ[missionNo * 3];
                     text += " [達成:報酬受取可]";
                     text += " 報酬:" + money + "円 " + GP + "GP";
-                    mission[no2].transform.Find("Text").GetComponent<Text>().text = text;
-                    Characters[2].showMessage("#" + (no2 + 1) + "ミッション『" + missionJ[no2 * 3] + "』達成\n校長より報酬受け取り可能");
-                    Characters[2].pointText("#" + (no2 + 1) + " ミッション達成", Color.yellow);
+                    mission[missionNo].transform.Find("Text").GetComponent<Text>().text = text;
+                    Characters[2].showMessage("#" + (missionNo + 1) + "ミッション『" + missionJ[missionNo * 3] + "』達成\n校長より報酬受け取り可能");
+                    Characters[2].pointText("#" + (missionNo + 1) + " ミッション達成", Color.yellow);
                 }
 
                 missionSave();
