@@ -48,7 +48,7 @@ namespace Yandere
 		}
 			}
 			
-			var p = FindDeep(CharacterObjects[no],"Head");
+			var head = FindDeep(CharacterObjects[no],"Head");
 			
 			if(Characters[no].myMegane!=null){
 				Destroy(Characters[no].myMegane.gameObject);
@@ -59,11 +59,11 @@ namespace Yandere
 			if(megane>=1&&megane<=3){
 				
 				if(megane==1){
-				obm= Instantiate (Resources.Load ("hairs/megane"),Vector3.zero, Quaternion.identity,p.transform) as GameObject;
+				obm= Instantiate (Resources.Load ("hairs/megane"),Vector3.zero, Quaternion.identity,head.transform) as GameObject;
 			    }else if(megane==2){
-				obm= Instantiate (Resources.Load ("hairs/megane2"),Vector3.zero, Quaternion.identity,p.transform) as GameObject;
+				obm= Instantiate (Resources.Load ("hairs/megane2"),Vector3.zero, Quaternion.identity,head.transform) as GameObject;
 			    }else{
-				obm= Instantiate (Resources.Load ("hairs/megane3"),Vector3.zero, Quaternion.identity,p.transform) as GameObject;
+				obm= Instantiate (Resources.Load ("hairs/megane3"),Vector3.zero, Quaternion.identity,head.transform) as GameObject;
 			    }
 				
 				obm.name = obm.name.Replace ("(Clone)", string.Empty);
@@ -220,7 +220,7 @@ namespace Yandere
 			
 			
 			
-			var ob= Instantiate (Resources.Load (hairname),Vector3.zero, Quaternion.identity,p.transform) as GameObject;
+			var ob= Instantiate (Resources.Load (hairname),Vector3.zero, Quaternion.identity,head.transform) as GameObject;
 			ob.transform.localPosition=pos;
 			ob.transform.localRotation=rot;
 		
@@ -739,10 +739,10 @@ namespace Yandere
 
 		}
 	
-    private void SetActive(GameObject parent,string name ,bool b) {
+    private void SetActive(GameObject parent,string name ,bool active) {
   foreach (Transform tr in parent.transform) {
     if (tr.name == name) {
-      tr.gameObject.SetActive(b);
+      tr.gameObject.SetActive(active);
       return;
     }
   }
