@@ -10,18 +10,18 @@ namespace Yandere
 {
     public partial class Main : MonoBehaviour
     {
-        void onButtonClick(int a, int b)
+        void onButtonClick(int menu, int eventNo)
         {
             if (!loadComplete) return;
 
-            if (a == 10 && b == 1 && preChatText != ChatTextField.text)
+            if (menu == 10 && eventNo == 1 && preChatText != ChatTextField.text)
             {
                 webChat(ChatNameField.text, ChatTextField.text);
                 preChatText = ChatTextField.text;
                 webPosSendNow(ChatNameField.text);
             }
 
-            if (a == 10 && b == 2)
+            if (menu == 10 && eventNo == 2)
             {
                 Environment.chatUserName = ChatNameField.text;
                 envSave();
@@ -30,7 +30,7 @@ namespace Yandere
                 return;
             }
 
-            if (a == 10 && b == 3)
+            if (menu == 10 && eventNo == 3)
             {
                 Environment.chatRoomNo++;
                 if (Environment.chatRoomNo >= 5) Environment.chatRoomNo = 0;
@@ -39,13 +39,13 @@ namespace Yandere
                 return;
             }
 
-            if (a == 11 && b == 1)
+            if (menu == 11 && eventNo == 1)
             {
                 webPosSendNow(GhostNameField.text);
                 return;
             }
 
-            if (a == 11 && b == 2)
+            if (menu == 11 && eventNo == 2)
             {
                 Environment.chatRoomNo++;
                 if (Environment.chatRoomNo >= 5) Environment.chatRoomNo = 0;
@@ -53,7 +53,7 @@ namespace Yandere
                 return;
             }
 
-            if (a == 11 && b == 3)
+            if (menu == 11 && eventNo == 3)
             {
                 Environment.chatUserName = GhostNameField.text;
                 envSave();
@@ -62,9 +62,9 @@ namespace Yandere
                 return;
             }
 
-            if (a == 3)
+            if (menu == 3)
             {
-                if (b == 1)
+                if (eventNo == 1)
                 {
                     if (KakuninMode == 1)
                     {
@@ -80,7 +80,7 @@ namespace Yandere
                         return;
                     }
                 }
-                if (b == 2)
+                if (eventNo == 2)
                 {
                     KakuninMode = 0;
                     SetActive(canvas, "Kakunin", false);
@@ -95,84 +95,84 @@ namespace Yandere
                 return;
             }
 
-            if (a == 8 && b >= 2)
+            if (menu == 8 && eventNo >= 2)
             {
-				Debug.Log("unlock:b=" + b + " lockItem=" + Environment.lockItem[b - 2]);
-                if (Environment.lockItem[b - 2] == 1)
+				Debug.Log("unlock:b=" + eventNo + " lockItem=" + Environment.lockItem[eventNo - 2]);
+                if (Environment.lockItem[eventNo - 2] == 1)
                 {
                     playSound(SoundEffect23);
-                    setLockItems(b);
+                    setLockItems(eventNo);
                 }
-                else if (Environment.lockItem[b - 2] == 0)
+                else if (Environment.lockItem[eventNo - 2] == 0)
                 {
                     playSound(SoundEffect23);
                     SetActive(canvas, "Kakunin", true);
                     if (English) GameObject.Find("/Canvas/Kakunin/Text").GetComponent<UnityEngine.UI.Text>().text = "You can get the item\nif you watch a ad video";
                     else GameObject.Find("/Canvas/Kakunin/Text").GetComponent<UnityEngine.UI.Text>().text = "動画を見るとアイテムがもらえます\n見ますか？";
-                    KakuninMode = 2; KakuninVAR = b;
+                    KakuninMode = 2; KakuninVAR = eventNo;
                 }
                 return;
             }
 
-            if (!(a == 1 && (b == 13 || b == 14))) playSound(SoundEffect23);
+            if (!(menu == 1 && (eventNo == 13 || eventNo == 14))) playSound(SoundEffect23);
 
             CurrentCharacter = Characters[playerNo]; if (CurrentCharacter == null) return;
 
-            if (a == 6 && b >= 0 && !Characters[b].isDead && !Characters[b].isExit && Characters[b].type < 40)
+            if (menu == 6 && eventNo >= 0 && !Characters[eventNo].isDead && !Characters[eventNo].isExit && Characters[eventNo].type < 40)
             {
-                if (Characters[b].state == 0)
+                if (Characters[eventNo].state == 0)
                 {
-                    if (English) addTimeline(2, b, "Come here");
-                    else addTimeline(2, b, "来て");
+                    if (English) addTimeline(2, eventNo, "Come here");
+                    else addTimeline(2, eventNo, "来て");
 
-                    if (English) addTimeline(b, 2, "I'm comming");
-                    else addTimeline(b, 2, "今から行く");
+                    if (English) addTimeline(eventNo, 2, "I'm comming");
+                    else addTimeline(eventNo, 2, "今から行く");
 
-                    Characters[b].reportNo = playerNo;
-                    Characters[b].state = 21;
-                    Characters[b].goal = null;
-                    Characters[b].goalPos = CharacterObjects[playerNo].transform.position;
-                    Characters[b].goalNo = -1; Characters[b].newGoal();
+                    Characters[eventNo].reportNo = playerNo;
+                    Characters[eventNo].state = 21;
+                    Characters[eventNo].goal = null;
+                    Characters[eventNo].goalPos = CharacterObjects[playerNo].transform.position;
+                    Characters[eventNo].goalNo = -1; Characters[eventNo].newGoal();
                     allWindowFalse();
                     pause = false;
-                    if (English) Characters[2].showMessage(getName(b) + "\"I'm comming\"");
-                    else Characters[2].showMessage(getName(b) + "「今から行きます」");
+                    if (English) Characters[2].showMessage(getName(eventNo) + "\"I'm comming\"");
+                    else Characters[2].showMessage(getName(eventNo) + "「今から行きます」");
                 }
                 else
                 {
-                    if (English) addTimeline(2, b, "Come here");
-                    else addTimeline(2, b, "来て");
+                    if (English) addTimeline(2, eventNo, "Come here");
+                    else addTimeline(2, eventNo, "来て");
 
-                    if (English) addTimeline(b, 2, "I'm sorry,I'm busy");
-                    else addTimeline(b, 2, "ごめん。いま無理");
+                    if (English) addTimeline(eventNo, 2, "I'm sorry,I'm busy");
+                    else addTimeline(eventNo, 2, "ごめん。いま無理");
                     allWindowFalse();
                     pause = false;
-                    if (English) Characters[2].showMessage(getName(b) + "\"I'm sorry,I'm busy\"");
-                    else Characters[2].showMessage(getName(b) + "「ごめん。いま無理」");
+                    if (English) Characters[2].showMessage(getName(eventNo) + "\"I'm sorry,I'm busy\"");
+                    else Characters[2].showMessage(getName(eventNo) + "「ごめん。いま無理」");
                 }
                 return;
             }
 
-            if (a == 7 && b >= 0)
+            if (menu == 7 && eventNo >= 0)
             {
-                showTimeline(b);
+                showTimeline(eventNo);
             }
 
-            if (a == 9 && b >= 0)
+            if (menu == 9 && eventNo >= 0)
             {
-                Environment.email[b] = 0;
+                Environment.email[eventNo] = 0;
                 envSave();
-                a = 5; b = 2;
+                menu = 5; eventNo = 2;
             }
 
-            if (a == 5)
+            if (menu == 5)
             {
-                if (b == 1)
+                if (eventNo == 1)
                 {
                     pause = false;
                     allWindowFalse();
                 }
-                if (b == 2)
+                if (eventNo == 2)
                 {
                     foreach (Transform n in MobileView.transform) GameObject.Destroy(n.gameObject);
                     int count = 12;
@@ -207,21 +207,21 @@ namespace Yandere
                     }
                 }
 
-                if (b == 3)
+                if (eventNo == 3)
                 {
                     showTimeline(2);
                 }
             }
 
-            if (a == 4 && b == 1)
+            if (menu == 4 && eventNo == 1)
             {
                 pause = false;
                 allWindowFalse();
             }
 
-            if (a == 0)
+            if (menu == 0)
             {
-                if (b == 2)
+                if (eventNo == 2)
                 {
                     allWindowFalse();
                     SetActive(canvas, "Kakunin", true);
@@ -232,7 +232,7 @@ namespace Yandere
                     return;
                 }
 
-                else if (b == 1)
+                else if (eventNo == 1)
                 {
                     if (pause)
                     {
@@ -256,7 +256,7 @@ namespace Yandere
                         System.GC.Collect();
                     }
                 }
-                else if (b == 10)
+                else if (eventNo == 10)
                 {
                     if (pause)
                     {
@@ -273,12 +273,12 @@ namespace Yandere
                     }
                 }
 
-                else if (b == 3)
+                else if (eventNo == 3)
                 {
                     socialText = string.Empty;
                 }
 
-                else if (b == 4)
+                else if (eventNo == 4)
                 {
                     if (pause)
                     {
@@ -294,11 +294,11 @@ namespace Yandere
                         setMissionLang();
                     }
                 }
-                else if (b == 5)
+                else if (eventNo == 5)
                 {
                     fullRestore();
                 }
-                else if (b == 6)
+                else if (eventNo == 6)
                 {
                     allWindowFalse();
                     if (iOS)
@@ -332,7 +332,7 @@ namespace Yandere
                         }
                     }
                 }
-                else if (b == 7)
+                else if (eventNo == 7)
                 {
                     if (pause)
                     {
@@ -346,7 +346,7 @@ namespace Yandere
                         SetActive(canvas, "SmartPhone", true);
                     }
                 }
-                else if (b == 8)
+                else if (eventNo == 8)
                 {
                     if (pause) pause = false;
                     allWindowFalse();
@@ -370,7 +370,7 @@ namespace Yandere
                     setButton();
 
                 }
-                else if (b == 9)
+                else if (eventNo == 9)
                 {
                     if (pause) pause = false;
                     allWindowFalse();
@@ -394,9 +394,9 @@ namespace Yandere
                 }
             }
 
-            if (a == 1)
+            if (menu == 1)
             {
-                if (b == 1 && loadComplete)
+                if (eventNo == 1 && loadComplete)
                 {
                     noZombie = false;
                     CharacterObjects[playerNo].transform.position = GameObject.Find("WayPoint/home").transform.position;
@@ -432,7 +432,7 @@ namespace Yandere
                     setVRmode();
                     envSave();
                 }
-                if (b == 12 && loadComplete)
+                if (eventNo == 12 && loadComplete)
                 {
                     if (English)
                     {
@@ -480,7 +480,7 @@ namespace Yandere
                     }
                 }
 
-                if (b == 2 && loadComplete)
+                if (eventNo == 2 && loadComplete)
                 {
                     CharacterObjects[playerNo].transform.position = GameObject.Find("WayPoint/home").transform.position;
                     CharacterObjects[2].transform.rotation = Quaternion.Euler(new Vector3(0, 100, 0));
@@ -504,7 +504,7 @@ namespace Yandere
                         }
                     }
                 }
-                if (b == 16 && loadComplete)
+                if (eventNo == 16 && loadComplete)
                 {
                     CharacterObjects[playerNo].transform.position = GameObject.Find("WayPoint/home").transform.position;
                     CharacterObjects[2].transform.rotation = Quaternion.Euler(new Vector3(0, 100, 0));
@@ -529,91 +529,91 @@ namespace Yandere
                     }
                 }
 
-                if (b == 4 && loadComplete)
+                if (eventNo == 4 && loadComplete)
                 {
                     CurrentCharacter.cosNo--;
                     if (CurrentCharacter.sex == 0 && CurrentCharacter.cosNo < 0) CurrentCharacter.cosNo = 13;
                     if (CurrentCharacter.sex == 1 && CurrentCharacter.cosNo < 0) CurrentCharacter.cosNo = 5;
                     StartCoroutine(ChangeElements(0));
 
-                    int vv = UnityEngine.Random.Range(0, 4);
-                    if (vv == 0) CurrentCharacter.anim.SetTrigger("Greet");
-                    if (vv == 1) CurrentCharacter.anim.SetTrigger("Greet2");
-                    if (vv == 2) CurrentCharacter.anim.SetTrigger("Greet4");
-                    if (vv == 3) CurrentCharacter.anim.SetTrigger("Joy");
+                    int greeting = UnityEngine.Random.Range(0, 4);
+                    if (greeting == 0) CurrentCharacter.anim.SetTrigger("Greet");
+                    if (greeting == 1) CurrentCharacter.anim.SetTrigger("Greet2");
+                    if (greeting == 2) CurrentCharacter.anim.SetTrigger("Greet4");
+                    if (greeting == 3) CurrentCharacter.anim.SetTrigger("Joy");
                 }
-                if (b == 15 && loadComplete)
+                if (eventNo == 15 && loadComplete)
                 {
                     CurrentCharacter.cosNo++;
                     if (CurrentCharacter.sex == 0 && CurrentCharacter.cosNo > 13) CurrentCharacter.cosNo = 0;
                     if (CurrentCharacter.sex == 1 && CurrentCharacter.cosNo > 5) CurrentCharacter.cosNo = 0;
                     StartCoroutine(ChangeElements(0));
 
-                    int vv = UnityEngine.Random.Range(0, 4);
-                    if (vv == 0) CurrentCharacter.anim.SetTrigger("Greet");
-                    if (vv == 1) CurrentCharacter.anim.SetTrigger("Greet2");
-                    if (vv == 2) CurrentCharacter.anim.SetTrigger("Greet4");
-                    if (vv == 3) CurrentCharacter.anim.SetTrigger("Joy");
+                    int greeting = UnityEngine.Random.Range(0, 4);
+                    if (greeting == 0) CurrentCharacter.anim.SetTrigger("Greet");
+                    if (greeting == 1) CurrentCharacter.anim.SetTrigger("Greet2");
+                    if (greeting == 2) CurrentCharacter.anim.SetTrigger("Greet4");
+                    if (greeting == 3) CurrentCharacter.anim.SetTrigger("Joy");
                 }
 
-                if (b == 5)
+                if (eventNo == 5)
                 {
                     CurrentCharacter.hairColor++;
                     if (CurrentCharacter.sex == 0 && CurrentCharacter.hairColor > 9) CurrentCharacter.hairColor = 0;
                     if (CurrentCharacter.sex == 1 && CurrentCharacter.hairColor > 4) CurrentCharacter.hairColor = 0;
                     StartCoroutine(ChangeElements(0));
                 }
-                if (b == 6)
+                if (eventNo == 6)
                 {
                     CurrentCharacter.hairNo--;
                     if (CurrentCharacter.sex == 0 && CurrentCharacter.hairNo <= 0) CurrentCharacter.hairNo = 16;
                     if (CurrentCharacter.sex == 1 && CurrentCharacter.hairNo <= 0) CurrentCharacter.hairNo = 0;
                     StartCoroutine(ChangeElements(0));
                 }
-                if (b == 7)
+                if (eventNo == 7)
                 {
                     CurrentCharacter.hairNo++;
                     if (CurrentCharacter.sex == 0 && CurrentCharacter.hairNo >= 17) CurrentCharacter.hairNo = 1;
                     if (CurrentCharacter.sex == 1 && CurrentCharacter.hairNo >= 0) CurrentCharacter.hairNo = 0;
                     StartCoroutine(ChangeElements(0));
                 }
-                if (b == 8)
+                if (eventNo == 8)
                 {
                     CurrentCharacter.eyeColor += 1;
                     if (CurrentCharacter.sex == 0 && CurrentCharacter.eyeColor > 6) CurrentCharacter.eyeColor = 0;
                     if (CurrentCharacter.sex == 1 && CurrentCharacter.eyeColor > 4) CurrentCharacter.eyeColor = 0;
                     StartCoroutine(ChangeElements(0));
                 }
-                if (b == 9)
+                if (eventNo == 9)
                 {
                     CurrentCharacter.megane += 1;
                     if (CurrentCharacter.megane > 3) CurrentCharacter.megane = 0;
                     StartCoroutine(ChangeElements(0));
                 }
-                if (b == 10)
+                if (eventNo == 10)
                 {
                     Application.OpenURL("market://details?id=com.Almetix.SchoolGirlsSimulator");
                 }
-                if (b == 11)
+                if (eventNo == 11)
                 {
                     Application.OpenURL("http://twitter.com/almetix");
                 }
-                if (b == 17)
+                if (eventNo == 17)
                 {
                     Application.OpenURL("http://www.youtube.com/user/examplechannel/");
                 }
 
-                if (b == 13 && CharacterObjects[2])
+                if (eventNo == 13 && CharacterObjects[2])
                 {
                     CharacterObjects[2].transform.Rotate(Vector3.up * 25);
                     playSound(SoundEffect23);
                 }
-                if (b == 14 && CharacterObjects[2])
+                if (eventNo == 14 && CharacterObjects[2])
                 {
                     CharacterObjects[2].transform.Rotate(-Vector3.up * 25);
                     playSound(SoundEffect23);
                 }
-                if (b == 19)
+                if (eventNo == 19)
                 {
                     playSound(SoundEffect23);
                     Characters[2].hatNo++;
@@ -635,7 +635,7 @@ namespace Yandere
                         Characters[2].AcceEquip(acce);
                     }
                 }
-                if (b == 18)
+                if (eventNo == 18)
                 {
                     if (CurrentCharacter.model == 0 && CurrentCharacter.sex == 0) //ふつう
                     {
@@ -716,23 +716,23 @@ namespace Yandere
                 }
             }
 
-            if (a == 2)
+            if (menu == 2)
             {
-                if (b == 1) { playSave(1); pause = false; SetActive(canvas, "SetupMenu", false); }
-                if (b == 40) { playSave(2); pause = false; SetActive(canvas, "SetupMenu", false); }
-                if (b == 49) { Environment.polMax++; if (Environment.polMax >= 6) Environment.polMax = 0; setButton(); envSave(); }
-                if (b == 50) { Environment.ghostMax++; if (Environment.ghostMax > 10) Environment.ghostMax = 3; setButton(); envSave(); }
-                if (b == 42) { if (Environment.autoTalk) Environment.autoTalk = false; else Environment.autoTalk = true; setButton(); envSave(); }
-                if (b == 43)
+                if (eventNo == 1) { playSave(1); pause = false; SetActive(canvas, "SetupMenu", false); }
+                if (eventNo == 40) { playSave(2); pause = false; SetActive(canvas, "SetupMenu", false); }
+                if (eventNo == 49) { Environment.polMax++; if (Environment.polMax >= 6) Environment.polMax = 0; setButton(); envSave(); }
+                if (eventNo == 50) { Environment.ghostMax++; if (Environment.ghostMax > 10) Environment.ghostMax = 3; setButton(); envSave(); }
+                if (eventNo == 42) { if (Environment.autoTalk) Environment.autoTalk = false; else Environment.autoTalk = true; setButton(); envSave(); }
+                if (eventNo == 43)
                 {
                     if (Environment.quality >= 2) Environment.quality = 0;
                     else if (Environment.quality >= 1) Environment.quality = 2;
                     else Environment.quality = 1;
                     setButton(); envSave();
                 }
-                if (b == 45) { Environment.autoCam = !Environment.autoCam; setButton(); envSave(); }
-                if (b == 46) { Environment.shadow = !Environment.shadow; setButton(); envSave(); }
-                if (b == 44)
+                if (eventNo == 45) { Environment.autoCam = !Environment.autoCam; setButton(); envSave(); }
+                if (eventNo == 46) { Environment.shadow = !Environment.shadow; setButton(); envSave(); }
+                if (eventNo == 44)
                 {
                     for (int i = 0; i < CharacterObjects.Count; i++)
                     {
@@ -758,36 +758,36 @@ namespace Yandere
                     }
                 }
 
-                if (b == 36)
+                if (eventNo == 36)
                 {
                     Environment.cameraSpeed += 0.1f;
                     if (Environment.cameraSpeed >= 1.6f) Environment.cameraSpeed = 0.2f;
                     setButton(); envSave();
                 }
-                if (b == 37) { if (Environment.BloodOK2) Environment.BloodOK2 = false; else Environment.BloodOK2 = true; setButton(); envSave(); }
-                if (b == 38) { Environment.Fps = !Environment.Fps; setButton(); envSave(); }
+                if (eventNo == 37) { if (Environment.BloodOK2) Environment.BloodOK2 = false; else Environment.BloodOK2 = true; setButton(); envSave(); }
+                if (eventNo == 38) { Environment.Fps = !Environment.Fps; setButton(); envSave(); }
 
-                if (b == 39 && Environment.greenTimer <= 60*10)
+                if (eventNo == 39 && Environment.greenTimer <= 60*10)
                 {
                     SetActive(canvas, "SetupMenu", false);
                     AdsController.ShowRewardedAd(1);
                 }
 
-                if (b == 6)
+                if (eventNo == 6)
                 {
                     CurrentCharacter.cosNo++;
                     if (CurrentCharacter.sex == 0 && CurrentCharacter.cosNo > 13) CurrentCharacter.cosNo = 0;
                     if (CurrentCharacter.sex == 1 && CurrentCharacter.cosNo > 5) CurrentCharacter.cosNo = 0;
                     StartCoroutine(ChangeElements(0));
                 }
-                if (b == 7)
+                if (eventNo == 7)
                 {
                     CurrentCharacter.hairColor++;
                     if (CurrentCharacter.sex == 0 && CurrentCharacter.hairColor > 7) CurrentCharacter.hairColor = 0;
                     if (CurrentCharacter.sex == 1 && CurrentCharacter.hairColor > 4) CurrentCharacter.hairColor = 0;
                     StartCoroutine(ChangeElements(0));
                 }
-                if (b == 8)
+                if (eventNo == 8)
                 {
                     CurrentCharacter.hairNo--;
                     if (CurrentCharacter.sex == 0 && CurrentCharacter.hairNo < 1) CurrentCharacter.hairNo = 16;
@@ -795,34 +795,34 @@ namespace Yandere
 
                     StartCoroutine(ChangeElements(0));
                 }
-                if (b == 9)
+                if (eventNo == 9)
                 {
                     CurrentCharacter.hairNo++;
                     if (CurrentCharacter.sex == 0 && CurrentCharacter.hairNo >= 17) CurrentCharacter.hairNo = 1;
                     if (CurrentCharacter.sex == 1 && CurrentCharacter.hairNo > 4) CurrentCharacter.hairNo = 0;
                     StartCoroutine(ChangeElements(0));
                 }
-                if (b == 10)
+                if (eventNo == 10)
                 {
                     CurrentCharacter.eyeColor += 1;
                     if (CurrentCharacter.sex == 0 && CurrentCharacter.eyeColor > 6) CurrentCharacter.eyeColor = 0;
                     if (CurrentCharacter.sex == 1 && CurrentCharacter.eyeColor > 4) CurrentCharacter.eyeColor = 0;
                     StartCoroutine(ChangeElements(0));
                 }
-                if (b == 11)
+                if (eventNo == 11)
                 {
                     CurrentCharacter.megane += 1;
                     if (CurrentCharacter.megane > 3) CurrentCharacter.megane = 0;
                     StartCoroutine(ChangeElements(0));
                 }
-                if (b == 31)
+                if (eventNo == 31)
                 {
                     if (catCount > 0) catCount = 0;
                     else if (catCount == 0) catCount = 1;
                     setButton();
                     envSave();
                 }
-                if (b == 12)
+                if (eventNo == 12)
                 {
                     if (Auto)
                     {
@@ -858,27 +858,27 @@ namespace Yandere
                         }
                     }
                 }
-                if (b == 13)
+                if (eventNo == 13)
                 {
                     if (BloodOk) BloodOk = false;
                     else BloodOk = true;
                     setButton();
                     envSave();
                 }
-                if (b == 14)
+                if (eventNo == 14)
                 {
                     speed4++;
                     if (speed4 == 1.5f) speed4 = 1f;
                     if (speed4 >= 7) speed4 = 7f;
                     GameObject.Find("/Canvas/SetupMenu/Speed").GetComponent<UnityEngine.UI.Text>().text = "systemSpeed:" + speed4;
                 }
-                if (b == 15)
+                if (eventNo == 15)
                 {
                     speed4--;
                     if (speed4 < 1) speed4 = 0.5f;
                     GameObject.Find("/Canvas/SetupMenu/Speed").GetComponent<UnityEngine.UI.Text>().text = "systemSpeed:" + speed4;
                 }
-                if (b == 17)
+                if (eventNo == 17)
                 {
                     if (Environment.vol1 == 0.0f) Environment.vol1 = 1f;
                     else if (Environment.vol1 == 1.0f) Environment.vol1 = 0.7f;
@@ -890,7 +890,7 @@ namespace Yandere
                     else if (Environment.vol1 == 0.3f) GameObject.Find("/Canvas/SetupMenu/Button17/Text").GetComponent<UnityEngine.UI.Text>().text = "BGM:30%";
                     audioSource.volume = Environment.vol1;
                 }
-                if (b == 52)
+                if (eventNo == 52)
                 {
                     if (Environment.vol2 == 0.0f) Environment.vol2 = 1f;
                     else if (Environment.vol2 == 1.0f) Environment.vol2 = 0.7f;
@@ -902,13 +902,13 @@ namespace Yandere
                     else if (Environment.vol2 == 0.3f) GameObject.Find("/Canvas/SetupMenu/Button52/Text").GetComponent<UnityEngine.UI.Text>().text = "Sound:30%";
                     Characters[2].audioSource.volume = Environment.vol2;
                 }
-                if (b == 53)
+                if (eventNo == 53)
                 {
                     Environment.outline = !Environment.outline;
                     setButton();
                     setOutline();
                 }
-                if (b == 18)
+                if (eventNo == 18)
                 {
                     SetActive(canvas, "SetupMenu", false);
                     pause = false;
@@ -917,14 +917,14 @@ namespace Yandere
                     envSave();
                     Characters[2].UpdateStatusName();
                 }
-                if (b == 21)
+                if (eventNo == 21)
                 {
                     ZombieSpawn++;
                     if (ZombieSpawn > 4) ZombieSpawn = 0;
                     setButton();
                     envSave();
                 }
-                if (b == 23)
+                if (eventNo == 23)
                 {
                     if (Spanish)
                     {
@@ -957,14 +957,14 @@ namespace Yandere
                         Characters[i].UpdateStatusName();
                     }
                 }
-                if (b == 25) //AXIS
+                if (eventNo == 25) //AXIS
                 {
                     axis++;
                     if (axis > 2) axis = 0;
                     setButton();
                     envSave();
                 }
-                if (b == 51) //CHAT
+                if (eventNo == 51) //CHAT
                 {
                     if (Environment.chatOnOff)
                     {
@@ -978,7 +978,7 @@ namespace Yandere
                     }
                     envSave();
                 }
-                if (b == 26) //UI
+                if (eventNo == 26) //UI
                 {
 
                     if (VrMode == 0)
@@ -1004,16 +1004,16 @@ namespace Yandere
                 }
             }
 
-            if (a == 12)
+            if (menu == 12)
             {
-                if (b == 16) datetime += 3600;
-                if (b == 49)
+                if (eventNo == 16) datetime += 3600;
+                if (eventNo == 49)
                 {
                     datetime -= 3600;
                     if (datetime < 0) datetime = 0;
                 }
 
-                if (b == 2)
+                if (eventNo == 2)
                 {
                     CurrentCharacter.anim.SetBool("SitDown", false);
                     CurrentCharacter.anim.SetBool("Sleep", false);
@@ -1021,7 +1021,7 @@ namespace Yandere
                     pause = false;
                     SetActive(canvas, "Move", false);
                 }
-                if (b == 3)
+                if (eventNo == 3)
                 {
                     CurrentCharacter.anim.SetBool("SitDown", false);
                     CurrentCharacter.anim.SetBool("Sleep", false);
@@ -1029,7 +1029,7 @@ namespace Yandere
                     pause = false;
                     SetActive(canvas, "Move", false);
                 }
-                if (b == 4)
+                if (eventNo == 4)
                 {
                     CurrentCharacter.anim.SetBool("SitDown", false);
                     CurrentCharacter.anim.SetBool("Sleep", false);
@@ -1037,7 +1037,7 @@ namespace Yandere
                     pause = false;
                     SetActive(canvas, "Move", false);
                 }
-                if (b == 5)
+                if (eventNo == 5)
                 {
                     CurrentCharacter.anim.SetBool("SitDown", false);
                     CurrentCharacter.anim.SetBool("Sleep", false);
@@ -1045,7 +1045,7 @@ namespace Yandere
                     pause = false;
                     SetActive(canvas, "Move", false);
                 }
-                if (b == 22)
+                if (eventNo == 22)
                 {
                     CurrentCharacter.anim.SetBool("SitDown", false);
                     CurrentCharacter.anim.SetBool("Sleep", false);
@@ -1053,7 +1053,7 @@ namespace Yandere
                     pause = false;
                     SetActive(canvas, "Move", false);
                 }
-                if (b == 24)
+                if (eventNo == 24)
                 {
                     CurrentCharacter.anim.SetBool("SitDown", false);
                     CurrentCharacter.anim.SetBool("Sleep", false);
@@ -1061,7 +1061,7 @@ namespace Yandere
                     pause = false;
                     SetActive(canvas, "Move", false);
                 }
-                if (b == 27)
+                if (eventNo == 27)
                 {
                     CurrentCharacter.anim.SetBool("SitDown", false);
                     CurrentCharacter.anim.SetBool("Sleep", false);
@@ -1069,7 +1069,7 @@ namespace Yandere
                     pause = false;
                     SetActive(canvas, "Move", false);
                 }
-                if (b == 32)
+                if (eventNo == 32)
                 {
                     CurrentCharacter.anim.SetBool("SitDown", false);
                     CurrentCharacter.anim.SetBool("Sleep", false);
@@ -1077,7 +1077,7 @@ namespace Yandere
                     pause = false;
                     SetActive(canvas, "Move", false);
                 }
-                if (b == 33)
+                if (eventNo == 33)
                 {
                     CurrentCharacter.anim.SetBool("SitDown", false);
                     CurrentCharacter.anim.SetBool("Sleep", false);
@@ -1085,7 +1085,7 @@ namespace Yandere
                     pause = false;
                     SetActive(canvas, "Move", false);
                 }
-                if (b == 34)
+                if (eventNo == 34)
                 {
                     CurrentCharacter.anim.SetBool("SitDown", false);
                     CurrentCharacter.anim.SetBool("Sleep", false);
@@ -1093,7 +1093,7 @@ namespace Yandere
                     pause = false;
                     SetActive(canvas, "Move", false);
                 }
-                if (b == 35)
+                if (eventNo == 35)
                 {
                     CurrentCharacter.anim.SetBool("SitDown", false);
                     CurrentCharacter.anim.SetBool("Sleep", false);
@@ -1101,7 +1101,7 @@ namespace Yandere
                     pause = false;
                     SetActive(canvas, "Move", false);
                 }
-                if (b == 41)
+                if (eventNo == 41)
                 {
                     CurrentCharacter.anim.SetBool("SitDown", false);
                     CurrentCharacter.anim.SetBool("Sleep", false);
@@ -1109,7 +1109,7 @@ namespace Yandere
                     pause = false;
                     SetActive(canvas, "Move", false);
                 }
-                if (b == 47)
+                if (eventNo == 47)
                 {
                     CurrentCharacter.anim.SetBool("SitDown", false);
                     CurrentCharacter.anim.SetBool("Sleep", false);
@@ -1117,7 +1117,7 @@ namespace Yandere
                     pause = false;
                     SetActive(canvas, "Move", false);
                 }
-                if (b == 48)
+                if (eventNo == 48)
                 {
                     CurrentCharacter.anim.SetBool("SitDown", false);
                     CurrentCharacter.anim.SetBool("Sleep", false);
@@ -1128,38 +1128,38 @@ namespace Yandere
 
 
 
-                if (b == 18)
+                if (eventNo == 18)
                 {
                     SetActive(canvas, "Move", false);
                     pause = false;
                 }
-                if (b == 19)
+                if (eventNo == 19)
                 {
                     Characters[playerNo].clearMurderNo(playerNo);
                     NextDay();
                     pause = false;
                     SetActive(canvas, "Move", false);
                 }
-                if (b == 28)
+                if (eventNo == 28)
                 {
                     lunchTime();
                     pause = false;
                     SetActive(canvas, "Move", false);
                 }
-                if (b == 29)
+                if (eventNo == 29)
                 {
                     ClubTime();
                     pause = false;
                     SetActive(canvas, "Move", false);
                 }
-                if (b == 30)
+                if (eventNo == 30)
                 {
                     AfterSchool();
                     pause = false;
                     SetActive(canvas, "Move", false);
                 }
 
-                if (b == 51)
+                if (eventNo == 51)
                 {
                     CurrentCharacter.anim.SetBool("SitDown", false);
                     CurrentCharacter.anim.SetBool("Sleep", false);
@@ -1167,7 +1167,7 @@ namespace Yandere
                     pause = false;
                     SetActive(canvas, "Move", false);
                 }
-                if (b == 50)
+                if (eventNo == 50)
                 {
                     CurrentCharacter.anim.SetBool("SitDown", false);
                     CurrentCharacter.anim.SetBool("Sleep", false);
@@ -1175,7 +1175,7 @@ namespace Yandere
                     pause = false;
                     SetActive(canvas, "Move", false);
                 }
-                if (b == 56)
+                if (eventNo == 56)
                 {
                     CurrentCharacter.anim.SetBool("SitDown", false);
                     CurrentCharacter.anim.SetBool("Sleep", false);
@@ -1184,7 +1184,7 @@ namespace Yandere
                     SetActive(canvas, "Move", false);
                 }
 
-                if (b == 52)
+                if (eventNo == 52)
                 {
                     whether = 0;
                     if (whether1) Destroy(whether1);
@@ -1192,7 +1192,7 @@ namespace Yandere
                     pause = false;
                     SetActive(canvas, "Move", false);
                 }
-                if (b == 53)
+                if (eventNo == 53)
                 {
                     whether = 1;
                     if (whether1) Destroy(whether1);
@@ -1206,7 +1206,7 @@ namespace Yandere
                     pause = false;
                     SetActive(canvas, "Move", false);
                 }
-                if (b == 54)
+                if (eventNo == 54)
                 {
                     whether = 1;
                     if (whether1) Destroy(whether1);
@@ -1219,7 +1219,7 @@ namespace Yandere
                     pause = false;
                     SetActive(canvas, "Move", false);
                 }
-                if (b == 55)
+                if (eventNo == 55)
                 {
                     whether = 0;
                     if (whether1) Destroy(whether1);
