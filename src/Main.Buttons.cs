@@ -357,7 +357,7 @@ namespace Yandere
                             netGhost[i] = Instantiate(Resources.Load("Yandere/netGhost"), Vector3.zero, Quaternion.identity) as GameObject;
                             netGhost[i].name = netGhost[i].name.Replace("(Clone)", string.Empty);
                             netGhostName[i] = FindDeep2(netGhost[i], "StatusText").GetComponent<UnityEngine.TextMesh>();
-                            netGhostName2[i] = FindDeep2(netGhost[i], "StatusTextOutline").GetComponent<UnityEngine.TextMesh>();
+                            netGhostNameOutline[i] = FindDeep2(netGhost[i], "StatusTextOutline").GetComponent<UnityEngine.TextMesh>();
                             netGhostIsItemHave[i] = 0;
                         }
                     }
@@ -381,7 +381,7 @@ namespace Yandere
                             netGhost[i] = Instantiate(Resources.Load("Yandere/netGhost"), Vector3.zero, Quaternion.identity) as GameObject;
                             netGhost[i].name = netGhost[i].name.Replace("(Clone)", string.Empty);
                             netGhostName[i] = FindDeep2(netGhost[i], "StatusText").GetComponent<UnityEngine.TextMesh>();
-                            netGhostName2[i] = FindDeep2(netGhost[i], "StatusTextOutline").GetComponent<UnityEngine.TextMesh>();
+                            netGhostNameOutline[i] = FindDeep2(netGhost[i], "StatusTextOutline").GetComponent<UnityEngine.TextMesh>();
                             netGhostIsItemHave[i] = 0;
                         }
                     }

@@ -522,7 +522,7 @@ namespace Yandere
                             netGhost[g].transform.position = new Vector3(float.Parse(pos[0], CultureInfo.InvariantCulture), float.Parse(pos[1], CultureInfo.InvariantCulture), float.Parse(pos[2], CultureInfo.InvariantCulture));
                             netGhost[g].transform.rotation = Quaternion.Euler(0, float.Parse(pos[3], CultureInfo.InvariantCulture), 0);
                             netGhostName[g].text = user[0].Substring(0, user[0].LastIndexOf(':'));
-                            netGhostName2[g].text = netGhostName[g].text;
+                            netGhostNameOutline[g].text = netGhostName[g].text;
                             netGhostIsItemHave[g] = int.Parse(pos[8]);
                             g++;
                         }

@@ -575,9 +575,9 @@ namespace Yandere
 				{
 					UnityEngine.Object.Destroy(this.netGhostName[i]);
 				}
-				if (this.netGhostName2[i] != null)
+				if (this.netGhostNameOutline[i] != null)
 				{
-					UnityEngine.Object.Destroy(this.netGhostName2[i]);
+					UnityEngine.Object.Destroy(this.netGhostNameOutline[i]);
 				}
 				i++;
 			}

@@ -68,7 +68,7 @@ namespace Yandere
 			isZombie = false;
 			netGhost = new GameObject[15];
 			netGhostName = new TextMesh[15];
-			netGhostName2 = new TextMesh[15];
+			netGhostNameOutline = new TextMesh[15];
 			netGhostIsItemHave = new int[15];
 			PlayerPrefab= (GameObject)Resources.Load ("Yandere/f02_h_tomoka");
 			MalePlayerPrefab=(GameObject)Resources.Load ("Yandere/m01_h_satosi");
@@ -540,12 +540,12 @@ namespace Yandere
 
 			float pan = 0.2f;
 			float panY = 0.2f;
-			Vector3 axis = new Vector3 (UnityEngine.Random.Range (-pan, pan), UnityEngine.Random.Range (-panY, panY), UnityEngine.Random.Range (-pan, pan));
+			Vector3 offset = new Vector3 (UnityEngine.Random.Range (-pan, pan), UnityEngine.Random.Range (-panY, panY), UnityEngine.Random.Range (-pan, pan));
 			Characters[2].Baloon.SetActive (false);
 
 			Quaternion rota = Quaternion.Euler (-CharacterObjects[2].transform.rotation.eulerAngles); // 回転
 
-			Vector3 vec = Characters[2].playerTorso.transform.position + CharacterObjects[2].transform.forward * 1.5f + Vector3.up*0.1f  + axis;
+			Vector3 vec = Characters[2].playerTorso.transform.position + CharacterObjects[2].transform.forward * 1.5f + Vector3.up*0.1f  + offset;
 
 			UVPaint.Create (
 				CharacterObjects[2].gameObject, // 貼り付けツールを持っているGameObject

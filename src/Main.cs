@@ -118,7 +118,7 @@ public float safeTimer;
 /// <summary>ネットゴースト</summary>
 public GameObject[]netGhost;
 /// <summary>ネットゴースト名(0:プレイヤー 1:セイント  2:昂)</summary>
-public TextMesh[]netGhostName;private TextMesh[]netGhostName2;
+public TextMesh[]netGhostName;private TextMesh[]netGhostNameOutline;
 /// <summary>ゴースト所持品フラグ(0:バケツ所持 1:バケツ使用 2:お弁当 3:スコップ所持 4:スコップ使用)</summary>
 public int[]netGhostIsItemHave;private IEnumerator chatRoutine;private IEnumerator ghostRoutine;private IEnumerator cmdRoutine;private int KakuninMode;private int KakuninVAR;private string socialText;private string socialURL;
 }}
