@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.AI;
 using UnityEngine.Advertisements;
-using iRobiAPI;
+using iRobi;
 #pragma warning disable 618
 
 namespace Yandere {

@@ -1,4 +1,4 @@
-// Stand-in for the UVPaint decal painter asset (namespace iRobi; iRobiAPI is named only by a `using`); written
+// Stand-in for the UVPaint decal painter asset (namespace iRobi); written
 // from its callers. Painting is rendering: nothing is drawn; the decals painted on each object are counted
 // (UVPaint.Count) and FullRestore clears them.
 using System.Runtime.CompilerServices;
@@ -23,5 +23,3 @@ namespace iRobi
 		public static int Count(GameObject target) { Decals d; return decals.TryGetValue(target, out d) ? d.count : 0; }
 	}
 }
-
-namespace iRobiAPI { internal class NamespacePlaceholder { } }
