@@ -52,12 +52,12 @@ namespace Yandere {
 			public int goalNo ;
 		}
 	
-		public void restoreRagDoll( int no2, bool flag, bool flag2) {
+		public void restoreRagDoll( int no2, bool isKinematic, bool isTrigger) {
 			GameObject ch2 = Main.CharacterObjects[no2] .gameObject ;
 			Character comm2 = Main.Characters[no2] ;
-			comm2.PhysicsBody.isKinematic = flag ;
-			GameObject gg = null ;
-			if ( flag) {
+			comm2.PhysicsBody.isKinematic = isKinematic ;
+			GameObject newMecanim = null ;
+			if ( isKinematic) {
 				if ((bool)SmileImage) {
 					SmileImage.enabled = false ;
 				}
@@ -75,156 +75,156 @@ namespace Yandere {
 				comm2.type != 53) {
 				if ( comm2.type == 50 &&
 					comm2.mecanim != null) {	// zonbieOyaji
-					if ( flag == false &&
+					if ( isKinematic == false &&
 						comm2.mecanim.name == "ZomOyaji_noRag") {
 						Destroy( comm2.mecanim);
-						gg = (GameObject) Instantiate(
+						newMecanim = (GameObject) Instantiate(
 							Resources.Load( "Yandere/ZomOyaji_rag"),
 							Vector3.zero,
 							Quaternion.identity,
 							transform);
-						gg.name = gg.name.Replace( "(Clone)", string.Empty);
-						gg.transform.localPosition = Vector3.zero ;
-						gg.transform.localRotation = Quaternion.identity ;
-						comm2.mecanim = (GameObject) gg.gameObject ;
+						newMecanim.name = newMecanim.name.Replace( "(Clone)", string.Empty);
+						newMecanim.transform.localPosition = Vector3.zero ;
+						newMecanim.transform.localRotation = Quaternion.identity ;
+						comm2.mecanim = newMecanim.gameObject ;
 						comm2.setupNPC( no2, false);
 					}
-					else if ( flag == true &&
+					else if ( isKinematic == true &&
 						comm2.mecanim.name == "ZomOyaji_rag") {
 						Destroy( comm2.mecanim);
-						gg = (GameObject) Instantiate(
+						newMecanim = (GameObject) Instantiate(
 							Resources.Load( "Yandere/ZomOyaji_noRag"),
 							Vector3.zero,
 							Quaternion.identity,
 							transform);
-						gg.name = gg.name.Replace( "(Clone)", string.Empty);
-						gg.transform.localPosition = Vector3.zero ;
-						gg.transform.localRotation = Quaternion.identity ;
-						comm2.anim = gg.GetComponent<Animator>() ;
+						newMecanim.name = newMecanim.name.Replace( "(Clone)", string.Empty);
+						newMecanim.transform.localPosition = Vector3.zero ;
+						newMecanim.transform.localRotation = Quaternion.identity ;
+						comm2.anim = newMecanim.GetComponent<Animator>() ;
 						comm2.anim.enabled = true ;
-						comm2.mecanim = (GameObject) gg.gameObject ;
+						comm2.mecanim = newMecanim.gameObject ;
 						comm2.setupNPC( no2, true);
 					}
 					else return ;
-					if ( flag) comm2.GetComponent<FixedJoint>().connectedBody = null ;
+					if ( isKinematic) comm2.GetComponent<FixedJoint>().connectedBody = null ;
 					else comm2.GetComponent<FixedJoint>().connectedBody =
-							gg.GetComponent<Rigidbody>() ;
+							newMecanim.GetComponent<Rigidbody>() ;
 					return ;
 				}
 				if ( comm2.type == 54 &&
 					comm2.mecanim != null) {
-					if ( flag == false &&
+					if ( isKinematic == false &&
 						comm2.mecanim.name == "zgirl_noRag") {
 						Destroy( comm2.mecanim);
-						gg = (GameObject) Instantiate(
+						newMecanim = (GameObject) Instantiate(
 							Resources.Load( "Yandere/zgirl_rag"),
 							Vector3.zero,
 							Quaternion.identity,
 							transform);
-						gg.name = gg.name.Replace( "(Clone)", string.Empty);
-						gg.transform.localPosition = Vector3.zero ;
-						gg.transform.localRotation = Quaternion.identity ;
-						comm2.mecanim = (GameObject) gg.gameObject ;
+						newMecanim.name = newMecanim.name.Replace( "(Clone)", string.Empty);
+						newMecanim.transform.localPosition = Vector3.zero ;
+						newMecanim.transform.localRotation = Quaternion.identity ;
+						comm2.mecanim = newMecanim.gameObject ;
 						comm2.setupNPC( no2, false);
 					}
-					else if ( flag == true &&
+					else if ( isKinematic == true &&
 						comm2.mecanim.name == "zgirl_rag") {
 						Destroy( comm2.mecanim);
-						gg = (GameObject) Instantiate(
+						newMecanim = (GameObject) Instantiate(
 							Resources.Load( "Yandere/zgirl_noRag"),
 							Vector3.zero,
 							Quaternion.identity,
 							transform);
-						gg.name = gg.name.Replace( "(Clone)", string.Empty);
-						gg.transform.localPosition = Vector3.zero ;
-						gg.transform.localRotation = Quaternion.identity ;
-						comm2.anim = gg.GetComponent<Animator>() ;
+						newMecanim.name = newMecanim.name.Replace( "(Clone)", string.Empty);
+						newMecanim.transform.localPosition = Vector3.zero ;
+						newMecanim.transform.localRotation = Quaternion.identity ;
+						comm2.anim = newMecanim.GetComponent<Animator>() ;
 						comm2.anim.enabled = true ;
-						comm2.mecanim = (GameObject) gg.gameObject ;
+						comm2.mecanim = newMecanim.gameObject ;
 						comm2.setupNPC( no2, true);
 					}
 					else return ;
-					if ( flag) comm2.GetComponent<FixedJoint>().connectedBody = null ;
+					if ( isKinematic) comm2.GetComponent<FixedJoint>().connectedBody = null ;
 					else comm2.GetComponent<FixedJoint>().connectedBody =
-							gg.GetComponent<Rigidbody>() ;
+							newMecanim.GetComponent<Rigidbody>() ;
 					return ;
 				}
 				if ( comm2.type != 45 &&
 					comm2.type != 47 &&
 					comm2.mecanim != null) {
-					if ( flag == false &&
+					if ( isKinematic == false &&
 						comm2.mecanim.name == "f02_h_noRag") {
 						Destroy( comm2.mecanim);
-						gg = (GameObject) Instantiate(
+						newMecanim = (GameObject) Instantiate(
 							Resources.Load( "Yandere/f02_h_rag"),
 							Vector3.zero,
 							Quaternion.identity,
 							transform );
-						gg.name = gg.name.Replace( "(Clone)", string.Empty);
-						gg.transform.localPosition = Vector3.zero ;
-						gg.transform.localRotation = Quaternion.identity ;
-						comm2.mecanim = (GameObject) gg.gameObject ;
+						newMecanim.name = newMecanim.name.Replace( "(Clone)", string.Empty);
+						newMecanim.transform.localPosition = Vector3.zero ;
+						newMecanim.transform.localRotation = Quaternion.identity ;
+						comm2.mecanim = newMecanim.gameObject ;
 						comm2.setupNPC( no2, false);
 					}
-					else if ( flag == true &&
+					else if ( isKinematic == true &&
 						comm2.mecanim.name == "f02_h_rag") {
 						Destroy( comm2.mecanim);
-						gg = (GameObject) Instantiate(
+						newMecanim = (GameObject) Instantiate(
 							Resources.Load( "Yandere/f02_h_noRag"),
 							Vector3.zero,
 							Quaternion.identity,
 							transform );
-						gg.name = gg.name.Replace( "(Clone)", string.Empty);
-						gg.transform.localPosition = Vector3.zero ;
-						gg.transform.localRotation = Quaternion.identity ;
-						comm2.anim = gg.GetComponent<Animator>() ;
+						newMecanim.name = newMecanim.name.Replace( "(Clone)", string.Empty);
+						newMecanim.transform.localPosition = Vector3.zero ;
+						newMecanim.transform.localRotation = Quaternion.identity ;
+						comm2.anim = newMecanim.GetComponent<Animator>() ;
 						comm2.anim.enabled = true ;
-						comm2.mecanim = (GameObject) gg.gameObject ;
+						comm2.mecanim = newMecanim.gameObject ;
 						comm2.setupNPC( no2, true);
 					}
-					else if ( flag == false &&
+					else if ( isKinematic == false &&
 						comm2.mecanim.name == "m01_h_noRag") {
 						Destroy( comm2.mecanim);
-						gg = (GameObject) Instantiate(
+						newMecanim = (GameObject) Instantiate(
 							Resources.Load( "Yandere/m01_h_rag"),
 							Vector3.zero,
 							Quaternion.identity,
 							transform );
-						gg.name = gg.name.Replace( "(Clone)", string.Empty);
-						gg.transform.localPosition = Vector3.zero ;
-						gg.transform.localRotation = Quaternion.identity ;
-						comm2.mecanim = (GameObject) gg.gameObject ;
+						newMecanim.name = newMecanim.name.Replace( "(Clone)", string.Empty);
+						newMecanim.transform.localPosition = Vector3.zero ;
+						newMecanim.transform.localRotation = Quaternion.identity ;
+						comm2.mecanim = newMecanim.gameObject ;
 						comm2.setupNPC( no2, false);
 					}
-					else if ( flag == true &&
+					else if ( isKinematic == true &&
 						comm2.mecanim.name == "m01_h_rag") {
 						Destroy( comm2.mecanim);
-						gg = (GameObject) Instantiate(
+						newMecanim = (GameObject) Instantiate(
 							Resources.Load( "Yandere/m01_h_noRag"),
 							Vector3.zero,
 							Quaternion.identity,
 							transform );
-						gg.name = gg.name.Replace( "(Clone)", string.Empty);
-						gg.transform.localPosition = Vector3.zero ;
-						gg.transform.localRotation = Quaternion.identity ;
-						comm2.anim = gg.GetComponent<Animator>() ;
+						newMecanim.name = newMecanim.name.Replace( "(Clone)", string.Empty);
+						newMecanim.transform.localPosition = Vector3.zero ;
+						newMecanim.transform.localRotation = Quaternion.identity ;
+						comm2.anim = newMecanim.GetComponent<Animator>() ;
 						comm2.anim.enabled = true ;
-						comm2.mecanim = (GameObject) gg.gameObject ;
+						comm2.mecanim = newMecanim.gameObject ;
 						comm2.setupNPC( no2, true);
 					}
 					else return ;
-					if ( flag) comm2.GetComponent<FixedJoint>().connectedBody = null ;
+					if ( isKinematic) comm2.GetComponent<FixedJoint>().connectedBody = null ;
 					else comm2.GetComponent<FixedJoint>().connectedBody =
-							gg.GetComponent<Rigidbody>() ;
+							newMecanim.GetComponent<Rigidbody>() ;
 					return ;
 				}
 			}
-			if ( comm2.anim) comm2.anim.enabled = flag ;
+			if ( comm2.anim) comm2.anim.enabled = isKinematic ;
 			GameObject g ;
 			if ( comm2.type == 50 ) {
 				g = FindDeep( ch2, "joint_HipMaster");
 				if ( g != null) {
-					restoreRagDoll2( no2, flag, flag2);
+					restoreRagDoll2( no2, isKinematic, isTrigger);
 					return;
 				}
 			}
@@ -236,7 +236,7 @@ namespace Yandere {
 				comm2.type == 53) {
 				g = FindDeep2( ch2, "Root_M");
 				if ( g != null) {
-					restoreRagDoll3( no2, flag, flag2);
+					restoreRagDoll3( no2, isKinematic, isTrigger);
 					return;
 				}
 			}
@@ -245,158 +245,158 @@ namespace Yandere {
 				Debug.Log( "not found Hips");
 				return;
 			}
-			g.GetComponent<Rigidbody>().isKinematic = flag ;
+			g.GetComponent<Rigidbody>().isKinematic = isKinematic ;
 			g.GetComponent<Rigidbody>().drag = ragDrag ;
-			g.GetComponent<BoxCollider>().isTrigger = flag2 ;
+			g.GetComponent<BoxCollider>().isTrigger = isTrigger ;
 			GameObject g2 = FindDeep2( ch2, "Spine");
-			g2.GetComponent<Rigidbody>().isKinematic = flag ;
+			g2.GetComponent<Rigidbody>().isKinematic = isKinematic ;
 			g2.GetComponent<Rigidbody>().drag = ragDrag ;
-			g2.GetComponent<BoxCollider>().isTrigger = flag2 ;
-			ResetSpring( "Head", flag, flag2);
-			ResetSpring( "LeftUpLeg", flag, flag2);
-			ResetSpring( "LeftLeg", flag, flag2);
-			ResetSpring( "LeftFoot", flag, flag2);
-			ResetSpring( "RightUpLeg", flag, flag2);
-			ResetSpring( "RightLeg", flag, flag2);
-			ResetSpring( "RightFoot", flag, flag2);
-			ResetSpring( "LeftArm", flag, flag2);
-			ResetSpring( "LeftForeArm", flag, flag2);
-			ResetSpring2( "RightArm", flag, flag2);
-			ResetSpring2( "RightForeArm", flag, flag2);
+			g2.GetComponent<BoxCollider>().isTrigger = isTrigger ;
+			ResetSpring( "Head", isKinematic, isTrigger);
+			ResetSpring( "LeftUpLeg", isKinematic, isTrigger);
+			ResetSpring( "LeftLeg", isKinematic, isTrigger);
+			ResetSpring( "LeftFoot", isKinematic, isTrigger);
+			ResetSpring( "RightUpLeg", isKinematic, isTrigger);
+			ResetSpring( "RightLeg", isKinematic, isTrigger);
+			ResetSpring( "RightFoot", isKinematic, isTrigger);
+			ResetSpring( "LeftArm", isKinematic, isTrigger);
+			ResetSpring( "LeftForeArm", isKinematic, isTrigger);
+			ResetSpring2( "RightArm", isKinematic, isTrigger);
+			ResetSpring2( "RightForeArm", isKinematic, isTrigger);
 		}
-		void ResetSpring( string name , bool flag, bool flag2) {
+		void ResetSpring( string name , bool isKinematic, bool isTrigger) {
 			GameObject g = FindDeep( this.gameObject,   name);
 			if ( g == null) return ;
 			g.GetComponent( typeof( Rigidbody));
 			g.GetComponent<Rigidbody>().drag = ragDrag ;
-			g.GetComponent<Rigidbody>().isKinematic = flag ;
+			g.GetComponent<Rigidbody>().isKinematic = isKinematic ;
 			if ( g.GetComponent<CapsuleCollider>()) {
-				g.GetComponent<CapsuleCollider>().isTrigger = flag2 ;
+				g.GetComponent<CapsuleCollider>().isTrigger = isTrigger ;
 			}
 			if ( g.GetComponent<SphereCollider>()) {
-				g.GetComponent<SphereCollider>().isTrigger = flag2 ;
+				g.GetComponent<SphereCollider>().isTrigger = isTrigger ;
 			}
 		}
-		void ResetSpring2( string name , bool flag, bool flag2) {
+		void ResetSpring2( string name , bool isKinematic, bool isTrigger) {
 			GameObject g = FindDeep2( this.gameObject ,   name);
 			if ( g == null) return ;
 			g.GetComponent( typeof( Rigidbody));
 			g.GetComponent<Rigidbody>().drag = ragDrag ;
-			g.GetComponent<Rigidbody>().isKinematic = flag ;
+			g.GetComponent<Rigidbody>().isKinematic = isKinematic ;
 			if ( g.GetComponent<CapsuleCollider>()) {
-				g.GetComponent<CapsuleCollider>().isTrigger = flag2 ;
+				g.GetComponent<CapsuleCollider>().isTrigger = isTrigger ;
 			}
 			if ( g.GetComponent<SphereCollider>()) {
-				g.GetComponent<SphereCollider>().isTrigger = flag2 ;
+				g.GetComponent<SphereCollider>().isTrigger = isTrigger ;
 			}
 		}
-		void ResetSpring( string name ,  GameObject pa, bool flag, bool flag2) {
+		void ResetSpring( string name ,  GameObject pa, bool isKinematic, bool isTrigger) {
 			GameObject g = FindDeep( pa,   name);
 			if ( g == null) return ;
 			if ( g.GetComponent<Rigidbody>() == null) return ;
 			g.GetComponent<Rigidbody>().drag = ragDrag ;
-			g.GetComponent<Rigidbody>().isKinematic = flag ;
+			g.GetComponent<Rigidbody>().isKinematic = isKinematic ;
 			if ( g.GetComponent<CapsuleCollider>()) {
-				g.GetComponent<CapsuleCollider>().isTrigger = flag2 ;
+				g.GetComponent<CapsuleCollider>().isTrigger = isTrigger ;
 			}
 			if ( g.GetComponent<SphereCollider>()) {
-				g.GetComponent<SphereCollider>().isTrigger = flag2 ;
+				g.GetComponent<SphereCollider>().isTrigger = isTrigger ;
 			}
 		}
-		void restoreRagDoll2( int no2, bool flag, bool flag2) {
+		void restoreRagDoll2( int no2, bool isKinematic, bool isTrigger) {
 			GameObject ch2 = Main.CharacterObjects[no2] .gameObject ;
-			ch2.GetComponent<Rigidbody>().isKinematic = flag ;
+			ch2.GetComponent<Rigidbody>().isKinematic = isKinematic ;
 			GameObject g = FindDeep( ch2, "joint_HipMaster");
-			g.GetComponent<Rigidbody>().isKinematic = flag ;
+			g.GetComponent<Rigidbody>().isKinematic = isKinematic ;
 			g.GetComponent<Rigidbody>().drag = ragDrag ;
-			g.GetComponent<BoxCollider>().isTrigger = flag2 ;
+			g.GetComponent<BoxCollider>().isTrigger = isTrigger ;
 			GameObject g2 = FindDeep( ch2, "joint_Torso");
-			g2.GetComponent<Rigidbody>().isKinematic = flag ;
+			g2.GetComponent<Rigidbody>().isKinematic = isKinematic ;
 			g2.GetComponent<Rigidbody>().drag = ragDrag ;
-			g2.GetComponent<BoxCollider>().isTrigger = flag2 ;
-			ResetSpring2( "joint_Head", FindDeep( ch2, "joint_Torso").GetComponent<Rigidbody>(), flag, flag2);
-			ResetSpring2( "joint_LeftHip", FindDeep( ch2, "joint_HipMaster").GetComponent<Rigidbody>(), flag, flag2);
-			ResetSpring2( "joint_LeftKnee", FindDeep( ch2, "joint_LeftHip").GetComponent<Rigidbody>(), flag, flag2);
-			ResetSpring2( "joint_LeftFoot", FindDeep( ch2, "joint_LeftKnee").GetComponent<Rigidbody>(), flag, flag2);
-			ResetSpring2( "joint_RightHip", FindDeep( ch2, "joint_HipMaster").GetComponent<Rigidbody>(), flag, flag2);
-			ResetSpring2( "joint_RightKnee", FindDeep( ch2, "joint_RightHip").GetComponent<Rigidbody>(), flag, flag2);
-			ResetSpring2( "joint_RightFoot", FindDeep( ch2, "joint_RightKnee").GetComponent<Rigidbody>(), flag, flag2);
-			ResetSpring2( "joint_LeftArm", FindDeep( ch2, "joint_Torso").GetComponent<Rigidbody>(), flag, flag2);
-			ResetSpring2( "joint_LeftElbow", FindDeep( ch2, "joint_LeftArm").GetComponent<Rigidbody>(), flag, flag2);
-			ResetSpring2( "joint_RightArm", FindDeep( ch2, "joint_Torso").GetComponent<Rigidbody>(), flag, flag2);
-			ResetSpring2( "joint_RightElbow", FindDeep( ch2, "joint_RightArm").GetComponent<Rigidbody>(), flag, flag2);
+			g2.GetComponent<BoxCollider>().isTrigger = isTrigger ;
+			ResetSpring2( "joint_Head", FindDeep( ch2, "joint_Torso").GetComponent<Rigidbody>(), isKinematic, isTrigger);
+			ResetSpring2( "joint_LeftHip", FindDeep( ch2, "joint_HipMaster").GetComponent<Rigidbody>(), isKinematic, isTrigger);
+			ResetSpring2( "joint_LeftKnee", FindDeep( ch2, "joint_LeftHip").GetComponent<Rigidbody>(), isKinematic, isTrigger);
+			ResetSpring2( "joint_LeftFoot", FindDeep( ch2, "joint_LeftKnee").GetComponent<Rigidbody>(), isKinematic, isTrigger);
+			ResetSpring2( "joint_RightHip", FindDeep( ch2, "joint_HipMaster").GetComponent<Rigidbody>(), isKinematic, isTrigger);
+			ResetSpring2( "joint_RightKnee", FindDeep( ch2, "joint_RightHip").GetComponent<Rigidbody>(), isKinematic, isTrigger);
+			ResetSpring2( "joint_RightFoot", FindDeep( ch2, "joint_RightKnee").GetComponent<Rigidbody>(), isKinematic, isTrigger);
+			ResetSpring2( "joint_LeftArm", FindDeep( ch2, "joint_Torso").GetComponent<Rigidbody>(), isKinematic, isTrigger);
+			ResetSpring2( "joint_LeftElbow", FindDeep( ch2, "joint_LeftArm").GetComponent<Rigidbody>(), isKinematic, isTrigger);
+			ResetSpring2( "joint_RightArm", FindDeep( ch2, "joint_Torso").GetComponent<Rigidbody>(), isKinematic, isTrigger);
+			ResetSpring2( "joint_RightElbow", FindDeep( ch2, "joint_RightArm").GetComponent<Rigidbody>(), isKinematic, isTrigger);
 		}
-		void ResetSpring2( string name , Rigidbody parent , bool flag, bool flag2) {
+		void ResetSpring2( string name , Rigidbody parent , bool isKinematic, bool isTrigger) {
 			GameObject g = FindDeep( this.gameObject ,   name);
 			if ( g == null) return ;
 			g.GetComponent<Rigidbody>().drag = ragDrag ;
-			g.GetComponent<Rigidbody>().isKinematic = flag ;
+			g.GetComponent<Rigidbody>().isKinematic = isKinematic ;
 			if ( g.GetComponent<CapsuleCollider>()) {
-				g.GetComponent<CapsuleCollider>().isTrigger = flag2 ;
+				g.GetComponent<CapsuleCollider>().isTrigger = isTrigger ;
 			}
 			if ( g.GetComponent<SphereCollider>()) {
-				g.GetComponent<SphereCollider>().isTrigger = flag2 ;
+				g.GetComponent<SphereCollider>().isTrigger = isTrigger ;
 			}
 		}
-		void restoreRagDoll3( int no2, bool flag, bool flag2) {
+		void restoreRagDoll3( int no2, bool isKinematic, bool isTrigger) {
 			GameObject ch2 = Main.CharacterObjects[no2] .gameObject ;
-			ch2.GetComponent<Rigidbody>().isKinematic = flag ;
+			ch2.GetComponent<Rigidbody>().isKinematic = isKinematic ;
 			GameObject g = FindDeep2( ch2, "Root_M");
-			g.GetComponent<Rigidbody>().isKinematic = flag ;
+			g.GetComponent<Rigidbody>().isKinematic = isKinematic ;
 			g.GetComponent<Rigidbody>().drag = ragDrag ;
-			g.GetComponent<BoxCollider>().isTrigger = flag2 ;
+			g.GetComponent<BoxCollider>().isTrigger = isTrigger ;
 			GameObject g2 = FindDeep2( ch2, "Spine1_M");
-			g2.GetComponent<Rigidbody>().isKinematic = flag ;
+			g2.GetComponent<Rigidbody>().isKinematic = isKinematic ;
 			g2.GetComponent<Rigidbody>().drag = ragDrag ;
-			g2.GetComponent<BoxCollider>().isTrigger = flag2 ;
-			ResetSpring2( "Head_M", FindDeep2( ch2, "Chest_M").GetComponent<Rigidbody>(), flag, flag2);
-			ResetSpring2( "Hip_L", FindDeep2( ch2, "Root_M").GetComponent<Rigidbody>(), flag, flag2);
-			ResetSpring2( "Knee_L", FindDeep2( ch2, "Root_M").GetComponent<Rigidbody>(), flag, flag2);
-			ResetSpring2( "Hip_R", FindDeep2( ch2, "Root_M").GetComponent<Rigidbody>(), flag, flag2);
-			ResetSpring2( "Knee_R", FindDeep2( ch2, "Root_M").GetComponent<Rigidbody>(), flag, flag2);
-			ResetSpring2( "Shoulder_L", FindDeep2( ch2, "Chest_M").GetComponent<Rigidbody>(), flag, flag2);
-			ResetSpring2( "Elbow_L", FindDeep2( ch2, "Chest_M").GetComponent<Rigidbody>(), flag, flag2);
-			ResetSpring2( "Shoulder_R", FindDeep2( ch2, "Chest_M").GetComponent<Rigidbody>(), flag, flag2);
-			ResetSpring2( "Elbow_R", FindDeep2( ch2, "Chest_M").GetComponent<Rigidbody>(), flag, flag2);
+			g2.GetComponent<BoxCollider>().isTrigger = isTrigger ;
+			ResetSpring2( "Head_M", FindDeep2( ch2, "Chest_M").GetComponent<Rigidbody>(), isKinematic, isTrigger);
+			ResetSpring2( "Hip_L", FindDeep2( ch2, "Root_M").GetComponent<Rigidbody>(), isKinematic, isTrigger);
+			ResetSpring2( "Knee_L", FindDeep2( ch2, "Root_M").GetComponent<Rigidbody>(), isKinematic, isTrigger);
+			ResetSpring2( "Hip_R", FindDeep2( ch2, "Root_M").GetComponent<Rigidbody>(), isKinematic, isTrigger);
+			ResetSpring2( "Knee_R", FindDeep2( ch2, "Root_M").GetComponent<Rigidbody>(), isKinematic, isTrigger);
+			ResetSpring2( "Shoulder_L", FindDeep2( ch2, "Chest_M").GetComponent<Rigidbody>(), isKinematic, isTrigger);
+			ResetSpring2( "Elbow_L", FindDeep2( ch2, "Chest_M").GetComponent<Rigidbody>(), isKinematic, isTrigger);
+			ResetSpring2( "Shoulder_R", FindDeep2( ch2, "Chest_M").GetComponent<Rigidbody>(), isKinematic, isTrigger);
+			ResetSpring2( "Elbow_R", FindDeep2( ch2, "Chest_M").GetComponent<Rigidbody>(), isKinematic, isTrigger);
 		}
-		void setCollider( bool flag) {
+		void setCollider( bool isTrigger) {
 			GameObject go = this.gameObject;
 			GameObject g = FindDeep( go, "Hips");
 			g.AddComponent( typeof( BoxCollider));
-			g.GetComponent<BoxCollider>().isTrigger = flag ;
+			g.GetComponent<BoxCollider>().isTrigger = isTrigger ;
 			g.GetComponent<BoxCollider>().size = new Vector3( 0.18f, 0.2f, 0.2f);
 			g.GetComponent<BoxCollider>().center = new Vector3( 0, -0.096f, -0.016f);
 			GameObject g2 = FindDeep( go, "Spine");
 			g2.AddComponent( typeof( BoxCollider));
-			g2.GetComponent<BoxCollider>().isTrigger = flag ;
+			g2.GetComponent<BoxCollider>().isTrigger = isTrigger ;
 			g2.GetComponent<BoxCollider>().size = new Vector3( 0.18f, 0.2f, 0.2f);
 			g2.GetComponent<BoxCollider>().center = new Vector3( 0, 0.1f, -0.016f);
-			setPartsCollider( "Head", FindDeep( go, "Spine").GetComponent<Rigidbody>(), flag);
-			setPartsCollider( "LeftUpLeg", FindDeep( go, "Hips").GetComponent<Rigidbody>(), flag);
-			setPartsCollider( "LeftLeg", FindDeep( go, "LeftUpLeg").GetComponent<Rigidbody>(), flag);
-			setPartsCollider( "LeftFoot", FindDeep( go, "LeftLeg").GetComponent<Rigidbody>(), flag);
-			setPartsCollider( "RightUpLeg", FindDeep( go, "Hips").GetComponent<Rigidbody>(), flag);
-			setPartsCollider( "RightLeg", FindDeep( go, "RightUpLeg").GetComponent<Rigidbody>(), flag);
-			setPartsCollider( "RightFoot", FindDeep( go, "RightLeg").GetComponent<Rigidbody>(), flag);
-			setPartsCollider( "LeftArm", FindDeep( go, "Spine").GetComponent<Rigidbody>(), flag);
-			setPartsCollider( "LeftForeArm", FindDeep( go, "LeftArm").GetComponent<Rigidbody>(), flag);
-			setPartsCollider( "RightArm", FindDeep( go, "Spine").GetComponent<Rigidbody>(), flag);
-			setPartsCollider( "RightForeArm", FindDeep( go, "RightArm").GetComponent<Rigidbody>(), flag);
+			setPartsCollider( "Head", FindDeep( go, "Spine").GetComponent<Rigidbody>(), isTrigger);
+			setPartsCollider( "LeftUpLeg", FindDeep( go, "Hips").GetComponent<Rigidbody>(), isTrigger);
+			setPartsCollider( "LeftLeg", FindDeep( go, "LeftUpLeg").GetComponent<Rigidbody>(), isTrigger);
+			setPartsCollider( "LeftFoot", FindDeep( go, "LeftLeg").GetComponent<Rigidbody>(), isTrigger);
+			setPartsCollider( "RightUpLeg", FindDeep( go, "Hips").GetComponent<Rigidbody>(), isTrigger);
+			setPartsCollider( "RightLeg", FindDeep( go, "RightUpLeg").GetComponent<Rigidbody>(), isTrigger);
+			setPartsCollider( "RightFoot", FindDeep( go, "RightLeg").GetComponent<Rigidbody>(), isTrigger);
+			setPartsCollider( "LeftArm", FindDeep( go, "Spine").GetComponent<Rigidbody>(), isTrigger);
+			setPartsCollider( "LeftForeArm", FindDeep( go, "LeftArm").GetComponent<Rigidbody>(), isTrigger);
+			setPartsCollider( "RightArm", FindDeep( go, "Spine").GetComponent<Rigidbody>(), isTrigger);
+			setPartsCollider( "RightForeArm", FindDeep( go, "RightArm").GetComponent<Rigidbody>(), isTrigger);
 		}
-		void setPartsCollider( string name, Rigidbody parent, bool flag) {
+		void setPartsCollider( string name, Rigidbody parent, bool isTrigger) {
 			GameObject g = FindDeep( this.gameObject, name);
 			if ( name.IndexOf( "Head") >= 0) {
 				g.AddComponent( typeof( SphereCollider));
 				g.GetComponent<SphereCollider>().center = new Vector3( 0, 0.1f, 0);
 				g.GetComponent<SphereCollider>().radius = 0.1f;
-				g.GetComponent<SphereCollider>().isTrigger = flag;
+				g.GetComponent<SphereCollider>().isTrigger = isTrigger;
 			}
 			else {
 				g.AddComponent( typeof( CapsuleCollider));
 				g.GetComponent<CapsuleCollider>().direction = 0;
 				g.GetComponent<CapsuleCollider>().height = 0.2f;
 				g.GetComponent<CapsuleCollider>().radius = 0.1f;
-				g.GetComponent<CapsuleCollider>().isTrigger = flag;
+				g.GetComponent<CapsuleCollider>().isTrigger = isTrigger;
 			}
 			if ( name.IndexOf( "RightArm") >= 0 ||
 				name.IndexOf( "LeftArm") >= 0) {
