@@ -409,7 +409,7 @@ public partial class Character : MonoBehaviour
 		}
 		isStateEat = true;
 
-		int a = isItemHave;
+		int itemNo = isItemHave;
 		isItemHave = -1;  // ダメージ受けないためのおまじない
 		anim.SetTrigger ("Eat");
 		yield return new WaitForSeconds (1.5f);
@@ -436,8 +436,8 @@ public partial class Character : MonoBehaviour
 		else
 			showTalkText ("うまい");
 
-		if (a == 12) {  // カレーうどん
-			isItemHave = a;
+		if (itemNo == 12) {  // カレーうどん
+			isItemHave = itemNo;
 			itemDelete ();
 			itemWindow = false;
 			PanelImage.enabled = false;
@@ -458,7 +458,7 @@ public partial class Character : MonoBehaviour
 			PanelImage.enabled = false;
 			yield break;
 		}
-		isItemHave = a;
+		isItemHave = itemNo;
 		itemDelete();
 		isStateEat = false;
 		itemWindow = false;
@@ -471,7 +471,7 @@ public partial class Character : MonoBehaviour
 			yield break;
 		}
 		isStateEat = true;
-		int a = isItemHave;
+		int itemNo = isItemHave;
 		isItemHave = -1;  // ダメージ受けないためのおまじない
 		anim.SetTrigger("Eat");
 		yield return new WaitForSeconds(2.0f);
@@ -494,7 +494,7 @@ public partial class Character : MonoBehaviour
 			showTalkText ("delicious");
 		else
 			showTalkText ("うまい");
-		isItemHave = a;
+		isItemHave = itemNo;
 		itemDelete();
 		isStateEat = false;
 		itemWindow = false;

@@ -354,11 +354,11 @@ namespace Yandere {
             return GetNearest0(7);
         }
 
-        int GetNearest0(int type)
+        int GetNearest0(int kind)
         {
             if (CharNo != 2)
             {
-                if (type == 3 && lookableNearestNo != -1)
+                if (kind == 3 && lookableNearestNo != -1)
                 {
                     //これだけだと死体や携帯を見続ける場合がある
                     //20190110 生きている人間を見ている決定部で失敗した場合リターンしないように追加
@@ -367,7 +367,7 @@ namespace Yandere {
                         return lookableNearestNo;
                     }
                 }
-                if (type == 4 && lookableNearestNo != -1)
+                if (kind == 4 && lookableNearestNo != -1)
                 {
                     if (Main.Characters[lookableNearestNo] != null)
                     {
@@ -377,7 +377,7 @@ namespace Yandere {
                         }
                     }
                 }
-                if (type == 2 && lookableNearestNo != -1)
+                if (kind == 2 && lookableNearestNo != -1)
                 {
                     if (Main.Characters[lookableNearestNo] != null)
                     {
@@ -409,35 +409,35 @@ namespace Yandere {
                     continue;
                 }
 
-                if (type != 1 && type != 6 && type != 7 && cc.isDead)
+                if (kind != 1 && kind != 6 && kind != 7 && cc.isDead)
                 {
                     continue;
                 }
-                if (type == 1 && !cc.isDead)
+                if (kind == 1 && !cc.isDead)
                 {
                     continue;
                 }
-                if (type == 2 && !isTeacher(cc.type))
+                if (kind == 2 && !isTeacher(cc.type))
                 {
                     continue;
                 }
-                if (type == 3 && cc.type >= 50)
+                if (kind == 3 && cc.type >= 50)
                 {
                     continue;
                 }
-                if (type == 4 && cc.type < 50)
+                if (kind == 4 && cc.type < 50)
                 {
                     continue;
                 }
-                if (type == 5 && !cc.isMobile)
+                if (kind == 5 && !cc.isMobile)
                 {
                     continue;
                 }
-                if (type == 6 && !cc.isDead)
+                if (kind == 6 && !cc.isDead)
                 {
                     continue;
                 }
-                if (type == 6 && cc.type >= 50)
+                if (kind == 6 && cc.type >= 50)
                 {
                     continue;
                 }
@@ -675,33 +675,33 @@ namespace Yandere {
 
         void stateCheckUpdate()
         {
-            int teatherWeekday = -1;
+            int lessonTime = -1;
             if (main.datetime >= 8 * 3600 && main.datetime < 8 * 3600 + 30 * 60)
             {
-                teatherWeekday = 1;
+                lessonTime = 1;
             }
             if (main.datetime >= 9 * 3600 && main.datetime < 9 * 3600 + 30 * 60)
             {
-                teatherWeekday = 1;
+                lessonTime = 1;
             }
             if (main.datetime >= 10 * 3600 && main.datetime < 10 * 3600 + 30 * 60)
             {
-                teatherWeekday = 1;
+                lessonTime = 1;
             }
             if (main.datetime >= 11 * 3600 && main.datetime < 11 * 3600 + 30 * 60)
             {
-                teatherWeekday = 1;
+                lessonTime = 1;
             }
             if (main.datetime >= 13 * 3600 && main.datetime < 13 * 3600 + 30 * 60)
             {
-                teatherWeekday = 1;
+                lessonTime = 1;
             }
             if (main.datetime >= 14 * 3600 && main.datetime < 14 * 3600 + 30 * 60)
             {
-                teatherWeekday = 1;
+                lessonTime = 1;
             }
 
-            if (state == 0 && teatherWeekday == 1)
+            if (state == 0 && lessonTime == 1)
             {
                 if (type < 40)
                 {

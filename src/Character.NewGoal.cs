@@ -14,7 +14,7 @@ namespace Yandere
         {
             if (isItemHave < 0) { yield break; }                    // アイテム持ってない場合はコルーチン終了
             if (holdItem == null) { yield break; }                  // アイテム持ってない場合はコルーチン終了
-            int isItemHave2 = isItemHave; isItemHave = -1;          // より一層持ってない感を演出・・・
+            int itemNo = isItemHave; isItemHave = -1;          // より一層持ってない感を演出・・・
             yield return null;
             anim.SetTrigger("Swing3");                              // アニメ
             yield return null;
@@ -24,7 +24,7 @@ namespace Yandere
             holdItem.GetComponent<Rigidbody>().isKinematic = false;
             holdItem.GetComponent<Rigidbody>().AddForce(transform.forward * 25f + Vector3.down * 4f, ForceMode.VelocityChange);        // ちょっと前に投げる
             
-            isItemHave = isItemHave2; isItemHave = -1;               // 持ってない感を演出・・・
+            isItemHave = itemNo; isItemHave = -1;               // 持ってない感を演出・・・
             holdItem = null;
         }
     
@@ -36,7 +36,7 @@ namespace Yandere
             if (holdItem == null) { yield break; }                  // アイテム持ってない場合はコルーチン終了
             if(isAimWeapon() && CharNo == playerNo){ AimWeaponOff(); }  // プレイヤーがエイム中なら銃を隠す
 
-            int isItemHave2 = isItemHave; isItemHave = -1;          // より一層持ってない感を演出・・・
+            int itemNo = isItemHave; isItemHave = -1;          // より一層持ってない感を演出・・・
             if (holdItem.name == "TimeBomb" || holdItem.name == "BigTimeBomb")  
             { holdItem.GetComponent<TimeBomb>().trigger = true; }   // タイムボムならスイッチ
             if (holdItem.name == "Mine" || holdItem.name == "BigMine")  

@@ -1590,10 +1590,10 @@ namespace Yandere {
                     }
                     if (main.buttonA()) {
                         playSound(main.SoundEffect23);
-                        GameObject obj2 = (GameObject)Instantiate(Resources.Load("foods/" + pickupItemObj.name), Vector3.zero, Quaternion.identity);
-                        obj2.name = obj2.name.Replace("(Clone)", string.Empty);
+                        GameObject newItem = (GameObject)Instantiate(Resources.Load("foods/" + pickupItemObj.name), Vector3.zero, Quaternion.identity);
+                        newItem.name = newItem.name.Replace("(Clone)", string.Empty);
                         isItemHave = pickupItem;
-                        holdItem = obj2;
+                        holdItem = newItem;
                         money -= 120;
                         if (Main.English) {
                             pointText("-$1.2", Color.red);
@@ -1650,12 +1650,12 @@ namespace Yandere {
                         if (main.buttonA()) {
                             playSound(main.SoundEffect23);
                             money -= pickupBuy.price;
-                            GameObject obj2 = (GameObject)Instantiate(Resources.Load(pickupBuy.itemName), Vector3.zero, Quaternion.identity);
-                            obj2.name = obj2.name.Replace("(Clone)", string.Empty);
+                            GameObject newItem = (GameObject)Instantiate(Resources.Load(pickupBuy.itemName), Vector3.zero, Quaternion.identity);
+                            newItem.name = newItem.name.Replace("(Clone)", string.Empty);
                             isItemHave = pickupBuy.no;
-                            holdItem = obj2;
+                            holdItem = newItem;
                             if (pickupBuy.itemName == "medicine") {
-                                Medicine med = obj2.GetComponent<Medicine>();
+                                Medicine med = newItem.GetComponent<Medicine>();
                                 med.name = medName;
                                 med.no = pickupBuy.no;
                                 med.empty = false;
@@ -1671,7 +1671,7 @@ namespace Yandere {
                     }
                     return;
                 }
-                bool ads = false;
+                bool heldByOther = false;
                 if (pickupItemObj != null && pickupItemObj.name != "item" && pickupItemObj.tag != "CafeFood") {
                     for (int i = 0; i < Main.CharacterObjects.Count; i++) {
                         if (Main.Characters[i] == null) {
@@ -1679,10 +1679,10 @@ namespace Yandere {
                         }
                         if (i == playerNo) continue;
                         if (Main.Characters[i].holdItem == pickupItemObj) {
-                            ads = true;
+                            heldByOther = true;
                             break;
                         } else if (Main.Characters[i].holdItem2 == pickupItemObj) {
-                            ads = true;
+                            heldByOther = true;
                             break;
                         }
                     }
@@ -1799,9 +1799,9 @@ namespace Yandere {
                 }
                 //----
                 if (pickupItem >= 0 && holdItem == null && pickupItemObj != null) {
-                    if (!ads || pickupItemObj.name != "bag") {
+                    if (!heldByOther || pickupItemObj.name != "bag") {
                         if (pickupItemObj.name != "item" && pickupItemObj.tag != "CafeFood" && pickupItemObj.name != "Chair" && pickupItemObj.name != "Ski") {
-                            if (ads) {
+                            if (heldByOther) {
                                 if (Main.Spanish) {
                                     showActionText1("(B)Steal " + pickupItemObj.name);
                                 } else if (Main.English) {
@@ -1818,7 +1818,7 @@ namespace Yandere {
                                     showActionText1("(A)拾う " + pickupItemObj.name + "\n(B)座る");
 
                                 }
-                                if (main.buttonB() && !ads) {
+                                if (main.buttonB() && !heldByOther) {
                                     playSound(main.SoundEffect23);
                                     transform.position = pickupItemObj.transform.position + pickupItemObj.transform.forward * 0.3f;
                                     transform.rotation = pickupItemObj.transform.rotation;
@@ -1845,7 +1845,7 @@ namespace Yandere {
                                     showActionText1("(A)拾う " + pickupItemObj.name);
                                 }
                             }
-                            if (main.buttonA() && !ads) {
+                            if (main.buttonA() && !heldByOther) {
                                 for (int i = 0; i < Main.CharacterObjects.Count; i++) {
                                     if (Main.Characters[i] == null) {
                                         continue;
@@ -1908,7 +1908,7 @@ namespace Yandere {
                                     AimWeaponOn();
                                 }
                             }
-                            if (main.buttonB() && ads) {
+                            if (main.buttonB() && heldByOther) {
                                 for (int i = 0; i < Main.CharacterObjects.Count; i++) {
                                     if (Main.Characters[i] == null) {
                                         continue;
@@ -1999,7 +1999,7 @@ namespace Yandere {
                     return;
                 }
                 //replace
-                if (pickupItem >= 0 && holdItem != null && holdItem2 == null && pickupItemObj.name != "item" && pickupItemObj.tag != "CafeFood" && pickupItemObj.name != "Chair" && pickupItemObj.name != "Ski" && !ads) {
+                if (pickupItem >= 0 && holdItem != null && holdItem2 == null && pickupItemObj.name != "item" && pickupItemObj.tag != "CafeFood" && pickupItemObj.name != "Chair" && pickupItemObj.name != "Ski" && !heldByOther) {
                     if (Main.Spanish) {
                         showActionText1("(A)Recoger " + pickupItemObj.name);
                     } else if (Main.English) {
@@ -2513,9 +2513,9 @@ namespace Yandere {
                                 pointText("-120円", Color.red);
                             }
                             int foodNo = UnityEngine.Random.Range(0, 11);
-                            GameObject obj2 = (GameObject)Instantiate(Resources.Load("foods/" + foods[foodNo]), shop.transform.position + Vector3.up * 0.5f, Quaternion.identity);
-                            obj2.name = obj2.name.Replace("(Clone)", string.Empty);
-                            holdItem = obj2;
+                            GameObject newItem = (GameObject)Instantiate(Resources.Load("foods/" + foods[foodNo]), shop.transform.position + Vector3.up * 0.5f, Quaternion.identity);
+                            newItem.name = newItem.name.Replace("(Clone)", string.Empty);
+                            holdItem = newItem;
                             isItemHave = foodNo;
                             itemEquipRightHand(holdItem, playerRightHand);
                         }
@@ -2547,9 +2547,9 @@ namespace Yandere {
                                     pointText("-120円", Color.red);
                                 }
                                 int foodNo = UnityEngine.Random.Range(0, 11);
-                                GameObject obj2 = (GameObject)Instantiate(Resources.Load("foods/" + foods[foodNo]), shop.transform.position + Vector3.up * 0.5f, Quaternion.identity);
-                                obj2.name = obj2.name.Replace("(Clone)", string.Empty);
-                                holdItem = obj2;
+                                GameObject newItem = (GameObject)Instantiate(Resources.Load("foods/" + foods[foodNo]), shop.transform.position + Vector3.up * 0.5f, Quaternion.identity);
+                                newItem.name = newItem.name.Replace("(Clone)", string.Empty);
+                                holdItem = newItem;
                                 isItemHave = foodNo;
                                 itemEquipRightHand(holdItem, playerRightHand);
                             }

@@ -609,34 +609,34 @@ namespace Yandere
             NavMeshHit hit = new NavMeshHit();
 
             if (!isCommunicate && timer2 <= 0 && !main.isZombie && type != 45 && type !=47 ){
-                int tmp = lookableNearestNo;
+                int nearestNo = lookableNearestNo;
                 if((lookableNearestNo >= 0) &&(Main.CharacterObjects[lookableNearestNo] == null)){
-                    lookableNearestNo = tmp = GetNearest();
+                    lookableNearestNo = nearestNo = GetNearest();
                 }
-                if(tmp != -1){
-                    if (tmp == playerNo) {
+                if(nearestNo != -1){
+                    if (nearestNo == playerNo) {
                         if (!main.Environment.autoTalk) {
                             return;
                         }
                     }
-                    if (Main.Characters[tmp].Talkable(CharNo)){
+                    if (Main.Characters[nearestNo].Talkable(CharNo)){
 
-                        if(tmp == playerNo && !Main.Auto){
+                        if(nearestNo == playerNo && !Main.Auto){
 
                             if (type == 2) return;
 
                             if(Main.English)
-                                startTalk2(tmp, "Can we talk?");
+                                startTalk2(nearestNo, "Can we talk?");
                             else
-                                startTalk2(tmp, "お話しよう");
-                            Main.Characters[tmp].startTalk2(CharNo, string.Empty);
+                                startTalk2(nearestNo, "お話しよう");
+                            Main.Characters[nearestNo].startTalk2(CharNo, string.Empty);
                         }
                         else{
                             anim.SetBool("Sleep", false);
                             anim.SetBool("SitDown", false);
                             anim.SetBool("SitDown2", false);
-                            LookAtMe(tmp);
-                            LookAtNow(tmp);
+                            LookAtMe(nearestNo);
+                            LookAtNow(nearestNo);
 
                             if (!agent.enabled) {
                                 agent.enabled = true;
@@ -649,7 +649,7 @@ namespace Yandere
                             {
                                 for (float tmpD = 0.7f; tmpD > 0.1; tmpD -= 0.1f)
                                 {
-                                    Vector3 tmpP = Main.CharacterObjects[tmp].transform.position + Main.CharacterObjects[tmp].transform.forward * tmpD;
+                                    Vector3 tmpP = Main.CharacterObjects[nearestNo].transform.position + Main.CharacterObjects[nearestNo].transform.forward * tmpD;
                                     if (NavMesh.SamplePosition(tmpP, out hit, tmpD, NavMesh.AllAreas))
                                     {
                                         transform.position = hit.position;
@@ -660,10 +660,10 @@ namespace Yandere
                                     agent.enabled = false;
                             }
                             if(Main.English)
-                                startTalk(tmp, "Can we talk?");
+                                startTalk(nearestNo, "Can we talk?");
                             else
-                                startTalk(tmp, "お話しよう");
-                            Main.Characters[tmp].startTalk2(CharNo, string.Empty);
+                                startTalk(nearestNo, "お話しよう");
+                            Main.Characters[nearestNo].startTalk2(CharNo, string.Empty);
                         }
                     }
                 }
