@@ -19,10 +19,10 @@ public partial class Character : UnityEngine.MonoBehaviour {
 					} else {
 						if (this.CharNo < 8) {
 							UnityEngine.GameObject ob = UnityEngine.GameObject.Find("/OneRooms/OneRoomM"+this.CharNo);
-							if (ob == (UnityEngine.Object) null) {
+							if (ob == null) {
 								ob = UnityEngine.GameObject.Find("/OneRooms/OneRoomL"+this.CharNo);
 							}
-							if (ob == (UnityEngine.Object) null) {
+							if (ob == null) {
 								ob = UnityEngine.GameObject.Find("/OneRooms/OneRoomR"+this.CharNo);
 							}
 							OneRoom or = ob.GetComponent<OneRoom>();
@@ -75,7 +75,7 @@ public partial class Character : UnityEngine.MonoBehaviour {
 		} else {
 			this.showTalkText("ただいま");
 		}
-		if (this.type == 0 && this.holdItem2 != (UnityEngine.Object) null) {
+		if (this.type == 0 && this.holdItem2 != null) {
 			if (this.holdItem2.name == "bag") {
 				this.holdItem2.transform.parent = null;
 				this.holdItem2.GetComponent<UnityEngine.Rigidbody>().isKinematic = false;
@@ -239,10 +239,10 @@ public partial class Character : UnityEngine.MonoBehaviour {
 	private System.Collections.IEnumerator stateHome2() {
 		this.stackPoint = 0;
 		UnityEngine.GameObject ob = UnityEngine.GameObject.Find("/OneRooms/OneRoomM"+this.CharNo);
-		if (ob == (UnityEngine.Object) null) {
+		if (ob == null) {
 			ob = UnityEngine.GameObject.Find("/OneRooms/OneRoomL"+this.CharNo);
 		}
-		if (ob == (UnityEngine.Object) null) {
+		if (ob == null) {
 			ob = UnityEngine.GameObject.Find("/OneRooms/OneRoomR"+this.CharNo);
 		}
 		OneRoom or = ob.GetComponent<OneRoom>();
@@ -324,7 +324,7 @@ public partial class Character : UnityEngine.MonoBehaviour {
 	}
 
 	private void EatOrDrinkSound() {
-		if (this.holdItem == (UnityEngine.Object) null) {
+		if (this.holdItem == null) {
 			return;
 		}
 		if (!this.isFoods(this.holdItem)) {
@@ -342,7 +342,7 @@ public partial class Character : UnityEngine.MonoBehaviour {
 	}
 
 	private System.Collections.IEnumerator stateGotoShop() {
-		if (this.holdItem != (UnityEngine.Object) null && this.isFoods(this.holdItem)) {
+		if (this.holdItem != null && this.isFoods(this.holdItem)) {
 			this.EatOrDrinkSound();
 			yield return new UnityEngine.WaitForSeconds(5.0f);
 			this.emotion += 30.0f;
@@ -454,7 +454,7 @@ public partial class Character : UnityEngine.MonoBehaviour {
 				yield break;
 			}
 		}
-		if (this.holdItem != (UnityEngine.Object) null) {
+		if (this.holdItem != null) {
 			this.ItemDrop();
 		}
 		this.LookAtNow(Main.shopperNo);
@@ -527,7 +527,7 @@ public partial class Character : UnityEngine.MonoBehaviour {
 	}
 
 	private System.Collections.IEnumerator stateGotoShop2() {
-		if (this.holdItem != (UnityEngine.Object) null && this.isFoods(this.holdItem)) {
+		if (this.holdItem != null && this.isFoods(this.holdItem)) {
 			this.EatOrDrinkSound();
 			yield return new UnityEngine.WaitForSeconds(5.0f);
 			this.emotion += 30.0f;
@@ -616,7 +616,7 @@ public partial class Character : UnityEngine.MonoBehaviour {
 		}
 		this.transform.rotation = this.goal.transform.rotation;
 		this.personalSpace();
-		if (this.holdItem != (UnityEngine.Object) null) {
+		if (this.holdItem != null) {
 			this.ItemDrop();
 		}
 		if (Main.English == true) {

@@ -520,7 +520,7 @@ public partial class Character : MonoBehaviour
 
 		if (Main.BloodOk) {
 			playSound(main.SoundEffect7);
-			GameObject prefab2 = (GameObject)GameObject.Instantiate(BloodEffect, pos, Quaternion.identity);  //splash
+			GameObject prefab2 = GameObject.Instantiate(BloodEffect, pos, Quaternion.identity);  //splash
 			Destroy(prefab2,3.0f);
 		}
 
@@ -701,7 +701,7 @@ public partial class Character : MonoBehaviour
 
 		if (Main.BloodOk) {
 			playSound(main.SoundEffect7);
-			GameObject prefab2 = (GameObject)GameObject.Instantiate(BloodEffect, pos, Quaternion.identity);  //splash
+			GameObject prefab2 = GameObject.Instantiate(BloodEffect, pos, Quaternion.identity);  //splash
 			Destroy(prefab2,3.0f);
 		}
 

@@ -230,26 +230,22 @@ namespace Yandere {
 
         float getDistance(int no2)
         {
-            float d = Vector3.Distance(Main.CharacterObjects[CharNo].transform.position, Main.CharacterObjects[no2].transform.position);
-            return d;
+            return Vector3.Distance(Main.CharacterObjects[CharNo].transform.position, Main.CharacterObjects[no2].transform.position);
         }
 
         float getDot(int no2)
         {
-            float d = Vector3.Dot(Main.CharacterObjects[CharNo].transform.forward, Main.CharacterObjects[no2].transform.position - Main.CharacterObjects[CharNo].transform.position);
-            return d;
+            return Vector3.Dot(Main.CharacterObjects[CharNo].transform.forward, Main.CharacterObjects[no2].transform.position - Main.CharacterObjects[CharNo].transform.position);
         }
 
         float getDot(int no2, int no3)
         {
-            float d = Vector3.Dot(Main.CharacterObjects[no2].transform.forward, Main.CharacterObjects[no3].transform.position - Main.CharacterObjects[no2].transform.position);
-            return d;
+            return Vector3.Dot(Main.CharacterObjects[no2].transform.forward, Main.CharacterObjects[no3].transform.position - Main.CharacterObjects[no2].transform.position);
         }
 
         float getHP(int no2)
         {
-            float d = Main.Characters[no2].hp;
-            return d;
+            return Main.Characters[no2].hp;
         }
 
         bool lookable(int no2, float maxDis)

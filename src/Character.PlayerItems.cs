@@ -84,17 +84,17 @@ namespace Yandere {
                 isHandShake = false;
             }
 
-            if (!isHeartMoving && LoveMax >= 100f && LoveMaxNo >= 0 && getDistance(LoveMaxNo) < 4f && (bool)heart) {
+            if (!isHeartMoving && LoveMax >= 100f && LoveMaxNo >= 0 && getDistance(LoveMaxNo) < 4f && heart) {
                 heart.Play();
                 isHeartMoving = true;
             }
-            if (isHeartMoving && LoveMax >= 100f && LoveMaxNo >= 0 && getDistance(LoveMaxNo) > 4f && (bool)heart) {
+            if (isHeartMoving && LoveMax >= 100f && LoveMaxNo >= 0 && getDistance(LoveMaxNo) > 4f && heart) {
                 heart.Stop();
                 isHeartMoving = false;
             }
             if (isHeartMoving) {
                 if (LoveMax < 100f || LoveMaxNo < 0 || main.isZombie) {
-                    if ((bool)heart) {
+                    if (heart) {
                         heart.Stop();
                         isHeartMoving = false;
                     }
@@ -579,8 +579,7 @@ namespace Yandere {
                                     Main.Characters[talkingNo].nekoMimi = 1;
                                     holdItem = null;
                                     isItemHave = -1;
-                                    var eval0 = Random.Range(15, 35);
-                                    Main.Characters[talkingNo].sendEval0(CharNo, eval0);
+                                    Main.Characters[talkingNo].sendEval0(CharNo, Random.Range(15, 35));
                                     PanelImage.enabled = false;
                                     isCommunicate = false;
                                     return;
@@ -613,8 +612,7 @@ namespace Yandere {
                         }
                         holdItem = null;
                         isItemHave = -1;
-                        var eval = Random.Range(15, 35);
-                        Main.Characters[talkingNo].sendEval0(CharNo, eval);
+                        Main.Characters[talkingNo].sendEval0(CharNo, Random.Range(15, 35));
 
                         PanelImage.enabled = false;
                         isCommunicate = false;
@@ -706,31 +704,29 @@ namespace Yandere {
                     playSound(main.SoundEffect23);
                     if (sex == 0) {
                         if (Main.English) {
-                            showTalkText(good2E[(int)UnityEngine.Random.Range(0, good2E.Length)]);
+                            showTalkText(good2E[UnityEngine.Random.Range(0, good2E.Length)]);
                         } else {
-                            showTalkText(good2[(int)UnityEngine.Random.Range(0, good2.Length)]);
+                            showTalkText(good2[UnityEngine.Random.Range(0, good2.Length)]);
                         }
                     } else {
                         if (Main.English) {
-                            showTalkText(good2E[(int)UnityEngine.Random.Range(0, good2E.Length)]);
+                            showTalkText(good2E[UnityEngine.Random.Range(0, good2E.Length)]);
                         } else {
-                            showTalkText(b_good2[(int)UnityEngine.Random.Range(0, b_good2.Length)]);
+                            showTalkText(b_good2[UnityEngine.Random.Range(0, b_good2.Length)]);
                         }
                     }
                     main.SetMissionComplete(2);
-                    var eval = Random.Range(5, 15);
-                    Main.Characters[talkingNo].sendEval(CharNo, eval);
+                    Main.Characters[talkingNo].sendEval(CharNo, Random.Range(5, 15));
                     PanelImage.enabled = false;
                     isCommunicate = false;
                 } else if (main.buttonB()) {
                     playSound(main.SoundEffect23);
                     if (Main.English) {
-                        showTalkText(bad2E[(int)UnityEngine.Random.Range(0, bad2E.Length)]);
+                        showTalkText(bad2E[UnityEngine.Random.Range(0, bad2E.Length)]);
                     } else {
-                        showTalkText(bad2[(int)UnityEngine.Random.Range(0, bad2.Length)]);
+                        showTalkText(bad2[UnityEngine.Random.Range(0, bad2.Length)]);
                     }
-                    var eval = Random.Range(5, 15);
-                    Main.Characters[talkingNo].sendEval(CharNo, -eval);
+                    Main.Characters[talkingNo].sendEval(CharNo, -Random.Range(5, 15));
                     PanelImage.enabled = false;
                     isCommunicate = false;
                 } else if (main.buttonL()) {
@@ -1737,8 +1733,7 @@ namespace Yandere {
                                     anim.SetBool("SitDown2", true);
                                 }
                                 if (money >= 150 && pickupItemObj.tag == "CafeChair") {
-                                    int k = UnityEngine.Random.Range(0, 11);
-                                    cafeOrder = foods[k];
+                                    cafeOrder = foods[UnityEngine.Random.Range(0, 11)];
                                     cafeTargeted = -1;
                                     cafeState = 2;
                                     if (Main.English) {

@@ -58,13 +58,13 @@ namespace Yandere {
 			comm2.PhysicsBody.isKinematic = isKinematic ;
 			GameObject newMecanim = null ;
 			if ( isKinematic) {
-				if ((bool)SmileImage) {
+				if (SmileImage) {
 					SmileImage.enabled = false ;
 				}
-				if ((bool)NamidaImage) {
+				if (NamidaImage) {
 					NamidaImage.enabled = false ;
 				}
-				if ((bool)WarnImage) {
+				if (WarnImage) {
 					WarnImage.enabled = false ;
 				}
 			}

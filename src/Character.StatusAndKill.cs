@@ -194,7 +194,7 @@ namespace Yandere
                     trb = playerTorso.GetComponent<Rigidbody>();
                     if (trb != null)
                     {
-                        GameObject effectWin = Instantiate((GameObject)Resources.Load("Eff_Fire_Fix"), Vector3.zero, Quaternion.identity, playerTorso.transform) as GameObject;
+                        GameObject effectWin = Instantiate((GameObject)Resources.Load("Eff_Fire_Fix"), Vector3.zero, Quaternion.identity, playerTorso.transform);
                         effectWin.transform.localPosition = Vector3.zero;
                         Destroy(effectWin.gameObject, 15f);
                     }
@@ -363,7 +363,7 @@ namespace Yandere
             if (totalReputatiojCount <= 0)
                 AVGEval = 0;
             else
-                AVGEval = TotalEval / ((float)totalReputatiojCount);
+                AVGEval = TotalEval / totalReputatiojCount;
 
         }
         void information(int no2)
@@ -569,7 +569,7 @@ namespace Yandere
                 str += "空腹:" + Main.Characters[no2].hungry.ToString("0.0") + " ";
                 str += "トイレ:" + Main.Characters[no2].urine.ToString("0.0") + " ";
                 str += "O2:" + Main.Characters[no2].oxygen.ToString("0.0") + "\n";
-                str += string.Empty + ((int)Main.Characters[no2].money).ToString("0") + "円 ";
+                str += string.Empty + Main.Characters[no2].money.ToString("0") + "円 ";
                 if (no2 == playerNo)
                     str += string.Empty + main.Missions.GP + "GP ";
                 str += "感情:" + Main.Characters[no2].emotion.ToString("0.0") + "\n";
