@@ -4,7 +4,7 @@ public partial class Character : UnityEngine.MonoBehaviour {
 		this.stackPoint = 0;
 		this.urine = 0.0f;
 		this.emotion += 10.0f;
-		this.state = 13;
+		this.state = (int)CharacterState.afterSchool;
 		if (this.CharNo == 0) {
 			this.goal = this.main.points[9];
 		} else {
@@ -112,9 +112,9 @@ public partial class Character : UnityEngine.MonoBehaviour {
 			yield break;
 		}
 		if (this.CharNo <= 3) {
-			this.state = 24;
+			this.state = (int)CharacterState.home;
 		} else {
-			this.state = 32;
+			this.state = (int)CharacterState.home2;
 		}
 		this.newGoalTanomu = true;
 	}
@@ -384,7 +384,7 @@ public partial class Character : UnityEngine.MonoBehaviour {
 					this.showTalkText("ごちそうさま！");
 				}
 				this.holdItem = null;
-				this.state = 0;
+				this.state = (int)CharacterState.freetime;
 				this.newGoalTanomu = true;
 				yield break;
 			}
@@ -395,7 +395,7 @@ public partial class Character : UnityEngine.MonoBehaviour {
 			} else {
 				this.showTalkText("お金がない");
 			}
-			this.state = 0;
+			this.state = (int)CharacterState.freetime;
 			this.newGoalTanomu = true;
 			yield break;
 		}
@@ -405,15 +405,15 @@ public partial class Character : UnityEngine.MonoBehaviour {
 			} else {
 				this.showTalkText("お腹すいてない");
 			}
-			this.state = 0;
+			this.state = (int)CharacterState.freetime;
 			this.newGoalTanomu = true;
 			yield break;
 		}
 		yield return new UnityEngine.WaitForSeconds(1.0f + UnityEngine.Random.Range(0.0f, 8.0f) / Main.speed4);
 		if (UnityEngine.Random.Range(0, 10000) < 4000 && this.money >= 150) {
-			this.state = 34;
+			this.state = (int)CharacterState.cafe;
 			yield return this.StartCoroutine(this.stateCafe());
-			this.state = 0;
+			this.state = (int)CharacterState.freetime;
 			this.newGoalTanomu = true;
 			yield break;
 		}
@@ -431,7 +431,7 @@ public partial class Character : UnityEngine.MonoBehaviour {
 		}
 		while (!this.isGoal) {
 			if (this.hungry < 15.0f) {
-				this.state = 0;
+				this.state = (int)CharacterState.freetime;
 				this.newGoalTanomu = true;
 				yield break;
 			}
@@ -440,7 +440,7 @@ public partial class Character : UnityEngine.MonoBehaviour {
 		this.transform.rotation = this.goal.transform.rotation;
 		this.personalSpace();
 		if (Main.Characters[Main.shopperNo].isDead) {
-			this.state = 0;
+			this.state = (int)CharacterState.freetime;
 			this.newGoalTanomu = true;
 			yield break;
 		}
@@ -449,7 +449,7 @@ public partial class Character : UnityEngine.MonoBehaviour {
 			yield return null;
 			waitTimer += UnityEngine.Time.deltaTime;
 			if (waitTimer > 120.0f || Main.Characters[Main.shopperNo].isDead) {
-				this.state = 0;
+				this.state = (int)CharacterState.freetime;
 				this.newGoalTanomu = true;
 				yield break;
 			}
@@ -522,7 +522,7 @@ public partial class Character : UnityEngine.MonoBehaviour {
 		} else {
 			this.showTalkText("ごちそうさま！");
 		}
-		this.state = 0;
+		this.state = (int)CharacterState.freetime;
 		this.newGoalTanomu = true;
 	}
 
@@ -569,7 +569,7 @@ public partial class Character : UnityEngine.MonoBehaviour {
 					this.showTalkText("ごちそうさま！");
 				}
 				this.holdItem = null;
-				this.state = 24;
+				this.state = (int)CharacterState.home;
 				this.newGoalTanomu = true;
 				yield break;
 			}
@@ -580,7 +580,7 @@ public partial class Character : UnityEngine.MonoBehaviour {
 			} else {
 				this.showTalkText("お腹すいてない");
 			}
-			this.state = 24;
+			this.state = (int)CharacterState.home;
 			this.newGoalTanomu = true;
 			yield break;
 		}
@@ -590,7 +590,7 @@ public partial class Character : UnityEngine.MonoBehaviour {
 			} else {
 				this.showTalkText("お金がない");
 			}
-			this.state = 24;
+			this.state = (int)CharacterState.home;
 			this.newGoalTanomu = true;
 			yield break;
 		}
@@ -608,7 +608,7 @@ public partial class Character : UnityEngine.MonoBehaviour {
 		}
 		while (!this.isGoal) {
 			if (this.hungry < 15.0f) {
-				this.state = 24;
+				this.state = (int)CharacterState.home;
 				this.newGoalTanomu = true;
 				yield break;
 			}
@@ -695,13 +695,13 @@ public partial class Character : UnityEngine.MonoBehaviour {
 				this.showTalkText("ごちそうさま！");
 			}
 		}
-		this.state = 24;
+		this.state = (int)CharacterState.home;
 		this.newGoalTanomu = true;
 	}
 
 	private System.Collections.IEnumerator stateGotoToilet() {
 		if (this.urine < 80.0f) {
-			this.state = 0;
+			this.state = (int)CharacterState.freetime;
 			this.newGoalTanomu = true;
 			yield break;
 		}
@@ -712,7 +712,7 @@ public partial class Character : UnityEngine.MonoBehaviour {
 		while (!this.isGoal) {
 			yield return null;
 			if (this.urine < 80.0f) {
-				this.state = 0;
+				this.state = (int)CharacterState.freetime;
 				this.newGoalTanomu = true;
 				yield break;
 			}
@@ -734,7 +734,7 @@ public partial class Character : UnityEngine.MonoBehaviour {
 				}
 			}
 			if (this.urine < 80.0f) {
-				this.state = 0;
+				this.state = (int)CharacterState.freetime;
 				this.newGoalTanomu = true;
 				yield break;
 			}
@@ -747,7 +747,7 @@ public partial class Character : UnityEngine.MonoBehaviour {
 			yield return null;
 		}
 		if (this.urine < 80.0f) {
-			this.state = 0;
+			this.state = (int)CharacterState.freetime;
 			this.newGoalTanomu = true;
 			yield break;
 		}
@@ -778,7 +778,7 @@ public partial class Character : UnityEngine.MonoBehaviour {
 		this.transform.position = this.transform.position+UnityEngine.Random.Range(-0.1f, 0.1f)*this.transform.right;
 		this.personalSpace();
 		yield return new UnityEngine.WaitForSeconds(UnityEngine.Random.Range(3.0f, 4.0f) / Main.speed4);
-		this.state = 0;
+		this.state = (int)CharacterState.freetime;
 		this.newGoalTanomu = true;
 	}
 
@@ -804,14 +804,14 @@ public partial class Character : UnityEngine.MonoBehaviour {
 					break;
 				}
 				yield return new UnityEngine.WaitForSeconds(0.2f);
-				if (this.state != 20) {
+				if (this.state != (int)CharacterState.FollowMe) {
 					break;
 				}
 			}
 			if (this.goalNo < 0) {
 				break;
 			}
-			if (this.state != 20) {
+			if (this.state != (int)CharacterState.FollowMe) {
 				break;
 			}
 			this.showTalkText(string.Empty);
@@ -829,14 +829,14 @@ public partial class Character : UnityEngine.MonoBehaviour {
 					break;
 				}
 				yield return new UnityEngine.WaitForSeconds(0.3f);
-				if (this.state != 20) {
+				if (this.state != (int)CharacterState.FollowMe) {
 					break;
 				}
 			}
 			if (timer <= 0.0f) {
 				break;
 			}
-			if (this.state != 20) {
+			if (this.state != (int)CharacterState.FollowMe) {
 				break;
 			}
 			this.LookAtNow(this.goalNo);
@@ -853,7 +853,7 @@ public partial class Character : UnityEngine.MonoBehaviour {
 				}
 			}
 		}
-		this.state = 0;
+		this.state = (int)CharacterState.freetime;
 		this.newGoalTanomu = true;
 	}
 
@@ -875,7 +875,7 @@ public partial class Character : UnityEngine.MonoBehaviour {
 			yield return null;
 			this.LookAtNow(this.reportNo);
 		}
-		this.state = 0;
+		this.state = (int)CharacterState.freetime;
 		this.newGoalTanomu = true;
 	}
 }

@@ -23,7 +23,7 @@ public partial class Character : MonoBehaviour
 			if (lastSittingChair != null && lastSittingChair.reserveNo == CharNo) lastSittingChair.reserveNo = -1;
 
 
-			if (type >= 50 && state != 22 && state != 36) yield break;  // ゾンビ素子以外のゾンビのメインスレッド終了
+			if (type >= 50 && state != (int)CharacterState.zombie && state != (int)CharacterState.zombie2) yield break;  // ゾンビ素子以外のゾンビのメインスレッド終了
 			if (isDead|| isExit) yield break;
 
 			while(freeze)
@@ -58,65 +58,65 @@ public partial class Character : MonoBehaviour
 
 
 			goalBias = Vector3.zero;
-			if (state == 20 || state == 21)
+			if (state == (int)CharacterState.FollowMe || state == (int)CharacterState.Call)
 				goalBias = getEscapePos(1.5f) - transform.position; 
-			if (state == 4)
+			if (state == (int)CharacterState.gotoCapture)
 				goalBias = getEscapePos(1.5f) - transform.position; 
-			if (state == 9 || state == 10 || state == 23 || state == 25 || state == 29)
+			if (state == (int)CharacterState.toTennisClub || state == (int)CharacterState.toSwimmingClub || state == (int)CharacterState.toGameClub || state == (int)CharacterState.toKarateClub || state == (int)CharacterState.toBaskeClub)
 				goalBias = getEscapePos(1.5f) - transform.position; 
-			if (state == 18)
+			if (state == (int)CharacterState.actToilet)
 				goalBias = getEscapePos(0.30f) - transform.position;
-			if (state == 31)
+			if (state == (int)CharacterState.physicalMeasure)
 				goalBias = getEscapePos(0.40f) - transform.position;
-			if (state == 0 && goalNo >= 0 && goal == null)
+			if (state == (int)CharacterState.freetime && goalNo >= 0 && goal == null)
 				goalBias = getEscapePos(1.0f) - transform.position;
 
 			if (isCommunicate) stopTaklingEachOther();
 
 			// speed management
 			speed = 1;
-			if (state == 11 && type == 0)
+			if (state == (int)CharacterState.gotoClassRoom && type == 0)
 				speed = 4.0f;
-			if (state == 11 && type == 1)
+			if (state == (int)CharacterState.gotoClassRoom && type == 1)
 				speed = 4.2f;
 
-			if (state == 16)
+			if (state == (int)CharacterState.gotoShop)
 				speed = Random.Range(1.0f, 3.6f);
-			if (state == 26)
+			if (state == (int)CharacterState.gotoShop2)
 				speed = Random.Range(0.7f, 1.4f);
-			if(state == 18)
+			if(state == (int)CharacterState.actToilet)
 				speed = 2.0f;
-			if (state == 3)
+			if (state == (int)CharacterState.gotoAccident)
 				speed = 4.0f;
-			if (state == 4 && type != 45)
+			if (state == (int)CharacterState.gotoCapture && type != 45)
 				speed = 4.0f;
-			if (state == 4 && type == 45)
+			if (state == (int)CharacterState.gotoCapture && type == 45)
 				speed = 1.5f;
-			if (state == 1)
+			if (state == (int)CharacterState.escape)
 				speed = 3.5f;
-			if (state == 2)
+			if (state == (int)CharacterState.escape2)
 				speed = 3.5f;
-			if (state == 20)
+			if (state == (int)CharacterState.FollowMe)
 				speed = 2.5f;
-			if (state == 21)
+			if (state == (int)CharacterState.Call)
 				speed = 2.5f;
-			if (state == 5)
+			if (state == (int)CharacterState.gotoLocker)
 				speed = 3.5f;
-			if (state == 9)
+			if (state == (int)CharacterState.toTennisClub)
 				speed = 2.5f;
-			if (state == 29)
+			if (state == (int)CharacterState.toBaskeClub)
 				speed = 3.0f;
-			if (state == 25)
+			if (state == (int)CharacterState.toKarateClub)
 				speed = 1.5f;
-			if (state == 10)
+			if (state == (int)CharacterState.toSwimmingClub)
 				speed = 2.0f;
-			if (state == 23)
+			if (state == (int)CharacterState.toGameClub)
 				speed = 1.5f;
-			if (state == 7)
+			if (state == (int)CharacterState.gotoGate)
 				speed = Random.Range(1.2f, 2.0f);
-			if (state == 8)
+			if (state == (int)CharacterState.gotoGate2)
 				speed = Random.Range(1.2f, 2.0f);
-			if (state == 0)
+			if (state == (int)CharacterState.freetime)
 				speed = Random.Range(0.6f, 1.4f);
 			if (type >= 50)   // zombie
 				speed = 0.7f;
@@ -125,91 +125,91 @@ public partial class Character : MonoBehaviour
 			if (isCrouch) speed *=   0.5f;
 
 			// next state
-			if (state == 30)
+			if (state == (int)CharacterState.allSchoolMeetings)
 				routine = stateAllSchoolMeetings();
-			if (state == 31)
+			if (state == (int)CharacterState.physicalMeasure)
 				routine = statePhysicalMeasure();
-			if (state==12)
+			if (state==(int)CharacterState.gotoSchool)
 				routine = stateGotoSchool();
-			if (state == 11) {
+			if (state == (int)CharacterState.gotoClassRoom) {
 				routine = stateGotoClassRoom();
 				calcPath();   // for performance
 			}
-			if (state==0)
+			if (state==(int)CharacterState.freetime)
 				routine = stateFreeTime();
-			if (state==7)
+			if (state==(int)CharacterState.gotoGate)
 				routine = stateGotoGate();
-			if (state==16) {
+			if (state==(int)CharacterState.gotoShop) {
 				routine = stateGotoShop();
 				calcPath();   // for performance
 			}
-			if (state==13) {
+			if (state==(int)CharacterState.afterSchool) {
 				routine = stateAfterSchool();
 				calcPath();   // for performance
 			}
-			if (state == 18) {
+			if (state == (int)CharacterState.actToilet) {
 				routine = stateGotoToilet();
 				calcPath();
 			}
-			if (state == 26) {
+			if (state == (int)CharacterState.gotoShop2) {
 				routine = stateGotoShop2();
 				calcPath();               // for optimize performance
 			}
 
-			if (state == 1)
+			if (state == (int)CharacterState.escape)
 				routine = stateEscape();
-			if (state == 2)
+			if (state == (int)CharacterState.escape2)
 				routine = stateEscape2();
-			if (state == 3 && isTeacher(type)) {
+			if (state == (int)CharacterState.gotoAccident && isTeacher(type)) {
 				routine = stateGotoAccident();
 				calcPath();   // for performance
 			}
-			if (state == 4 && isTeacher(type)) {
+			if (state == (int)CharacterState.gotoCapture && isTeacher(type)) {
 				routine = stateGotoCapture();
 				calcPath();   // for performance
 			}
-			if (state == 5)
+			if (state == (int)CharacterState.gotoLocker)
 				routine = stateLocker();
-			if (state == 6)
+			if (state == (int)CharacterState.gotoLocker2)
 				routine = stateLocker2();
-			if (state == 9)
+			if (state == (int)CharacterState.toTennisClub)
 				routine = stateTennisClub();
-			if (state == 10)
+			if (state == (int)CharacterState.toSwimmingClub)
 				routine = stateSwimmingClub();
-			if (state == 23)
+			if (state == (int)CharacterState.toGameClub)
 				routine = stateGameClub();
-			if (state == 25)
+			if (state == (int)CharacterState.toKarateClub)
 				routine = statekarateClub();
-			if (state == 29)
+			if (state == (int)CharacterState.toBaskeClub)
 				routine = stateBaskeClub();
-			if (state == 21) {
+			if (state == (int)CharacterState.Call) {
 				routine = stateCall();
 				calcPath();   // for performance
 			}
-			if (state == 20) {
+			if (state == (int)CharacterState.FollowMe) {
 				routine = stateFollowMe();
 				calcPath();   // for performance
 			}
 
-			if (state == 22)   // state == 22 zombie
+			if (state == (int)CharacterState.zombie)   // state == 22 zombie
 				routine = stateZombie();
-			if (state == 36)   // zombie in school
+			if (state == (int)CharacterState.zombie2)   // zombie in school
 				routine = stateZombie2();
 
-			if (state == 24)    // 帰宅部
+			if (state == (int)CharacterState.home)    // 帰宅部
 				routine = stateHome();
-			if (state == 32)
+			if (state == (int)CharacterState.home2)
 				routine = stateHome2();
-			if (state == 28)	// 攻撃
+			if (state == (int)CharacterState.attack)	// 攻撃
 				routine = stateAttack();
 
-			if (state == 34)
+			if (state == (int)CharacterState.cafe)
 				routine = stateCafe();
-			if (state == 35) 
+			if (state == (int)CharacterState.cafeMaid) 
 				routine = stateCafeMaid();
 
 			if (Main.English) {
-				if (state == 14) {     // 研究室に戻  
+				if (state == (int)CharacterState.finStudy) {     // 研究室に戻  
 					if (type == 1)     // 教師
 						showTalkText("I'll finish\n my lecture.");
 					if (type == 0) {    // 生徒
@@ -219,10 +219,10 @@ public partial class Character : MonoBehaviour
 							inteli += 5;
 						} 
 					}
-					state = 0;
+					state = (int)CharacterState.freetime;
 					routine = stateFreeTime ();
 				}
-				if (state == 15) {    // HRおわり  / 体育おわり
+				if (state == (int)CharacterState.finStudyAll) {    // HRおわり  / 体育おわり
 					if (type == 1) {    // 教師
 						showTalkText ("That's enough for today.");
 					}
@@ -236,7 +236,7 @@ public partial class Character : MonoBehaviour
 					}
 				}
 			} else {
-				if (state == 14) {     // 研究室に戻
+				if (state == (int)CharacterState.finStudy) {     // 研究室に戻
 					if (type == 1)     // 教師
 						showTalkText ("今日はここまで");
 					if (type == 0) {    // 生徒
@@ -246,10 +246,10 @@ public partial class Character : MonoBehaviour
 							inteli += 5;
 						} 
 					}
-					state = 0;
+					state = (int)CharacterState.freetime;
 					routine = stateFreeTime ();
 				}
-				if (state == 15) {    // HRおわり  / 体育おわり
+				if (state == (int)CharacterState.finStudyAll) {    // HRおわり  / 体育おわり
 					if (type == 1) {    // 教師
 						showTalkText ("本日の授業はここまで");
 					}
@@ -264,122 +264,122 @@ public partial class Character : MonoBehaviour
 				}
 			}
 
-			if (state == 15) { // HR終わり / 体育終わり  のとき、部活は??
+			if (state == (int)CharacterState.finStudyAll) { // HR終わり / 体育終わり  のとき、部活は??
 				if (sex == 1) {
 
 					if (clubNo == 1 && cosNo == 2) {
-						state = 9;
+						state = (int)CharacterState.toTennisClub;
 						routine = stateTennisClub();
 					} else if (clubNo == 5 && cosNo == 2) {
-						state = 29;
+						state = (int)CharacterState.toBaskeClub;
 						routine = stateBaskeClub();
 					} else if (clubNo == 2 && cosNo == 1) {
-						state = 10;
+						state = (int)CharacterState.toSwimmingClub;
 						routine = stateSwimmingClub();
 					} else if (clubNo == 4 && cosNo == 0) {
-						state = 25;
+						state = (int)CharacterState.toKarateClub;
 						routine = statekarateClub();
 					} else if (clubNo == 3) {
-						state = 23;
+						state = (int)CharacterState.toGameClub;
 						routine = stateGameClub();
 					} else if (clubNo == 1 && cosNo != 2) {
-						state = 5;
+						state = (int)CharacterState.gotoLocker;
 						routine = stateLocker();
 					} else if (clubNo == 2 && cosNo != 1) {
-						state = 5;
+						state = (int)CharacterState.gotoLocker;
 						routine = stateLocker();
                     } else if (clubNo == 5 && cosNo != 2)
                     {
-                        state = 5;
+                        state = (int)CharacterState.gotoLocker;
                         routine = stateLocker();
                     }
                     else {
-						state = 0;
+						state = (int)CharacterState.freetime;
 						routine = stateFreeTime ();
 					}
 				} else {   // male
 					if (clubNo == 1 && cosNo != 5) {
-						state = 5;
+						state = (int)CharacterState.gotoLocker;
 						routine = stateLocker();
 					} else if (clubNo == 1 && cosNo == 5) {
-						state = 9;
+						state = (int)CharacterState.toTennisClub;
 						routine = stateTennisClub();
 					} else if (clubNo == 2 && cosNo != 3) {
-						state = 5;
+						state = (int)CharacterState.gotoLocker;
 						routine = stateLocker();
                     } else if (clubNo == 2 && cosNo == 3) {
-						state = 10;
+						state = (int)CharacterState.toSwimmingClub;
 						routine = stateSwimmingClub();
 					} else 	if (clubNo == 3) {
-						state = 23;
+						state = (int)CharacterState.toGameClub;
 						routine = stateGameClub();
                     } else 	if (clubNo == 4 && cosNo != 11) {
-						state = 5;
+						state = (int)CharacterState.gotoLocker;
 						routine = stateLocker();
                     }
                     else if (clubNo == 4 && cosNo == 11) {
-						state = 25;
+						state = (int)CharacterState.toKarateClub;
 						routine = statekarateClub();
 					} else if (clubNo == 5 && cosNo != 5) {
-						state = 5;
+						state = (int)CharacterState.gotoLocker;
 						routine = stateLocker();
                     }
                     else if (clubNo == 5 && cosNo == 5) {
-						state = 29;
+						state = (int)CharacterState.toBaskeClub;
 						routine = stateBaskeClub();
 					} else {
-						state = 0;
+						state = (int)CharacterState.freetime;
 						routine = stateFreeTime ();
 					}
 				}
 			}
 
-			if (state == 5 && taikuNo != 0) {  // 授業中で体育なら
+			if (state == (int)CharacterState.gotoLocker && taikuNo != 0) {  // 授業中で体育なら
 				if (sex == 1) {
 					if (taikuNo == 1 && cosNo == 2) {
-						state = 9;
+						state = (int)CharacterState.toTennisClub;
 						routine = stateTennisClub();
 					} else if (taikuNo == 2 && cosNo == 1) {
-						state = 10;
+						state = (int)CharacterState.toSwimmingClub;
 						routine = stateSwimmingClub();
                     } else if (taikuNo == 4 && cosNo == 0) {
-                        state = 25;
+                        state = (int)CharacterState.toKarateClub;
                         routine = statekarateClub();
                     }
 					else if (taikuNo == 5 && cosNo == 2) {
-						state = 29;
+						state = (int)CharacterState.toBaskeClub;
 						routine = stateBaskeClub();
 					}
 				} else {
 					if (taikuNo == 1 && cosNo == 5) {
-						state = 9;
+						state = (int)CharacterState.toTennisClub;
 						routine = stateTennisClub();
 					} else if (taikuNo == 2 && cosNo == 3) {
-						state = 10;
+						state = (int)CharacterState.toSwimmingClub;
 						routine = stateSwimmingClub();
                     } else if (taikuNo == 4 && cosNo == 11) {
-                        state = 25;
+                        state = (int)CharacterState.toKarateClub;
                         routine = statekarateClub();
                     }
                     else if (taikuNo == 5 && cosNo == 5) {
-						state = 29;
+						state = (int)CharacterState.toBaskeClub;
 						routine = stateBaskeClub();
 					}
 				}
 
 			}
 
-			if (state == 8)  {   // 体育終わり
+			if (state == (int)CharacterState.gotoGate2)  {   // 体育終わり
 				if (sex == 1) {
 					if (cosNo==1) {
-						state=6;
+						state=(int)CharacterState.gotoLocker2;
 						routine=stateLocker2();
 					} else {
 						routine = stateGotoGate2();
 					}
 				} else {
 					if ((cosNo >= 3 && cosNo <= 6) || cosNo == 11) {
-						state=6;
+						state=(int)CharacterState.gotoLocker2;
 						routine=stateLocker2();
 					} else {
 						routine=stateGotoGate2();
@@ -388,7 +388,7 @@ public partial class Character : MonoBehaviour
             }
 
    			if (state == -1) {
-				state = 0;
+				state = (int)CharacterState.freetime;
 				routine = stateFreeTime();
 			}
 
@@ -645,12 +645,12 @@ public partial class Character : MonoBehaviour
 					showTalkText ("Ouch!");
 				else
 					showTalkText ("痛い");
-				if (type >= 40 && type < 45 && state != 2) {    // 桜以外の警察官
-					state = 2;
+				if (type >= 40 && type < 45 && state != (int)CharacterState.escape2) {    // 桜以外の警察官
+					state = (int)CharacterState.escape2;
 					newGoal();
 				}
-				else if (type == 47 && state != 2) {    // 防犯委員
-					state = 2;
+				else if (type == 47 && state != (int)CharacterState.escape2) {    // 防犯委員
+					state = (int)CharacterState.escape2;
 					newGoal();
 				} else if (type == 45) {    // 警察官（桜）
 					if (Main.English) {
@@ -665,10 +665,10 @@ public partial class Character : MonoBehaviour
 						if (Main.Characters[i] == null) continue;
 						if (Main.Characters[i].isDead) continue;
 						if (Main.Characters[i].isExit) continue;
-						if (Main.Characters[i].type == 45 && Main.Characters[i].state != 4) {
+						if (Main.Characters[i].type == 45 && Main.Characters[i].state != (int)CharacterState.gotoCapture) {
 							Main.Characters[i].reportNo = CharNo;  // 応援を呼んだのが自分であり
 							Main.Characters[i].murderNo = no2;  // その原因は主人公
-							Main.Characters[i].state = 4;
+							Main.Characters[i].state = (int)CharacterState.gotoCapture;
 							Main.Characters[i].goal = null;
 							Main.Characters[i].goalNo = no2;  // 主人公（殺した相手）
 							Main.Characters[i].newGoal();
@@ -680,9 +680,9 @@ public partial class Character : MonoBehaviour
 							}
 						}
 					}
-				} else if (state != 1) {
+				} else if (state != (int)CharacterState.escape) {
 					murderNo = no2;
-					state=1;
+					state=(int)CharacterState.escape;
 					newGoal();
 				}
 			}
@@ -785,8 +785,8 @@ public partial class Character : MonoBehaviour
 					showTalkText ("Ouch!");
 				else
 					showTalkText ("痛い");
-				if (state != 2) {
-					state=2;
+				if (state != (int)CharacterState.escape2) {
+					state=(int)CharacterState.escape2;
 					newGoal();
 				}
 			}

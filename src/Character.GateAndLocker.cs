@@ -11,7 +11,7 @@ namespace Yandere{
         IEnumerator stateGotoGate(){//通学路を学校入り口へ。
             if(type>=40){
                 newGoalTanomu=true;
-                state=0;
+                state=(int)CharacterState.freetime;
                 yield break;
             }
             if((type==0)&&(myBag==null)&&(CharNo!=playerNo)){
@@ -70,14 +70,14 @@ namespace Yandere{
                 if(Main.English){showTalkText("I changed \nmy shoes");}else{showTalkText("上履きにチェンジ");}//靴を履き替える。
                 shoes=1;
             }
-            state=12;
+            state=(int)CharacterState.gotoSchool;
             newGoalTanomu=true;
         }
 
         IEnumerator stateGotoGate2(){//通学路を進む。
             if(type>=40){
                 newGoalTanomu=true;
-                state=0;
+                state=(int)CharacterState.freetime;
                 yield break;
             }
 
@@ -108,7 +108,7 @@ namespace Yandere{
                         if(Main.Characters[j]==null){continue;}
                         if(Main.Characters[j].type>=50){continue;}//空き教室の人は見ない。
                         if(Main.Characters[j].lookable(CharNo,10)){
-                            Main.Characters[j].state=21;//目撃を先生に報告する。
+                            Main.Characters[j].state=(int)CharacterState.Call;//目撃を先生に報告する。
                             Main.Characters[j].goal=null;
                             Main.Characters[j].reportNo=CharNo;
                             Main.Characters[j].goalPos=transform.position;
@@ -193,14 +193,14 @@ namespace Yandere{
                 shoes=0;
             }
 
-            state=13;
+            state=(int)CharacterState.afterSchool;
             newGoalTanomu=true;
         }
 
         IEnumerator stateLocker(){//部活入室
             if(type>0){
                 newGoalTanomu=true;
-                state=0;
+                state=(int)CharacterState.freetime;
             yield break;
             }
             if(taikuNo!=0){
@@ -264,21 +264,21 @@ namespace Yandere{
                 if(sex==1){
                     cosNo=1;main.costumeEyeChange(CharNo,cosNo,eyeColor,0);//部活ならは水着にする。
                     if(Main.English){showTalkText("I changed to swimsuit");}else{showTalkText("水着にチェンジ");}//水着にチェンジ
-                    state= 10;
+                    state= (int)CharacterState.toSwimmingClub;
                 }
             }
             if(((taikuNo==1)||((taikuNo==0)&&(clubNo==1)))){
                 if(sex==1){
                     cosNo=2;main.costumeEyeChange(CharNo,cosNo,eyeColor,0);//部活ならは体操着にする。
                     if(Main.English){showTalkText("I changed to jersey");}else{showTalkText("体操着にチェンジ");}//体操着にチェンジ
-                    state= 9;
+                    state= (int)CharacterState.toTennisClub;
                 }
             }
             if(((taikuNo==5)||((taikuNo==0)&&(clubNo==5)))){
                 if(sex==1){
                     cosNo=2;main.costumeEyeChange(CharNo,cosNo,eyeColor,0);//部活ならは体操着にする。
                     if(Main.English){showTalkText("I changed to jersey");}else{showTalkText("体操着にチェンジ");}//体操着にチェンジ
-                    state= 29;
+                    state= (int)CharacterState.toBaskeClub;
                 }
             }
             if(((taikuNo==1)||((taikuNo==0)&&(clubNo==1)))){
@@ -288,7 +288,7 @@ namespace Yandere{
                     yield return new WaitForSeconds(5f/Main.speed4+1f);
                     cosNo=5;main.costumeEyeChange(CharNo,cosNo,eyeColor,0);//部活ならは体操着にする。
                     if(Main.English){showTalkText("I changed to the gym suit");}else{showTalkText("体操着にチェンジ");}//体操着にチェンジ
-                    state= 9;
+                    state= (int)CharacterState.toTennisClub;
                 }
             }
             if(((taikuNo==5)||((taikuNo==0)&&(clubNo==5)))){
@@ -298,7 +298,7 @@ namespace Yandere{
                     yield return new WaitForSeconds(5f/Main.speed4+1f);
                     cosNo=5;main.costumeEyeChange(CharNo,cosNo,eyeColor,0);//部活ならは体操着にする。
                     if(Main.English){showTalkText("I changed to the gym suit");}else{showTalkText("体操着にチェンジ");}//体操着にチェンジ
-                    state= 29;
+                    state= (int)CharacterState.toBaskeClub;
                 }
             }
             if(((taikuNo==2)||((taikuNo==0)&&(clubNo==2)))){
@@ -308,7 +308,7 @@ namespace Yandere{
                     yield return new WaitForSeconds(5f/Main.speed4+1f);
                     cosNo=3;main.costumeEyeChange(CharNo,cosNo,eyeColor,0);//部活ならは水着にする。
                     if(Main.English){showTalkText("I changed to swimsuit");}else{showTalkText("水着にチェンジ");}//水着にチェンジ
-                    state= 10;
+                    state= (int)CharacterState.toSwimmingClub;
                 }
             }
             if(((taikuNo==4)||((taikuNo==0)&&(clubNo==4)))){
@@ -318,7 +318,7 @@ namespace Yandere{
                     yield return new WaitForSeconds(5f/Main.speed4+1f);
                     cosNo=11;main.costumeEyeChange(CharNo,cosNo,eyeColor,0);//部活ならは空手着にする。
                     if(Main.English){showTalkText("I changed to karate suit");}else{showTalkText("空手着にチェンジ");}
-                    state= 25;
+                    state= (int)CharacterState.toKarateClub;
                 }
             }
             door.transform.localPosition=Vector3.zero;
@@ -328,18 +328,18 @@ namespace Yandere{
         IEnumerator stateLocker2(){//部活退室
             if(type>0){
                 newGoalTanomu=true;
-                state=0;
+                state=(int)CharacterState.freetime;
                 yield break;
             }
             if((sex==1)&&(cosNo==0)){
-                state=8;
+                state=(int)CharacterState.gotoGate2;
                 newGoalTanomu=true;
                 yield break;
             }
             if(sex==0){
                 if((cosNo<2)||(cosNo>7)){//部活中でない
                     if(cosNo!=11){//部活中でない
-                        state=8;
+                        state=(int)CharacterState.gotoGate2;
                         newGoalTanomu=true;
                         yield break;
                     }
@@ -397,16 +397,16 @@ namespace Yandere{
             if(Main.English){showTalkText("I changed to uniform");}else{showTalkText("制服にチェンジ");}
             door.transform.localPosition=Vector3.zero;
             door.transform.localRotation=Quaternion.identity;
-            state=8;
+            state=(int)CharacterState.gotoGate2;
             newGoalTanomu=true;
         }
         IEnumerator stateGotoSchool(){//学校内を進む。
             if(type>=40){
                 newGoalTanomu=true;
-                state=0;
+                state=(int)CharacterState.freetime;
                 yield break;
             }
-            state=12;
+            state=(int)CharacterState.gotoSchool;
             if(type==2){
                 goal=GameObject.Find("/School/shopChair");
             }
@@ -483,10 +483,10 @@ namespace Yandere{
                         yield return null;
                     }
                 }
-                state=0;
+                state=(int)CharacterState.freetime;
                 yield return new WaitForSeconds(3f/Main.speed4);//3秒停止
             }
-            state=0;
+            state=(int)CharacterState.freetime;
 
             if(goal){//椅子に座ってしまう。
                 transform.position=goal.transform.position;

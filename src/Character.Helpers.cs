@@ -25,7 +25,7 @@ namespace Yandere {
                 {
                     emotion += Time.deltaTime * 0.01f;
                 }
-                if ((type == 0) && (sex == 1) && (dis < 10) && (tmp_lookableNearestNo == 2) && (!isCommunicate) && (state != 1) && (state != 2) && (state != 20) && Main.Characters[tmp_lookableNearestNo].cosNo == 4 && Main.Characters[tmp_lookableNearestNo].sex == 0)
+                if ((type == 0) && (sex == 1) && (dis < 10) && (tmp_lookableNearestNo == 2) && (!isCommunicate) && (state != (int)CharacterState.escape) && (state != (int)CharacterState.escape2) && (state != (int)CharacterState.FollowMe) && Main.Characters[tmp_lookableNearestNo].cosNo == 4 && Main.Characters[tmp_lookableNearestNo].sex == 0)
                 {
                     if (Main.English)
                     {
@@ -35,7 +35,7 @@ namespace Yandere {
                     {
                         showTalkText("わお");
                     }
-                    state = 20;
+                    state = (int)CharacterState.FollowMe;
                     goal = null;
                     goalNo = tmp_lookableNearestNo;
                     newGoal();
@@ -44,7 +44,7 @@ namespace Yandere {
                 {
                     if (fukidasi && fukidasi.text == string.Empty)
                     {
-                        if (state == 12)
+                        if (state == (int)CharacterState.gotoSchool)
                         {
                             if (Main.English)
                             {
@@ -74,7 +74,7 @@ namespace Yandere {
                 return;
             }
             float r = 1.1f;
-            if (state == 4)
+            if (state == (int)CharacterState.gotoCapture)
             {
                 r = 1.2f;
             }
@@ -528,7 +528,7 @@ namespace Yandere {
         void getSeat()
         {
             int seatNo = 10;
-            if (state == 16) seatNo = 30; //図書館窓側
+            if (state == (int)CharacterState.gotoShop) seatNo = 30; //図書館窓側
 
             goal = null;
             for (int i = 0; i < Main.FreeSeats.Length * 10; i++)
@@ -697,11 +697,11 @@ namespace Yandere {
                 lessonTime = 1;
             }
 
-            if (state == 0 && lessonTime == 1)
+            if (state == (int)CharacterState.freetime && lessonTime == 1)
             {
                 if (type < 40)
                 {
-                    state = 11;
+                    state = (int)CharacterState.gotoClassRoom;
                     if (type == 2)
                     {
                         goal = GameObject.Find("/School/shopChair");

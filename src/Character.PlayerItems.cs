@@ -2133,7 +2133,7 @@ namespace Yandere {
                         }
                     }
                 }
-                if (n != -1 && dist2 > 0.1f && dist2 < 1f && Main.Characters[n].type < 50 && !Main.Characters[n].isDead && !Main.Characters[n].freeze && Main.Characters[n].state == 34 && Main.Characters[n].cafeOrder != string.Empty) {
+                if (n != -1 && dist2 > 0.1f && dist2 < 1f && Main.Characters[n].type < 50 && !Main.Characters[n].isDead && !Main.Characters[n].freeze && Main.Characters[n].state == (int)CharacterState.cafe && Main.Characters[n].cafeOrder != string.Empty) {
                     LookAtTarget(n);
                     if (holdItem != null) {
                         if (Main.English) {
@@ -2288,7 +2288,7 @@ namespace Yandere {
                             showTalkText("ついてきて");
                         }
                         if (!Main.Characters[n].sleep) {
-                            Main.Characters[n].state = 20;
+                            Main.Characters[n].state = (int)CharacterState.FollowMe;
                             Main.Characters[n].goal = null;
                             Main.Characters[n].goalNo = CharNo;
                             Main.Characters[n].newGoal();
@@ -2828,7 +2828,7 @@ namespace Yandere {
                         float seatOwnerDist = Vector3.Distance(Main.Characters[Main.FreeSeats[placeNo]].transform.position, Main.freeSeat[placeNo].transform.position);
                         if (seatOwnerDist > 3f) {
                             getFreeTimeGoal();
-                            Main.Characters[Main.FreeSeats[placeNo]].state = 0;
+                            Main.Characters[Main.FreeSeats[placeNo]].state = (int)CharacterState.freetime;
                             Main.Characters[Main.FreeSeats[placeNo]].newGoal();
                             Main.FreeSeats[placeNo] = -1;
                         }

@@ -113,10 +113,10 @@ namespace Yandere
 
             }
 
-            if (Main.Toilet01 == this.CharNo && state != 18 && Vector3.Distance(transform.position, Main.Toilet01Pos.transform.position) >= 3f) {
+            if (Main.Toilet01 == this.CharNo && state != (int)CharacterState.actToilet && Vector3.Distance(transform.position, Main.Toilet01Pos.transform.position) >= 3f) {
                 Main.Toilet01 = -1;
             }
-            if (Main.Toilet02 == this.CharNo && state != 18 && Vector3.Distance(transform.position, Main.Toilet02Pos.transform.position) >= 3f) {
+            if (Main.Toilet02 == this.CharNo && state != (int)CharacterState.actToilet && Vector3.Distance(transform.position, Main.Toilet02Pos.transform.position) >= 3f) {
                 Main.Toilet02 = -1;
             }
 
@@ -227,11 +227,11 @@ namespace Yandere
             }
 
 
-            if (Main.Toilet01 == this.CharNo && state != 18 && Vector3.Distance(transform.position, Main.Toilet01Pos.transform.position) >= 3f)
+            if (Main.Toilet01 == this.CharNo && state != (int)CharacterState.actToilet && Vector3.Distance(transform.position, Main.Toilet01Pos.transform.position) >= 3f)
             {
                 Main.Toilet01 = -1;
             }
-            if (Main.Toilet02 == this.CharNo && state != 18 && Vector3.Distance(transform.position, Main.Toilet02Pos.transform.position) >= 3f)
+            if (Main.Toilet02 == this.CharNo && state != (int)CharacterState.actToilet && Vector3.Distance(transform.position, Main.Toilet02Pos.transform.position) >= 3f)
             {
                 Main.Toilet02 = -1;
             }
@@ -694,10 +694,10 @@ namespace Yandere
                 return false;
             if (timer2 > 0)
                 return false;
-            if (state == 1 || state == 2 || state == 3 ||
-                state == 4 || state == 11 || state == 14 ||
-                state == 15 || state == 16 || state == 17 || state == 18 ||
-                state == 19 || state == 30 || state == 31)
+            if (state == (int)CharacterState.escape || state == (int)CharacterState.escape2 || state == (int)CharacterState.gotoAccident ||
+                state == (int)CharacterState.gotoCapture || state == (int)CharacterState.gotoClassRoom || state == (int)CharacterState.finStudy ||
+                state == (int)CharacterState.finStudyAll || state == (int)CharacterState.gotoShop || state == (int)CharacterState.waitShop || state == (int)CharacterState.actToilet ||
+                state == (int)CharacterState.talking || state == (int)CharacterState.allSchoolMeetings || state == (int)CharacterState.physicalMeasure)
                 return false;
             if (isAnime("Sleep")) return false;
             float dis = Vector3.Distance(transform.position, Main.CharacterObjects[no2].transform.position);

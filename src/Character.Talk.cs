@@ -46,7 +46,7 @@ namespace Yandere
 					}
 					return false;
 				}
-				if (state == 11 || state == 1 || state == 2 || state == 4 || state == 3) {
+				if (state == (int)CharacterState.gotoClassRoom || state == (int)CharacterState.escape || state == (int)CharacterState.escape2 || state == (int)CharacterState.gotoCapture || state == (int)CharacterState.gotoAccident) {
 					showTalkText ("I'm busy");
 					return false;
 				}
@@ -81,7 +81,7 @@ namespace Yandere
 					}
 					return false;
 				}
-				if (state == 11 || state == 1 || state == 2 || state == 4 || state == 3) {
+				if (state == (int)CharacterState.gotoClassRoom || state == (int)CharacterState.escape || state == (int)CharacterState.escape2 || state == (int)CharacterState.gotoCapture || state == (int)CharacterState.gotoAccident) {
 					if (sex == 0) {
 						showTalkText ("今忙しいの");
 					} else {
@@ -116,7 +116,7 @@ namespace Yandere
 				return false;
 			}
 			pushTalk ();
-			state = 19;
+			state = (int)CharacterState.talking;
 			anim.SetFloat ("speed", 0);
 			if (CharNo == playerNo) {
 				AimX = 0;
@@ -157,7 +157,7 @@ namespace Yandere
 				return false;
 			}
 			pushTalk ();
-			state = 19;
+			state = (int)CharacterState.talking;
 			anim.SetFloat ("speed", 0);
 			if (CharNo == playerNo) {
 				AimX = 0;
@@ -387,10 +387,10 @@ namespace Yandere
 				if (chc == null) {
 					continue;
 				}
-				if (chc.state == 20) {
+				if (chc.state == (int)CharacterState.FollowMe) {
 					continue;
 				}
-				if (chc.state == 21) {
+				if (chc.state == (int)CharacterState.Call) {
 					continue;
 				}
 				if (chc.isDead) {
@@ -402,7 +402,7 @@ namespace Yandere
 				if (getDistance (i) > 6) {
 					continue;
 				}
-				chc.state = 20;
+				chc.state = (int)CharacterState.FollowMe;
 				chc.goal = null;
 				chc.goalNo = CharNo;
 				chc.newGoal ();
@@ -427,10 +427,10 @@ namespace Yandere
 				if (chc == null) {
 					continue;
 				}
-				if (chc.state == 20) {
+				if (chc.state == (int)CharacterState.FollowMe) {
 					continue;
 				}
-				if (chc.state == 21) {
+				if (chc.state == (int)CharacterState.Call) {
 					continue;
 				}
 				if (chc.isDead) {
@@ -443,7 +443,7 @@ namespace Yandere
 					continue;
 				}
 				chc.reportNo = CharNo;
-				chc.state = 21;
+				chc.state = (int)CharacterState.Call;
 				chc.goal = null;
 				chc.goalPos = transform.position;
 				chc.goalNo = -1;
@@ -470,8 +470,8 @@ namespace Yandere
 				if (chc.type >= 50) {
 					continue;
 				}
-				if (chc.state == 20 || chc.state == 21) {
-					chc.state = 0;
+				if (chc.state == (int)CharacterState.FollowMe || chc.state == (int)CharacterState.Call) {
+					chc.state = (int)CharacterState.freetime;
 					chc.newGoal ();
 				}
 			}
@@ -484,7 +484,7 @@ namespace Yandere
 				return;
 			}
 
-			if (murderNo2>=0 && state!=4 && murderNo<0) {
+			if (murderNo2>=0 && state!=(int)CharacterState.gotoCapture && murderNo<0) {
 				if (Main.English) {
 					Main.Characters [2].showMessage (getName(CharNo) + " got a report from "+getName(talkNo)+"(#"+((talkNo)+1)+")");
 				} else {
@@ -499,13 +499,13 @@ namespace Yandere
 				reportNo = talkNo;
 				murderNo = murderNo2;
 				deadNo = deadNo2;
-				state = 4;
+				state = (int)CharacterState.gotoCapture;
 				goal = null;
 				goalNo = murderNo2;
 				newGoal ();
 				return;
 			}
-			if (murderNo2<0 && deadNo2>=0 && state!=3 && state!=4 && murderNo<0 && deadNo<0) {
+			if (murderNo2<0 && deadNo2>=0 && state!=(int)CharacterState.gotoAccident && state!=(int)CharacterState.gotoCapture && murderNo<0 && deadNo<0) {
 				if (type == 45 && Main.Characters [deadNo2].type!=45) {//部員だけに報告
 					return;
 				}
@@ -518,7 +518,7 @@ namespace Yandere
 				reportNo = talkNo;
 				murderNo = murderNo2;
 				deadNo = deadNo2;
-				state = 3;
+				state = (int)CharacterState.gotoAccident;
 				goal = null;
 				goalPos = Main.CharacterObjects [deadNo2].transform.position;
 				newGoal ();
@@ -684,13 +684,13 @@ namespace Yandere
 			if (hungry < 0) {
 				hungry= 0;
 			}
-			if (state != 22 && state != 36) {
+			if (state != (int)CharacterState.zombie && state != (int)CharacterState.zombie2) {
 				StopAllCoroutines ();
 				if(type==54){
-					state = 36;
+					state = (int)CharacterState.zombie2;
 					newGoal ();
 				}else{
-					state = 22;
+					state = (int)CharacterState.zombie;
 					newGoal ();
 				}
 				return;
@@ -884,7 +884,7 @@ namespace Yandere
 					LOD ();
 				}
 			}
-			if (Main.Characters [playerNo].isMobile && state != 2) {
+			if (Main.Characters [playerNo].isMobile && state != (int)CharacterState.escape2) {
 				if (Main.Characters [playerNo].speed > 2f) {
 					if (getDistance (playerNo) < 1.3f) {
 
@@ -895,7 +895,7 @@ namespace Yandere
 							showTalkText ("あぶない");
 						}
 						setReputation (CharNo, playerNo, -10);
-						state = 2;
+						state = (int)CharacterState.escape2;
 						newGoal ();
 						return;
 					}
