@@ -51,9 +51,9 @@ public partial class Character : MonoBehaviour
 				if (lover >= 0) Main.CharacterObjects[lover].transform.parent = null;
 			}
 
-			if (Main.Characters[2].isStraddle == CharNo) {
+			if (Main.Characters[playerNo].isStraddle == CharNo) {
 				transform.parent = null;
-				Main.Characters[2].isStraddle = -1;
+				Main.Characters[playerNo].isStraddle = -1;
 			}
 
 
@@ -526,12 +526,12 @@ public partial class Character : MonoBehaviour
 
 		// すでに死んでるか寝ているとき
 		if (isDead || isRagDoll) {
-			if (no2 == 2) Main.Characters[no2].emotion += 1;
+			if (no2 == playerNo) Main.Characters[no2].emotion += 1;
             if (playerHipmaster.GetComponent<Rigidbody>())
                 playerHipmaster.GetComponent<Rigidbody>().AddForce (forward * attackpower + Vector3.up * attackpower, ForceMode.Impulse);
             if (playerTorso.GetComponent<Rigidbody>())
                 playerTorso.GetComponent<Rigidbody>().AddForce(forward * attackpower + Vector3.up * attackpower, ForceMode.Impulse);
-			if (no2 == 2) {
+			if (no2 == playerNo) {
 				if (type >= 50) {
 					clearMurderNo (no2);
 					Main.Characters[no2].nowMurder = false;
@@ -553,7 +553,7 @@ public partial class Character : MonoBehaviour
 
 		if (type >= 50) {  // for zombie
 			playSound(main.SoundEffect6);
-			if (no2 == 2) {
+			if (no2 == playerNo) {
 				clearMurderNo (no2);
 				if (Main.Characters[no2].freeze) {
 					Main.Characters[no2].freeze = false;
@@ -590,7 +590,7 @@ public partial class Character : MonoBehaviour
 					Main.isGameOver = true;
 					main.playBGM (main.SoundEffect21);
 				}
-				if (no2 == 2) {
+				if (no2 == playerNo) {
                     if (no2 != playerNo)
 						Main.Characters[no2].anim.SetTrigger("Joy");
 					main.webApiInc("AllZomKilled", 1);
@@ -655,10 +655,10 @@ public partial class Character : MonoBehaviour
 				} else if (type == 45) {    // 警察官（桜）
 					if (Main.English) {
 						showTalkText ("Send reinforcements");
-						Main.Characters[2].showMessage("Sakura(#" + CharNo + "):Send reinforcements");
+						Main.Characters[playerNo].showMessage("Sakura(#" + CharNo + "):Send reinforcements");
 					} else {
 						showTalkText ("応援要請");
-						Main.Characters[2].showMessage("Sakura(#" + CharNo + ")より応援要請");
+						Main.Characters[playerNo].showMessage("Sakura(#" + CharNo + ")より応援要請");
 					}
 					for (int i = 0; i < Main.CharacterObjects.Count; i++) {
 						if (i == CharNo) continue;
@@ -707,7 +707,7 @@ public partial class Character : MonoBehaviour
 
 		// すでに死んでるか寝ているとき
 		if (isDead || isRagDoll) {
-			if (no2 == 2) Main.Characters[no2].emotion += 1;
+			if (no2 == playerNo) Main.Characters[no2].emotion += 1;
             if (playerHipmaster.GetComponent<Rigidbody>())
                 playerHipmaster.GetComponent<Rigidbody>().AddForce (forward * attackpower + Vector3.up * attackpower, ForceMode.Impulse);
             if (playerTorso.GetComponent<Rigidbody>())

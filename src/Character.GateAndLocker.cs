@@ -19,8 +19,8 @@ namespace Yandere{
 
             }
             if((type==0)&&(holdItem2==null)&&(myBag!=null)&&(CharNo!=playerNo)){
-                if(Main.Characters[2].holdItem==myBag){Main.Characters[2].holdItem=null;Main.Characters[2].isItemHave=-1;}
-                if(Main.Characters[2].holdItem2==myBag){Main.Characters[2].holdItem2=null;Main.Characters[2].isItemHave2=-1;}
+                if(Main.Characters[playerNo].holdItem==myBag){Main.Characters[playerNo].holdItem=null;Main.Characters[playerNo].isItemHave=-1;}
+                if(Main.Characters[playerNo].holdItem2==myBag){Main.Characters[playerNo].holdItem2=null;Main.Characters[playerNo].isItemHave2=-1;}
                 itemEquipTorso(myBag);
                 isItemHave2=14;
                 holdItem2=myBag;
@@ -124,8 +124,8 @@ namespace Yandere{
                     pointText("-50emotion",Color.blue);
                 }
                 if((holdItem2==null)&&(myBag!=null)&&(CharNo!=playerNo)){
-                    if(Main.Characters[2].holdItem==myBag){Main.Characters[2].holdItem=null;Main.Characters[2].isItemHave=-1;}
-                    if(Main.Characters[2].holdItem2==myBag){Main.Characters[2].holdItem2=null;Main.Characters[2].isItemHave2=-1;}
+                    if(Main.Characters[playerNo].holdItem==myBag){Main.Characters[playerNo].holdItem=null;Main.Characters[playerNo].isItemHave=-1;}
+                    if(Main.Characters[playerNo].holdItem2==myBag){Main.Characters[playerNo].holdItem2=null;Main.Characters[playerNo].isItemHave2=-1;}
                     itemEquipTorso(myBag);
                     isItemHave2=14;
                     holdItem2=myBag;

@@ -25,7 +25,7 @@ namespace Yandere {
                 {
                     emotion += Time.deltaTime * 0.01f;
                 }
-                if ((type == 0) && (sex == 1) && (dis < 10) && (tmp_lookableNearestNo == 2) && (!isCommunicate) && (state != (int)CharacterState.escape) && (state != (int)CharacterState.escape2) && (state != (int)CharacterState.FollowMe) && Main.Characters[tmp_lookableNearestNo].cosNo == 4 && Main.Characters[tmp_lookableNearestNo].sex == 0)
+                if ((type == 0) && (sex == 1) && (dis < 10) && (tmp_lookableNearestNo == playerNo) && (!isCommunicate) && (state != (int)CharacterState.escape) && (state != (int)CharacterState.escape2) && (state != (int)CharacterState.FollowMe) && Main.Characters[tmp_lookableNearestNo].cosNo == 4 && Main.Characters[tmp_lookableNearestNo].sex == 0)
                 {
                     if (Main.English)
                     {
@@ -352,7 +352,7 @@ namespace Yandere {
 
         int GetNearest0(int kind)
         {
-            if (CharNo != 2)
+            if (CharNo != playerNo)
             {
                 if (kind == 3 && lookableNearestNo != -1)
                 {
@@ -821,12 +821,12 @@ namespace Yandere {
                         anim.bodyPosition = transform.position + Vector3.down * 1.35f;
                     }
                 }
-                if (inWater && CharNo == 2)
+                if (inWater && CharNo == playerNo)
                 {
                     main.shadow.transform.position = transform.position + Vector3.down * 1.8f;
                 }
             }
-            if (CharNo == 2)
+            if (CharNo == playerNo)
             {
                 if (transform.position.y <= -1.2f)
                 {

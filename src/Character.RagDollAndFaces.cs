@@ -68,7 +68,7 @@ namespace Yandere {
 					WarnImage.enabled = false ;
 				}
 			}
-			if ( comm2.CharNo != 2 &&
+			if ( comm2.CharNo != playerNo &&
 				comm2.type != 45 &&
 				comm2.type != 47 &&
 				comm2.type != 52 &&

@@ -17,7 +17,7 @@ namespace Yandere
             string moji = string.Empty;
             int type2 = Main.Characters[no2].type;
             if (Main.English) {
-                if(no2 == 2 && (Main.Characters[no2].holdItem2 && Main.Characters[no2].holdItem2.name == "Anbumask"))
+                if(no2 == playerNo && (Main.Characters[no2].holdItem2 && Main.Characters[no2].holdItem2.name == "Anbumask"))
                 {
                     moji = "Unknown";
                 }
@@ -35,7 +35,7 @@ namespace Yandere
             }
 
             else {
-                if (no2 == 2 && (Main.Characters[no2].holdItem2 && Main.Characters[no2].holdItem2.name == "Anbumask"))
+                if (no2 == playerNo && (Main.Characters[no2].holdItem2 && Main.Characters[no2].holdItem2.name == "Anbumask"))
                 {
                     moji = "不明";
                 }

@@ -486,9 +486,9 @@ namespace Yandere
 
 			if (murderNo2>=0 && state!=(int)CharacterState.gotoCapture && murderNo<0) {
 				if (Main.English) {
-					Main.Characters [2].showMessage (getName(CharNo) + " got a report from "+getName(talkNo)+"(#"+((talkNo)+1)+")");
+					Main.Characters [playerNo].showMessage (getName(CharNo) + " got a report from "+getName(talkNo)+"(#"+((talkNo)+1)+")");
 				} else {
-					Main.Characters [2].showMessage (getName(CharNo) + "が"+getName(talkNo)+"(#"+((talkNo)+1)+")から報告を受けた");
+					Main.Characters [playerNo].showMessage (getName(CharNo) + "が"+getName(talkNo)+"(#"+((talkNo)+1)+")から報告を受けた");
 				}
 				if (anim == null) {
 					return;
@@ -542,7 +542,7 @@ namespace Yandere
 				isGoal = true;
 				anim.SetFloat ("speed", 0);
 				if (type == 0) {
-					if (Main.Characters[2].isDead == false) {
+					if (Main.Characters[playerNo].isDead == false) {
 						if (Main.English) {
 							showTalkText ("It's terrible.");
 						} else {
@@ -596,7 +596,7 @@ namespace Yandere
 			showActionText (string.Empty);
 			showActionText2 (string.Empty);
 			showActionStatic (string.Empty);
-			Main.Characters [2].showMessage (string.Empty);
+			Main.Characters [playerNo].showMessage (string.Empty);
 			if (Advertisement.IsReady ("rewardedVideo")) {
 				if (Main.English) {
 					showActionText1 ("GAME OVER\nYou were Arrested\n(A)Try Again\n(B)Continue by watching Ad");
@@ -620,12 +620,12 @@ namespace Yandere
 		void GameOver2()
 		{
 			BaloonUpdate ();
-			clearMurderNo (2);
+			clearMurderNo (playerNo);
 			main.stopSound2 ();
 			showActionText (string.Empty);
 			showActionText2 (string.Empty);
 			showActionStatic (string.Empty);
-			Main.Characters [2].showMessage (string.Empty);
+			Main.Characters [playerNo].showMessage (string.Empty);
 			if (Advertisement.IsReady ("rewardedVideo")) {
 				if (Main.English) {
 					showActionText1 ("Game over\nYou died\n(A)Try Again\n(B)Continue by watching Ad");
