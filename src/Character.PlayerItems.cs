@@ -1418,7 +1418,7 @@ namespace Yandere {
                         if (taisyoPlace > 2) {
                             showActionText1("You can't buy\nbecause no clerk");
                         } else {
-                            if (Main.Characters[isDrag].type == 54) {
+                            if (Main.Characters[isDrag].type == (int)CType.isGirl3B) {
                                 showActionText1("(A)sell zombie(+$2)");
                             } else {
                                 showActionText1("(A)sell zombie(+$1)");
@@ -1427,7 +1427,7 @@ namespace Yandere {
                                 playSound(main.SoundEffect12);
                                 Main.Characters[Main.shopperNo].showTalkText("Thank you");
                                 Main.Characters[Main.shopperNo].anim.SetTrigger("Greet");
-                                if (Main.Characters[isDrag].type == 54) {
+                                if (Main.Characters[isDrag].type == (int)CType.isGirl3B) {
                                     money += 200;
                                     pointText("+$2", Color.yellow);
                                 } else {
@@ -1442,7 +1442,7 @@ namespace Yandere {
                         if (taisyoPlace > 2) {
                             showActionText1("店員がいないので\n買えない");
                         } else {
-                            if (Main.Characters[isDrag].type == 54) {
+                            if (Main.Characters[isDrag].type == (int)CType.isGirl3B) {
                                 showActionText1("(A)ゾンビを売る(+200円)");
                             } else {
                                 showActionText1("(A)ゾンビを売る(+100円)");
@@ -1451,7 +1451,7 @@ namespace Yandere {
                                 playSound(main.SoundEffect12);
                                 Main.Characters[Main.shopperNo].showTalkText("ありがとう\n買い取りました");
                                 Main.Characters[Main.shopperNo].anim.SetTrigger("Greet");
-                                if (Main.Characters[isDrag].type == 54) {
+                                if (Main.Characters[isDrag].type == (int)CType.isGirl3B) {
                                     money += 200;
                                     pointText("+200円", Color.yellow);
                                 } else {

@@ -73,7 +73,7 @@ namespace Yandere {
 				comm2.type != 47 &&
 				comm2.type != 52 &&
 				comm2.type != 53) {
-				if ( comm2.type == 50 &&
+				if ( comm2.type == (int)CType.isGirl3 &&
 					comm2.mecanim != null) {	// zonbieOyaji
 					if ( isKinematic == false &&
 						comm2.mecanim.name == "ZomOyaji_noRag") {
@@ -111,7 +111,7 @@ namespace Yandere {
 							newMecanim.GetComponent<Rigidbody>() ;
 					return ;
 				}
-				if ( comm2.type == 54 &&
+				if ( comm2.type == (int)CType.isGirl3B &&
 					comm2.mecanim != null) {
 					if ( isKinematic == false &&
 						comm2.mecanim.name == "zgirl_noRag") {
@@ -221,7 +221,7 @@ namespace Yandere {
 			}
 			if ( comm2.anim) comm2.anim.enabled = isKinematic ;
 			GameObject g ;
-			if ( comm2.type == 50 ) {
+			if ( comm2.type == (int)CType.isGirl3 ) {
 				g = FindDeep( ch2, "joint_HipMaster");
 				if ( g != null) {
 					restoreRagDoll2( no2, isKinematic, isTrigger);

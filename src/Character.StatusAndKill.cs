@@ -164,7 +164,7 @@ namespace Yandere
             StopAllCoroutines();
             StartCoroutine(stateBlood(forward, attackpower, delay));
             isDead = true;
-            if (type == 50 || type == 54)
+            if (type == (int)CType.isGirl3 || type == (int)CType.isGirl3B)
             {
                 ztimer = 600f;
             }
@@ -280,7 +280,7 @@ namespace Yandere
             StopAllCoroutines();
             StartCoroutine(stateNoBlood(forward, attackpower, delay));
             isDead = true;
-            if(type == 50 )
+            if(type == (int)CType.isGirl3 )
             {
                 ztimer = 600f;
             }

@@ -686,7 +686,7 @@ namespace Yandere
 			}
 			if (state != (int)CharacterState.zombie && state != (int)CharacterState.zombie2) {
 				StopAllCoroutines ();
-				if(type==54){
+				if(type==(int)CType.isGirl3B){
 					state = (int)CharacterState.zombie2;
 					newGoal ();
 				}else{
