@@ -267,28 +267,28 @@ public partial class Character : MonoBehaviour
 			if (state == (int)CharacterState.finStudyAll) { // HR終わり / 体育終わり  のとき、部活は??
 				if (sex == 1) {
 
-					if (clubNo == 1 && cosNo == 2) {
+					if (clubNo == (int)Club.tennis && cosNo == 2) {
 						state = (int)CharacterState.toTennisClub;
 						routine = stateTennisClub();
-					} else if (clubNo == 5 && cosNo == 2) {
+					} else if (clubNo == (int)Club.basket && cosNo == 2) {
 						state = (int)CharacterState.toBaskeClub;
 						routine = stateBaskeClub();
-					} else if (clubNo == 2 && cosNo == 1) {
+					} else if (clubNo == (int)Club.swimming && cosNo == 1) {
 						state = (int)CharacterState.toSwimmingClub;
 						routine = stateSwimmingClub();
-					} else if (clubNo == 4 && cosNo == 0) {
+					} else if (clubNo == (int)Club.karate && cosNo == 0) {
 						state = (int)CharacterState.toKarateClub;
 						routine = statekarateClub();
-					} else if (clubNo == 3) {
+					} else if (clubNo == (int)Club.game) {
 						state = (int)CharacterState.toGameClub;
 						routine = stateGameClub();
-					} else if (clubNo == 1 && cosNo != 2) {
+					} else if (clubNo == (int)Club.tennis && cosNo != 2) {
 						state = (int)CharacterState.gotoLocker;
 						routine = stateLocker();
-					} else if (clubNo == 2 && cosNo != 1) {
+					} else if (clubNo == (int)Club.swimming && cosNo != 1) {
 						state = (int)CharacterState.gotoLocker;
 						routine = stateLocker();
-                    } else if (clubNo == 5 && cosNo != 2)
+                    } else if (clubNo == (int)Club.basket && cosNo != 2)
                     {
                         state = (int)CharacterState.gotoLocker;
                         routine = stateLocker();
@@ -298,33 +298,33 @@ public partial class Character : MonoBehaviour
 						routine = stateFreeTime ();
 					}
 				} else {   // male
-					if (clubNo == 1 && cosNo != 5) {
+					if (clubNo == (int)Club.tennis && cosNo != 5) {
 						state = (int)CharacterState.gotoLocker;
 						routine = stateLocker();
-					} else if (clubNo == 1 && cosNo == 5) {
+					} else if (clubNo == (int)Club.tennis && cosNo == 5) {
 						state = (int)CharacterState.toTennisClub;
 						routine = stateTennisClub();
-					} else if (clubNo == 2 && cosNo != 3) {
+					} else if (clubNo == (int)Club.swimming && cosNo != 3) {
 						state = (int)CharacterState.gotoLocker;
 						routine = stateLocker();
-                    } else if (clubNo == 2 && cosNo == 3) {
+                    } else if (clubNo == (int)Club.swimming && cosNo == 3) {
 						state = (int)CharacterState.toSwimmingClub;
 						routine = stateSwimmingClub();
-					} else 	if (clubNo == 3) {
+					} else 	if (clubNo == (int)Club.game) {
 						state = (int)CharacterState.toGameClub;
 						routine = stateGameClub();
-                    } else 	if (clubNo == 4 && cosNo != 11) {
+                    } else 	if (clubNo == (int)Club.karate && cosNo != 11) {
 						state = (int)CharacterState.gotoLocker;
 						routine = stateLocker();
                     }
-                    else if (clubNo == 4 && cosNo == 11) {
+                    else if (clubNo == (int)Club.karate && cosNo == 11) {
 						state = (int)CharacterState.toKarateClub;
 						routine = statekarateClub();
-					} else if (clubNo == 5 && cosNo != 5) {
+					} else if (clubNo == (int)Club.basket && cosNo != 5) {
 						state = (int)CharacterState.gotoLocker;
 						routine = stateLocker();
                     }
-                    else if (clubNo == 5 && cosNo == 5) {
+                    else if (clubNo == (int)Club.basket && cosNo == 5) {
 						state = (int)CharacterState.toBaskeClub;
 						routine = stateBaskeClub();
 					} else {

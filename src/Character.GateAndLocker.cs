@@ -215,12 +215,12 @@ namespace Yandere{
             }
             else{
                 if(Main.English){
-                    if(clubNo==1){showTalkText("Tennis club\nI'll goto my locker");}if(clubNo==2){showTalkText("Swimming club\nI'll goto my locker");}
-                    if(clubNo==4){showTalkText("karate club\nI'll goto my locker");}if(clubNo==5){showTalkText("baske club\nI'll goto my locker");}
+                    if(clubNo==(int)Club.tennis){showTalkText("Tennis club\nI'll goto my locker");}if(clubNo==(int)Club.swimming){showTalkText("Swimming club\nI'll goto my locker");}
+                    if(clubNo==(int)Club.karate){showTalkText("karate club\nI'll goto my locker");}if(clubNo==(int)Club.basket){showTalkText("baske club\nI'll goto my locker");}
                 }
                 else{
-                    if(clubNo==1){showTalkText("テニス部です\nロッカーに行きます");}if(clubNo==2){showTalkText("水泳部です\nロッカーに行きます");}
-                    if(clubNo==4){showTalkText("空手部です\nロッカーに行きます");}if(clubNo==5){showTalkText("バスケ部です\nロッカーに行きます");}
+                    if(clubNo==(int)Club.tennis){showTalkText("テニス部です\nロッカーに行きます");}if(clubNo==(int)Club.swimming){showTalkText("水泳部です\nロッカーに行きます");}
+                    if(clubNo==(int)Club.karate){showTalkText("空手部です\nロッカーに行きます");}if(clubNo==(int)Club.basket){showTalkText("バスケ部です\nロッカーに行きます");}
                 }
             }
             goal=null;
@@ -260,28 +260,28 @@ namespace Yandere{
             door.transform.localRotation=Quaternion.Euler(new Vector3 (0,90,0f));
             door.transform.localPosition=new Vector3 (0.015f,0,0.523f);
             yield return new WaitForSeconds(5f/Main.speed4+1f);
-            if(((taikuNo==2)||((taikuNo==0)&&(clubNo==2)))){
+            if(((taikuNo==2)||((taikuNo==0)&&(clubNo==(int)Club.swimming)))){
                 if(sex==1){
                     cosNo=1;main.costumeEyeChange(CharNo,cosNo,eyeColor,0);//部活ならは水着にする。
                     if(Main.English){showTalkText("I changed to swimsuit");}else{showTalkText("水着にチェンジ");}//水着にチェンジ
                     state= (int)CharacterState.toSwimmingClub;
                 }
             }
-            if(((taikuNo==1)||((taikuNo==0)&&(clubNo==1)))){
+            if(((taikuNo==1)||((taikuNo==0)&&(clubNo==(int)Club.tennis)))){
                 if(sex==1){
                     cosNo=2;main.costumeEyeChange(CharNo,cosNo,eyeColor,0);//部活ならは体操着にする。
                     if(Main.English){showTalkText("I changed to jersey");}else{showTalkText("体操着にチェンジ");}//体操着にチェンジ
                     state= (int)CharacterState.toTennisClub;
                 }
             }
-            if(((taikuNo==5)||((taikuNo==0)&&(clubNo==5)))){
+            if(((taikuNo==5)||((taikuNo==0)&&(clubNo==(int)Club.basket)))){
                 if(sex==1){
                     cosNo=2;main.costumeEyeChange(CharNo,cosNo,eyeColor,0);//部活ならは体操着にする。
                     if(Main.English){showTalkText("I changed to jersey");}else{showTalkText("体操着にチェンジ");}//体操着にチェンジ
                     state= (int)CharacterState.toBaskeClub;
                 }
             }
-            if(((taikuNo==1)||((taikuNo==0)&&(clubNo==1)))){
+            if(((taikuNo==1)||((taikuNo==0)&&(clubNo==(int)Club.tennis)))){
                 if(sex==0){
                     cosNo=4;main.costumeEyeChange(CharNo,cosNo,eyeColor,0);//バスタオル
                     if(Main.English){showTalkText("I changed to bath towel");}else{showTalkText("バスタオルにチェンジ");}
@@ -291,7 +291,7 @@ namespace Yandere{
                     state= (int)CharacterState.toTennisClub;
                 }
             }
-            if(((taikuNo==5)||((taikuNo==0)&&(clubNo==5)))){
+            if(((taikuNo==5)||((taikuNo==0)&&(clubNo==(int)Club.basket)))){
                 if(sex==0){
                     cosNo=4;main.costumeEyeChange(CharNo,cosNo,eyeColor,0);//バスタオル
                     if(Main.English){showTalkText("I changed to bath towel");}else{showTalkText("バスタオルにチェンジ");}
@@ -301,7 +301,7 @@ namespace Yandere{
                     state= (int)CharacterState.toBaskeClub;
                 }
             }
-            if(((taikuNo==2)||((taikuNo==0)&&(clubNo==2)))){
+            if(((taikuNo==2)||((taikuNo==0)&&(clubNo==(int)Club.swimming)))){
                 if(sex==0){
                     cosNo=4;main.costumeEyeChange(CharNo,cosNo,eyeColor,0);//バスタオル
                     if(Main.English){showTalkText("I changed to bath towel");}else{showTalkText("バスタオルにチェンジ");}
@@ -311,7 +311,7 @@ namespace Yandere{
                     state= (int)CharacterState.toSwimmingClub;
                 }
             }
-            if(((taikuNo==4)||((taikuNo==0)&&(clubNo==4)))){
+            if(((taikuNo==4)||((taikuNo==0)&&(clubNo==(int)Club.karate)))){
                 if(sex==0){
                     cosNo=4;main.costumeEyeChange(CharNo,cosNo,eyeColor,0);//バスタオル
                     if(Main.English){showTalkText("I changed to bath towel");}else{showTalkText("バスタオルにチェンジ");}

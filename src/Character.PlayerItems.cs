@@ -449,10 +449,10 @@ namespace Yandere {
                 LookAtTarget(talkingNo);
                 //---------------
                 int clubID = 0;
-                if (main.leaders[1] == talkingNo) clubID = 1;
-                if (main.leaders[2] == talkingNo) clubID = 2;
-                if (main.leaders[3] == talkingNo) clubID = 3;
-                if (main.leaders[4] == talkingNo) clubID = 4;
+                if (main.leaders[(int)Club.tennis] == talkingNo) clubID = (int)Club.tennis;
+                if (main.leaders[(int)Club.swimming] == talkingNo) clubID = (int)Club.swimming;
+                if (main.leaders[(int)Club.game] == talkingNo) clubID = (int)Club.game;
+                if (main.leaders[(int)Club.karate] == talkingNo) clubID = (int)Club.karate;
                 string clubText = string.Empty;
                 if (Main.English) {
                     if (clubID >= 1 && clubNo == clubID) {
@@ -751,39 +751,39 @@ namespace Yandere {
                             Main.Characters[talkingNo].showTalkText("じゃあね");
                         }
                         if (Main.English) {
-                            if (clubNo == 1) {
+                            if (clubNo == (int)Club.tennis) {
                                 showMessage(getName(CharNo) + " quit tennis club");
                             }
-                            if (clubNo == 2) {
+                            if (clubNo == (int)Club.swimming) {
                                 showMessage(getName(CharNo) + " quit swimming club");
                             }
-                            if (clubNo == 3) {
+                            if (clubNo == (int)Club.game) {
                                 showMessage(getName(CharNo) + " quit game club");
                             }
-                            if (clubNo == 4) {
+                            if (clubNo == (int)Club.karate) {
                                 showMessage(getName(CharNo) + " quit karate club");
                             }
-                            if (clubNo == 5) {
+                            if (clubNo == (int)Club.basket) {
                                 showMessage(getName(CharNo) + " quit baske club");
                             }
                         } else {
-                            if (clubNo == 1) {
+                            if (clubNo == (int)Club.tennis) {
                                 showMessage(getName(CharNo) + "はテニス部を退部した");
                             }
-                            if (clubNo == 2) {
+                            if (clubNo == (int)Club.swimming) {
                                 showMessage(getName(CharNo) + "は水泳部を退部した");
                             }
-                            if (clubNo == 3) {
+                            if (clubNo == (int)Club.game) {
                                 showMessage(getName(CharNo) + "はゲーム部を退部した");
                             }
-                            if (clubNo == 4) {
+                            if (clubNo == (int)Club.karate) {
                                 showMessage(getName(CharNo) + "は空手部を退部した");
                             }
-                            if (clubNo == 5) {
+                            if (clubNo == (int)Club.basket) {
                                 showMessage(getName(CharNo) + "はバスケ部を退部した");
                             }
                         }
-                        clubNo = 0;
+                        clubNo = (int)Club.none;
                     } else {
                         //--- join ---
                         main.SetMissionComplete(16);
@@ -794,35 +794,35 @@ namespace Yandere {
                             Main.Characters[talkingNo].showTalkText("歓迎する");
                         }
                         if (Main.English) {
-                            if (clubNo == 1) {
+                            if (clubNo == (int)Club.tennis) {
                                 showMessage(getName(CharNo) + " joined tennis club");
                             }
-                            if (clubNo == 2) {
+                            if (clubNo == (int)Club.swimming) {
                                 showMessage(getName(CharNo) + " joined swimming club");
                             }
-                            if (clubNo == 3) {
+                            if (clubNo == (int)Club.game) {
                                 showMessage(getName(CharNo) + " joined game club");
                             }
-                            if (clubNo == 4) {
+                            if (clubNo == (int)Club.karate) {
                                 showMessage(getName(CharNo) + " joined karate club");
                             }
-                            if (clubNo == 5) {
+                            if (clubNo == (int)Club.basket) {
                                 showMessage(getName(CharNo) + " joined baske club");
                             }
                         } else {
-                            if (clubNo == 1) {
+                            if (clubNo == (int)Club.tennis) {
                                 showMessage(getName(CharNo) + "はテニス部に入部した");
                             }
-                            if (clubNo == 2) {
+                            if (clubNo == (int)Club.swimming) {
                                 showMessage(getName(CharNo) + "は水泳部に入部した");
                             }
-                            if (clubNo == 3) {
+                            if (clubNo == (int)Club.game) {
                                 showMessage(getName(CharNo) + "はゲーム部に入部した");
                             }
-                            if (clubNo == 4) {
+                            if (clubNo == (int)Club.karate) {
                                 showMessage(getName(CharNo) + "は空手部に入部した");
                             }
-                            if (clubNo == 5) {
+                            if (clubNo == (int)Club.basket) {
                                 showMessage(getName(CharNo) + "はバスケ部に入部した");
                             }
                         }
