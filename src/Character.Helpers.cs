@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.AI;
 using UnityEngine.Advertisements;
-using iRobiAPI;
+using iRobi;
 #pragma warning disable 618
 
 namespace Yandere {
@@ -25,7 +25,7 @@ namespace Yandere {
                 {
                     emotion += Time.deltaTime * 0.01f;
                 }
-                if ((type == 0) && (sex == 1) && (dis < 10) && (tmp_lookableNearestNo == 2) && (!isCommunicate) && (state != 1) && (state != 2) && (state != 20) && Main.Characters[tmp_lookableNearestNo].cosNo == 4 && Main.Characters[tmp_lookableNearestNo].sex == 0)
+                if ((type == 0) && (sex == 1) && (dis < 10) && (tmp_lookableNearestNo == playerNo) && (!isCommunicate) && (state != (int)CharacterState.escape) && (state != (int)CharacterState.escape2) && (state != (int)CharacterState.FollowMe) && Main.Characters[tmp_lookableNearestNo].cosNo == 4 && Main.Characters[tmp_lookableNearestNo].sex == 0)
                 {
                     if (Main.English)
                     {
@@ -35,7 +35,7 @@ namespace Yandere {
                     {
                         showTalkText("わお");
                     }
-                    state = 20;
+                    state = (int)CharacterState.FollowMe;
                     goal = null;
                     goalNo = tmp_lookableNearestNo;
                     newGoal();
@@ -44,7 +44,7 @@ namespace Yandere {
                 {
                     if (fukidasi && fukidasi.text == string.Empty)
                     {
-                        if (state == 12)
+                        if (state == (int)CharacterState.gotoSchool)
                         {
                             if (Main.English)
                             {
@@ -74,7 +74,7 @@ namespace Yandere {
                 return;
             }
             float r = 1.1f;
-            if (state == 4)
+            if (state == (int)CharacterState.gotoCapture)
             {
                 r = 1.2f;
             }
@@ -230,26 +230,22 @@ namespace Yandere {
 
         float getDistance(int no2)
         {
-            float d = Vector3.Distance(Main.CharacterObjects[CharNo].transform.position, Main.CharacterObjects[no2].transform.position);
-            return d;
+            return Vector3.Distance(Main.CharacterObjects[CharNo].transform.position, Main.CharacterObjects[no2].transform.position);
         }
 
         float getDot(int no2)
         {
-            float d = Vector3.Dot(Main.CharacterObjects[CharNo].transform.forward, Main.CharacterObjects[no2].transform.position - Main.CharacterObjects[CharNo].transform.position);
-            return d;
+            return Vector3.Dot(Main.CharacterObjects[CharNo].transform.forward, Main.CharacterObjects[no2].transform.position - Main.CharacterObjects[CharNo].transform.position);
         }
 
         float getDot(int no2, int no3)
         {
-            float d = Vector3.Dot(Main.CharacterObjects[no2].transform.forward, Main.CharacterObjects[no3].transform.position - Main.CharacterObjects[no2].transform.position);
-            return d;
+            return Vector3.Dot(Main.CharacterObjects[no2].transform.forward, Main.CharacterObjects[no3].transform.position - Main.CharacterObjects[no2].transform.position);
         }
 
         float getHP(int no2)
         {
-            float d = Main.Characters[no2].hp;
-            return d;
+            return Main.Characters[no2].hp;
         }
 
         bool lookable(int no2, float maxDis)
@@ -354,11 +350,11 @@ namespace Yandere {
             return GetNearest0(7);
         }
 
-        int GetNearest0(int type)
+        int GetNearest0(int kind)
         {
-            if (CharNo != 2)
+            if (CharNo != playerNo)
             {
-                if (type == 3 && lookableNearestNo != -1)
+                if (kind == 3 && lookableNearestNo != -1)
                 {
                     //これだけだと死体や携帯を見続ける場合がある
                     //20190110 生きている人間を見ている決定部で失敗した場合リターンしないように追加
@@ -367,7 +363,7 @@ namespace Yandere {
                         return lookableNearestNo;
                     }
                 }
-                if (type == 4 && lookableNearestNo != -1)
+                if (kind == 4 && lookableNearestNo != -1)
                 {
                     if (Main.Characters[lookableNearestNo] != null)
                     {
@@ -377,7 +373,7 @@ namespace Yandere {
                         }
                     }
                 }
-                if (type == 2 && lookableNearestNo != -1)
+                if (kind == 2 && lookableNearestNo != -1)
                 {
                     if (Main.Characters[lookableNearestNo] != null)
                     {
@@ -409,35 +405,35 @@ namespace Yandere {
                     continue;
                 }
 
-                if (type != 1 && type != 6 && type != 7 && cc.isDead)
+                if (kind != 1 && kind != 6 && kind != 7 && cc.isDead)
                 {
                     continue;
                 }
-                if (type == 1 && !cc.isDead)
+                if (kind == 1 && !cc.isDead)
                 {
                     continue;
                 }
-                if (type == 2 && !isTeacher(cc.type))
+                if (kind == 2 && !isTeacher(cc.type))
                 {
                     continue;
                 }
-                if (type == 3 && cc.type >= 50)
+                if (kind == 3 && cc.type >= 50)
                 {
                     continue;
                 }
-                if (type == 4 && cc.type < 50)
+                if (kind == 4 && cc.type < 50)
                 {
                     continue;
                 }
-                if (type == 5 && !cc.isMobile)
+                if (kind == 5 && !cc.isMobile)
                 {
                     continue;
                 }
-                if (type == 6 && !cc.isDead)
+                if (kind == 6 && !cc.isDead)
                 {
                     continue;
                 }
-                if (type == 6 && cc.type >= 50)
+                if (kind == 6 && cc.type >= 50)
                 {
                     continue;
                 }
@@ -532,7 +528,7 @@ namespace Yandere {
         void getSeat()
         {
             int seatNo = 10;
-            if (state == 16) seatNo = 30; //図書館窓側
+            if (state == (int)CharacterState.gotoShop) seatNo = 30; //図書館窓側
 
             goal = null;
             for (int i = 0; i < Main.FreeSeats.Length * 10; i++)
@@ -675,37 +671,37 @@ namespace Yandere {
 
         void stateCheckUpdate()
         {
-            int teatherWeekday = -1;
+            int lessonTime = -1;
             if (main.datetime >= 8 * 3600 && main.datetime < 8 * 3600 + 30 * 60)
             {
-                teatherWeekday = 1;
+                lessonTime = 1;
             }
             if (main.datetime >= 9 * 3600 && main.datetime < 9 * 3600 + 30 * 60)
             {
-                teatherWeekday = 1;
+                lessonTime = 1;
             }
             if (main.datetime >= 10 * 3600 && main.datetime < 10 * 3600 + 30 * 60)
             {
-                teatherWeekday = 1;
+                lessonTime = 1;
             }
             if (main.datetime >= 11 * 3600 && main.datetime < 11 * 3600 + 30 * 60)
             {
-                teatherWeekday = 1;
+                lessonTime = 1;
             }
             if (main.datetime >= 13 * 3600 && main.datetime < 13 * 3600 + 30 * 60)
             {
-                teatherWeekday = 1;
+                lessonTime = 1;
             }
             if (main.datetime >= 14 * 3600 && main.datetime < 14 * 3600 + 30 * 60)
             {
-                teatherWeekday = 1;
+                lessonTime = 1;
             }
 
-            if (state == 0 && teatherWeekday == 1)
+            if (state == (int)CharacterState.freetime && lessonTime == 1)
             {
                 if (type < 40)
                 {
-                    state = 11;
+                    state = (int)CharacterState.gotoClassRoom;
                     if (type == 2)
                     {
                         goal = GameObject.Find("/School/shopChair");
@@ -825,12 +821,12 @@ namespace Yandere {
                         anim.bodyPosition = transform.position + Vector3.down * 1.35f;
                     }
                 }
-                if (inWater && CharNo == 2)
+                if (inWater && CharNo == playerNo)
                 {
                     main.shadow.transform.position = transform.position + Vector3.down * 1.8f;
                 }
             }
-            if (CharNo == 2)
+            if (CharNo == playerNo)
             {
                 if (transform.position.y <= -1.2f)
                 {

@@ -84,17 +84,17 @@ namespace Yandere {
                 isHandShake = false;
             }
 
-            if (!isHeartMoving && LoveMax >= 100f && LoveMaxNo >= 0 && getDistance(LoveMaxNo) < 4f && (bool)heart) {
+            if (!isHeartMoving && LoveMax >= 100f && LoveMaxNo >= 0 && getDistance(LoveMaxNo) < 4f && heart) {
                 heart.Play();
                 isHeartMoving = true;
             }
-            if (isHeartMoving && LoveMax >= 100f && LoveMaxNo >= 0 && getDistance(LoveMaxNo) > 4f && (bool)heart) {
+            if (isHeartMoving && LoveMax >= 100f && LoveMaxNo >= 0 && getDistance(LoveMaxNo) > 4f && heart) {
                 heart.Stop();
                 isHeartMoving = false;
             }
             if (isHeartMoving) {
                 if (LoveMax < 100f || LoveMaxNo < 0 || main.isZombie) {
-                    if ((bool)heart) {
+                    if (heart) {
                         heart.Stop();
                         isHeartMoving = false;
                     }
@@ -449,10 +449,10 @@ namespace Yandere {
                 LookAtTarget(talkingNo);
                 //---------------
                 int clubID = 0;
-                if (main.leaders[1] == talkingNo) clubID = 1;
-                if (main.leaders[2] == talkingNo) clubID = 2;
-                if (main.leaders[3] == talkingNo) clubID = 3;
-                if (main.leaders[4] == talkingNo) clubID = 4;
+                if (main.leaders[(int)Club.tennis] == talkingNo) clubID = (int)Club.tennis;
+                if (main.leaders[(int)Club.swimming] == talkingNo) clubID = (int)Club.swimming;
+                if (main.leaders[(int)Club.game] == talkingNo) clubID = (int)Club.game;
+                if (main.leaders[(int)Club.karate] == talkingNo) clubID = (int)Club.karate;
                 string clubText = string.Empty;
                 if (Main.English) {
                     if (clubID >= 1 && clubNo == clubID) {
@@ -579,8 +579,7 @@ namespace Yandere {
                                     Main.Characters[talkingNo].nekoMimi = 1;
                                     holdItem = null;
                                     isItemHave = -1;
-                                    var eval0 = Random.Range(15, 35);
-                                    Main.Characters[talkingNo].sendEval0(CharNo, eval0);
+                                    Main.Characters[talkingNo].sendEval0(CharNo, Random.Range(15, 35));
                                     PanelImage.enabled = false;
                                     isCommunicate = false;
                                     return;
@@ -613,8 +612,7 @@ namespace Yandere {
                         }
                         holdItem = null;
                         isItemHave = -1;
-                        var eval = Random.Range(15, 35);
-                        Main.Characters[talkingNo].sendEval0(CharNo, eval);
+                        Main.Characters[talkingNo].sendEval0(CharNo, Random.Range(15, 35));
 
                         PanelImage.enabled = false;
                         isCommunicate = false;
@@ -706,31 +704,29 @@ namespace Yandere {
                     playSound(main.SoundEffect23);
                     if (sex == 0) {
                         if (Main.English) {
-                            showTalkText(good2E[(int)UnityEngine.Random.Range(0, good2E.Length)]);
+                            showTalkText(good2E[UnityEngine.Random.Range(0, good2E.Length)]);
                         } else {
-                            showTalkText(good2[(int)UnityEngine.Random.Range(0, good2.Length)]);
+                            showTalkText(good2[UnityEngine.Random.Range(0, good2.Length)]);
                         }
                     } else {
                         if (Main.English) {
-                            showTalkText(good2E[(int)UnityEngine.Random.Range(0, good2E.Length)]);
+                            showTalkText(good2E[UnityEngine.Random.Range(0, good2E.Length)]);
                         } else {
-                            showTalkText(b_good2[(int)UnityEngine.Random.Range(0, b_good2.Length)]);
+                            showTalkText(b_good2[UnityEngine.Random.Range(0, b_good2.Length)]);
                         }
                     }
                     main.SetMissionComplete(2);
-                    var eval = Random.Range(5, 15);
-                    Main.Characters[talkingNo].sendEval(CharNo, eval);
+                    Main.Characters[talkingNo].sendEval(CharNo, Random.Range(5, 15));
                     PanelImage.enabled = false;
                     isCommunicate = false;
                 } else if (main.buttonB()) {
                     playSound(main.SoundEffect23);
                     if (Main.English) {
-                        showTalkText(bad2E[(int)UnityEngine.Random.Range(0, bad2E.Length)]);
+                        showTalkText(bad2E[UnityEngine.Random.Range(0, bad2E.Length)]);
                     } else {
-                        showTalkText(bad2[(int)UnityEngine.Random.Range(0, bad2.Length)]);
+                        showTalkText(bad2[UnityEngine.Random.Range(0, bad2.Length)]);
                     }
-                    var eval = Random.Range(5, 15);
-                    Main.Characters[talkingNo].sendEval(CharNo, -eval);
+                    Main.Characters[talkingNo].sendEval(CharNo, -Random.Range(5, 15));
                     PanelImage.enabled = false;
                     isCommunicate = false;
                 } else if (main.buttonL()) {
@@ -755,39 +751,39 @@ namespace Yandere {
                             Main.Characters[talkingNo].showTalkText("じゃあね");
                         }
                         if (Main.English) {
-                            if (clubNo == 1) {
+                            if (clubNo == (int)Club.tennis) {
                                 showMessage(getName(CharNo) + " quit tennis club");
                             }
-                            if (clubNo == 2) {
+                            if (clubNo == (int)Club.swimming) {
                                 showMessage(getName(CharNo) + " quit swimming club");
                             }
-                            if (clubNo == 3) {
+                            if (clubNo == (int)Club.game) {
                                 showMessage(getName(CharNo) + " quit game club");
                             }
-                            if (clubNo == 4) {
+                            if (clubNo == (int)Club.karate) {
                                 showMessage(getName(CharNo) + " quit karate club");
                             }
-                            if (clubNo == 5) {
+                            if (clubNo == (int)Club.basket) {
                                 showMessage(getName(CharNo) + " quit baske club");
                             }
                         } else {
-                            if (clubNo == 1) {
+                            if (clubNo == (int)Club.tennis) {
                                 showMessage(getName(CharNo) + "はテニス部を退部した");
                             }
-                            if (clubNo == 2) {
+                            if (clubNo == (int)Club.swimming) {
                                 showMessage(getName(CharNo) + "は水泳部を退部した");
                             }
-                            if (clubNo == 3) {
+                            if (clubNo == (int)Club.game) {
                                 showMessage(getName(CharNo) + "はゲーム部を退部した");
                             }
-                            if (clubNo == 4) {
+                            if (clubNo == (int)Club.karate) {
                                 showMessage(getName(CharNo) + "は空手部を退部した");
                             }
-                            if (clubNo == 5) {
+                            if (clubNo == (int)Club.basket) {
                                 showMessage(getName(CharNo) + "はバスケ部を退部した");
                             }
                         }
-                        clubNo = 0;
+                        clubNo = (int)Club.none;
                     } else {
                         //--- join ---
                         main.SetMissionComplete(16);
@@ -798,35 +794,35 @@ namespace Yandere {
                             Main.Characters[talkingNo].showTalkText("歓迎する");
                         }
                         if (Main.English) {
-                            if (clubNo == 1) {
+                            if (clubNo == (int)Club.tennis) {
                                 showMessage(getName(CharNo) + " joined tennis club");
                             }
-                            if (clubNo == 2) {
+                            if (clubNo == (int)Club.swimming) {
                                 showMessage(getName(CharNo) + " joined swimming club");
                             }
-                            if (clubNo == 3) {
+                            if (clubNo == (int)Club.game) {
                                 showMessage(getName(CharNo) + " joined game club");
                             }
-                            if (clubNo == 4) {
+                            if (clubNo == (int)Club.karate) {
                                 showMessage(getName(CharNo) + " joined karate club");
                             }
-                            if (clubNo == 5) {
+                            if (clubNo == (int)Club.basket) {
                                 showMessage(getName(CharNo) + " joined baske club");
                             }
                         } else {
-                            if (clubNo == 1) {
+                            if (clubNo == (int)Club.tennis) {
                                 showMessage(getName(CharNo) + "はテニス部に入部した");
                             }
-                            if (clubNo == 2) {
+                            if (clubNo == (int)Club.swimming) {
                                 showMessage(getName(CharNo) + "は水泳部に入部した");
                             }
-                            if (clubNo == 3) {
+                            if (clubNo == (int)Club.game) {
                                 showMessage(getName(CharNo) + "はゲーム部に入部した");
                             }
-                            if (clubNo == 4) {
+                            if (clubNo == (int)Club.karate) {
                                 showMessage(getName(CharNo) + "は空手部に入部した");
                             }
-                            if (clubNo == 5) {
+                            if (clubNo == (int)Club.basket) {
                                 showMessage(getName(CharNo) + "はバスケ部に入部した");
                             }
                         }
@@ -1422,7 +1418,7 @@ namespace Yandere {
                         if (taisyoPlace > 2) {
                             showActionText1("You can't buy\nbecause no clerk");
                         } else {
-                            if (Main.Characters[isDrag].type == 54) {
+                            if (Main.Characters[isDrag].type == (int)CType.isGirl3B) {
                                 showActionText1("(A)sell zombie(+$2)");
                             } else {
                                 showActionText1("(A)sell zombie(+$1)");
@@ -1431,7 +1427,7 @@ namespace Yandere {
                                 playSound(main.SoundEffect12);
                                 Main.Characters[Main.shopperNo].showTalkText("Thank you");
                                 Main.Characters[Main.shopperNo].anim.SetTrigger("Greet");
-                                if (Main.Characters[isDrag].type == 54) {
+                                if (Main.Characters[isDrag].type == (int)CType.isGirl3B) {
                                     money += 200;
                                     pointText("+$2", Color.yellow);
                                 } else {
@@ -1446,7 +1442,7 @@ namespace Yandere {
                         if (taisyoPlace > 2) {
                             showActionText1("店員がいないので\n買えない");
                         } else {
-                            if (Main.Characters[isDrag].type == 54) {
+                            if (Main.Characters[isDrag].type == (int)CType.isGirl3B) {
                                 showActionText1("(A)ゾンビを売る(+200円)");
                             } else {
                                 showActionText1("(A)ゾンビを売る(+100円)");
@@ -1455,7 +1451,7 @@ namespace Yandere {
                                 playSound(main.SoundEffect12);
                                 Main.Characters[Main.shopperNo].showTalkText("ありがとう\n買い取りました");
                                 Main.Characters[Main.shopperNo].anim.SetTrigger("Greet");
-                                if (Main.Characters[isDrag].type == 54) {
+                                if (Main.Characters[isDrag].type == (int)CType.isGirl3B) {
                                     money += 200;
                                     pointText("+200円", Color.yellow);
                                 } else {
@@ -1590,10 +1586,10 @@ namespace Yandere {
                     }
                     if (main.buttonA()) {
                         playSound(main.SoundEffect23);
-                        GameObject obj2 = (GameObject)Instantiate(Resources.Load("foods/" + pickupItemObj.name), Vector3.zero, Quaternion.identity);
-                        obj2.name = obj2.name.Replace("(Clone)", string.Empty);
+                        GameObject newItem = (GameObject)Instantiate(Resources.Load("foods/" + pickupItemObj.name), Vector3.zero, Quaternion.identity);
+                        newItem.name = newItem.name.Replace("(Clone)", string.Empty);
                         isItemHave = pickupItem;
-                        holdItem = obj2;
+                        holdItem = newItem;
                         money -= 120;
                         if (Main.English) {
                             pointText("-$1.2", Color.red);
@@ -1650,12 +1646,12 @@ namespace Yandere {
                         if (main.buttonA()) {
                             playSound(main.SoundEffect23);
                             money -= pickupBuy.price;
-                            GameObject obj2 = (GameObject)Instantiate(Resources.Load(pickupBuy.itemName), Vector3.zero, Quaternion.identity);
-                            obj2.name = obj2.name.Replace("(Clone)", string.Empty);
+                            GameObject newItem = (GameObject)Instantiate(Resources.Load(pickupBuy.itemName), Vector3.zero, Quaternion.identity);
+                            newItem.name = newItem.name.Replace("(Clone)", string.Empty);
                             isItemHave = pickupBuy.no;
-                            holdItem = obj2;
+                            holdItem = newItem;
                             if (pickupBuy.itemName == "medicine") {
-                                Medicine med = obj2.GetComponent<Medicine>();
+                                Medicine med = newItem.GetComponent<Medicine>();
                                 med.name = medName;
                                 med.no = pickupBuy.no;
                                 med.empty = false;
@@ -1671,7 +1667,7 @@ namespace Yandere {
                     }
                     return;
                 }
-                bool ads = false;
+                bool heldByOther = false;
                 if (pickupItemObj != null && pickupItemObj.name != "item" && pickupItemObj.tag != "CafeFood") {
                     for (int i = 0; i < Main.CharacterObjects.Count; i++) {
                         if (Main.Characters[i] == null) {
@@ -1679,10 +1675,10 @@ namespace Yandere {
                         }
                         if (i == playerNo) continue;
                         if (Main.Characters[i].holdItem == pickupItemObj) {
-                            ads = true;
+                            heldByOther = true;
                             break;
                         } else if (Main.Characters[i].holdItem2 == pickupItemObj) {
-                            ads = true;
+                            heldByOther = true;
                             break;
                         }
                     }
@@ -1737,8 +1733,7 @@ namespace Yandere {
                                     anim.SetBool("SitDown2", true);
                                 }
                                 if (money >= 150 && pickupItemObj.tag == "CafeChair") {
-                                    int k = UnityEngine.Random.Range(0, 11);
-                                    cafeOrder = foods[k];
+                                    cafeOrder = foods[UnityEngine.Random.Range(0, 11)];
                                     cafeTargeted = -1;
                                     cafeState = 2;
                                     if (Main.English) {
@@ -1799,9 +1794,9 @@ namespace Yandere {
                 }
                 //----
                 if (pickupItem >= 0 && holdItem == null && pickupItemObj != null) {
-                    if (!ads || pickupItemObj.name != "bag") {
+                    if (!heldByOther || pickupItemObj.name != "bag") {
                         if (pickupItemObj.name != "item" && pickupItemObj.tag != "CafeFood" && pickupItemObj.name != "Chair" && pickupItemObj.name != "Ski") {
-                            if (ads) {
+                            if (heldByOther) {
                                 if (Main.Spanish) {
                                     showActionText1("(B)Steal " + pickupItemObj.name);
                                 } else if (Main.English) {
@@ -1818,7 +1813,7 @@ namespace Yandere {
                                     showActionText1("(A)拾う " + pickupItemObj.name + "\n(B)座る");
 
                                 }
-                                if (main.buttonB() && !ads) {
+                                if (main.buttonB() && !heldByOther) {
                                     playSound(main.SoundEffect23);
                                     transform.position = pickupItemObj.transform.position + pickupItemObj.transform.forward * 0.3f;
                                     transform.rotation = pickupItemObj.transform.rotation;
@@ -1845,7 +1840,7 @@ namespace Yandere {
                                     showActionText1("(A)拾う " + pickupItemObj.name);
                                 }
                             }
-                            if (main.buttonA() && !ads) {
+                            if (main.buttonA() && !heldByOther) {
                                 for (int i = 0; i < Main.CharacterObjects.Count; i++) {
                                     if (Main.Characters[i] == null) {
                                         continue;
@@ -1908,7 +1903,7 @@ namespace Yandere {
                                     AimWeaponOn();
                                 }
                             }
-                            if (main.buttonB() && ads) {
+                            if (main.buttonB() && heldByOther) {
                                 for (int i = 0; i < Main.CharacterObjects.Count; i++) {
                                     if (Main.Characters[i] == null) {
                                         continue;
@@ -1999,7 +1994,7 @@ namespace Yandere {
                     return;
                 }
                 //replace
-                if (pickupItem >= 0 && holdItem != null && holdItem2 == null && pickupItemObj.name != "item" && pickupItemObj.tag != "CafeFood" && pickupItemObj.name != "Chair" && pickupItemObj.name != "Ski" && !ads) {
+                if (pickupItem >= 0 && holdItem != null && holdItem2 == null && pickupItemObj.name != "item" && pickupItemObj.tag != "CafeFood" && pickupItemObj.name != "Chair" && pickupItemObj.name != "Ski" && !heldByOther) {
                     if (Main.Spanish) {
                         showActionText1("(A)Recoger " + pickupItemObj.name);
                     } else if (Main.English) {
@@ -2138,7 +2133,7 @@ namespace Yandere {
                         }
                     }
                 }
-                if (n != -1 && dist2 > 0.1f && dist2 < 1f && Main.Characters[n].type < 50 && !Main.Characters[n].isDead && !Main.Characters[n].freeze && Main.Characters[n].state == 34 && Main.Characters[n].cafeOrder != string.Empty) {
+                if (n != -1 && dist2 > 0.1f && dist2 < 1f && Main.Characters[n].type < 50 && !Main.Characters[n].isDead && !Main.Characters[n].freeze && Main.Characters[n].state == (int)CharacterState.cafe && Main.Characters[n].cafeOrder != string.Empty) {
                     LookAtTarget(n);
                     if (holdItem != null) {
                         if (Main.English) {
@@ -2293,7 +2288,7 @@ namespace Yandere {
                             showTalkText("ついてきて");
                         }
                         if (!Main.Characters[n].sleep) {
-                            Main.Characters[n].state = 20;
+                            Main.Characters[n].state = (int)CharacterState.FollowMe;
                             Main.Characters[n].goal = null;
                             Main.Characters[n].goalNo = CharNo;
                             Main.Characters[n].newGoal();
@@ -2513,9 +2508,9 @@ namespace Yandere {
                                 pointText("-120円", Color.red);
                             }
                             int foodNo = UnityEngine.Random.Range(0, 11);
-                            GameObject obj2 = (GameObject)Instantiate(Resources.Load("foods/" + foods[foodNo]), shop.transform.position + Vector3.up * 0.5f, Quaternion.identity);
-                            obj2.name = obj2.name.Replace("(Clone)", string.Empty);
-                            holdItem = obj2;
+                            GameObject newItem = (GameObject)Instantiate(Resources.Load("foods/" + foods[foodNo]), shop.transform.position + Vector3.up * 0.5f, Quaternion.identity);
+                            newItem.name = newItem.name.Replace("(Clone)", string.Empty);
+                            holdItem = newItem;
                             isItemHave = foodNo;
                             itemEquipRightHand(holdItem, playerRightHand);
                         }
@@ -2547,9 +2542,9 @@ namespace Yandere {
                                     pointText("-120円", Color.red);
                                 }
                                 int foodNo = UnityEngine.Random.Range(0, 11);
-                                GameObject obj2 = (GameObject)Instantiate(Resources.Load("foods/" + foods[foodNo]), shop.transform.position + Vector3.up * 0.5f, Quaternion.identity);
-                                obj2.name = obj2.name.Replace("(Clone)", string.Empty);
-                                holdItem = obj2;
+                                GameObject newItem = (GameObject)Instantiate(Resources.Load("foods/" + foods[foodNo]), shop.transform.position + Vector3.up * 0.5f, Quaternion.identity);
+                                newItem.name = newItem.name.Replace("(Clone)", string.Empty);
+                                holdItem = newItem;
                                 isItemHave = foodNo;
                                 itemEquipRightHand(holdItem, playerRightHand);
                             }
@@ -2833,7 +2828,7 @@ namespace Yandere {
                         float seatOwnerDist = Vector3.Distance(Main.Characters[Main.FreeSeats[placeNo]].transform.position, Main.freeSeat[placeNo].transform.position);
                         if (seatOwnerDist > 3f) {
                             getFreeTimeGoal();
-                            Main.Characters[Main.FreeSeats[placeNo]].state = 0;
+                            Main.Characters[Main.FreeSeats[placeNo]].state = (int)CharacterState.freetime;
                             Main.Characters[Main.FreeSeats[placeNo]].newGoal();
                             Main.FreeSeats[placeNo] = -1;
                         }

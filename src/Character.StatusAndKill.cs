@@ -17,7 +17,7 @@ namespace Yandere
             string moji = string.Empty;
             int type2 = Main.Characters[no2].type;
             if (Main.English) {
-                if(no2 == 2 && (Main.Characters[no2].holdItem2 && Main.Characters[no2].holdItem2.name == "Anbumask"))
+                if(no2 == playerNo && (Main.Characters[no2].holdItem2 && Main.Characters[no2].holdItem2.name == "Anbumask"))
                 {
                     moji = "Unknown";
                 }
@@ -35,7 +35,7 @@ namespace Yandere
             }
 
             else {
-                if (no2 == 2 && (Main.Characters[no2].holdItem2 && Main.Characters[no2].holdItem2.name == "Anbumask"))
+                if (no2 == playerNo && (Main.Characters[no2].holdItem2 && Main.Characters[no2].holdItem2.name == "Anbumask"))
                 {
                     moji = "不明";
                 }
@@ -113,10 +113,10 @@ namespace Yandere
 
             }
 
-            if (Main.Toilet01 == this.CharNo && state != 18 && Vector3.Distance(transform.position, Main.Toilet01Pos.transform.position) >= 3f) {
+            if (Main.Toilet01 == this.CharNo && state != (int)CharacterState.actToilet && Vector3.Distance(transform.position, Main.Toilet01Pos.transform.position) >= 3f) {
                 Main.Toilet01 = -1;
             }
-            if (Main.Toilet02 == this.CharNo && state != 18 && Vector3.Distance(transform.position, Main.Toilet02Pos.transform.position) >= 3f) {
+            if (Main.Toilet02 == this.CharNo && state != (int)CharacterState.actToilet && Vector3.Distance(transform.position, Main.Toilet02Pos.transform.position) >= 3f) {
                 Main.Toilet02 = -1;
             }
 
@@ -164,7 +164,7 @@ namespace Yandere
             StopAllCoroutines();
             StartCoroutine(stateBlood(forward, attackpower, delay));
             isDead = true;
-            if (type == 50 || type == 54)
+            if (type == (int)CType.isGirl3 || type == (int)CType.isGirl3B)
             {
                 ztimer = 600f;
             }
@@ -194,7 +194,7 @@ namespace Yandere
                     trb = playerTorso.GetComponent<Rigidbody>();
                     if (trb != null)
                     {
-                        GameObject effectWin = Instantiate((GameObject)Resources.Load("Eff_Fire_Fix"), Vector3.zero, Quaternion.identity, playerTorso.transform) as GameObject;
+                        GameObject effectWin = Instantiate((GameObject)Resources.Load("Eff_Fire_Fix"), Vector3.zero, Quaternion.identity, playerTorso.transform);
                         effectWin.transform.localPosition = Vector3.zero;
                         Destroy(effectWin.gameObject, 15f);
                     }
@@ -227,11 +227,11 @@ namespace Yandere
             }
 
 
-            if (Main.Toilet01 == this.CharNo && state != 18 && Vector3.Distance(transform.position, Main.Toilet01Pos.transform.position) >= 3f)
+            if (Main.Toilet01 == this.CharNo && state != (int)CharacterState.actToilet && Vector3.Distance(transform.position, Main.Toilet01Pos.transform.position) >= 3f)
             {
                 Main.Toilet01 = -1;
             }
-            if (Main.Toilet02 == this.CharNo && state != 18 && Vector3.Distance(transform.position, Main.Toilet02Pos.transform.position) >= 3f)
+            if (Main.Toilet02 == this.CharNo && state != (int)CharacterState.actToilet && Vector3.Distance(transform.position, Main.Toilet02Pos.transform.position) >= 3f)
             {
                 Main.Toilet02 = -1;
             }
@@ -280,7 +280,7 @@ namespace Yandere
             StopAllCoroutines();
             StartCoroutine(stateNoBlood(forward, attackpower, delay));
             isDead = true;
-            if(type == 50 )
+            if(type == (int)CType.isGirl3 )
             {
                 ztimer = 600f;
             }
@@ -363,7 +363,7 @@ namespace Yandere
             if (totalReputatiojCount <= 0)
                 AVGEval = 0;
             else
-                AVGEval = TotalEval / ((float)totalReputatiojCount);
+                AVGEval = TotalEval / totalReputatiojCount;
 
         }
         void information(int no2)
@@ -569,7 +569,7 @@ namespace Yandere
                 str += "空腹:" + Main.Characters[no2].hungry.ToString("0.0") + " ";
                 str += "トイレ:" + Main.Characters[no2].urine.ToString("0.0") + " ";
                 str += "O2:" + Main.Characters[no2].oxygen.ToString("0.0") + "\n";
-                str += string.Empty + ((int)Main.Characters[no2].money).ToString("0") + "円 ";
+                str += string.Empty + Main.Characters[no2].money.ToString("0") + "円 ";
                 if (no2 == playerNo)
                     str += string.Empty + main.Missions.GP + "GP ";
                 str += "感情:" + Main.Characters[no2].emotion.ToString("0.0") + "\n";
@@ -609,34 +609,34 @@ namespace Yandere
             NavMeshHit hit = new NavMeshHit();
 
             if (!isCommunicate && timer2 <= 0 && !main.isZombie && type != 45 && type !=47 ){
-                int tmp = lookableNearestNo;
+                int nearestNo = lookableNearestNo;
                 if((lookableNearestNo >= 0) &&(Main.CharacterObjects[lookableNearestNo] == null)){
-                    lookableNearestNo = tmp = GetNearest();
+                    lookableNearestNo = nearestNo = GetNearest();
                 }
-                if(tmp != -1){
-                    if (tmp == playerNo) {
+                if(nearestNo != -1){
+                    if (nearestNo == playerNo) {
                         if (!main.Environment.autoTalk) {
                             return;
                         }
                     }
-                    if (Main.Characters[tmp].Talkable(CharNo)){
+                    if (Main.Characters[nearestNo].Talkable(CharNo)){
 
-                        if(tmp == playerNo && !Main.Auto){
+                        if(nearestNo == playerNo && !Main.Auto){
 
                             if (type == 2) return;
 
                             if(Main.English)
-                                startTalk2(tmp, "Can we talk?");
+                                startTalk2(nearestNo, "Can we talk?");
                             else
-                                startTalk2(tmp, "お話しよう");
-                            Main.Characters[tmp].startTalk2(CharNo, string.Empty);
+                                startTalk2(nearestNo, "お話しよう");
+                            Main.Characters[nearestNo].startTalk2(CharNo, string.Empty);
                         }
                         else{
                             anim.SetBool("Sleep", false);
                             anim.SetBool("SitDown", false);
                             anim.SetBool("SitDown2", false);
-                            LookAtMe(tmp);
-                            LookAtNow(tmp);
+                            LookAtMe(nearestNo);
+                            LookAtNow(nearestNo);
 
                             if (!agent.enabled) {
                                 agent.enabled = true;
@@ -649,7 +649,7 @@ namespace Yandere
                             {
                                 for (float tmpD = 0.7f; tmpD > 0.1; tmpD -= 0.1f)
                                 {
-                                    Vector3 tmpP = Main.CharacterObjects[tmp].transform.position + Main.CharacterObjects[tmp].transform.forward * tmpD;
+                                    Vector3 tmpP = Main.CharacterObjects[nearestNo].transform.position + Main.CharacterObjects[nearestNo].transform.forward * tmpD;
                                     if (NavMesh.SamplePosition(tmpP, out hit, tmpD, NavMesh.AllAreas))
                                     {
                                         transform.position = hit.position;
@@ -660,10 +660,10 @@ namespace Yandere
                                     agent.enabled = false;
                             }
                             if(Main.English)
-                                startTalk(tmp, "Can we talk?");
+                                startTalk(nearestNo, "Can we talk?");
                             else
-                                startTalk(tmp, "お話しよう");
-                            Main.Characters[tmp].startTalk2(CharNo, string.Empty);
+                                startTalk(nearestNo, "お話しよう");
+                            Main.Characters[nearestNo].startTalk2(CharNo, string.Empty);
                         }
                     }
                 }
@@ -694,10 +694,10 @@ namespace Yandere
                 return false;
             if (timer2 > 0)
                 return false;
-            if (state == 1 || state == 2 || state == 3 ||
-                state == 4 || state == 11 || state == 14 ||
-                state == 15 || state == 16 || state == 17 || state == 18 ||
-                state == 19 || state == 30 || state == 31)
+            if (state == (int)CharacterState.escape || state == (int)CharacterState.escape2 || state == (int)CharacterState.gotoAccident ||
+                state == (int)CharacterState.gotoCapture || state == (int)CharacterState.gotoClassRoom || state == (int)CharacterState.finStudy ||
+                state == (int)CharacterState.finStudyAll || state == (int)CharacterState.gotoShop || state == (int)CharacterState.waitShop || state == (int)CharacterState.actToilet ||
+                state == (int)CharacterState.talking || state == (int)CharacterState.allSchoolMeetings || state == (int)CharacterState.physicalMeasure)
                 return false;
             if (isAnime("Sleep")) return false;
             float dis = Vector3.Distance(transform.position, Main.CharacterObjects[no2].transform.position);
