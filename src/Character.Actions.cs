@@ -206,9 +206,9 @@ namespace Yandere {
         cj.swing1Limit = setJointLimit(cj.swing1Limit, 0);
         cj.swing2Limit = setJointLimit(cj.swing2Limit, 0);
     }
-    SoftJointLimit setJointLimit(SoftJointLimit a,int b){
-                a.limit=b;
-                return a;
+    SoftJointLimit setJointLimit(SoftJointLimit jointLimit,int degrees){
+                jointLimit.limit=degrees;
+                return jointLimit;
     }
     void dragConnect(int no2,string name) {
         dragPart = name;

@@ -245,7 +245,7 @@ namespace Yandere{
 				}
 			}
 			goalBias=Vector3.zero;
-			bool flg=false;
+			bool passedToPlayer=false;
 			Vector3 pos0=goalPos;
 			while(true){
 				if(state!=9)break;
@@ -266,7 +266,7 @@ namespace Yandere{
 				}else{
 					target=CharNo;
 				}
-				if(target==CharNo&&!flg){
+				if(target==CharNo&&!passedToPlayer){
 					goal=ball;
 					goalPos=ball.transform.position;
 					if(Main.English){
@@ -276,7 +276,7 @@ namespace Yandere{
 					}
 					speed=3f;
 				}else{
-					flg=false;
+					passedToPlayer=false;
 					goal=null;
 					goalPos=getEscapePos(pos0,4f);
 					speed=1.5f;
@@ -289,7 +289,7 @@ namespace Yandere{
 				Vector3 pos=transform.position;
 				pos.y=ball.transform.position.y;
 				dis=Vector3.Distance(ball.transform.position,pos);
-				if(dis<0.8f&&!flg){
+				if(dis<0.8f&&!passedToPlayer){
 					if(UnityEngine.Random.Range(0,1000)<300){	//キックして交代
 						LookAtNow(2);
 						isCrouch=false;
@@ -300,7 +300,7 @@ namespace Yandere{
 						}else{
 							showTalkText(getName(2)+"にボールをパス");
 						}
-						flg=true;
+						passedToPlayer=true;
 						yield return new WaitForSeconds(1.5f);
 					}else{
 						int targetNo=UnityEngine.Random.Range(0,clubCount);
@@ -372,7 +372,7 @@ namespace Yandere{
 				}
 			}
 			goalBias=Vector3.zero;
-			bool flg=false;
+			bool passedToPlayer=false;
 			Vector3 pos0=goalPos;
 			while(true){
 				if(state!=10)break;
@@ -393,7 +393,7 @@ namespace Yandere{
 				}else{
 					target=CharNo;
 				}
-				if(target==CharNo&&!flg){
+				if(target==CharNo&&!passedToPlayer){
 					goal=ball2;
 					goalPos=ball2.transform.position;
 					if(Main.English){
@@ -403,7 +403,7 @@ namespace Yandere{
 					}
 					speed=2f;
 				}else{
-					flg=false;
+					passedToPlayer=false;
 					goal=null;
 					goalPos=getEscapePos(pos0,4f);
 					speed=1.5f;
@@ -416,7 +416,7 @@ namespace Yandere{
 				Vector3 pos=transform.position;
 				pos.y=ball2.transform.position.y;
 				dis=Vector3.Distance(ball2.transform.position,pos);
-				if(dis<0.8f&&!flg){
+				if(dis<0.8f&&!passedToPlayer){
 					if(UnityEngine.Random.Range(0,1000)<300){	//パンチして交代
 						LookAtNow(2);
 						isCrouch=false;
@@ -427,7 +427,7 @@ namespace Yandere{
 						}else{
 							showTalkText(getName(2)+"にボールをパス");
 						}
-						flg=true;
+						passedToPlayer=true;
 						yield return new WaitForSeconds(1.5f);
 					}else{
 						int targetNo=UnityEngine.Random.Range(0,clubCount);
@@ -476,7 +476,7 @@ namespace Yandere{
 				yield return null;
 			}
 			//定位置に座って適当にだべる
-			bool flg=false;
+			bool seated=false;
 			Vector3 pos0=goalPos;
 			while(true){
 				if(state!=23)break;
@@ -488,10 +488,10 @@ namespace Yandere{
 							Main.FreeSeats[i]=Main.sittingSeat[i]=-1;
 						}
 					}
-					flg=false;
+					seated=false;
 					goal=null;
 					goalPos=getEscapePos(pos0,4f);
-				}else if(flg==false){//フラグが立っていない
+				}else if(seated==false){//フラグが立っていない
 					goal=null;
 					if(Main.FreeSeats[10]==-1){
 						goal=Main.freeSeat[10];
@@ -523,12 +523,12 @@ namespace Yandere{
 								Main.FreeSeats[i]=Main.sittingSeat[i]=-1;
 							}
 						}
-						flg=false;
+						seated=false;
 						goal=null;
 						goalPos=getEscapePos(pos0,4f);
 					}
 				}
-				if(!flg){
+				if(!seated){
 					calcPath();
 					isGoal=isGoal2=false;
 					while(!isGoal&&!isGoal2){
@@ -541,7 +541,7 @@ namespace Yandere{
 						continue;
 					}
 					if(goal&&goal.name.IndexOf("Chair")>=0){
-						flg=true;
+						seated=true;
 						if(Main.English){
 							showTalkText("I'm fun.");
 						}else{
@@ -672,7 +672,7 @@ namespace Yandere{
 				}
 			}
 			goalBias=Vector3.zero;
-			bool flg=false;
+			bool passedToPlayer=false;
 			Vector3 pos0=goalPos;
 			while(true){
 				if(state!=29)break;
@@ -693,7 +693,7 @@ namespace Yandere{
 				}else{
 					target=CharNo;
 				}
-				if(target==CharNo&&!flg){
+				if(target==CharNo&&!passedToPlayer){
 					goal=ball3;
 					goalPos=ball3.transform.position;
 					if(Main.English){
@@ -703,7 +703,7 @@ namespace Yandere{
 					}
 					speed=3f;
 				}else{
-					flg=false;
+					passedToPlayer=false;
 					goal=null;
 					goalPos=getEscapePos(pos0,4f);
 					speed=1.5f;
@@ -716,7 +716,7 @@ namespace Yandere{
 				Vector3 pos=transform.position;
 				pos.y=ball3.transform.position.y;
 				dis=Vector3.Distance(ball3.transform.position,pos);
-				if(dis<0.8f&&!flg){
+				if(dis<0.8f&&!passedToPlayer){
 					if(UnityEngine.Random.Range(0,1000)<300){	//キックして交代
 						LookAtNow(2);
 						isCrouch=false;
@@ -727,7 +727,7 @@ namespace Yandere{
 						}else{
 							showTalkText(getName(2)+"にボールをパス");
 						}
-						flg=true;
+						passedToPlayer=true;
 						yield return new WaitForSeconds(1.5f);
 					}else{
 						int targetNo=UnityEngine.Random.Range(0,clubCount);

@@ -416,7 +416,7 @@ namespace Yandere
             //ゾンビでない
 
             //動けない
-            bool f = true;
+            bool canMove = true;
             if (
                 isAnime("Greet") || isAnime("Greet2") ||
                 isAnime("APPREHENDED") || isAnime("Surprised") || isAnime("damage") ||
@@ -427,11 +427,11 @@ namespace Yandere
                 isAnimeTransit("idle -> SitDown")
                 )
             {
-                f = false;
+                canMove = false;
             }
 
             //プレイヤーが動けるなら
-            if (f)
+            if (canMove)
             {
                 if (Main.VrMode == 1 && SecondAimX != 0f)
                 {
@@ -447,7 +447,7 @@ namespace Yandere
             }
 
             //プレイヤーが動いたら
-            if (f && (AimX != 0f || AimY != 0f))
+            if (canMove && (AimX != 0f || AimY != 0f))
             {
                 for (int i = 0; i < Main.FreeSeats.Length; i++)
                 {
@@ -721,39 +721,39 @@ namespace Yandere
             {
                 return string.Empty;
             }
-            string text = string.Empty;
-            string text2 = string.Empty;
+            string japanese = string.Empty;
+            string english = string.Empty;
             if (Main.Characters[no2].lover != CharNo && this.reputation[no2] >= 50f)
             {
                 if (Main.Characters[no2].kissTimer <= 0f)
                 {
-                    text = " 告白可能 (確率" + (int)(Main.Characters[no2].reputation[CharNo] / 4f) + "%)";
-                    text2 = " AskOut possible (success" + (int)(Main.Characters[no2].reputation[CharNo] / 4f) + "%)";
+                    japanese = " 告白可能 (確率" + (int)(Main.Characters[no2].reputation[CharNo] / 4f) + "%)";
+                    english = " AskOut possible (success" + (int)(Main.Characters[no2].reputation[CharNo] / 4f) + "%)";
                 }
                 else
                 {
-                    text = " 告白可能まで" + Main.Characters[no2].kissTimer.ToString("0") + "秒";
-                    text2 = " AskOut interval " + Main.Characters[no2].kissTimer.ToString("0") + "sec";
+                    japanese = " 告白可能まで" + Main.Characters[no2].kissTimer.ToString("0") + "秒";
+                    english = " AskOut interval " + Main.Characters[no2].kissTimer.ToString("0") + "sec";
                 }
             }
             else if (Main.Characters[no2].lover == CharNo)
             {
                 if (Main.Characters[no2].kissTimer <= 0f)
                 {
-                    text = " キス可能";
-                    text2 = " kiss possible";
+                    japanese = " キス可能";
+                    english = " kiss possible";
                 }
                 else
                 {
-                    text = " キス可能まで" + Main.Characters[no2].kissTimer.ToString("0") + "秒";
-                    text2 = " kiss interval " + Main.Characters[no2].kissTimer.ToString("0") + "sec";
+                    japanese = " キス可能まで" + Main.Characters[no2].kissTimer.ToString("0") + "秒";
+                    english = " kiss interval " + Main.Characters[no2].kissTimer.ToString("0") + "sec";
                 }
             }
             if (Main.English)
             {
-                return text2;
+                return english;
             }
-            return text;
+            return japanese;
         }
         #endregion
 

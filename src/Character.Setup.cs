@@ -8,7 +8,7 @@ namespace Yandere
     {
 
 
-        public void setupNPC(int no2, bool flag)
+        public void setupNPC(int no2, bool enable)
         {
 
             if (no2 == 2)
@@ -50,7 +50,7 @@ namespace Yandere
                 }
 
 
-                if (flag)
+                if (enable)
                 {
                     if (Main.Characters[no2].anim && Main.Characters[no2].agent)
                     {
@@ -283,7 +283,7 @@ namespace Yandere
                     Main.Characters[no2].armBand.sharedMaterial = main.armBands[0];
                 }
             }
-            if (flag)
+            if (enable)
             {
                 if (Main.Characters[no2].anim)
                 {

@@ -19,14 +19,14 @@ namespace Yandere
             if (megane == 3) myMegane = FindDeep(playerHead, "megane3").GetComponent<MeshRenderer>();
             if (sex == 0)
             {
-                string sex1 = "Hair00" + hairNo;
-                if (FindDeep(playerHead, sex1) == null)
+                string hairName = "Hair00" + hairNo;
+                if (FindDeep(playerHead, hairName) == null)
                 {
                     return;
                 }
                 else
                 {
-                    myHair = FindDeep(playerHead, sex1).GetComponent<MeshRenderer>();
+                    myHair = FindDeep(playerHead, hairName).GetComponent<MeshRenderer>();
                     myHair2 = null;
                 }
             }

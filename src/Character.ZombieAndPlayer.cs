@@ -555,27 +555,27 @@ namespace Yandere
 
             Vector3 pos = rec.localPosition;
 
-            float speed = 10;
+            float frames = 10;
             for (int j = 0; j < 7; j++)
             {
                 //上昇
-                for (int i = 0; i < speed; i++)
+                for (int i = 0; i < frames; i++)
                 {
                     if (rec == null)
                     {
                         yield break;
                     }
-                    rec.localPosition = Vector3.Slerp(pos, pos + Vector3.up * 2f, i / speed);
+                    rec.localPosition = Vector3.Slerp(pos, pos + Vector3.up * 2f, i / frames);
                     yield return null;
                 }
                 //下降
-                for (int i = 0; i < speed; i++)
+                for (int i = 0; i < frames; i++)
                 {
                     if (rec == null)
                     {
                         yield break;
                     }
-                    rec.localPosition = Vector3.Slerp(pos + Vector3.up * 2f, pos, i / speed);
+                    rec.localPosition = Vector3.Slerp(pos + Vector3.up * 2f, pos, i / frames);
                     yield return null;
                 }
                 rec.localPosition = pos;
