@@ -12,7 +12,7 @@ namespace Yandere{
 			damage=1.3f*damage;
 			if(Main.BloodOk){
 				playSound(main.SoundEffect7);
-				GameObject p=(GameObject)Instantiate(BloodEffect, pos, Quaternion.identity);
+				GameObject p=Instantiate(BloodEffect, pos, Quaternion.identity);
 				Destroy(p,3.0f);
 			}
 			if(isDead||isRagDoll){
@@ -191,7 +191,7 @@ namespace Yandere{
 		private void splash(string parts){
 			if(Main.BloodOk){
 				Vector3 p=FindDeep(this.gameObject,parts).transform.position;
-				GameObject p2=(GameObject)Instantiate(BloodEffect, p, transform.rotation);
+				GameObject p2=Instantiate(BloodEffect, p, transform.rotation);
 				Destroy(p2,3.0f);
 			}
 		}

@@ -266,7 +266,7 @@ namespace Yandere
             reload--;
 
             // 鉄砲火
-            GameObject psa = (GameObject)Instantiate(MuzzleFlash, gunfire.position + bulletFw * 1f, Quaternion.identity);
+            GameObject psa = Instantiate(MuzzleFlash, gunfire.position + bulletFw * 1f, Quaternion.identity);
             Destroy(psa, 0.6f);
         }
 
@@ -332,7 +332,7 @@ namespace Yandere
             bullet.GetComponent<PoliceBullet>().owner = CharNo;
             
             // 鉄砲火
-            GameObject psa = (GameObject)Instantiate(MuzzleFlash, gunfire.position, Quaternion.identity);
+            GameObject psa = Instantiate(MuzzleFlash, gunfire.position, Quaternion.identity);
             Destroy(psa, 0.5f);
         }
         // 銃撃 NPC
@@ -380,7 +380,7 @@ namespace Yandere
             }
         
             // 鉄砲火
-            GameObject psa = (GameObject)Instantiate(MuzzleFlash, gunfire.position, Quaternion.identity);
+            GameObject psa = Instantiate(MuzzleFlash, gunfire.position, Quaternion.identity);
             Destroy(psa, 0.5f);
         }
 
