@@ -512,7 +512,7 @@ namespace Yandere {
         UpdateStatusName(no2);
 
         if (no2 != playerNo|| Main.Auto) {
-            Main.Characters[no2].state = 0;
+            Main.Characters[no2].state = (int)CharacterState.freetime;
             Main.Characters[no2].newGoal();
         }
         if (no2 == playerNo) {

@@ -92,8 +92,8 @@ namespace Yandere{
 					}else{
 						showTalkText("痛い");
 					}
-					if(((type>=40&&type<45)||type==47)&&state!=2){
-						state=2;
+					if(((type>=40&&type<45)||type==47)&&state!=(int)CharacterState.escape2){
+						state=(int)CharacterState.escape2;
 						newGoal();
 					}else if(type==45){
 						if(Main.English){
@@ -108,10 +108,10 @@ namespace Yandere{
 							if(Main.Characters[i]==null)continue;
 							if(Main.Characters[i].isDead)continue;
 							if(Main.Characters[i].isExit)continue;
-							if(Main.Characters[i].type==45&&Main.Characters[i].state!=4){
+							if(Main.Characters[i].type==45&&Main.Characters[i].state!=(int)CharacterState.gotoCapture){
 								Main.Characters[i].reportNo=CharNo;
 								Main.Characters[i].murderNo=no2;
-								Main.Characters[i].state=4;
+								Main.Characters[i].state=(int)CharacterState.gotoCapture;
 								Main.Characters[i].goal=null;
 								Main.Characters[i].goalNo=no2;
 								Main.Characters[i].newGoal();
@@ -125,9 +125,9 @@ namespace Yandere{
 							}
 						}
 					}else{
-						if(state!=1){
+						if(state!=(int)CharacterState.escape){
 							murderNo=no2;
-							state=1;
+							state=(int)CharacterState.escape;
 							newGoal();
 						}
 					}
@@ -172,16 +172,16 @@ namespace Yandere{
 				if(Main.Characters[i].murderNo==no2){
 					Main.Characters[i].murderNo=-1;
 				}
-				if(Main.Characters[i].state==4){
+				if(Main.Characters[i].state==(int)CharacterState.gotoCapture){
 					Main.Characters[i].freeze=false;
-					Main.Characters[i].state=0;
+					Main.Characters[i].state=(int)CharacterState.freetime;
 					Main.Characters[i].murderNo=-1;
 					Main.Characters[i].goalNo=-1;
 					Main.Characters[i].goal=null;
 					Main.Characters[i].newGoal();
 				}
-				if(Main.Characters[i].state==1){
-					Main.Characters[i].state=0;
+				if(Main.Characters[i].state==(int)CharacterState.escape){
+					Main.Characters[i].state=(int)CharacterState.freetime;
 					Main.Characters[i].murderNo=-1;
 					Main.Characters[i].newGoal();
 				}
@@ -219,7 +219,7 @@ namespace Yandere{
 					showTalkText("テニス部へ行きます");
 				}
 			}
-			state=9;
+			state=(int)CharacterState.toTennisClub;
 			goal=null;
 			goalPos=GameObject.Find("/WayPoint/tennis").transform.position;
 			goalNo=-1;
@@ -248,7 +248,7 @@ namespace Yandere{
 			bool passedToPlayer=false;
 			Vector3 pos0=goalPos;
 			while(true){
-				if(state!=9)break;
+				if(state!=(int)CharacterState.toTennisClub)break;
 				int target=-1;
 				float min=9999f;
 				float dis=Vector3.Distance(ball.transform.position,transform.position);
@@ -346,7 +346,7 @@ namespace Yandere{
 					showTalkText("水泳部へ行きます");
 				}
 			}
-			state=10;
+			state=(int)CharacterState.toSwimmingClub;
 			goal=null;
 			goalPos=GameObject.Find("/WayPoint/pool").transform.position;
 			goalNo=-1;
@@ -375,7 +375,7 @@ namespace Yandere{
 			bool passedToPlayer=false;
 			Vector3 pos0=goalPos;
 			while(true){
-				if(state!=10)break;
+				if(state!=(int)CharacterState.toSwimmingClub)break;
 				int target=-1;
 				float min=9999f;
 				float dis=Vector3.Distance(ball2.transform.position,transform.position);
@@ -464,7 +464,7 @@ namespace Yandere{
 			}else{
 				showTalkText("ゲーム研究会へ行きます");
 			}
-			state=23;
+			state=(int)CharacterState.toGameClub;
 			goal=null;
 			goalPos=GameObject.Find("/WayPoint/game").transform.position;
 			goalNo=-1;
@@ -479,7 +479,7 @@ namespace Yandere{
 			bool seated=false;
 			Vector3 pos0=goalPos;
 			while(true){
-				if(state!=23)break;
+				if(state!=(int)CharacterState.toGameClub)break;
 				if(UnityEngine.Random.RandomRange(0,10000)<3000){
 					anim.SetBool("SitDown",false);
 					anim.SetBool("SitDown2",false);
@@ -577,7 +577,7 @@ namespace Yandere{
 					showTalkText("空手部へ行きます");
 				}
 			}
-			state=25;
+			state=(int)CharacterState.toKarateClub;
 			goal=null;
 			goalPos=GameObject.Find("/WayPoint/karate").transform.position;
 			goalNo=-1;
@@ -593,7 +593,7 @@ namespace Yandere{
 			Vector3 pos0=goalPos;
 			while(true){
 				anim.SetBool("SitDown",false);
-				if(state!=25)break;
+				if(state!=(int)CharacterState.toKarateClub)break;
 				int sel=UnityEngine.Random.Range(0,10000);
 				if(sel<=1000){
 					anim.SetTrigger("Nage");
@@ -646,7 +646,7 @@ namespace Yandere{
 					showTalkText("バスケ部へ行きます");
 				}
 			}
-			state=29;
+			state=(int)CharacterState.toBaskeClub;
 			goal=null;
 			goalPos=GameObject.Find("/WayPoint/baske").transform.position;
 			goalNo=-1;
@@ -675,7 +675,7 @@ namespace Yandere{
 			bool passedToPlayer=false;
 			Vector3 pos0=goalPos;
 			while(true){
-				if(state!=29)break;
+				if(state!=(int)CharacterState.toBaskeClub)break;
 				int target=-1;
 				float min=9999f;
 				float dis=Vector3.Distance(ball3.transform.position,transform.position);

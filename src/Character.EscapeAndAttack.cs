@@ -134,7 +134,7 @@ namespace Yandere
 
                             Main.Characters[no2].murderNo = murderNo;
                             Main.Characters[no2].deadNo = deadNo;
-                            Main.Characters[no2].newGoal0(1);
+                            Main.Characters[no2].newGoal0((int)CharacterState.escape);
                         }
                         else if ((murderNo >= 0) && (Main.Characters[no2].type >= 1) && (Main.Characters[no2].type <= 4) && (Main.Characters[no2].murderNo < 0))
                         {
@@ -220,7 +220,7 @@ namespace Yandere
 
             if (murderNo >= 0) LookAtNow(murderNo);
 
-            state = 0;
+            state = (int)CharacterState.freetime;
             newGoalTanomu = true;
         }
 
@@ -327,7 +327,7 @@ namespace Yandere
                 }
             }
 
-            state = 0;
+            state = (int)CharacterState.freetime;
             newGoalTanomu = true;
         }
 
@@ -448,7 +448,7 @@ namespace Yandere
 
             LookAtNow(targetNo);
             yield return new WaitForSeconds(1 / Main.speed4);
-            state = 0;
+            state = (int)CharacterState.freetime;
             newGoalTanomu = true;
         }
 
@@ -458,7 +458,7 @@ namespace Yandere
 
             if (murderNo < 0)
             {
-                state = 0;
+                state = (int)CharacterState.freetime;
                 newGoalTanomu = true;
 
                 yield break;
@@ -497,7 +497,7 @@ namespace Yandere
             if (murderNo < 0)
             {
                 showTalkText("");
-                state = 0;
+                state = (int)CharacterState.freetime;
                 newGoalTanomu = true;
                 yield break;
             }
@@ -525,7 +525,7 @@ namespace Yandere
                 {
                     yield return null;
 
-                    if (state != 4) break;
+                    if (state != (int)CharacterState.gotoCapture) break;
 
                     if (murderNo < 0) break;
 
@@ -617,28 +617,28 @@ namespace Yandere
                     }
                 }
 
-                if (state != 4) break;
+                if (state != (int)CharacterState.gotoCapture) break;
 
                 if (murderNo < 0) break;
 
                 if (getDistance(murderNo) < 0.7f) break;
             }
 
-            if ((murderNo < 0) || (state != 4))
+            if ((murderNo < 0) || (state != (int)CharacterState.gotoCapture))
             {
                 showTalkText("");
-                state = 0;
+                state = (int)CharacterState.freetime;
                 newGoalTanomu = true;
                 yield break;
             }
 
             if (murderNo != 2)
             {
-                Main.Characters[murderNo].state = 0;
+                Main.Characters[murderNo].state = (int)CharacterState.freetime;
                 Main.Characters[murderNo].newGoal();
                 Main.Characters[murderNo].showTalkText("Sorry");
                 showTalkText("");
-                state = 0;
+                state = (int)CharacterState.freetime;
                 newGoalTanomu = true;
                 yield break;
             }
@@ -696,7 +696,7 @@ namespace Yandere
 
             if ((murderNo >= 0) || (deadNo < 0))
             {
-                state = 0;
+                state = (int)CharacterState.freetime;
                 newGoalTanomu = true;
                 yield break;
             }
@@ -716,7 +716,7 @@ namespace Yandere
 
             if ((deadNo < 0) || (deadNo >= Main.CharacterObjects.Count) || (Main.CharacterObjects[deadNo] == null))
             {
-                state = 0;
+                state = (int)CharacterState.freetime;
                 newGoalTanomu = true;
                 yield break;
             }
@@ -869,7 +869,7 @@ namespace Yandere
             anim.SetBool("Crouch", false);
             deadNo = -1;
             murderNo = -1;
-            state = 0;
+            state = (int)CharacterState.freetime;
             newGoalTanomu = true;
         }
 
@@ -896,7 +896,7 @@ namespace Yandere
 
             if (Main.Characters[2].isDrag == no2)
             {
-                Main.Characters[no2].state = 0;
+                Main.Characters[no2].state = (int)CharacterState.freetime;
                 Main.Characters[no2].newGoal();
                 Main.Characters[2].isDrag2 = no2;
                 Main.Characters[2].isDrag = -1;
@@ -1037,7 +1037,7 @@ namespace Yandere
 
             if ((CharNo != playerNo) || (Main.Auto))
             {
-                Main.Characters[no2].state = 22;
+                Main.Characters[no2].state = (int)CharacterState.zombie;
                 Main.Characters[no2].goal = null;
                 Main.Characters[no2].newGoal();
             }

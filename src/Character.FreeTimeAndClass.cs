@@ -18,13 +18,13 @@ namespace Yandere
 				{
 					this.showTalkText("お金がない");
 				}
-				this.state = 0;
+				this.state = (int)CharacterState.freetime;
 				this.newGoalTanomu = true;
 				yield break;
 			}
 			if (this.hungry < 10f)
 			{
-				this.state = 0;
+				this.state = (int)CharacterState.freetime;
 				this.newGoalTanomu = true;
 				yield break;
 			}
@@ -48,7 +48,7 @@ namespace Yandere
 			}
 			if (gotChairTimes >= 100)
 			{
-				this.state = 0;
+				this.state = (int)CharacterState.freetime;
 				this.newGoalTanomu = true;
 				this.cafeState = 0;
 				this.cafeOrder = string.Empty;
@@ -65,7 +65,7 @@ namespace Yandere
 					yield return null;
 					if (this.isGoal2)
 					{
-						this.state = 0;
+						this.state = (int)CharacterState.freetime;
 						this.newGoalTanomu = true;
 						myChair.reserveNo = -1;
 						this.cafeState = 0;
@@ -77,7 +77,7 @@ namespace Yandere
 				if (this.goal == null)
 				{
 					this.anim.SetBool("SitDown", false);
-					this.state = 0;
+					this.state = (int)CharacterState.freetime;
 					this.newGoalTanomu = true;
 					myChair.reserveNo = -1;
 					this.cafeState = 0;
@@ -211,7 +211,7 @@ namespace Yandere
 							yield return new WaitForSeconds(1f + 2f / Main.speed4);
 						}
 					}
-					this.state = 0;
+					this.state = (int)CharacterState.freetime;
 					this.newGoalTanomu = true;
 				}
 			}
@@ -223,12 +223,12 @@ namespace Yandere
 			this.isCrouch = false;
 			if (this.type < 45 && this.money >= 150 && this.hungry > 20f && UnityEngine.Random.Range(0, 10000) < 1000)
 			{
-				this.state = 34;
+				this.state = (int)CharacterState.cafe;
 				this.newGoalTanomu = true;
 			}
 			else if (this.type == 47)
 			{
-				this.state = 35;
+				this.state = (int)CharacterState.cafeMaid;
 				this.newGoalTanomu = true;
 			}
 			else if (this.type == 45)
@@ -257,7 +257,7 @@ namespace Yandere
 					this.isGoal2 = (this.isGoal = false);
 					while (!this.isGoal && !this.isGoal2)
 					{
-						if (this.state != 0)
+						if (this.state != (int)CharacterState.freetime)
 						{
 							yield break;
 						}
@@ -614,7 +614,7 @@ namespace Yandere
 					goalTimer = UnityEngine.Random.Range(5f, 10f);
 					while (!this.isGoal)
 					{
-						if (this.state != 0)
+						if (this.state != (int)CharacterState.freetime)
 						{
 							yield break;
 						}
@@ -726,7 +726,7 @@ namespace Yandere
 			this.stackPoint = 0;
 			if (this.type == 4)
 			{
-				this.state = 0;
+				this.state = (int)CharacterState.freetime;
 				this.newGoalTanomu = true;
 			}
 			else
@@ -795,7 +795,7 @@ namespace Yandere
 						}
 						if (this.isGoal2)
 						{
-							this.state = 0;
+							this.state = (int)CharacterState.freetime;
 							this.newGoalTanomu = true;
 							yield break;
 						}

@@ -984,7 +984,7 @@ namespace Yandere
                     }
                     else
                     {
-                        Main.Characters[a].state = 21;
+                        Main.Characters[a].state = (int)CharacterState.Call;
                         Main.Characters[a].goal = null;
                         Main.Characters[a].reportNo = CharNo;
                         Main.Characters[a].goalPos = transform.position;
@@ -1032,7 +1032,7 @@ namespace Yandere
                 yield return new WaitForSeconds(2f);
 
                 //主人公に寄っていく
-                Main.Characters[no2].state = 20;
+                Main.Characters[no2].state = (int)CharacterState.FollowMe;
                 Main.Characters[no2].goal = null;
                 Main.Characters[no2].goalNo = CharNo;
                 Main.Characters[no2].newGoal();

@@ -10,7 +10,7 @@ namespace Yandere {
 		/// <summary>プレイヤー用の全校集会の流れ</summary>
 		IEnumerator stateAllSchoolMeetings(){
 			if (type == 2 || type>=40) {
-				state = 0;
+				state = (int)CharacterState.freetime;
 				newGoalTanomu = true;
 				yield break;
 			}
@@ -151,7 +151,7 @@ namespace Yandere {
 				for (int i = 0; i < Main.CharacterObjects.Count; i++) {
 					if (Main.CharacterObjects[i] && Main.Characters[i].type < 40) {
 						Main.Characters [i].timer2 = 20;
-						Main.Characters [i].newGoal0 (0,null);
+						Main.Characters [i].newGoal0 ((int)CharacterState.freetime,null);
 					}
 				}
 			} else {//プレイヤーはどこでも立っていればいい
@@ -165,7 +165,7 @@ namespace Yandere {
 		IEnumerator statePhysicalMeasure(){
 			if (sex == 1 || type > 4) {
 				newGoalTanomu = true;
-				state = 0;
+				state = (int)CharacterState.freetime;
 				yield break;
 			}
 			if (type == 0) {//生徒用
@@ -221,8 +221,8 @@ namespace Yandere {
 				//順番
 				while (true) {
 					//身長
-					if (Main.nurseNo >= 0 && Main.Characters [Main.nurseNo].state != 31)
-						Main.Characters [Main.nurseNo].newGoal0 (31,null);//身体測定は見習いに任せる
+					if (Main.nurseNo >= 0 && Main.Characters [Main.nurseNo].state != (int)CharacterState.physicalMeasure)
+						Main.Characters [Main.nurseNo].newGoal0 ((int)CharacterState.physicalMeasure,null);//身体測定は見習いに任せる
 					if (Main.mesure1 == -1) {
 						Main.mesure1 = CharNo;
 						goal = null;
@@ -336,7 +336,7 @@ namespace Yandere {
 								}
 								door.transform.localPosition = Vector3.zero;
 								door.transform.localRotation = Quaternion.identity;
-								state = 0;
+								state = (int)CharacterState.freetime;
 								newGoalTanomu = true;
 								yield break;
 							}
@@ -402,7 +402,7 @@ namespace Yandere {
 				if (Main.Characters [i].type >= 50)
 					continue;
 				if (Main.Characters [i].lookable (CharNo, 10)) {
-					Main.Characters [i].state = 21;
+					Main.Characters [i].state = (int)CharacterState.Call;
 					Main.Characters [i].goal = null;
 					Main.Characters [i].reportNo = CharNo;
 					Main.Characters [i].goalPos = transform.position;

@@ -640,7 +640,7 @@ namespace Yandere
                         }
                         else
                         {
-                            Main.Characters[i].state = 21;
+                            Main.Characters[i].state = (int)CharacterState.Call;
                             Main.Characters[i].goal = null;
                             Main.Characters[i].reportNo = CharNo;
                             Main.Characters[i].goalPos = transform.position;
@@ -653,7 +653,7 @@ namespace Yandere
 
                     if (isTeacher(Main.Characters[i].type))
                     {
-                        Main.Characters[i].state = 4;
+                        Main.Characters[i].state = (int)CharacterState.gotoCapture;
                         if (Main.English) Main.Characters[i].showTalkText("What are you up to?");
                         else Main.Characters[i].showTalkText("なにやってるの！？");
                         Main.Characters[i].murderNo = CharNo;

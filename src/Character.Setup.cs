@@ -306,7 +306,7 @@ namespace Yandere
                 Main.Characters[no2].isCrouch = false;
                 if (no2 != 2 || Main.Auto)
                 {
-                    Main.Characters[no2].state = 0;
+                    Main.Characters[no2].state = (int)CharacterState.freetime;
                     Main.Characters[no2].newGoal();
                 }
             }
@@ -578,22 +578,22 @@ namespace Yandere
             personalSpace();
             if (type == 40)
             {
-                state = 0;
+                state = (int)CharacterState.freetime;
                 newGoal();
             }
             else if (type == 41)
             {
-                state = 0;
+                state = (int)CharacterState.freetime;
                 newGoal();
             }
             else if (type == 47)
             {
-                state = 35;
+                state = (int)CharacterState.cafeMaid;
                 newGoal();
             }
             else if (type == 45)
             {
-                state = 0;
+                state = (int)CharacterState.freetime;
                 newGoal();
             }
             else if (type == 54)
@@ -602,7 +602,7 @@ namespace Yandere
                 {
                     anim.SetBool("Zombie", true);
                 }
-                state = 36;
+                state = (int)CharacterState.zombie2;
                 newGoal();
             }
             else if (type >= 50)
@@ -611,7 +611,7 @@ namespace Yandere
                 {
                     anim.SetBool("Zombie", true);
                 }
-                state = 22;
+                state = (int)CharacterState.zombie;
                 newGoal();
             }
             holdItem = null;

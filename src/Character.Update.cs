@@ -281,7 +281,7 @@ namespace Yandere {
 						}
 
 						if (CharNo != 2) {
-							if (state == 7 || state == 0) {
+							if (state == (int)CharacterState.gotoGate || state == (int)CharacterState.freetime) {
 								if (sex == 0 && type == 0 && main.datetime >= 25200f && main.datetime < 28800f && cosNo >= 2 && cosNo <= 7) {
 									setSchoolUniform();
 									main.setupHair(CharNo, hairNo, rev, hairColor, eyeColor, megane, cosNo);
@@ -295,67 +295,67 @@ namespace Yandere {
 						}
 
 						stateCheckUpdate();
-						if (type == 0 && main.datetime >= 52200f && main.datetime < 64800f && clubNo > 0 && state == 0) {
+						if (type == 0 && main.datetime >= 52200f && main.datetime < 64800f && clubNo > 0 && state == (int)CharacterState.freetime) {
 							if (sex == 0) {
 								if (clubNo == 1 && cosNo == 5) {
-									state = 9;
+									state = (int)CharacterState.toTennisClub;
 									newGoal();
 								}
 
 								if (clubNo == 2 && cosNo == 3) {
-									state = 10;
+									state = (int)CharacterState.toSwimmingClub;
 									newGoal();
 								}
 
 								if (clubNo == 3) {
-									state = 23;
+									state = (int)CharacterState.toGameClub;
 									newGoal();
 								}
 
 								if (clubNo == 4 && cosNo == 11) {
-									state = 25;
+									state = (int)CharacterState.toKarateClub;
 									newGoal();
 								}
 
 								if (clubNo == 5 && cosNo == 11) {
-									state = 29;
+									state = (int)CharacterState.toBaskeClub;
 									newGoal();
 								}
 							} else {
 								if (clubNo == 1 && cosNo == 0) {
-									state = 9;
+									state = (int)CharacterState.toTennisClub;
 									newGoal();
 								}
 
 								if (clubNo == 2 && cosNo == 1) {
-									state = 10;
+									state = (int)CharacterState.toSwimmingClub;
 									newGoal();
 								}
 
 								if (clubNo == 3) {
-									state = 23;
+									state = (int)CharacterState.toGameClub;
 									newGoal();
 								}
 
 								if (clubNo == 4 && cosNo == 0) {
-									state = 25;
+									state = (int)CharacterState.toKarateClub;
 									newGoal();
 								}
 
 								if (clubNo == 5 && cosNo == 0) {
-									state = 29;
+									state = (int)CharacterState.toBaskeClub;
 									newGoal();
 								}
 							}
 						}
 
 						if (type <= 4 && (main.datetime >= 64800f || main.datetime < 21600f)) {
-							if (state == 0) {
+							if (state == (int)CharacterState.freetime) {
 								if (shoes == 1) {
-									state = 8;
+									state = (int)CharacterState.gotoGate2;
 									newGoal();
 								} else {
-									state = 24;
+									state = (int)CharacterState.home;
 									newGoal();
 								}
 							}
@@ -430,7 +430,7 @@ namespace Yandere {
 				}
 			}
 
-			if (state != 13 && state != 24) {
+			if (state != (int)CharacterState.afterSchool && state != (int)CharacterState.home) {
 				if (sex == 0 && type < 50) {
 					urine += Time.deltaTime * 0.02f;
 				}
@@ -584,10 +584,10 @@ namespace Yandere {
 							LookAtNow(playerNo);
 							if (isTeacher(type)) {
 								murderNo = playerNo;
-								state = 4;
+								state = (int)CharacterState.gotoCapture;
 								newGoal();
 							} else {
-								state = 0;
+								state = (int)CharacterState.freetime;
 								newGoal();
 							}
 						}
@@ -669,7 +669,7 @@ namespace Yandere {
 				sawMurder = (sawSwing = false);
 			}
 
-			if (state != 1 && type == 0) {
+			if (state != (int)CharacterState.escape && type == 0) {
 				if (sawMurder || lookable(murderNo, 15f)) {
 					Main.humanKillerCount = 0;
 					if (Main.English) {
@@ -695,13 +695,13 @@ namespace Yandere {
 
 					murderNo = playerNo;
 					goal = Main.CharacterObjects[murderNo];
-					state = 1;
+					state = (int)CharacterState.escape;
 					newGoal();
 					return;
 				}
 			}
 
-			if (state != 4 && isTeacher(type)) {
+			if (state != (int)CharacterState.gotoCapture && isTeacher(type)) {
 				if (sawMurder || lookable(murderNo, 15f)) {
 					Main.humanKillerCount = 0;
 					if (Main.English) {
@@ -719,12 +719,12 @@ namespace Yandere {
 					murderNo = playerNo;
 					goal = Main.CharacterObjects[murderNo];
 					goalNo = playerNo;
-					state = 4;
+					state = (int)CharacterState.gotoCapture;
 					newGoal();
 				}
 			}
 
-			if (Main.Characters[playerNo].isMobile && state != 2 && Main.Characters[playerNo].speed > 1.5f && getDistance(playerNo) < 1.3f) {
+			if (Main.Characters[playerNo].isMobile && state != (int)CharacterState.escape2 && Main.Characters[playerNo].speed > 1.5f && getDistance(playerNo) < 1.3f) {
 				targetNo = playerNo;
 				if (Main.English) {
 					showTalkText("Be careful!");
@@ -733,12 +733,12 @@ namespace Yandere {
 				}
 
 				setReputation(CharNo, playerNo, -10f);
-				state = 2;
+				state = (int)CharacterState.escape2;
 				newGoal();
 				return;
 			}
 
-			if (state != 2) {
+			if (state != (int)CharacterState.escape2) {
 				if (type == 0 || type == 47) {
 					if (sawSwing && !sawMurder) {
 						targetNo = playerNo;
@@ -749,14 +749,14 @@ namespace Yandere {
 						}
 
 						setReputation(CharNo, playerNo, -10f);
-						state = 2;
+						state = (int)CharacterState.escape2;
 						newGoal();
 						return;
 					}
 				}
 			}
 
-			if (state != 4 && isTeacher(type) && sawSwing && !sawMurder && murderNo < 0) {
+			if (state != (int)CharacterState.gotoCapture && isTeacher(type) && sawSwing && !sawMurder && murderNo < 0) {
 				targetNo = playerNo;
 				if (Main.English) {
 					showTalkText("Watch out!");
@@ -769,7 +769,7 @@ namespace Yandere {
 				murderNo = playerNo;
 				goal = Main.CharacterObjects[murderNo];
 				goalNo = playerNo;
-				state = 4;
+				state = (int)CharacterState.gotoCapture;
 				newGoal();
 			}
 
@@ -863,7 +863,7 @@ namespace Yandere {
 				}
 			}
 
-			if (Main.isGameOver && state != 4 && state != 3 && lookable(playerNo, 15f)) {
+			if (Main.isGameOver && state != (int)CharacterState.gotoCapture && state != (int)CharacterState.gotoAccident && lookable(playerNo, 15f)) {
 				GameOver();
 				return;
 			}
@@ -875,11 +875,11 @@ namespace Yandere {
 					timerFast = 0.7f;
 				}
 
-				if (Main.Toilet01 == CharNo && state != 18 && Vector3.Distance(transform.position, Main.Toilet01Pos.transform.position) >= 1.5f) {
+				if (Main.Toilet01 == CharNo && state != (int)CharacterState.actToilet && Vector3.Distance(transform.position, Main.Toilet01Pos.transform.position) >= 1.5f) {
 					Main.Toilet01 = -1;
 				}
 
-				if (Main.Toilet02 == CharNo && state != 18 && Vector3.Distance(transform.position, Main.Toilet02Pos.transform.position) >= 1.5f) {
+				if (Main.Toilet02 == CharNo && state != (int)CharacterState.actToilet && Vector3.Distance(transform.position, Main.Toilet02Pos.transform.position) >= 1.5f) {
 					Main.Toilet02 = -1;
 				}
 
@@ -893,7 +893,7 @@ namespace Yandere {
 					zombie = -1;
 				}
 
-				if (type == 47 && zombie != -1 && Main.Characters[zombie].type >= 51 && state != 28) {
+				if (type == 47 && zombie != -1 && Main.Characters[zombie].type >= 51 && state != (int)CharacterState.attack) {
 					targetNo = zombie;
 					if (Main.English) {
 						showTalkText("zombie!");
@@ -901,12 +901,12 @@ namespace Yandere {
 						showTalkText("ゾンビだ");
 					}
 
-					state = 28;
+					state = (int)CharacterState.attack;
 					newGoal();
 					return;
 				}
 
-				if (zombie != -1 && type == 45 && state != 28) {
+				if (zombie != -1 && type == 45 && state != (int)CharacterState.attack) {
 					targetNo = zombie;
 					if (Main.English) {
 						showTalkText("zombie!");
@@ -914,12 +914,12 @@ namespace Yandere {
 						showTalkText("ゾンビだ");
 					}
 
-					state = 28;
+					state = (int)CharacterState.attack;
 					newGoal();
 					return;
 				}
 
-				if (zombie != -1 && type < 50 && state != 28 && holdItem != null && isAimWeapon()) {
+				if (zombie != -1 && type < 50 && state != (int)CharacterState.attack && holdItem != null && isAimWeapon()) {
 					targetNo = zombie;
 					if (Main.English) {
 						showTalkText("zombie!");
@@ -927,12 +927,12 @@ namespace Yandere {
 						showTalkText("ゾンビだ");
 					}
 
-					state = 28;
+					state = (int)CharacterState.attack;
 					newGoal();
 					return;
 				}
 
-				if (state != 2 && state != 28 && zombie != -1 && type < 50) {
+				if (state != (int)CharacterState.escape2 && state != (int)CharacterState.attack && zombie != -1 && type < 50) {
 					targetNo = zombie;
 					if (Main.English) {
 						showTalkText("zombie!");
@@ -940,13 +940,13 @@ namespace Yandere {
 						showTalkText("ゾンビだ");
 					}
 
-					state = 2;
+					state = (int)CharacterState.escape2;
 					newGoal();
 					return;
 				}
 
 				if (type == 0 || type == 47) {
-					if (deadBody != -1 && murderNo < 0 && deadNo != deadBody && state != 28 && state != 1 && state != 2 && !sawMurder) {
+					if (deadBody != -1 && murderNo < 0 && deadNo != deadBody && state != (int)CharacterState.attack && state != (int)CharacterState.escape && state != (int)CharacterState.escape2 && !sawMurder) {
 						if (Main.English) {
 							showTalkText("Oh my gosh!\n What have you done!");
 						} else {
@@ -955,13 +955,13 @@ namespace Yandere {
 
 						deadNo = deadBody;
 						murderNo = -1;
-						state = 1;
+						state = (int)CharacterState.escape;
 						newGoal();
 						return;
 					}
 				}
 
-				if (type >= 1 && type <= 3 && deadBody != -1 && murderNo < 0 && deadNo != deadBody && state != 28 && state != 4 && state != 3 && !sawMurder) {
+				if (type >= 1 && type <= 3 && deadBody != -1 && murderNo < 0 && deadNo != deadBody && state != (int)CharacterState.attack && state != (int)CharacterState.gotoCapture && state != (int)CharacterState.gotoAccident && !sawMurder) {
 					if (Main.Characters[deadBody].targetedTeacher != -1) {
 						if (Main.English) {
 							showTalkText("It’s up to you");
@@ -977,13 +977,13 @@ namespace Yandere {
 
 						deadNo = deadBody;
 						murderNo = -1;
-						state = 3;
+						state = (int)CharacterState.gotoAccident;
 						newGoal();
 						return;
 					}
 				}
 
-				if (type == 4 && deadBody != -1 && murderNo < 0 && deadNo != deadBody && state != 4 && state != 3 && !sawMurder) {
+				if (type == 4 && deadBody != -1 && murderNo < 0 && deadNo != deadBody && state != (int)CharacterState.gotoCapture && state != (int)CharacterState.gotoAccident && !sawMurder) {
 					if (Main.English) {
 						showTalkText("Oh my!\nThat's horrible!\nWho could have done this!");
 					} else {
@@ -992,12 +992,12 @@ namespace Yandere {
 
 					deadNo = deadBody;
 					murderNo = -1;
-					state = 3;
+					state = (int)CharacterState.gotoAccident;
 					newGoal();
 					return;
 				}
 
-				if (type == 45 && deadBody != -1 && Main.Characters[deadBody].type == 45 && murderNo < 0 && deadNo != deadBody && state != 28 && state != 4 && state != 3 && isTeacher(type) && !sawMurder) {
+				if (type == 45 && deadBody != -1 && Main.Characters[deadBody].type == 45 && murderNo < 0 && deadNo != deadBody && state != (int)CharacterState.attack && state != (int)CharacterState.gotoCapture && state != (int)CharacterState.gotoAccident && isTeacher(type) && !sawMurder) {
 					if (Main.Characters[deadBody].targetedTeacher != -1) {
 						if (Main.English) {
 							showTalkText("It’s up to you");
@@ -1013,25 +1013,25 @@ namespace Yandere {
 
 						deadNo = deadBody;
 						murderNo = -1;
-						state = 3;
+						state = (int)CharacterState.gotoAccident;
 						newGoal();
 						return;
 					}
 				}
 
-				if (urine >= 100f && type < 50 && !wait && state != 1 && state != 2 && state != 4 && state != 3) {
+				if (urine >= 100f && type < 50 && !wait && state != (int)CharacterState.escape && state != (int)CharacterState.escape2 && state != (int)CharacterState.gotoCapture && state != (int)CharacterState.gotoAccident) {
 					StartCoroutine(statePee());
 					return;
 				}
 
-				if (urine >= 80f && state != 18 && type <= 4 && sex == 0 && state != 1 && state != 2) {
+				if (urine >= 80f && state != (int)CharacterState.actToilet && type <= 4 && sex == 0 && state != (int)CharacterState.escape && state != (int)CharacterState.escape2) {
 					if (Main.English) {
 						showTalkText("I have to pee\nreally bad!");
 					} else {
 						showTalkText("トイレに行こう");
 					}
 
-					if (type == 0 && state == 11 && Main.startStudy[getMyClassNo(CharNo) - 1]) {
+					if (type == 0 && state == (int)CharacterState.gotoClassRoom && Main.startStudy[getMyClassNo(CharNo) - 1]) {
 						if (Main.English) {
 							showTalkText("Teacher\nI'm going\n to the restroom.");
 						} else {
@@ -1039,14 +1039,14 @@ namespace Yandere {
 						}
 					}
 
-					state = 18;
+					state = (int)CharacterState.actToilet;
 					goal = toilet03;
 					newGoal();
 					return;
 				}
 
 				if (timer2 <= 0f) {
-					if (state == 12 || state == 7 || state == 0 || state == 8 || state == 16 || state == 9 || state == 10 || state == 25 || state == 23 || state == 29 || state == 24) {
+					if (state == (int)CharacterState.gotoSchool || state == (int)CharacterState.gotoGate || state == (int)CharacterState.freetime || state == (int)CharacterState.gotoGate2 || state == (int)CharacterState.gotoShop || state == (int)CharacterState.toTennisClub || state == (int)CharacterState.toSwimmingClub || state == (int)CharacterState.toKarateClub || state == (int)CharacterState.toGameClub || state == (int)CharacterState.toBaskeClub || state == (int)CharacterState.home) {
 						talkNearest();
 					}
 				}
@@ -1061,7 +1061,7 @@ namespace Yandere {
 								showTalkText("I'm hungry.");
 							} else if (power < 15f && fukidasi.text == string.Empty) {
 								showTalkText("I'm tired.");
-							} else if (sex == 0 && state != 18 && urine > 79f && fukidasi.text == string.Empty) {
+							} else if (sex == 0 && state != (int)CharacterState.actToilet && urine > 79f && fukidasi.text == string.Empty) {
 								showTalkText("I'm bursting!");
 							}
 						} else if (isBarabara > 0) {
@@ -1071,14 +1071,14 @@ namespace Yandere {
 							showTalkText("腹減ったあ");
 						} else if (power < 15f && fukidasi.text == string.Empty) {
 							showTalkText("疲れた");
-						} else if (sex == 0 && state != 18 && urine > 79f && fukidasi.text == string.Empty) {
+						} else if (sex == 0 && state != (int)CharacterState.actToilet && urine > 79f && fukidasi.text == string.Empty) {
 							showTalkText("トイレ行きたい");
 						}
 					}
 				}
 
 				if (hungry >= 80f) {
-					if (state == 0 || state == 12 || state == 11) {
+					if (state == (int)CharacterState.freetime || state == (int)CharacterState.gotoSchool || state == (int)CharacterState.gotoClassRoom) {
 						if (holdItem != null && isFoods(holdItem)) {
 							Destroy(holdItem);
 							EatOrDrinkSound();
@@ -1119,7 +1119,7 @@ namespace Yandere {
 							}
 						} else if (money >= 120) {
 							if (type == 45) {
-								state = 26;
+								state = (int)CharacterState.gotoShop2;
 								goal = GameObject.Find("/WayPoint/shop2");
 								newGoal();
 								return;
@@ -1127,19 +1127,19 @@ namespace Yandere {
 
 							if (main.datetime >= 64800f) {
 								if (Random.Range(0, 10000) < 5000) {
-									state = 26;
+									state = (int)CharacterState.gotoShop2;
 									goal = GameObject.Find("/WayPoint/shop2");
 									newGoal();
 								} else {
-									state = 34;
+									state = (int)CharacterState.cafe;
 									newGoal();
 								}
 							} else if (Random.Range(0, 10000) < 5000 && Main.shopperNo >= 0 && !Main.Characters[Main.shopperNo].isDead) {
-								state = 16;
+								state = (int)CharacterState.gotoShop;
 								goal = GameObject.Find("/School/shop2");
 								newGoal();
 							} else {
-								state = 34;
+								state = (int)CharacterState.cafe;
 								newGoal();
 							}
 						}
@@ -1274,7 +1274,7 @@ namespace Yandere {
 			}
 
 			anim.SetFloat("speed", speed * Main.speed2 * Main.speed4);
-			if (state == 4 && goal && goalNo >= 0) {
+			if (state == (int)CharacterState.gotoCapture && goal && goalNo >= 0) {
 				float goalDistance = Vector3.Distance(transform.position, goal.transform.position);
 				if (goalDistance < 0.5f) {
 					isGoal = true;
@@ -1329,7 +1329,7 @@ namespace Yandere {
 			}
 
 			if (timer <= 0f && goal != null && clubNo > 0) {
-				if (state == 9 || state == 10 || state == 29) {
+				if (state == (int)CharacterState.toTennisClub || state == (int)CharacterState.toSwimmingClub || state == (int)CharacterState.toBaskeClub) {
 					timer = 1f;
 					Vector3 targetPos = goalPos;
 					if (Mathf.Abs(targetPos.y - goal.transform.position.y) < 1.5f) {
@@ -1417,7 +1417,7 @@ namespace Yandere {
 			}
 
 			transform.position += moveDir * Time.deltaTime * speed * Main.speed2 * Main.speed4;
-			if (state != 13) {
+			if (state != (int)CharacterState.afterSchool) {
 				power -= speed * Time.deltaTime * 0.15f;
 				hungry += speed * Time.deltaTime * 0.06f;
 			}

@@ -907,7 +907,7 @@ namespace Yandere
                     main.stopSound2();
                     return;
                 }
-                state = 0;
+                state = (int)CharacterState.freetime;
                 Player2();
                 if (isCommunicate)
                 {
