@@ -460,7 +460,7 @@ namespace Yandere {
                 }
                 yield break;
             } else if (syr.no == 5) {
-                if (Main.Characters[no2].type > 50 && !Main.Characters[no2].isDead&&Main.Characters[no2].type!=54) {
+                if (Main.Characters[no2].type > 50 && !Main.Characters[no2].isDead&&Main.Characters[no2].type!=(int)CType.isGirl3B) {
                     yield return new WaitForSeconds(5f);
                     RestoreZombie(no2);
                     yield return new WaitForSeconds(5f);
@@ -472,8 +472,8 @@ namespace Yandere {
         }
     }
     void RestoreZombie(int no2) {
-        if (Main.Characters[no2].type == 50) return;
-        if (Main.Characters[no2].type == 54) return;
+        if (Main.Characters[no2].type == (int)CType.isGirl3) return;
+        if (Main.Characters[no2].type == (int)CType.isGirl3B) return;
         if (Main.Characters[no2].type == 52) {
             Main.Characters[no2].type = 45;
         } else if (Main.Characters[no2].type == 53) {

@@ -239,7 +239,7 @@ namespace Yandere{
 						clubCount++;
 					}
 				}else{
-					if(Main.Characters[i].clubNo==1){
+					if(Main.Characters[i].clubNo==(int)Club.tennis){
 						clubCount++;
 					}
 				}
@@ -256,7 +256,7 @@ namespace Yandere{
 					for(int i=0;i<Main.CharacterObjects.Count;i++){
 						if(Main.CharacterObjects[i]==null)continue;
 						if(Main.Characters[i].isDead||Main.Characters[i].isExit||Main.Characters[i].freeze)continue;
-						if(Main.Characters[i].clubNo!=1&&Main.Characters[i].taikuNo!=1)continue;
+						if(Main.Characters[i].clubNo!=(int)Club.tennis&&Main.Characters[i].taikuNo!=1)continue;
 						dis=Vector3.Distance(ball.transform.position,Main.CharacterObjects[i].transform.position);
 						if(dis<min){
 							min=dis;
@@ -307,7 +307,7 @@ namespace Yandere{
 						for(int i=0;i<Main.CharacterObjects.Count;i++){
 							if(i==CharNo||Main.CharacterObjects[i]==null)continue;
 							if(Main.Characters[i].isDead||Main.Characters[i].isExit||Main.Characters[i].freeze)continue;
-							if(Main.Characters[i].clubNo!=1&&Main.Characters[i].taikuNo!=1)continue;
+							if(Main.Characters[i].clubNo!=(int)Club.tennis&&Main.Characters[i].taikuNo!=1)continue;
 							if(targetNo<=0){
 								LookAtNow(i);
 								isCrouch=false;
@@ -366,7 +366,7 @@ namespace Yandere{
 						clubCount++;
 					}
 				}else{
-					if(Main.Characters[i].clubNo==2){
+					if(Main.Characters[i].clubNo==(int)Club.swimming){
 						clubCount++;
 					}
 				}
@@ -383,7 +383,7 @@ namespace Yandere{
 					for(int i=0;i<Main.CharacterObjects.Count;i++){
 						if(Main.CharacterObjects[i]==null)continue;
 						if(Main.Characters[i].isDead||Main.Characters[i].isExit||Main.Characters[i].freeze)continue;
-						if(Main.Characters[i].clubNo!=2&&Main.Characters[i].taikuNo!=2)continue;
+						if(Main.Characters[i].clubNo!=(int)Club.swimming&&Main.Characters[i].taikuNo!=2)continue;
 						dis=Vector3.Distance(ball2.transform.position,Main.CharacterObjects[i].transform.position);
 						if(dis<min){
 							min=dis;
@@ -434,7 +434,7 @@ namespace Yandere{
 						for(int i=0;i<Main.CharacterObjects.Count;i++){
 							if(i==CharNo||Main.CharacterObjects[i]==null)continue;
 							if(Main.Characters[i].isDead||Main.Characters[i].isExit||Main.Characters[i].freeze)continue;
-							if(Main.Characters[i].clubNo!=2&&Main.Characters[i].taikuNo!=2)continue;
+							if(Main.Characters[i].clubNo!=(int)Club.swimming&&Main.Characters[i].taikuNo!=2)continue;
 							if(targetNo<=0){
 								LookAtNow(i);
 								isCrouch=false;
@@ -666,7 +666,7 @@ namespace Yandere{
 						clubCount++;
 					}
 				}else{
-					if(Main.Characters[i].clubNo==5){
+					if(Main.Characters[i].clubNo==(int)Club.basket){
 						clubCount++;
 					}
 				}
@@ -683,7 +683,7 @@ namespace Yandere{
 					for(int i=0;i<Main.CharacterObjects.Count;i++){
 						if(Main.CharacterObjects[i]==null)continue;
 						if(Main.Characters[i].isDead||Main.Characters[i].isExit||Main.Characters[i].freeze)continue;
-						if(Main.Characters[i].clubNo!=5&&Main.Characters[i].taikuNo!=5)continue;
+						if(Main.Characters[i].clubNo!=(int)Club.basket&&Main.Characters[i].taikuNo!=5)continue;
 						dis=Vector3.Distance(ball3.transform.position,Main.CharacterObjects[i].transform.position);
 						if(dis<min){
 							min=dis;
@@ -734,7 +734,7 @@ namespace Yandere{
 						for(int i=0;i<Main.CharacterObjects.Count;i++){
 							if(i==CharNo||Main.CharacterObjects[i]==null)continue;
 							if(Main.Characters[i].isDead||Main.Characters[i].isExit||Main.Characters[i].freeze)continue;
-							if(Main.Characters[i].clubNo!=5&&Main.Characters[i].taikuNo!=5)continue;
+							if(Main.Characters[i].clubNo!=(int)Club.basket&&Main.Characters[i].taikuNo!=5)continue;
 							if(targetNo<=0){
 								LookAtNow(i);
 								isCrouch=false;

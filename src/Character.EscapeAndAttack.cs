@@ -885,7 +885,7 @@ namespace Yandere
                     Main.Characters[no2].showTalkText("生き返った");
             }
 
-            if ((type != 45) && (type != 47) && (type != 50) && (type != 54))
+            if ((type != 45) && (type != 47) && (type != (int)CType.isGirl3) && (type != (int)CType.isGirl3B))
             {
                 main.setupHair(no2, Main.Characters[no2].hairNo, Main.Characters[no2].rev, Main.Characters[no2].hairColor, Main.Characters[no2].eyeColor, Main.Characters[no2].megane, Main.Characters[no2].cosNo);
             }

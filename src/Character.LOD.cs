@@ -195,7 +195,7 @@ namespace Yandere
 					}
 					useLOD = 1;
 				}
-			} else if (isRagDoll || (type != 50 && isDead)) {
+			} else if (isRagDoll || (type != (int)CType.isGirl3 && isDead)) {
 				if (lineRenderer && lineRenderer.enabled) {
 					lineRenderer.enabled = false;
 				}
@@ -235,7 +235,7 @@ namespace Yandere
 				return;
 			}
 			//ゾンビ
-			else if (type == 50 && !isDead) {
+			else if (type == (int)CType.isGirl3 && !isDead) {
 				if (anim && !anim.enabled) {
 					anim.enabled = true;
 				}
@@ -243,7 +243,7 @@ namespace Yandere
 					skinRender.enabled = true;
 				}
 				return;	
-			} else if (type == 50 && isDead) {
+			} else if (type == (int)CType.isGirl3 && isDead) {
 				if (anim && anim.enabled) {
 					anim.enabled = false;
 				}
@@ -596,7 +596,7 @@ namespace Yandere
 					status = getName (CharNo) + "\n(Principal)";
 				} else if (type == 4) {
 					status = getName (CharNo) + "\n(Nurse)";
-				} else if (type == 50) {
+				} else if (type == (int)CType.isGirl3) {
 					status = "Zombie";
 				} else if (type == 51) {
 					status = getName (CharNo) + "\n(Zombie)";
@@ -624,7 +624,7 @@ namespace Yandere
 					status = getName (CharNo) + "(校長)";
 				} else if (type == 4) {
 					status = getName (CharNo) + "(養護)";
-				} else if (type == 50) {
+				} else if (type == (int)CType.isGirl3) {
 					status = "ゾンビ";
 				} else if (type == 51) {
 					status = getName (CharNo) + "(ゾンビ)";

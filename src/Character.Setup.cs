@@ -16,7 +16,7 @@ namespace Yandere
                 return;
             }
 
-            if (Main.Characters[no2].type == 50)
+            if (Main.Characters[no2].type == (int)CType.isGirl3)
             {
                 Main.Characters[no2].skinRender = FindDeep(Main.CharacterObjects[no2], "U_Char").GetComponent<SkinnedMeshRenderer>();
 
@@ -74,7 +74,7 @@ namespace Yandere
                 }
                 return;
             }
-            else if (Main.Characters[no2].type == 54)
+            else if (Main.Characters[no2].type == (int)CType.isGirl3B)
             {
                 Main.Characters[no2].anim = GetComponent<Animator>();
                 Main.Characters[no2].playerHead = FindDeep2(Main.CharacterObjects[no2], "Head_M");
@@ -262,19 +262,19 @@ namespace Yandere
                 obj.transform.localPosition = new Vector3(-0.08f, -0.008f, 0.003f);
                 obj.transform.localRotation = Quaternion.Euler(-85.36f, 194.9f, 73.9f);
                 Main.Characters[no2].armBand = obj.GetComponent<MeshRenderer>();
-                if (Main.Characters[no2].clubNo == 100)
+                if (Main.Characters[no2].clubNo == (int)Club.fuuki + 0)
                 {
                     Main.Characters[no2].armBand.sharedMaterial = main.armBands[2];
                 }
-                else if (Main.Characters[no2].clubNo == 101)
+                else if (Main.Characters[no2].clubNo == (int)Club.fuuki + 1)
                 {
                     Main.Characters[no2].armBand.sharedMaterial = main.armBands[3];
                 }
-                else if (Main.Characters[no2].clubNo == 102)
+                else if (Main.Characters[no2].clubNo == (int)Club.fuuki + 2)
                 {
                     Main.Characters[no2].armBand.sharedMaterial = main.armBands[3];
                 }
-                else if (Main.Characters[no2].clubNo == 110)
+                else if (Main.Characters[no2].clubNo == (int)Club.fuuki + 10)
                 {
                     Main.Characters[no2].armBand.sharedMaterial = main.armBands[1];
                 }
@@ -596,7 +596,7 @@ namespace Yandere
                 state = (int)CharacterState.freetime;
                 newGoal();
             }
-            else if (type == 54)
+            else if (type == (int)CType.isGirl3B)
             {
                 if (anim)
                 {

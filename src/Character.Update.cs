@@ -144,7 +144,7 @@ namespace Yandere {
 				}
 
 				if (isDead) {
-					if (type == 50 || type == 54) {
+					if (type == (int)CType.isGirl3 || type == (int)CType.isGirl3B) {
 						if (ztimer >= 0f) {
 							ztimer -= Time.deltaTime;
 						} else {
@@ -297,52 +297,52 @@ namespace Yandere {
 						stateCheckUpdate();
 						if (type == 0 && main.datetime >= 52200f && main.datetime < 64800f && clubNo > 0 && state == (int)CharacterState.freetime) {
 							if (sex == 0) {
-								if (clubNo == 1 && cosNo == 5) {
+								if (clubNo == (int)Club.tennis && cosNo == 5) {
 									state = (int)CharacterState.toTennisClub;
 									newGoal();
 								}
 
-								if (clubNo == 2 && cosNo == 3) {
+								if (clubNo == (int)Club.swimming && cosNo == 3) {
 									state = (int)CharacterState.toSwimmingClub;
 									newGoal();
 								}
 
-								if (clubNo == 3) {
+								if (clubNo == (int)Club.game) {
 									state = (int)CharacterState.toGameClub;
 									newGoal();
 								}
 
-								if (clubNo == 4 && cosNo == 11) {
+								if (clubNo == (int)Club.karate && cosNo == 11) {
 									state = (int)CharacterState.toKarateClub;
 									newGoal();
 								}
 
-								if (clubNo == 5 && cosNo == 11) {
+								if (clubNo == (int)Club.basket && cosNo == 11) {
 									state = (int)CharacterState.toBaskeClub;
 									newGoal();
 								}
 							} else {
-								if (clubNo == 1 && cosNo == 0) {
+								if (clubNo == (int)Club.tennis && cosNo == 0) {
 									state = (int)CharacterState.toTennisClub;
 									newGoal();
 								}
 
-								if (clubNo == 2 && cosNo == 1) {
+								if (clubNo == (int)Club.swimming && cosNo == 1) {
 									state = (int)CharacterState.toSwimmingClub;
 									newGoal();
 								}
 
-								if (clubNo == 3) {
+								if (clubNo == (int)Club.game) {
 									state = (int)CharacterState.toGameClub;
 									newGoal();
 								}
 
-								if (clubNo == 4 && cosNo == 0) {
+								if (clubNo == (int)Club.karate && cosNo == 0) {
 									state = (int)CharacterState.toKarateClub;
 									newGoal();
 								}
 
-								if (clubNo == 5 && cosNo == 0) {
+								if (clubNo == (int)Club.basket && cosNo == 0) {
 									state = (int)CharacterState.toBaskeClub;
 									newGoal();
 								}
@@ -544,7 +544,7 @@ namespace Yandere {
 			}
 
 			if (freeze || sleep) {
-				if (type != 50 && timerFast <= 0f && distCamera < 10f && isRendere) {
+				if (type != (int)CType.isGirl3 && timerFast <= 0f && distCamera < 10f && isRendere) {
 					timerFast = 0.6f;
 					informationUpdate();
 				}

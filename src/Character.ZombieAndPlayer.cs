@@ -377,7 +377,7 @@ namespace Yandere
         {
             emotion -= 100;
             yield return new WaitForSeconds(delay / 4f);
-            if (type != 50 && type != 54)
+            if (type != (int)CType.isGirl3 && type != (int)CType.isGirl3B)
             {
                 if (Main.English)
                 {
@@ -392,7 +392,7 @@ namespace Yandere
             }
             
             yield return new WaitForSeconds(delay);
-            if (type != 50 && type != 54)
+            if (type != (int)CType.isGirl3 && type != (int)CType.isGirl3B)
             {
                 showTalkText("");
             }
@@ -459,7 +459,7 @@ namespace Yandere
         {
             emotion -= 100;
             yield return new WaitForSeconds(delay / 4f);
-            if (type != 50)
+            if (type != (int)CType.isGirl3)
             {
                 if (Main.English)
                 {
@@ -473,7 +473,7 @@ namespace Yandere
             }
             
             yield return new WaitForSeconds(delay);
-            if (type != 50)
+            if (type != (int)CType.isGirl3)
             {
                 showTalkText("");
             }
