@@ -435,7 +435,7 @@ namespace Yandere {
                         Main.Characters[no2].agent.enabled = false;
                     }
                     Main.Characters[no2].restoreRagDoll(no2, false, false);
-                    Main.Characters[2].dropPositionY = Main.Characters[no2].transform.position.y;
+                    Main.Characters[playerNo].dropPositionY = Main.Characters[no2].transform.position.y;
                     Main.Characters[no2].showTalkText("ZZzzz");
                     Main.Characters[no2].sleepTimer = 180f;
                     Main.Characters[no2].murderNo = -1;
@@ -492,9 +492,9 @@ namespace Yandere {
         main.SetMissionComplete(11);
 
         if (Main.English) {
-            Main.Characters[2].showMessage("#" + (no2 + 1) + " " + getName(no2) + " restored");
+            Main.Characters[playerNo].showMessage("#" + (no2 + 1) + " " + getName(no2) + " restored");
         } else {
-            Main.Characters[2].showMessage("#" + (no2 + 1) + " " + getName(no2) + "が人間に戻った");
+            Main.Characters[playerNo].showMessage("#" + (no2 + 1) + " " + getName(no2) + "が人間に戻った");
         }
         Main.Characters[no2].anim.SetBool("Zombie",false);
         Main.Characters[no2].anim.SetBool("ZomCrawl", false);

@@ -16,7 +16,7 @@ namespace Yandere{
 				Destroy(p,3.0f);
 			}
 			if(isDead||isRagDoll){
-				if(no2==2)Main.Characters[no2].emotion++;
+				if(no2==playerNo)Main.Characters[no2].emotion++;
 				if(playerHipmaster.GetComponent<Rigidbody>()){
 					playerHipmaster.GetComponent<Rigidbody>().AddForce(forward*attackpower+Vector3.up*attackpower,ForceMode.Impulse);
 				}
@@ -98,10 +98,10 @@ namespace Yandere{
 					}else if(type==45){
 						if(Main.English){
 							showTalkText("Send reinforcements");
-							Main.Characters[2].showMessage("Sakura(#"+CharNo+"):Send reinforcements");
+							Main.Characters[playerNo].showMessage("Sakura(#"+CharNo+"):Send reinforcements");
 						}else{
 							showTalkText("応援要請");
-							Main.Characters[2].showMessage("Sakura(#"+CharNo+")より応援要請");
+							Main.Characters[playerNo].showMessage("Sakura(#"+CharNo+")より応援要請");
 						}
 						//target new goal,
 						for(int i=0;i<Main.CharacterObjects.Count;i++){
@@ -291,14 +291,14 @@ namespace Yandere{
 				dis=Vector3.Distance(ball.transform.position,pos);
 				if(dis<0.8f&&!passedToPlayer){
 					if(UnityEngine.Random.Range(0,1000)<300){	//キックして交代
-						LookAtNow(2);
+						LookAtNow(playerNo);
 						isCrouch=false;
 						anim.SetTrigger("Kick");
 						Invoke("kick",0.4f);
 						if(Main.English){
-							showTalkText("Pass the ball\n to "+getName(2));
+							showTalkText("Pass the ball\n to "+getName(playerNo));
 						}else{
-							showTalkText(getName(2)+"にボールをパス");
+							showTalkText(getName(playerNo)+"にボールをパス");
 						}
 						passedToPlayer=true;
 						yield return new WaitForSeconds(1.5f);
@@ -418,14 +418,14 @@ namespace Yandere{
 				dis=Vector3.Distance(ball2.transform.position,pos);
 				if(dis<0.8f&&!passedToPlayer){
 					if(UnityEngine.Random.Range(0,1000)<300){	//パンチして交代
-						LookAtNow(2);
+						LookAtNow(playerNo);
 						isCrouch=false;
 						anim.SetTrigger("Punch");
 						Invoke("punch",0.6f);
 						if(Main.English){
-							showTalkText("Pass the ball\n to "+getName(2));
+							showTalkText("Pass the ball\n to "+getName(playerNo));
 						}else{
-							showTalkText(getName(2)+"にボールをパス");
+							showTalkText(getName(playerNo)+"にボールをパス");
 						}
 						passedToPlayer=true;
 						yield return new WaitForSeconds(1.5f);
@@ -718,14 +718,14 @@ namespace Yandere{
 				dis=Vector3.Distance(ball3.transform.position,pos);
 				if(dis<0.8f&&!passedToPlayer){
 					if(UnityEngine.Random.Range(0,1000)<300){	//キックして交代
-						LookAtNow(2);
+						LookAtNow(playerNo);
 						isCrouch=false;
 						anim.SetTrigger("Kick");
 						Invoke("kick2",0.4f);
 						if(Main.English){
-							showTalkText("Pass the ball\n to "+getName(2));
+							showTalkText("Pass the ball\n to "+getName(playerNo));
 						}else{
-							showTalkText(getName(2)+"にボールをパス");
+							showTalkText(getName(playerNo)+"にボールをパス");
 						}
 						passedToPlayer=true;
 						yield return new WaitForSeconds(1.5f);

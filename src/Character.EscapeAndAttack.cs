@@ -124,12 +124,12 @@ namespace Yandere
                             if (Main.English)
                             {
                                 showTalkText("Escape from " + getName(murderNo));
-                                Main.Characters[2].showMessage(getName(CharNo) + " told " + getName(no2) + " to escape.");
+                                Main.Characters[playerNo].showMessage(getName(CharNo) + " told " + getName(no2) + " to escape.");
                             }
                             else
                             {
                                 showTalkText(getName(murderNo) + "から逃げて");
-                                Main.Characters[2].showMessage(getName(CharNo) + "が" + getName(no2) + "に逃げるように伝えた");
+                                Main.Characters[playerNo].showMessage(getName(CharNo) + "が" + getName(no2) + "に逃げるように伝えた");
                             }
 
                             Main.Characters[no2].murderNo = murderNo;
@@ -260,7 +260,7 @@ namespace Yandere
 
                 if (min < 5)
                 {
-                    if ((type != 47) || (targetNo != 2))
+                    if ((type != 47) || (targetNo != playerNo))
                     {
                         freeze = false;
                         speed = 3.5f;
@@ -632,7 +632,7 @@ namespace Yandere
                 yield break;
             }
 
-            if (murderNo != 2)
+            if (murderNo != playerNo)
             {
                 Main.Characters[murderNo].state = (int)CharacterState.freetime;
                 Main.Characters[murderNo].newGoal();
@@ -894,12 +894,12 @@ namespace Yandere
             Main.Characters[no2].hp = Main.Characters[no2].hpMax;
             Main.Characters[no2].isDead = false;
 
-            if (Main.Characters[2].isDrag == no2)
+            if (Main.Characters[playerNo].isDrag == no2)
             {
                 Main.Characters[no2].state = (int)CharacterState.freetime;
                 Main.Characters[no2].newGoal();
-                Main.Characters[2].isDrag2 = no2;
-                Main.Characters[2].isDrag = -1;
+                Main.Characters[playerNo].isDrag2 = no2;
+                Main.Characters[playerNo].isDrag = -1;
                 yield break;
             }
 
@@ -1007,7 +1007,7 @@ namespace Yandere
             Main.Characters[no2].isDead = false;
             Main.Characters[no2].restoreRagDoll(no2, true, true);
             yield return new WaitForSeconds(0.5f);
-            if (no2 == 2) Main.Characters[no2].controller.enabled = true;
+            if (no2 == playerNo) Main.Characters[no2].controller.enabled = true;
             makeZombie(no2);
             freeze = false;
         }

@@ -822,17 +822,17 @@ namespace Yandere
 						Main.startStudy[this.getMyClassNo(this.CharNo) - 1] = true;
 						if (this.getMyClassNo(this.CharNo) == 1)
 						{
-							float dist = Vector3.Distance(Main.CharacterObjects[2].transform.position, this.getMyDesk(2).transform.position);
+							float dist = Vector3.Distance(Main.CharacterObjects[playerNo].transform.position, this.getMyDesk(playerNo).transform.position);
 							if (dist <= 2f)
 							{
-								Main.Characters[2].anim.SetTrigger("Greet");
+								Main.Characters[playerNo].anim.SetTrigger("Greet");
 								if (Main.English)
 								{
-									Main.Characters[2].showTalkText("Yes,please.");
+									Main.Characters[playerNo].showTalkText("Yes,please.");
 								}
 								else
 								{
-									Main.Characters[2].showTalkText("お願いします");
+									Main.Characters[playerNo].showTalkText("お願いします");
 								}
 							}
 						}

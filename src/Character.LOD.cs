@@ -584,7 +584,7 @@ namespace Yandere
 		{
 			string status = string.Empty;
 			if (Main.English) { 
-				if (CharNo == 2 && Main.Characters [CharNo].holdItem2 && Main.Characters [CharNo].holdItem2.name == "Anbumask") {
+				if (CharNo == playerNo && Main.Characters [CharNo].holdItem2 && Main.Characters [CharNo].holdItem2.name == "Anbumask") {
 					status = "Unknown";
 				} else if (type == 0) {
 					status = getName (CharNo) + "\n(Class" + getMyClassNo (CharNo) + " #" + (CharNo + 1) + ")";
@@ -612,7 +612,7 @@ namespace Yandere
 					status = getName (CharNo) + "\n(crowd)";
 				}
 			} else {
-				if (CharNo == 2 && Main.Characters [CharNo].holdItem2 && Main.Characters [CharNo].holdItem2.name == "Anbumask") {
+				if (CharNo == playerNo && Main.Characters [CharNo].holdItem2 && Main.Characters [CharNo].holdItem2.name == "Anbumask") {
 					status = "不明";
 				} else if (type == 0) {
 					status = getName (CharNo) + "(" + getMyClassNo (CharNo) + "組#" + (CharNo + 1) + ")";

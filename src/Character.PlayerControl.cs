@@ -11,7 +11,7 @@ namespace Yandere
     {
         void FixedUpdate()
         {
-            if (CharNo == 2 && isSki && !freeze && skiRb != null && !isDead)
+            if (CharNo == playerNo && isSki && !freeze && skiRb != null && !isDead)
             {
                 skiRb.angularVelocity = Vector3.zero;
                 transform.localPosition = Vector3.zero;

@@ -363,7 +363,7 @@ namespace Yandere {
 					showTalkText ("身体測定\nはじめるわよ");
 				}
 				transform.position = goalPos;
-				LookAtNow (2);
+				LookAtNow (playerNo);
 				Main.mesure1 = -1;
 				Main.mesure2 = -1;
 				while (true) {

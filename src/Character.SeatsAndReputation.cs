@@ -634,8 +634,8 @@ namespace Yandere
                             {
                                 Main.Characters[i].lover = -1;
 
-                                if (Main.English) Main.Characters[2].showMessage(getName(i) + " does't love you any more");
-                                else Main.Characters[2].showMessage(getName(i) + "はあなたと別れました");
+                                if (Main.English) Main.Characters[playerNo].showMessage(getName(i) + " does't love you any more");
+                                else Main.Characters[playerNo].showMessage(getName(i) + "はあなたと別れました");
                             }
                         }
                         else

@@ -11,7 +11,7 @@ namespace Yandere
         public void setupNPC(int no2, bool enable)
         {
 
-            if (no2 == 2)
+            if (no2 == playerNo)
             {
                 return;
             }
@@ -304,7 +304,7 @@ namespace Yandere
                     Main.Characters[no2].agent.updateRotation = true;
                 }
                 Main.Characters[no2].isCrouch = false;
-                if (no2 != 2 || Main.Auto)
+                if (no2 != playerNo || Main.Auto)
                 {
                     Main.Characters[no2].state = (int)CharacterState.freetime;
                     Main.Characters[no2].newGoal();
@@ -326,7 +326,7 @@ namespace Yandere
 
         private void Start()
         {
-            if (CharNo == 2 && type >= 50)
+            if (CharNo == playerNo && type >= 50)
             {
                 type = 0;
             }
@@ -342,7 +342,7 @@ namespace Yandere
             {
                 anim = GetComponent<Animator>();
             }
-            if (CharNo == 2 && anim == null)
+            if (CharNo == playerNo && anim == null)
             {
                 anim = GetComponent<Animator>();
             }
@@ -390,7 +390,7 @@ namespace Yandere
             audioSource = GetComponent<AudioSource>();
             PhysicsBody = GetComponent<Rigidbody>();
             controller = GetComponent<CharacterController>();
-            if (CharNo == 2 || type == 45 || type == 47)
+            if (CharNo == playerNo || type == 45 || type == 47)
             {
                 restoreRagDoll(CharNo, true, true);
             }
@@ -399,16 +399,16 @@ namespace Yandere
             agent = GetComponent<NavMeshAgent>();
             index = 0;
 
-            if (CharNo == 2)
+            if (CharNo == playerNo)
             {
 
                 if (GreetingMarker == null)
                 {
-                    GreetingMarker = FindDeep(Main.CharacterObjects[2], "writing_implements01_pen");
+                    GreetingMarker = FindDeep(Main.CharacterObjects[playerNo], "writing_implements01_pen");
                 }
                 if (LessonStartMarker == null)
                 {
-                    LessonStartMarker = FindDeep(Main.CharacterObjects[2], "chalk01_white");
+                    LessonStartMarker = FindDeep(Main.CharacterObjects[playerNo], "chalk01_white");
                 }
 
                 if (GreetingMarker && GreetingMarker.active)
@@ -445,11 +445,11 @@ namespace Yandere
                 }
                 else
                 {
-                    playerHead = FindDeep2(Main.CharacterObjects[2], "Head_M");
-                    playerTorso = FindDeep2(Main.CharacterObjects[2], "Spine1_M");
-                    playerHipmaster = FindDeep2(Main.CharacterObjects[2], "Root_M");
-                    playerRightHand = FindDeep2(Main.CharacterObjects[2], "Wrist_R");
-                    playerLeftHand = FindDeep2(Main.CharacterObjects[2], "Wrist_L");
+                    playerHead = FindDeep2(Main.CharacterObjects[playerNo], "Head_M");
+                    playerTorso = FindDeep2(Main.CharacterObjects[playerNo], "Spine1_M");
+                    playerHipmaster = FindDeep2(Main.CharacterObjects[playerNo], "Root_M");
+                    playerRightHand = FindDeep2(Main.CharacterObjects[playerNo], "Wrist_R");
+                    playerLeftHand = FindDeep2(Main.CharacterObjects[playerNo], "Wrist_L");
                 }
 
                 Baloon = FindDeep(gameObject, "characterUI");
@@ -464,7 +464,7 @@ namespace Yandere
                 fukidasi = FindDeep(gameObject, "FukidasiText").GetComponent<TextMesh>();
                 StatusText = FindDeep(gameObject, "StatusText").GetComponent<TextMesh>();
                 StatusTextOutline = FindDeep(gameObject, "StatusTextOutline").GetComponent<TextMesh>();
-                heart = FindDeep(Main.CharacterObjects[2], "HeartParticle").GetComponent<ParticleSystem>();
+                heart = FindDeep(Main.CharacterObjects[playerNo], "HeartParticle").GetComponent<ParticleSystem>();
                 UpdateStatusName();
                 fukidasi.text = string.Empty;
                 FukidasiImage.enabled = NamidaImage.enabled = SmileImage.enabled = WarnImage.enabled = false;

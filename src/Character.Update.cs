@@ -24,7 +24,7 @@ namespace Yandere {
 				anim = GetComponent<Animator>();
 			}
 
-			if (CharNo == 2 && anim == null) {
+			if (CharNo == playerNo && anim == null) {
 				anim = GetComponent<Animator>();
 			}
 
@@ -280,7 +280,7 @@ namespace Yandere {
 							lover = -1;
 						}
 
-						if (CharNo != 2) {
+						if (CharNo != playerNo) {
 							if (state == (int)CharacterState.gotoGate || state == (int)CharacterState.freetime) {
 								if (sex == 0 && type == 0 && main.datetime >= 25200f && main.datetime < 28800f && cosNo >= 2 && cosNo <= 7) {
 									setSchoolUniform();
@@ -675,7 +675,7 @@ namespace Yandere {
 					if (Main.English) {
 						showTalkText("Oh god!\nI'm gonna go\ntell the teachers");
 						if (sawMurder) {
-							Main.Characters[2].showMessage("It was seen by " + getName(CharNo) + "(#" + (CharNo + 1) + ")");
+							Main.Characters[playerNo].showMessage("It was seen by " + getName(CharNo) + "(#" + (CharNo + 1) + ")");
 						}
 					} else {
 						if (sex == 0) {
@@ -685,7 +685,7 @@ namespace Yandere {
 						}
 
 						if (sawMurder) {
-							Main.Characters[2].showMessage(getName(CharNo) + "(#" + (CharNo + 1) + ")に見られた");
+							Main.Characters[playerNo].showMessage(getName(CharNo) + "(#" + (CharNo + 1) + ")に見られた");
 						}
 					}
 
@@ -707,12 +707,12 @@ namespace Yandere {
 					if (Main.English) {
 						showTalkText("What are you up to?");
 						if (sawMurder) {
-							Main.Characters[2].showMessage("It was seen by " + getName(CharNo) + "(#" + (CharNo + 1) + ")");
+							Main.Characters[playerNo].showMessage("It was seen by " + getName(CharNo) + "(#" + (CharNo + 1) + ")");
 						}
 					} else {
 						showTalkText("なにやってるの！？");
 						if (sawMurder) {
-							Main.Characters[2].showMessage(getName(CharNo) + "(#" + (CharNo + 1) + ")に見られた");
+							Main.Characters[playerNo].showMessage(getName(CharNo) + "(#" + (CharNo + 1) + ")に見られた");
 						}
 					}
 
@@ -760,10 +760,10 @@ namespace Yandere {
 				targetNo = playerNo;
 				if (Main.English) {
 					showTalkText("Watch out!");
-					Main.Characters[2].showMessage("It was seen by " + getName(CharNo) + "(#" + (CharNo + 1) + ")");
+					Main.Characters[playerNo].showMessage("It was seen by " + getName(CharNo) + "(#" + (CharNo + 1) + ")");
 				} else {
 					showTalkText("あぶないだろ");
-					Main.Characters[2].showMessage(getName(CharNo) + "(#" + (CharNo + 1) + ")に見られました");
+					Main.Characters[playerNo].showMessage(getName(CharNo) + "(#" + (CharNo + 1) + ")に見られました");
 				}
 
 				murderNo = playerNo;
@@ -789,7 +789,7 @@ namespace Yandere {
 				}
 
 				bool openedUmbrella = false;
-				if (type != 45 && type < 50 && CharNo != Main.Characters[2].isStraddle && main.whether == 1 && kasa == null) {
+				if (type != 45 && type < 50 && CharNo != Main.Characters[playerNo].isStraddle && main.whether == 1 && kasa == null) {
 					if (sex == 0 && cosNo != 3 || sex == 1 && cosNo != 1) {
 						if (!Physics.Raycast(transform.position, Vector3.up, out hit, 10f, 1)) {
 							if (sex == 1 || type >= 1 && type <= 3) {

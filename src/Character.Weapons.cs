@@ -312,7 +312,7 @@ namespace Yandere
         // 狙撃
         void SakuraFire()
         {
-            int target = 2;
+            int target = playerNo;
 
             // se
             playSound(main.SoundEffect3);
