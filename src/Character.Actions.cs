@@ -206,9 +206,9 @@ namespace Yandere {
         cj.swing1Limit = setJointLimit(cj.swing1Limit, 0);
         cj.swing2Limit = setJointLimit(cj.swing2Limit, 0);
     }
-    SoftJointLimit setJointLimit(SoftJointLimit a,int b){
-                a.limit=b;
-                return a;
+    SoftJointLimit setJointLimit(SoftJointLimit jointLimit,int degrees){
+                jointLimit.limit=degrees;
+                return jointLimit;
     }
     void dragConnect(int no2,string name) {
         dragPart = name;
@@ -435,7 +435,7 @@ namespace Yandere {
                         Main.Characters[no2].agent.enabled = false;
                     }
                     Main.Characters[no2].restoreRagDoll(no2, false, false);
-                    Main.Characters[2].dropPositionY = Main.Characters[no2].transform.position.y;
+                    Main.Characters[playerNo].dropPositionY = Main.Characters[no2].transform.position.y;
                     Main.Characters[no2].showTalkText("ZZzzz");
                     Main.Characters[no2].sleepTimer = 180f;
                     Main.Characters[no2].murderNo = -1;
@@ -460,7 +460,7 @@ namespace Yandere {
                 }
                 yield break;
             } else if (syr.no == 5) {
-                if (Main.Characters[no2].type > 50 && !Main.Characters[no2].isDead&&Main.Characters[no2].type!=54) {
+                if (Main.Characters[no2].type > 50 && !Main.Characters[no2].isDead&&Main.Characters[no2].type!=(int)CType.isGirl3B) {
                     yield return new WaitForSeconds(5f);
                     RestoreZombie(no2);
                     yield return new WaitForSeconds(5f);
@@ -472,8 +472,8 @@ namespace Yandere {
         }
     }
     void RestoreZombie(int no2) {
-        if (Main.Characters[no2].type == 50) return;
-        if (Main.Characters[no2].type == 54) return;
+        if (Main.Characters[no2].type == (int)CType.isGirl3) return;
+        if (Main.Characters[no2].type == (int)CType.isGirl3B) return;
         if (Main.Characters[no2].type == 52) {
             Main.Characters[no2].type = 45;
         } else if (Main.Characters[no2].type == 53) {
@@ -492,9 +492,9 @@ namespace Yandere {
         main.SetMissionComplete(11);
 
         if (Main.English) {
-            Main.Characters[2].showMessage("#" + (no2 + 1) + " " + getName(no2) + " restored");
+            Main.Characters[playerNo].showMessage("#" + (no2 + 1) + " " + getName(no2) + " restored");
         } else {
-            Main.Characters[2].showMessage("#" + (no2 + 1) + " " + getName(no2) + "が人間に戻った");
+            Main.Characters[playerNo].showMessage("#" + (no2 + 1) + " " + getName(no2) + "が人間に戻った");
         }
         Main.Characters[no2].anim.SetBool("Zombie",false);
         Main.Characters[no2].anim.SetBool("ZomCrawl", false);
@@ -512,7 +512,7 @@ namespace Yandere {
         UpdateStatusName(no2);
 
         if (no2 != playerNo|| Main.Auto) {
-            Main.Characters[no2].state = 0;
+            Main.Characters[no2].state = (int)CharacterState.freetime;
             Main.Characters[no2].newGoal();
         }
         if (no2 == playerNo) {

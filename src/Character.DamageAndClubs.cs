@@ -12,11 +12,11 @@ namespace Yandere{
 			damage=1.3f*damage;
 			if(Main.BloodOk){
 				playSound(main.SoundEffect7);
-				GameObject p=(GameObject)Instantiate(BloodEffect, pos, Quaternion.identity);
+				GameObject p=Instantiate(BloodEffect, pos, Quaternion.identity);
 				Destroy(p,3.0f);
 			}
 			if(isDead||isRagDoll){
-				if(no2==2)Main.Characters[no2].emotion++;
+				if(no2==playerNo)Main.Characters[no2].emotion++;
 				if(playerHipmaster.GetComponent<Rigidbody>()){
 					playerHipmaster.GetComponent<Rigidbody>().AddForce(forward*attackpower+Vector3.up*attackpower,ForceMode.Impulse);
 				}
@@ -92,26 +92,26 @@ namespace Yandere{
 					}else{
 						showTalkText("痛い");
 					}
-					if(((type>=40&&type<45)||type==47)&&state!=2){
-						state=2;
+					if(((type>=40&&type<45)||type==47)&&state!=(int)CharacterState.escape2){
+						state=(int)CharacterState.escape2;
 						newGoal();
 					}else if(type==45){
 						if(Main.English){
 							showTalkText("Send reinforcements");
-							Main.Characters[2].showMessage("Sakura(#"+CharNo+"):Send reinforcements");
+							Main.Characters[playerNo].showMessage("Sakura(#"+CharNo+"):Send reinforcements");
 						}else{
 							showTalkText("応援要請");
-							Main.Characters[2].showMessage("Sakura(#"+CharNo+")より応援要請");
+							Main.Characters[playerNo].showMessage("Sakura(#"+CharNo+")より応援要請");
 						}
 						//target new goal,
 						for(int i=0;i<Main.CharacterObjects.Count;i++){
 							if(Main.Characters[i]==null)continue;
 							if(Main.Characters[i].isDead)continue;
 							if(Main.Characters[i].isExit)continue;
-							if(Main.Characters[i].type==45&&Main.Characters[i].state!=4){
+							if(Main.Characters[i].type==45&&Main.Characters[i].state!=(int)CharacterState.gotoCapture){
 								Main.Characters[i].reportNo=CharNo;
 								Main.Characters[i].murderNo=no2;
-								Main.Characters[i].state=4;
+								Main.Characters[i].state=(int)CharacterState.gotoCapture;
 								Main.Characters[i].goal=null;
 								Main.Characters[i].goalNo=no2;
 								Main.Characters[i].newGoal();
@@ -125,9 +125,9 @@ namespace Yandere{
 							}
 						}
 					}else{
-						if(state!=1){
+						if(state!=(int)CharacterState.escape){
 							murderNo=no2;
-							state=1;
+							state=(int)CharacterState.escape;
 							newGoal();
 						}
 					}
@@ -172,16 +172,16 @@ namespace Yandere{
 				if(Main.Characters[i].murderNo==no2){
 					Main.Characters[i].murderNo=-1;
 				}
-				if(Main.Characters[i].state==4){
+				if(Main.Characters[i].state==(int)CharacterState.gotoCapture){
 					Main.Characters[i].freeze=false;
-					Main.Characters[i].state=0;
+					Main.Characters[i].state=(int)CharacterState.freetime;
 					Main.Characters[i].murderNo=-1;
 					Main.Characters[i].goalNo=-1;
 					Main.Characters[i].goal=null;
 					Main.Characters[i].newGoal();
 				}
-				if(Main.Characters[i].state==1){
-					Main.Characters[i].state=0;
+				if(Main.Characters[i].state==(int)CharacterState.escape){
+					Main.Characters[i].state=(int)CharacterState.freetime;
 					Main.Characters[i].murderNo=-1;
 					Main.Characters[i].newGoal();
 				}
@@ -191,7 +191,7 @@ namespace Yandere{
 		private void splash(string parts){
 			if(Main.BloodOk){
 				Vector3 p=FindDeep(this.gameObject,parts).transform.position;
-				GameObject p2=(GameObject)Instantiate(BloodEffect, p, transform.rotation);
+				GameObject p2=Instantiate(BloodEffect, p, transform.rotation);
 				Destroy(p2,3.0f);
 			}
 		}
@@ -219,7 +219,7 @@ namespace Yandere{
 					showTalkText("テニス部へ行きます");
 				}
 			}
-			state=9;
+			state=(int)CharacterState.toTennisClub;
 			goal=null;
 			goalPos=GameObject.Find("/WayPoint/tennis").transform.position;
 			goalNo=-1;
@@ -239,16 +239,16 @@ namespace Yandere{
 						clubCount++;
 					}
 				}else{
-					if(Main.Characters[i].clubNo==1){
+					if(Main.Characters[i].clubNo==(int)Club.tennis){
 						clubCount++;
 					}
 				}
 			}
 			goalBias=Vector3.zero;
-			bool flg=false;
+			bool passedToPlayer=false;
 			Vector3 pos0=goalPos;
 			while(true){
-				if(state!=9)break;
+				if(state!=(int)CharacterState.toTennisClub)break;
 				int target=-1;
 				float min=9999f;
 				float dis=Vector3.Distance(ball.transform.position,transform.position);
@@ -256,7 +256,7 @@ namespace Yandere{
 					for(int i=0;i<Main.CharacterObjects.Count;i++){
 						if(Main.CharacterObjects[i]==null)continue;
 						if(Main.Characters[i].isDead||Main.Characters[i].isExit||Main.Characters[i].freeze)continue;
-						if(Main.Characters[i].clubNo!=1&&Main.Characters[i].taikuNo!=1)continue;
+						if(Main.Characters[i].clubNo!=(int)Club.tennis&&Main.Characters[i].taikuNo!=1)continue;
 						dis=Vector3.Distance(ball.transform.position,Main.CharacterObjects[i].transform.position);
 						if(dis<min){
 							min=dis;
@@ -266,7 +266,7 @@ namespace Yandere{
 				}else{
 					target=CharNo;
 				}
-				if(target==CharNo&&!flg){
+				if(target==CharNo&&!passedToPlayer){
 					goal=ball;
 					goalPos=ball.transform.position;
 					if(Main.English){
@@ -276,7 +276,7 @@ namespace Yandere{
 					}
 					speed=3f;
 				}else{
-					flg=false;
+					passedToPlayer=false;
 					goal=null;
 					goalPos=getEscapePos(pos0,4f);
 					speed=1.5f;
@@ -289,25 +289,25 @@ namespace Yandere{
 				Vector3 pos=transform.position;
 				pos.y=ball.transform.position.y;
 				dis=Vector3.Distance(ball.transform.position,pos);
-				if(dis<0.8f&&!flg){
+				if(dis<0.8f&&!passedToPlayer){
 					if(UnityEngine.Random.Range(0,1000)<300){	//キックして交代
-						LookAtNow(2);
+						LookAtNow(playerNo);
 						isCrouch=false;
 						anim.SetTrigger("Kick");
 						Invoke("kick",0.4f);
 						if(Main.English){
-							showTalkText("Pass the ball\n to "+getName(2));
+							showTalkText("Pass the ball\n to "+getName(playerNo));
 						}else{
-							showTalkText(getName(2)+"にボールをパス");
+							showTalkText(getName(playerNo)+"にボールをパス");
 						}
-						flg=true;
+						passedToPlayer=true;
 						yield return new WaitForSeconds(1.5f);
 					}else{
 						int targetNo=UnityEngine.Random.Range(0,clubCount);
 						for(int i=0;i<Main.CharacterObjects.Count;i++){
 							if(i==CharNo||Main.CharacterObjects[i]==null)continue;
 							if(Main.Characters[i].isDead||Main.Characters[i].isExit||Main.Characters[i].freeze)continue;
-							if(Main.Characters[i].clubNo!=1&&Main.Characters[i].taikuNo!=1)continue;
+							if(Main.Characters[i].clubNo!=(int)Club.tennis&&Main.Characters[i].taikuNo!=1)continue;
 							if(targetNo<=0){
 								LookAtNow(i);
 								isCrouch=false;
@@ -346,7 +346,7 @@ namespace Yandere{
 					showTalkText("水泳部へ行きます");
 				}
 			}
-			state=10;
+			state=(int)CharacterState.toSwimmingClub;
 			goal=null;
 			goalPos=GameObject.Find("/WayPoint/pool").transform.position;
 			goalNo=-1;
@@ -366,16 +366,16 @@ namespace Yandere{
 						clubCount++;
 					}
 				}else{
-					if(Main.Characters[i].clubNo==2){
+					if(Main.Characters[i].clubNo==(int)Club.swimming){
 						clubCount++;
 					}
 				}
 			}
 			goalBias=Vector3.zero;
-			bool flg=false;
+			bool passedToPlayer=false;
 			Vector3 pos0=goalPos;
 			while(true){
-				if(state!=10)break;
+				if(state!=(int)CharacterState.toSwimmingClub)break;
 				int target=-1;
 				float min=9999f;
 				float dis=Vector3.Distance(ball2.transform.position,transform.position);
@@ -383,7 +383,7 @@ namespace Yandere{
 					for(int i=0;i<Main.CharacterObjects.Count;i++){
 						if(Main.CharacterObjects[i]==null)continue;
 						if(Main.Characters[i].isDead||Main.Characters[i].isExit||Main.Characters[i].freeze)continue;
-						if(Main.Characters[i].clubNo!=2&&Main.Characters[i].taikuNo!=2)continue;
+						if(Main.Characters[i].clubNo!=(int)Club.swimming&&Main.Characters[i].taikuNo!=2)continue;
 						dis=Vector3.Distance(ball2.transform.position,Main.CharacterObjects[i].transform.position);
 						if(dis<min){
 							min=dis;
@@ -393,7 +393,7 @@ namespace Yandere{
 				}else{
 					target=CharNo;
 				}
-				if(target==CharNo&&!flg){
+				if(target==CharNo&&!passedToPlayer){
 					goal=ball2;
 					goalPos=ball2.transform.position;
 					if(Main.English){
@@ -403,7 +403,7 @@ namespace Yandere{
 					}
 					speed=2f;
 				}else{
-					flg=false;
+					passedToPlayer=false;
 					goal=null;
 					goalPos=getEscapePos(pos0,4f);
 					speed=1.5f;
@@ -416,25 +416,25 @@ namespace Yandere{
 				Vector3 pos=transform.position;
 				pos.y=ball2.transform.position.y;
 				dis=Vector3.Distance(ball2.transform.position,pos);
-				if(dis<0.8f&&!flg){
+				if(dis<0.8f&&!passedToPlayer){
 					if(UnityEngine.Random.Range(0,1000)<300){	//パンチして交代
-						LookAtNow(2);
+						LookAtNow(playerNo);
 						isCrouch=false;
 						anim.SetTrigger("Punch");
 						Invoke("punch",0.6f);
 						if(Main.English){
-							showTalkText("Pass the ball\n to "+getName(2));
+							showTalkText("Pass the ball\n to "+getName(playerNo));
 						}else{
-							showTalkText(getName(2)+"にボールをパス");
+							showTalkText(getName(playerNo)+"にボールをパス");
 						}
-						flg=true;
+						passedToPlayer=true;
 						yield return new WaitForSeconds(1.5f);
 					}else{
 						int targetNo=UnityEngine.Random.Range(0,clubCount);
 						for(int i=0;i<Main.CharacterObjects.Count;i++){
 							if(i==CharNo||Main.CharacterObjects[i]==null)continue;
 							if(Main.Characters[i].isDead||Main.Characters[i].isExit||Main.Characters[i].freeze)continue;
-							if(Main.Characters[i].clubNo!=2&&Main.Characters[i].taikuNo!=2)continue;
+							if(Main.Characters[i].clubNo!=(int)Club.swimming&&Main.Characters[i].taikuNo!=2)continue;
 							if(targetNo<=0){
 								LookAtNow(i);
 								isCrouch=false;
@@ -464,7 +464,7 @@ namespace Yandere{
 			}else{
 				showTalkText("ゲーム研究会へ行きます");
 			}
-			state=23;
+			state=(int)CharacterState.toGameClub;
 			goal=null;
 			goalPos=GameObject.Find("/WayPoint/game").transform.position;
 			goalNo=-1;
@@ -476,10 +476,10 @@ namespace Yandere{
 				yield return null;
 			}
 			//定位置に座って適当にだべる
-			bool flg=false;
+			bool seated=false;
 			Vector3 pos0=goalPos;
 			while(true){
-				if(state!=23)break;
+				if(state!=(int)CharacterState.toGameClub)break;
 				if(UnityEngine.Random.RandomRange(0,10000)<3000){
 					anim.SetBool("SitDown",false);
 					anim.SetBool("SitDown2",false);
@@ -488,10 +488,10 @@ namespace Yandere{
 							Main.FreeSeats[i]=Main.sittingSeat[i]=-1;
 						}
 					}
-					flg=false;
+					seated=false;
 					goal=null;
 					goalPos=getEscapePos(pos0,4f);
-				}else if(flg==false){//フラグが立っていない
+				}else if(seated==false){//フラグが立っていない
 					goal=null;
 					if(Main.FreeSeats[10]==-1){
 						goal=Main.freeSeat[10];
@@ -523,12 +523,12 @@ namespace Yandere{
 								Main.FreeSeats[i]=Main.sittingSeat[i]=-1;
 							}
 						}
-						flg=false;
+						seated=false;
 						goal=null;
 						goalPos=getEscapePos(pos0,4f);
 					}
 				}
-				if(!flg){
+				if(!seated){
 					calcPath();
 					isGoal=isGoal2=false;
 					while(!isGoal&&!isGoal2){
@@ -541,7 +541,7 @@ namespace Yandere{
 						continue;
 					}
 					if(goal&&goal.name.IndexOf("Chair")>=0){
-						flg=true;
+						seated=true;
 						if(Main.English){
 							showTalkText("I'm fun.");
 						}else{
@@ -577,7 +577,7 @@ namespace Yandere{
 					showTalkText("空手部へ行きます");
 				}
 			}
-			state=25;
+			state=(int)CharacterState.toKarateClub;
 			goal=null;
 			goalPos=GameObject.Find("/WayPoint/karate").transform.position;
 			goalNo=-1;
@@ -593,7 +593,7 @@ namespace Yandere{
 			Vector3 pos0=goalPos;
 			while(true){
 				anim.SetBool("SitDown",false);
-				if(state!=25)break;
+				if(state!=(int)CharacterState.toKarateClub)break;
 				int sel=UnityEngine.Random.Range(0,10000);
 				if(sel<=1000){
 					anim.SetTrigger("Nage");
@@ -646,7 +646,7 @@ namespace Yandere{
 					showTalkText("バスケ部へ行きます");
 				}
 			}
-			state=29;
+			state=(int)CharacterState.toBaskeClub;
 			goal=null;
 			goalPos=GameObject.Find("/WayPoint/baske").transform.position;
 			goalNo=-1;
@@ -666,16 +666,16 @@ namespace Yandere{
 						clubCount++;
 					}
 				}else{
-					if(Main.Characters[i].clubNo==5){
+					if(Main.Characters[i].clubNo==(int)Club.basket){
 						clubCount++;
 					}
 				}
 			}
 			goalBias=Vector3.zero;
-			bool flg=false;
+			bool passedToPlayer=false;
 			Vector3 pos0=goalPos;
 			while(true){
-				if(state!=29)break;
+				if(state!=(int)CharacterState.toBaskeClub)break;
 				int target=-1;
 				float min=9999f;
 				float dis=Vector3.Distance(ball3.transform.position,transform.position);
@@ -683,7 +683,7 @@ namespace Yandere{
 					for(int i=0;i<Main.CharacterObjects.Count;i++){
 						if(Main.CharacterObjects[i]==null)continue;
 						if(Main.Characters[i].isDead||Main.Characters[i].isExit||Main.Characters[i].freeze)continue;
-						if(Main.Characters[i].clubNo!=5&&Main.Characters[i].taikuNo!=5)continue;
+						if(Main.Characters[i].clubNo!=(int)Club.basket&&Main.Characters[i].taikuNo!=5)continue;
 						dis=Vector3.Distance(ball3.transform.position,Main.CharacterObjects[i].transform.position);
 						if(dis<min){
 							min=dis;
@@ -693,7 +693,7 @@ namespace Yandere{
 				}else{
 					target=CharNo;
 				}
-				if(target==CharNo&&!flg){
+				if(target==CharNo&&!passedToPlayer){
 					goal=ball3;
 					goalPos=ball3.transform.position;
 					if(Main.English){
@@ -703,7 +703,7 @@ namespace Yandere{
 					}
 					speed=3f;
 				}else{
-					flg=false;
+					passedToPlayer=false;
 					goal=null;
 					goalPos=getEscapePos(pos0,4f);
 					speed=1.5f;
@@ -716,25 +716,25 @@ namespace Yandere{
 				Vector3 pos=transform.position;
 				pos.y=ball3.transform.position.y;
 				dis=Vector3.Distance(ball3.transform.position,pos);
-				if(dis<0.8f&&!flg){
+				if(dis<0.8f&&!passedToPlayer){
 					if(UnityEngine.Random.Range(0,1000)<300){	//キックして交代
-						LookAtNow(2);
+						LookAtNow(playerNo);
 						isCrouch=false;
 						anim.SetTrigger("Kick");
 						Invoke("kick2",0.4f);
 						if(Main.English){
-							showTalkText("Pass the ball\n to "+getName(2));
+							showTalkText("Pass the ball\n to "+getName(playerNo));
 						}else{
-							showTalkText(getName(2)+"にボールをパス");
+							showTalkText(getName(playerNo)+"にボールをパス");
 						}
-						flg=true;
+						passedToPlayer=true;
 						yield return new WaitForSeconds(1.5f);
 					}else{
 						int targetNo=UnityEngine.Random.Range(0,clubCount);
 						for(int i=0;i<Main.CharacterObjects.Count;i++){
 							if(i==CharNo||Main.CharacterObjects[i]==null)continue;
 							if(Main.Characters[i].isDead||Main.Characters[i].isExit||Main.Characters[i].freeze)continue;
-							if(Main.Characters[i].clubNo!=5&&Main.Characters[i].taikuNo!=5)continue;
+							if(Main.Characters[i].clubNo!=(int)Club.basket&&Main.Characters[i].taikuNo!=5)continue;
 							if(targetNo<=0){
 								LookAtNow(i);
 								isCrouch=false;

@@ -634,13 +634,13 @@ namespace Yandere
                             {
                                 Main.Characters[i].lover = -1;
 
-                                if (Main.English) Main.Characters[2].showMessage(getName(i) + " does't love you any more");
-                                else Main.Characters[2].showMessage(getName(i) + "はあなたと別れました");
+                                if (Main.English) Main.Characters[playerNo].showMessage(getName(i) + " does't love you any more");
+                                else Main.Characters[playerNo].showMessage(getName(i) + "はあなたと別れました");
                             }
                         }
                         else
                         {
-                            Main.Characters[i].state = 21;
+                            Main.Characters[i].state = (int)CharacterState.Call;
                             Main.Characters[i].goal = null;
                             Main.Characters[i].reportNo = CharNo;
                             Main.Characters[i].goalPos = transform.position;
@@ -653,7 +653,7 @@ namespace Yandere
 
                     if (isTeacher(Main.Characters[i].type))
                     {
-                        Main.Characters[i].state = 4;
+                        Main.Characters[i].state = (int)CharacterState.gotoCapture;
                         if (Main.English) Main.Characters[i].showTalkText("What are you up to?");
                         else Main.Characters[i].showTalkText("なにやってるの！？");
                         Main.Characters[i].murderNo = CharNo;

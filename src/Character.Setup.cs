@@ -8,15 +8,15 @@ namespace Yandere
     {
 
 
-        public void setupNPC(int no2, bool flag)
+        public void setupNPC(int no2, bool enable)
         {
 
-            if (no2 == 2)
+            if (no2 == playerNo)
             {
                 return;
             }
 
-            if (Main.Characters[no2].type == 50)
+            if (Main.Characters[no2].type == (int)CType.isGirl3)
             {
                 Main.Characters[no2].skinRender = FindDeep(Main.CharacterObjects[no2], "U_Char").GetComponent<SkinnedMeshRenderer>();
 
@@ -50,7 +50,7 @@ namespace Yandere
                 }
 
 
-                if (flag)
+                if (enable)
                 {
                     if (Main.Characters[no2].anim && Main.Characters[no2].agent)
                     {
@@ -74,7 +74,7 @@ namespace Yandere
                 }
                 return;
             }
-            else if (Main.Characters[no2].type == 54)
+            else if (Main.Characters[no2].type == (int)CType.isGirl3B)
             {
                 Main.Characters[no2].anim = GetComponent<Animator>();
                 Main.Characters[no2].playerHead = FindDeep2(Main.CharacterObjects[no2], "Head_M");
@@ -262,19 +262,19 @@ namespace Yandere
                 obj.transform.localPosition = new Vector3(-0.08f, -0.008f, 0.003f);
                 obj.transform.localRotation = Quaternion.Euler(-85.36f, 194.9f, 73.9f);
                 Main.Characters[no2].armBand = obj.GetComponent<MeshRenderer>();
-                if (Main.Characters[no2].clubNo == 100)
+                if (Main.Characters[no2].clubNo == (int)Club.fuuki + 0)
                 {
                     Main.Characters[no2].armBand.sharedMaterial = main.armBands[2];
                 }
-                else if (Main.Characters[no2].clubNo == 101)
+                else if (Main.Characters[no2].clubNo == (int)Club.fuuki + 1)
                 {
                     Main.Characters[no2].armBand.sharedMaterial = main.armBands[3];
                 }
-                else if (Main.Characters[no2].clubNo == 102)
+                else if (Main.Characters[no2].clubNo == (int)Club.fuuki + 2)
                 {
                     Main.Characters[no2].armBand.sharedMaterial = main.armBands[3];
                 }
-                else if (Main.Characters[no2].clubNo == 110)
+                else if (Main.Characters[no2].clubNo == (int)Club.fuuki + 10)
                 {
                     Main.Characters[no2].armBand.sharedMaterial = main.armBands[1];
                 }
@@ -283,7 +283,7 @@ namespace Yandere
                     Main.Characters[no2].armBand.sharedMaterial = main.armBands[0];
                 }
             }
-            if (flag)
+            if (enable)
             {
                 if (Main.Characters[no2].anim)
                 {
@@ -304,9 +304,9 @@ namespace Yandere
                     Main.Characters[no2].agent.updateRotation = true;
                 }
                 Main.Characters[no2].isCrouch = false;
-                if (no2 != 2 || Main.Auto)
+                if (no2 != playerNo || Main.Auto)
                 {
-                    Main.Characters[no2].state = 0;
+                    Main.Characters[no2].state = (int)CharacterState.freetime;
                     Main.Characters[no2].newGoal();
                 }
             }
@@ -326,7 +326,7 @@ namespace Yandere
 
         private void Start()
         {
-            if (CharNo == 2 && type >= 50)
+            if (CharNo == playerNo && type >= 50)
             {
                 type = 0;
             }
@@ -342,7 +342,7 @@ namespace Yandere
             {
                 anim = GetComponent<Animator>();
             }
-            if (CharNo == 2 && anim == null)
+            if (CharNo == playerNo && anim == null)
             {
                 anim = GetComponent<Animator>();
             }
@@ -390,7 +390,7 @@ namespace Yandere
             audioSource = GetComponent<AudioSource>();
             PhysicsBody = GetComponent<Rigidbody>();
             controller = GetComponent<CharacterController>();
-            if (CharNo == 2 || type == 45 || type == 47)
+            if (CharNo == playerNo || type == 45 || type == 47)
             {
                 restoreRagDoll(CharNo, true, true);
             }
@@ -399,16 +399,16 @@ namespace Yandere
             agent = GetComponent<NavMeshAgent>();
             index = 0;
 
-            if (CharNo == 2)
+            if (CharNo == playerNo)
             {
 
                 if (GreetingMarker == null)
                 {
-                    GreetingMarker = FindDeep(Main.CharacterObjects[2], "writing_implements01_pen");
+                    GreetingMarker = FindDeep(Main.CharacterObjects[playerNo], "writing_implements01_pen");
                 }
                 if (LessonStartMarker == null)
                 {
-                    LessonStartMarker = FindDeep(Main.CharacterObjects[2], "chalk01_white");
+                    LessonStartMarker = FindDeep(Main.CharacterObjects[playerNo], "chalk01_white");
                 }
 
                 if (GreetingMarker && GreetingMarker.active)
@@ -445,11 +445,11 @@ namespace Yandere
                 }
                 else
                 {
-                    playerHead = FindDeep2(Main.CharacterObjects[2], "Head_M");
-                    playerTorso = FindDeep2(Main.CharacterObjects[2], "Spine1_M");
-                    playerHipmaster = FindDeep2(Main.CharacterObjects[2], "Root_M");
-                    playerRightHand = FindDeep2(Main.CharacterObjects[2], "Wrist_R");
-                    playerLeftHand = FindDeep2(Main.CharacterObjects[2], "Wrist_L");
+                    playerHead = FindDeep2(Main.CharacterObjects[playerNo], "Head_M");
+                    playerTorso = FindDeep2(Main.CharacterObjects[playerNo], "Spine1_M");
+                    playerHipmaster = FindDeep2(Main.CharacterObjects[playerNo], "Root_M");
+                    playerRightHand = FindDeep2(Main.CharacterObjects[playerNo], "Wrist_R");
+                    playerLeftHand = FindDeep2(Main.CharacterObjects[playerNo], "Wrist_L");
                 }
 
                 Baloon = FindDeep(gameObject, "characterUI");
@@ -464,7 +464,7 @@ namespace Yandere
                 fukidasi = FindDeep(gameObject, "FukidasiText").GetComponent<TextMesh>();
                 StatusText = FindDeep(gameObject, "StatusText").GetComponent<TextMesh>();
                 StatusTextOutline = FindDeep(gameObject, "StatusTextOutline").GetComponent<TextMesh>();
-                heart = FindDeep(Main.CharacterObjects[2], "HeartParticle").GetComponent<ParticleSystem>();
+                heart = FindDeep(Main.CharacterObjects[playerNo], "HeartParticle").GetComponent<ParticleSystem>();
                 UpdateStatusName();
                 fukidasi.text = string.Empty;
                 FukidasiImage.enabled = NamidaImage.enabled = SmileImage.enabled = WarnImage.enabled = false;
@@ -578,31 +578,31 @@ namespace Yandere
             personalSpace();
             if (type == 40)
             {
-                state = 0;
+                state = (int)CharacterState.freetime;
                 newGoal();
             }
             else if (type == 41)
             {
-                state = 0;
+                state = (int)CharacterState.freetime;
                 newGoal();
             }
             else if (type == 47)
             {
-                state = 35;
+                state = (int)CharacterState.cafeMaid;
                 newGoal();
             }
             else if (type == 45)
             {
-                state = 0;
+                state = (int)CharacterState.freetime;
                 newGoal();
             }
-            else if (type == 54)
+            else if (type == (int)CType.isGirl3B)
             {
                 if (anim)
                 {
                     anim.SetBool("Zombie", true);
                 }
-                state = 36;
+                state = (int)CharacterState.zombie2;
                 newGoal();
             }
             else if (type >= 50)
@@ -611,7 +611,7 @@ namespace Yandere
                 {
                     anim.SetBool("Zombie", true);
                 }
-                state = 22;
+                state = (int)CharacterState.zombie;
                 newGoal();
             }
             holdItem = null;

@@ -19,14 +19,14 @@ namespace Yandere
             if (megane == 3) myMegane = FindDeep(playerHead, "megane3").GetComponent<MeshRenderer>();
             if (sex == 0)
             {
-                string sex1 = "Hair00" + hairNo;
-                if (FindDeep(playerHead, sex1) == null)
+                string hairName = "Hair00" + hairNo;
+                if (FindDeep(playerHead, hairName) == null)
                 {
                     return;
                 }
                 else
                 {
-                    myHair = FindDeep(playerHead, sex1).GetComponent<MeshRenderer>();
+                    myHair = FindDeep(playerHead, hairName).GetComponent<MeshRenderer>();
                     myHair2 = null;
                 }
             }
@@ -266,7 +266,7 @@ namespace Yandere
             reload--;
 
             // 鉄砲火
-            GameObject psa = (GameObject)Instantiate(MuzzleFlash, gunfire.position + bulletFw * 1f, Quaternion.identity);
+            GameObject psa = Instantiate(MuzzleFlash, gunfire.position + bulletFw * 1f, Quaternion.identity);
             Destroy(psa, 0.6f);
         }
 
@@ -312,7 +312,7 @@ namespace Yandere
         // 狙撃
         void SakuraFire()
         {
-            int target = 2;
+            int target = playerNo;
 
             // se
             playSound(main.SoundEffect3);
@@ -332,7 +332,7 @@ namespace Yandere
             bullet.GetComponent<PoliceBullet>().owner = CharNo;
             
             // 鉄砲火
-            GameObject psa = (GameObject)Instantiate(MuzzleFlash, gunfire.position, Quaternion.identity);
+            GameObject psa = Instantiate(MuzzleFlash, gunfire.position, Quaternion.identity);
             Destroy(psa, 0.5f);
         }
         // 銃撃 NPC
@@ -380,7 +380,7 @@ namespace Yandere
             }
         
             // 鉄砲火
-            GameObject psa = (GameObject)Instantiate(MuzzleFlash, gunfire.position, Quaternion.identity);
+            GameObject psa = Instantiate(MuzzleFlash, gunfire.position, Quaternion.identity);
             Destroy(psa, 0.5f);
         }
 

@@ -377,7 +377,7 @@ namespace Yandere
         {
             emotion -= 100;
             yield return new WaitForSeconds(delay / 4f);
-            if (type != 50 && type != 54)
+            if (type != (int)CType.isGirl3 && type != (int)CType.isGirl3B)
             {
                 if (Main.English)
                 {
@@ -392,7 +392,7 @@ namespace Yandere
             }
             
             yield return new WaitForSeconds(delay);
-            if (type != 50 && type != 54)
+            if (type != (int)CType.isGirl3 && type != (int)CType.isGirl3B)
             {
                 showTalkText("");
             }
@@ -459,7 +459,7 @@ namespace Yandere
         {
             emotion -= 100;
             yield return new WaitForSeconds(delay / 4f);
-            if (type != 50)
+            if (type != (int)CType.isGirl3)
             {
                 if (Main.English)
                 {
@@ -473,7 +473,7 @@ namespace Yandere
             }
             
             yield return new WaitForSeconds(delay);
-            if (type != 50)
+            if (type != (int)CType.isGirl3)
             {
                 showTalkText("");
             }
@@ -555,27 +555,27 @@ namespace Yandere
 
             Vector3 pos = rec.localPosition;
 
-            float speed = 10;
+            float frames = 10;
             for (int j = 0; j < 7; j++)
             {
                 //上昇
-                for (int i = 0; i < speed; i++)
+                for (int i = 0; i < frames; i++)
                 {
                     if (rec == null)
                     {
                         yield break;
                     }
-                    rec.localPosition = Vector3.Slerp(pos, pos + Vector3.up * 2f, i / speed);
+                    rec.localPosition = Vector3.Slerp(pos, pos + Vector3.up * 2f, i / frames);
                     yield return null;
                 }
                 //下降
-                for (int i = 0; i < speed; i++)
+                for (int i = 0; i < frames; i++)
                 {
                     if (rec == null)
                     {
                         yield break;
                     }
-                    rec.localPosition = Vector3.Slerp(pos + Vector3.up * 2f, pos, i / speed);
+                    rec.localPosition = Vector3.Slerp(pos + Vector3.up * 2f, pos, i / frames);
                     yield return null;
                 }
                 rec.localPosition = pos;
@@ -907,7 +907,7 @@ namespace Yandere
                     main.stopSound2();
                     return;
                 }
-                state = 0;
+                state = (int)CharacterState.freetime;
                 Player2();
                 if (isCommunicate)
                 {
