@@ -7,7 +7,7 @@ public class bullet : MonoBehaviour {
     public int owner;
     float timer;
         public float damage;
-        GameObject ps;
+        GameObject explosion;
         bool firstFlag;
 
         Vector3 shootPos;
@@ -82,8 +82,8 @@ public class bullet : MonoBehaviour {
         }
         
         Destroy(gameObject);
-        ps = (GameObject)Resources.Load("Explosion");
-        GameObject clone = ( GameObject)Instantiate (ps,transform.position - transform.forward*0.2f,transform.rotation);
+        explosion = (GameObject)Resources.Load("Explosion");
+        GameObject clone = Instantiate (explosion,transform.position - transform.forward*0.2f,transform.rotation);
         
         Destroy(clone , 2f);
         
