@@ -127,14 +127,14 @@ namespace Yandere{
                     
                     if(aniInfo.IsName("Kick")) {
                         if( name == "RightFoot" || name == "Ankle_R") {
-                            if( c.state == 25 ) { return;}
+                            if( c.state == (int)ActionState.toKarateClub ) { return;}
                             main.getBloodFlush(other.transform.position,other.transform.root.gameObject);
                             if( Main.iOS && c.type < 50 ) {
                                 c.getDamage2(cc.CharNo,other.name,other.transform.position,transform.forward,13,0);
                                 main.FirstAttack = false;
                                 return ;
                             }
-                            if(cc.clubNo == 4 ) {
+                            if(cc.clubNo == (int)Club.karate ) {
                                 c.getDamage2(cc.CharNo,other.name,other.transform.position,transform.forward,20,6);
                             }else{
                                 c.getDamage2(cc.CharNo,other.name,other.transform.position,transform.forward,16,3);
@@ -145,14 +145,14 @@ namespace Yandere{
                     }
                     if( aniInfo.IsName("Kick2")) {
                         if( name == "RightFoot" || name == "Ankle_R" ) {
-                            if( c.state == 25 ) { return;}
+                            if( c.state == (int)ActionState.toKarateClub ) { return;}
                             main.getBloodFlush(other.transform.position,other.transform.root.gameObject);
                             if( Main.iOS && c.type < 50 ) {
                                 c.getDamage2(cc.CharNo,other.name,other.transform.position,transform.forward,13,0);
                                 main.FirstAttack = false;
                                 return ;
                             }
-                            if(cc.clubNo == 4 ) {
+                            if(cc.clubNo == (int)Club.karate ) {
                                 c.getDamage2(cc.CharNo,other.name,other.transform.position,transform.forward,30,150);
                             }else{
                                 c.getDamage2(cc.CharNo,other.name,other.transform.position,transform.forward,30,100);
