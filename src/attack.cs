@@ -48,13 +48,13 @@ namespace Yandere{
         void OnTriggerEnter(Collider other) {
             
             if( main == null ) { return;}
-            Character cc = gameObject.transform.root.GetComponent<Character>();
+            Character attacker = gameObject.transform.root.GetComponent<Character>();
             Character c = other.transform.root.gameObject.GetComponent<Character>();
             
             if( name == "rotor" &&
                 Main.Characters[2].isMobile && Main.Characters[2].mobileNo == 4 && //ヘリで
                 c != null && //人間のキャラで
-                cc == null                      // 自分がキャラでなくて（即ちヘリで）
+                attacker == null                      // 自分がキャラでなくて（即ちヘリで）
                 ) {
                 Debug.Log("rotoar dead");
                 c.getDamage2(2,other.name,other.transform.position,transform.forward,50,50);
@@ -62,27 +62,27 @@ namespace Yandere{
             }
 
             if( name != "RightFoot" && name != "Ankle_R" && other.name == "cart" &&
-               cc == null ) {
+               attacker == null ) {
                 transform.SetParent(other.transform);
                 GetComponent<Rigidbody>().isKinematic = true;
                 return;
             }
 
             
-            if( c == null && cc != null ) {
+            if( c == null && attacker != null ) {
                 if( main.inAttack && main.FirstAttack ){
                     if(other.name == "Cola"||other.name == "water_bottle" || other.name == "Pumpkin" || other.name == "bag" || other.name == "chair" ) {
-                        AnimatorStateInfo aniInfo = cc.anim.GetCurrentAnimatorStateInfo(0);
+                        AnimatorStateInfo aniInfo = attacker.anim.GetCurrentAnimatorStateInfo(0);
                         if( aniInfo.IsName("Kick") ){
                             if(name == "RightFoot" || name == "Ankle_R") {
-                                other.GetComponent<Rigidbody>().AddForce((cc.transform.forward*5+Vector3.up),ForceMode.Impulse);
+                                other.GetComponent<Rigidbody>().AddForce((attacker.transform.forward*5+Vector3.up),ForceMode.Impulse);
                                 main.FirstAttack = false;
                                 return;
                             }
                         }
                         if( aniInfo.IsName("Kick2") ){
                             if(name == "RightFoot" || name == "Ankle_R") {
-                                other.GetComponent<Rigidbody>().AddForce((cc.transform.forward*5+Vector3.up),ForceMode.Impulse);
+                                other.GetComponent<Rigidbody>().AddForce((attacker.transform.forward*5+Vector3.up),ForceMode.Impulse);
                                 main.FirstAttack = false;
                                 return;
                             }
@@ -90,7 +90,7 @@ namespace Yandere{
                     }
                 }
             }
-            if( cc == null && c != null && rb != null && !rb.isKinematic ) {
+            if( attacker == null && c != null && rb != null && !rb.isKinematic ) {
                 if( rb.velocity.magnitude > 4 && c.CharNo != 2 && c.PhysicsBody.isKinematic ) {
                     if( name != "rotor" &&
                         name != "RightFoot" &&
@@ -107,20 +107,20 @@ namespace Yandere{
                 }
             }
             
-            if( c != null && cc != null && cc.CharNo != c.CharNo ){ // 人間の殴り蹴るとき
+            if( c != null && attacker != null && attacker.CharNo != c.CharNo ){ // 人間の殴り蹴るとき
                 if( main.inAttack ){ // フル攻撃中
-                    AnimatorStateInfo aniInfo = cc.anim.GetCurrentAnimatorStateInfo(0);
-                    AnimatorStateInfo aniInfo2 = cc.anim.GetCurrentAnimatorStateInfo(3);
+                    AnimatorStateInfo aniInfo = attacker.anim.GetCurrentAnimatorStateInfo(0);
+                    AnimatorStateInfo aniInfo2 = attacker.anim.GetCurrentAnimatorStateInfo(3);
 
-                    if(aniInfo2.IsName("Swing2") && cc.isItemHave >= 0 && (name != "RightFoot" && name != "Ankle_R")) {
+                    if(aniInfo2.IsName("Swing2") && attacker.isItemHave >= 0 && (name != "RightFoot" && name != "Ankle_R")) {
                         main.getBloodFlush(other.transform.position,other.transform.root.gameObject);
-                        c.getDamage2(cc.CharNo,other.name,other.transform.position,transform.forward,13,80);
+                        c.getDamage2(attacker.CharNo,other.name,other.transform.position,transform.forward,13,80);
                         main.FirstAttack = false;
                         return;
                     }
-                    if(aniInfo2.IsName("Swing3") && cc.isItemHave >= 0 && (name != "RightFoot" && name != "Ankle_R")) {
+                    if(aniInfo2.IsName("Swing3") && attacker.isItemHave >= 0 && (name != "RightFoot" && name != "Ankle_R")) {
                         main.getBloodFlush(other.transform.position,other.transform.root.gameObject);
-                        c.getDamage2(cc.CharNo,other.name,other.transform.position,transform.forward,13,70);
+                        c.getDamage2(attacker.CharNo,other.name,other.transform.position,transform.forward,13,70);
                         main.FirstAttack = false;
                         return;
                     }
@@ -130,14 +130,14 @@ namespace Yandere{
                             if( c.state == (int)ActionState.toKarateClub ) { return;}
                             main.getBloodFlush(other.transform.position,other.transform.root.gameObject);
                             if( Main.iOS && c.type < 50 ) {
-                                c.getDamage2(cc.CharNo,other.name,other.transform.position,transform.forward,13,0);
+                                c.getDamage2(attacker.CharNo,other.name,other.transform.position,transform.forward,13,0);
                                 main.FirstAttack = false;
                                 return ;
                             }
-                            if(cc.clubNo == (int)Club.karate ) {
-                                c.getDamage2(cc.CharNo,other.name,other.transform.position,transform.forward,20,6);
+                            if(attacker.clubNo == (int)Club.karate ) {
+                                c.getDamage2(attacker.CharNo,other.name,other.transform.position,transform.forward,20,6);
                             }else{
-                                c.getDamage2(cc.CharNo,other.name,other.transform.position,transform.forward,16,3);
+                                c.getDamage2(attacker.CharNo,other.name,other.transform.position,transform.forward,16,3);
                             }
                             main.FirstAttack = false;
                             return;
@@ -148,22 +148,22 @@ namespace Yandere{
                             if( c.state == (int)ActionState.toKarateClub ) { return;}
                             main.getBloodFlush(other.transform.position,other.transform.root.gameObject);
                             if( Main.iOS && c.type < 50 ) {
-                                c.getDamage2(cc.CharNo,other.name,other.transform.position,transform.forward,13,0);
+                                c.getDamage2(attacker.CharNo,other.name,other.transform.position,transform.forward,13,0);
                                 main.FirstAttack = false;
                                 return ;
                             }
-                            if(cc.clubNo == (int)Club.karate ) {
-                                c.getDamage2(cc.CharNo,other.name,other.transform.position,transform.forward,30,150);
+                            if(attacker.clubNo == (int)Club.karate ) {
+                                c.getDamage2(attacker.CharNo,other.name,other.transform.position,transform.forward,30,150);
                             }else{
-                                c.getDamage2(cc.CharNo,other.name,other.transform.position,transform.forward,30,100);
+                                c.getDamage2(attacker.CharNo,other.name,other.transform.position,transform.forward,30,100);
                             }
                             main.FirstAttack = false;
                             return;
                         }
                     }
-                    if(aniInfo2.IsName("Swing") && cc.isItemHave >= 0 && (name != "RightFoot" && name != "Ankle_R")) {
+                    if(aniInfo2.IsName("Swing") && attacker.isItemHave >= 0 && (name != "RightFoot" && name != "Ankle_R")) {
                         main.getBloodFlush(other.transform.position,other.transform.root.gameObject);
-                        c.getDamage2(cc.CharNo,other.name,other.transform.position,transform.forward,13,80);
+                        c.getDamage2(attacker.CharNo,other.name,other.transform.position,transform.forward,13,80);
                         main.FirstAttack = false;
                         return;
                     }
