@@ -269,8 +269,7 @@ public class StrayCat : MonoBehaviour {
 			}
 
 
-			int jc = Random.Range(0, 1000);
-			if( jc < 300 ){
+			if( Random.Range(0, 1000) < 300 ){
 				goal = null;
 				goalPos = homePos;
 				goalBias = Vector3.zero;
