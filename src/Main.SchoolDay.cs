@@ -5,10 +5,8 @@ using UnityEngine.UI;
 
 namespace Yandere
 {
-	// Token: 0x020000DB RID: 219
 	public partial class Main : MonoBehaviour
 	{
-		// Token: 0x06000494 RID: 1172 RVA: 0x0000390F File Offset: 0x00001B0F
 		private void Update()
 		{
 			if (!loadComplete)
@@ -554,7 +552,6 @@ namespace Yandere
 			}
 		}
 
-		// Token: 0x06000495 RID: 1173 RVA: 0x00010700 File Offset: 0x0000E900
 		private void chatOff()
 		{
 			if (iOS)
@@ -583,7 +580,6 @@ namespace Yandere
 			}
 		}
 
-		// Token: 0x0600049B RID: 1179 RVA: 0x00010A9C File Offset: 0x0000EC9C
 
 		private void AdUpdate()
 		{
@@ -598,7 +594,6 @@ namespace Yandere
 			}
 		}
 
-		// Token: 0x060004C2 RID: 1218 RVA: 0x00010BBC File Offset: 0x0000EDBC
 		public void setSakuraAttack()
 		{
 			for (int i = 0; i < CharacterObjects.Count; i++)
@@ -634,7 +629,6 @@ namespace Yandere
 			}
 		}
 
-		// Token: 0x060004C3 RID: 1219 RVA: 0x00010C94 File Offset: 0x0000EE94
 		public void setAllReputation(int no2, float v)
 		{
 			if (no2 >= Characters[0].reputation.Length)
@@ -669,7 +663,6 @@ namespace Yandere
 			}
 		}
 
-		// Token: 0x060004C4 RID: 1220 RVA: 0x00010D90 File Offset: 0x0000EF90
 		public void setMyState(int no)
 		{
 			GameObject goal = null;
@@ -738,7 +731,6 @@ namespace Yandere
 			CharacterObjects[no].GetComponent<Character>().newGoal0(this.state, goal);
 		}
 
-		// Token: 0x060004C5 RID: 1221 RVA: 0x00010F7C File Offset: 0x0000F17C
 		private void GotoSchool()
 		{
 			if (state == 12)
@@ -886,7 +878,6 @@ namespace Yandere
 			}
 		}
 
-		// Token: 0x060004C6 RID: 1222 RVA: 0x00011530 File Offset: 0x0000F730
 		private void FreeTime()
 		{
 			if (this.state == 14)
@@ -935,7 +926,6 @@ namespace Yandere
 			}
 		}
 
-		// Token: 0x060004CA RID: 1226 RVA: 0x00011870 File Offset: 0x0000FA70
 		private void ClubTime()
 		{
 			if (this.state == 0)
@@ -1005,7 +995,6 @@ namespace Yandere
 			}
 		}
 
-		// Token: 0x060004CB RID: 1227 RVA: 0x000119FC File Offset: 0x0000FBFC
 		private void TaikuClass(int classNo, int taikuNo)
 		{
 			string text = string.Empty;
@@ -1089,7 +1078,6 @@ namespace Yandere
 			}
 		}
 
-		// Token: 0x060004CC RID: 1228 RVA: 0x00011BB8 File Offset: 0x0000FDB8
 		private void physicalMeasure()
 		{
 			if (this.state == 31)
@@ -1136,7 +1124,6 @@ namespace Yandere
 			}
 		}
 
-		// Token: 0x060004CD RID: 1229 RVA: 0x00011D30 File Offset: 0x0000FF30
 		private void AllSchoolMeetings()
 		{
 			if (state == 30)
@@ -1183,7 +1170,6 @@ namespace Yandere
 			}
 		}
 
-		// Token: 0x060004CE RID: 1230 RVA: 0x00011E88 File Offset: 0x00010088
 		private void GotoClassRoom()
 		{
 			if (this.state == 31)
