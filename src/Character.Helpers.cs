@@ -1027,16 +1027,16 @@ namespace Yandere {
                         lookWeight = 1;
                     }
                     anim.SetLookAtWeight(lookWeight, 0.2f, 0.5f, 0.6f, 1);
-                    Vector3 vv = Main.Characters[lookTarget].playerHead.transform.position + Vector3.up * 0.2f;
+                    Vector3 lookPosition = Main.Characters[lookTarget].playerHead.transform.position + Vector3.up * 0.2f;
                     if (Main.Characters[lookTarget].inWater && !Main.Characters[lookTarget].isCrouch)
                     {
-                        vv = vv + Vector3.down * 0.6f;
+                        lookPosition = lookPosition + Vector3.down * 0.6f;
                     }
                     if (Main.Characters[lookTarget].inWater && Main.Characters[lookTarget].isCrouch)
                     {
-                        vv = vv + Vector3.down * 1.4f;
+                        lookPosition = lookPosition + Vector3.down * 1.4f;
                     }
-                    anim.SetLookAtPosition(vv);
+                    anim.SetLookAtPosition(lookPosition);
                 }
                 else
                 {

@@ -472,10 +472,10 @@ namespace Yandere {
 		}
 		void SadFace( int no2) {
 		}
-		void SetActive(GameObject parent, string name,bool b) {
+		void SetActive(GameObject parent, string name,bool active) {
 			foreach(Transform child in parent.transform) {
 				if ( child.name == name) {
-					child.gameObject.SetActive(b);
+					child.gameObject.SetActive(active);
 					return;
 				}
 			}
