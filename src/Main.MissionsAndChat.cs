@@ -330,18 +330,17 @@ namespace Yandere
         }
         void loadMultiLang()
         {
-            int a = 0;
-            a = 0;
+            int row = 0;
             TextAsset textAssets = Resources.Load("MultiLang") as TextAsset;
             StringReader reader = new StringReader(textAssets.text);
             while (reader.Peek() > -1)
             {
                 string line = reader.ReadLine();
                 MultiLangRows.Add(line.Split(','));
-                MultiLangRows[a][0] = MultiLangRows[a][0].ToString().Replace("\\n", "\n");
-                MultiLangRows[a][1] = MultiLangRows[a][1].ToString().Replace("\\n", "\n");
-                MultiLang[MultiLangRows[a][0].ToString()] = MultiLangRows[a][1].ToString();
-                a++;
+                MultiLangRows[row][0] = MultiLangRows[row][0].Replace("\\n", "\n");
+                MultiLangRows[row][1] = MultiLangRows[row][1].Replace("\\n", "\n");
+                MultiLang[MultiLangRows[row][0]] = MultiLangRows[row][1];
+                row++;
             }
         }
 

@@ -272,14 +272,14 @@ namespace Yandere
 
 			ClockLong2= new GameObject[6];
 			ClockShort2= new GameObject[6];
-			int a=0,b=0;
+			int longNo=0,shortNo=0;
 			foreach (Transform ro in GameObject.Find("/CLASSROOMS").transform) {
 				if(ro.name == "CLASSROOM"){
 					foreach (Transform r in ro) {
 						if(r.name == "clock01"){
 							foreach (Transform o in r) {
-								if(o.name == "long") ClockLong2[a++] = o.gameObject;
-								if(o.name == "short") ClockShort2[b++] = o.gameObject;
+								if(o.name == "long") ClockLong2[longNo++] = o.gameObject;
+								if(o.name == "short") ClockShort2[shortNo++] = o.gameObject;
 							}
 						}
 					}
